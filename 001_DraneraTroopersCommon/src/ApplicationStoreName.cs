@@ -1,0 +1,11 @@
+namespace Dranera.Troopers.Common
+{
+    /// <summary>
+    /// Store platforms; order sets the underlying integer values.
+    /// </summary>
+    public enum ApplicationStoreName
+    {
+        Apple,
+        Google
+    }
+}

@@ -1,0 +1,14 @@
+namespace Dranera.Troopers.Common
+{
+    /// <summary>
+    /// Attack kinds; reordering changes stored integer values.
+    /// </summary>
+    public enum AttackType
+    {
+        Explosion,
+        Shot,
+        Burst,
+        Buckshot,
+        Melee
+    }
+}

@@ -1,0 +1,11 @@
+namespace Dranera.Troopers.Common
+{
+    /// <summary>
+    /// Chat channel scopes.
+    /// </summary>
+    public enum ChatChannelType
+    {
+        Global,
+        Clan
+    }
+}

@@ -1,0 +1,14 @@
+namespace Dranera.Troopers.Common
+{
+    /// <summary>
+    /// Consumable kinds; also keys for item limits.
+    /// </summary>
+    public enum ConsumableItemName
+    {
+        EnergyIncrease,
+        EnergyRefill,
+        Heal,
+        Revive,
+        AirStrike
+    }
+}

@@ -1,0 +1,10 @@
+namespace Dranera.Troopers.Common
+{
+    /// <summary>
+    /// Compares inventory items by identity rather than by reference.
+    /// </summary>
+    public interface IInventoryItemIdentity
+    {
+        bool IsIdentical(IInventoryItemIdentity other);
+    }
+}

@@ -1,0 +1,11 @@
+namespace Dranera.Troopers.Common
+{
+    /// <summary>
+    /// What an in-app purchase grants.
+    /// </summary>
+    public enum InAppPurchaseContentType
+    {
+        Gold,
+        Offer
+    }
+}

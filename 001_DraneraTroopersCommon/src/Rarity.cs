@@ -1,0 +1,14 @@
+namespace Dranera.Troopers.Common
+{
+    /// <summary>
+    /// Rarities in ascending order; keep Common first.
+    /// </summary>
+    public enum Rarity
+    {
+        Common,
+        Uncommon,
+        Rare,
+        Epic,
+        Legendary
+    }
+}

@@ -1,0 +1,14 @@
+namespace Dranera.Troopers.Common
+{
+    /// <summary>
+    /// Stats used by stat configs and rank multipliers.
+    /// </summary>
+    public enum SoldierStat
+    {
+        MaxHealth,
+        Attack,
+        Defense,
+        Speed,
+        Dodge
+    }
+}

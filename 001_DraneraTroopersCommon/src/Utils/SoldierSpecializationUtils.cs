@@ -1,0 +1,24 @@
+using Dranera.Troopers.Common.Utils;
+
+namespace Dranera.Troopers.Common.Utils
+{
+    public static class SoldierSpecializationUtils
+    {
+        /// <summary>
+        /// Player specializations occupy 0–9.
+        /// </summary>
+        public static bool IsPlayerSoldier(this SoldierSpecialization specialization)
+        {
+            return (int)specialization >= 0
+                && (int)specialization < 10;
+        }
+
+        /// <summary>
+        /// Any value of 10 or more counts as enemy; negative values are neither player nor enemy.
+        /// </summary>
+        public static bool IsEnemySoldier(this SoldierSpecialization specialization)
+        {
+            return (int)specialization >= 10;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dranera.Troopers.Communication.DataTransferObjects
+{
+    public class SocialConnectRequestDTO
+    {
+        public string SocialId { get; set; }
+    }
+}

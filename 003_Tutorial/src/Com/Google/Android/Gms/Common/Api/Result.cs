@@ -1,0 +1,12 @@
+namespace Com.Google.Android.Gms.Common.Api {
+	/// <summary>
+	/// Java-style names mirror the Google Play services API.
+	/// </summary>
+	public interface Result {
+		Status getStatus();
+	}
+
+	public interface ResultCallback<R> where R : Result {
+		void onResult(R arg_Result_1);
+	}
+}

@@ -1,0 +1,43 @@
+public enum EffectType
+{
+    None = 0,
+    Regeneration = 1,
+    Burning,
+    Deafen,
+    Fart,
+    Weakness,
+    Defenseless,
+    Blindness,
+    Sadist,
+    HeavyGuy,
+    KeenEye,
+    Teleportation,
+    Resistance,
+    Shocker,
+    Invisibility,
+    Veteran,
+    Reloading,
+    LevelUp,
+    RegenerationPlus,
+    Poison,
+    Bleeding,
+    Panic,
+    HolyFire,
+    AfghanSyndrome,
+    Provocation,
+    AnEyeForAnEye,
+    ReflectDamage,
+    Disarm,
+    InstantKarma,
+    Radioactive,
+    MoleHoles,
+    ProvocationExclamation,
+    CheGuevara,
+    Ricochet,
+    RankUp,
+    /// <summary>
+    /// RankUp reaches 34 implicitly, so inserting a member above it would collide with Buff = 35.
+    /// </summary>
+    Buff = 35,
+    ActionPointsBonus = 36
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ICameraLinker
+{
+    Camera Camera { get; }
+}

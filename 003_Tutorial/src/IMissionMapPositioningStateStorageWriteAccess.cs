@@ -1,0 +1,6 @@
+/// <summary>
+/// Write side. Persists the current positioning state.
+/// </summary>
+public interface IMissionMapPositioningStateStorageWriteAccess {
+	void SaveState();
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Rank reward flow: check CanTakeRankReward, then call CollectRankReward. RankChanged signals
+/// updates.
+/// </summary>
+public interface IPlayerArenaRank : IArenaRank {
+	event Action RankChanged;
+
+	IList<ArenaRankRange> AllAbsoluteRankRanges { get; }
+	IList<ArenaRankRange> AllRelativeRankRanges { get; }
+	bool CanTakeRankReward { get; }
+	int MinScoreForRankRewards { get; }
+	string ArenaConfigurationId { get; }
+
+	ApplicableReward CollectRankReward();
+}
+
+/// <summary>
+/// Newcommer is zero, the default contribution value.
+/// </summary>
+public enum RecruitedSoldierContribution {
+	Newcommer,
+	UnlockSignatureSkill,
+	UpgradeSignatureSkill
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Gold granted for connecting the given social network.
+/// </summary>
+public interface ISocialConnectionConfiguration {
+	SocialNetworkInfo SocialNetworkInfo { get; }
+	int ConnectRewardGold { get; }
+}

@@ -1,0 +1,41 @@
+/// <summary>
+/// Reset dereferences vfx, so it is valid only after Apply.
+/// </summary>
+public sealed class RadioactiveEffect : BattleSoldierContinuousEffect
+{
+    private ManagedVfx vfx;
+
+    public RadioactiveEffect(BattleSoldierView target)
+        : base(target, EffectType.Radioactive)
+    {
+    }
+
+    public override void Apply()
+    {
+        base.Apply();
+        vfx = VfxManager.GetFx(EffectType);
+        Reset();
+        vfx.Play();
+        OnApplied();
+    }
+
+    public override void Reset()
+    {
+        vfx.transform.parent = Target.AnimatedSoldier.Avatar.FootsBone;
+        vfx.transform.localPosition = UnityEngine.Vector3.zero;
+    }
+
+    public override void Discard()
+    {
+        base.Discard();
+        // Null vfx means Discard came before Apply; only a warning is logged.
+        if (vfx != null)
+        {
+            this.vfx.Finish();
+        }
+        else
+        {
+            Logger.LogWarning(string.Format("Can't discard effect {0} because it have not applied yet.",  EffectType), "EFFECTS");
+        }
+    }
+}

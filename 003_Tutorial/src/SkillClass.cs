@@ -1,0 +1,8 @@
+/// <summary>
+/// Weapon is zero, the default skill class.
+/// </summary>
+public enum SkillClass {
+	Weapon,
+	Ability,
+	Grenade,
+}

@@ -1,0 +1,11 @@
+namespace Dranera.Troopers.Common
+{
+    /// <summary>
+    /// Kinds of reward a player can receive after watching an advertisement.
+    /// </summary>
+    public enum AdRewardName
+    {
+        Gold,
+        SkillRepair
+    }
+}
