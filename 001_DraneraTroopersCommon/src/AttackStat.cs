@@ -2,6 +2,7 @@ namespace Dranera.Troopers.Common
 {
     /// <summary>
     /// Provides constants that specify for attack stat.
+    /// Attack parameters; appending keeps existing integer values stable.
     /// </summary>
     public enum AttackStat
     {

@@ -32,7 +32,7 @@ namespace Dranera.Troopers.Common
 
             // Odd-indexed pieces of the split are the text between braces. This requires balanced,
             // unnested braces.
-            var paramKeys = template.Split(new char[] { '{', '}' }).Where((item, index) => index % 2 != 0).ToList();
+            var paramKeys = template.Split(new char[] { '{', '}' }).Where((item, itemIndex) => itemIndex % 2 != 0).ToList();
             var formattedTemplate = template;
             var descriptionParams = new List<object>();
 

@@ -117,7 +117,9 @@ namespace Dranera.Troopers.Common.Simulation
         /// </summary>
         Attacker = 0,
 
-        Defender = 1
+        Defender = 1,
+
+        Blue = Attacker
     }
 
     public enum DamageEffectName
