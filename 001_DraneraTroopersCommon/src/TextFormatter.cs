@@ -44,7 +44,7 @@ namespace Dranera.Troopers.Common
                 var paramKey = paramConfigString.Split(new[] { ':' })[0];
                 if (parameters.ContainsKey(paramKey))
                 {
-                    formattedTemplate = formattedTemplate.Replace(paramKey, index.ToString());
+                    formattedTemplate = formattedTemplate.Replace("{" + paramConfigString + "}", "{" + index + paramConfigString.Substring(paramKey.Length) + "}");
                     var descriptionParamValue = GetDescriptionParamValue(paramKey, parametersLevel, parameters);
                     descriptionParams.Add(descriptionParamValue);
                     // Numbers follow the order of matched placeholders, so the value array lines
