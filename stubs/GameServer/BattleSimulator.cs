@@ -228,6 +228,11 @@ namespace GameServer
                     }
                 }
 
+                foreach (var soldier in AllSoldiers.Where(item => item.Health < 0))
+                {
+                    soldier.Health = 0;
+                }
+
                 var attackers = wave.GetSquad(Camp.Attacker);
                 var defenders = wave.GetSquad(Camp.Defender);
                 bool attackersAlive = attackers.AliveSoldiers.Any();

@@ -118,7 +118,7 @@ namespace GameServer
 
         internal PlayerState Register(string deviceId, string name, string country, DateTime now)
         {
-            var player = new PlayerState(Data, "player-" + nextPlayerNumber++, deviceId, name, country, now);
+            var player = new PlayerState(Data, "player-" + nextPlayerNumber++, name, country, now);
             playersByDevice.Add(deviceId, player);
             IssueToken(player);
             return player;
@@ -205,7 +205,7 @@ namespace GameServer
 
             var match = route.Pattern.Match(path);
             var values = route.Pattern.GetGroupNames().Where(name => !char.IsDigit(name[0])).ToDictionary(name => name, name => Uri.UnescapeDataString(match.Groups[name].Value));
-            var routeRequest = new RouteRequest(this, player, values, request.QueryString, body, DateTime.UtcNow);
+            var routeRequest = new RouteRequest(player, values, request.QueryString, body, DateTime.UtcNow);
             try
             {
                 var reply = route.Handler(routeRequest);
@@ -217,7 +217,8 @@ namespace GameServer
 
                 var envelope = (ResponseOk)reply.Content;
                 envelope.ServerTime = routeRequest.Now;
-                envelope.HasNewOffers = player != null && player.HasNewOffers;
+                // Offers appear only with a new player, in its PlayerDTO; none turn up later.
+                envelope.HasNewOffers = false;
                 Write(context.Response, HttpStatusCode.OK, WireJson.Serialize(envelope, reply.DeclaredType));
             }
             catch (ApiException e)

@@ -20,11 +20,10 @@ namespace GameServer
     {
         private readonly GameData data;
 
-        public PlayerState(GameData data, string id, string deviceId, string name, string country, DateTime now)
+        public PlayerState(GameData data, string id, string name, string country, DateTime now)
         {
             this.data = data;
             Id = id;
-            DeviceId = deviceId;
             Name = name;
             Country = country;
             RegistrationDate = now;
@@ -33,8 +32,6 @@ namespace GameServer
         }
 
         public string Id { get; private set; }
-
-        public string DeviceId { get; private set; }
 
         public string AuthToken { get; set; }
 
@@ -83,8 +80,6 @@ namespace GameServer
         public DateTime EquipmentSaleStart { get; private set; }
 
         public List<OfferDTO> Offers { get; private set; }
-
-        public bool HasNewOffers { get; set; }
 
         public AdRewardDTO ChestAdReward { get; private set; }
 

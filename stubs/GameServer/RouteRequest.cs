@@ -16,17 +16,14 @@ namespace GameServer
         private readonly NameValueCollection query;
         private readonly string body;
 
-        public RouteRequest(GameServerHost host, PlayerState player, IDictionary<string, string> values, NameValueCollection query, string body, DateTime now)
+        public RouteRequest(PlayerState player, IDictionary<string, string> values, NameValueCollection query, string body, DateTime now)
         {
-            Host = host;
             Player = player;
             this.values = values;
             this.query = query;
             this.body = body;
             Now = now;
         }
-
-        public GameServerHost Host { get; private set; }
 
         public PlayerState Player { get; private set; }
 

@@ -143,7 +143,6 @@ namespace GameServer
 
         private Reply GetOffers(RouteRequest request)
         {
-            request.Player.HasNewOffers = false;
             return Reply.Ok(request.Player.GetOfferProgressDto(request.Now));
         }
 
