@@ -26,7 +26,7 @@ namespace GameServer
 
         private readonly GameData data;
         private readonly BattleSimulator battles;
-        private int nextMissionNumber = 1;
+        private int nextMissionRun = 1;
 
         public MissionRoutes(GameServerHost host, BattleSimulator battles)
         {
@@ -66,7 +66,7 @@ namespace GameServer
             var current = player.CurrentMission;
             if (current != null)
             {
-                if (current.CampaignId == campaignId && current.Difficulty == difficulty && current.Id.EndsWith("/" + missionId))
+                if (current.CampaignId == campaignId && current.Difficulty == difficulty && current.Id == missionId)
                 {
                     return Reply.Ok(current.ToDto());
                 }
@@ -93,7 +93,8 @@ namespace GameServer
 
             var mission = new PlayerState.MissionState
             {
-                Id = "mission-" + nextMissionNumber++ + "/" + missionId,
+                Id = missionId,
+                Run = nextMissionRun++,
                 CampaignId = campaignId,
                 Difficulty = difficulty,
                 Map = data.CreateMissionMap(missionId, missionConfig),
@@ -146,7 +147,7 @@ namespace GameServer
         private Reply LeaveMission(RouteRequest request)
         {
             var player = request.Player;
-            var mission = GetMission(player, ApiErrorCode.CannotLeavePvEMission);
+            var mission = GetMission(player);
             if (mission.ExploredPoints.Contains(mission.Map.PointsData.FinishPointId))
             {
                 player.ApplyReward(mission.Stash.Reward, request.Now);
@@ -167,7 +168,7 @@ namespace GameServer
         private Reply Move(RouteRequest request)
         {
             var player = request.Player;
-            var mission = GetMission(player, ApiErrorCode.CannotMoveInMission);
+            var mission = GetMission(player);
             var path = request.Body<List<int>>(ApiErrorCode.CannotMoveInMission);
             var graph = new MapGraphController(mission.Map.GraphData);
             if (mission.Battle != null || path.Count == 0 || !graph.IsPathValid(new[] { mission.CurrentPointId }.Concat(path)))
@@ -222,7 +223,7 @@ namespace GameServer
         private Reply ExploreCurrentPoint(RouteRequest request)
         {
             var player = request.Player;
-            var mission = GetMission(player, ApiErrorCode.CannotExploreCurrentMissionPoint);
+            var mission = GetMission(player);
             var battle = mission.Battle;
             if (battle == null)
             {
@@ -254,7 +255,7 @@ namespace GameServer
 
             var defenders = new SquadInfo(Camp.Defender, Math.Max(1, enemies.Count));
             var defenderSoldiers = enemies.Select(item => BattleSimulator.CreateEnemyInfo(item.Enemy, item.Enemy.Id, item.FighterIndex, item.Health)).ToList();
-            int seed = PlayerState.StableSeed(mission.Id + ":" + mission.CurrentPointId + ":" + battle.WaveIndex + ":" + battle.Attempts++);
+            int seed = PlayerState.StableSeed(player.Id + ":" + mission.Run + ":" + mission.CurrentPointId + ":" + battle.WaveIndex + ":" + battle.Attempts++);
             var simulation = battles.Fight(battle.WaveIndex, seed, attackers, attackerSoldiers, defenders, defenderSoldiers);
 
             foreach (var soldier in attackerSoldiers)
@@ -394,7 +395,7 @@ namespace GameServer
         private Reply UpdateSquad(RouteRequest request)
         {
             var player = request.Player;
-            var mission = GetMission(player, ApiErrorCode.CannotUpdatePvEFightingSquad);
+            var mission = GetMission(player);
             var squad = request.Body<Dictionary<int, int>>(ApiErrorCode.CannotUpdatePvEFightingSquad);
             int capacity = data.PvE.GetFightingSquadCapacity(player.Level);
             CheckSquad(player, squad, capacity, ApiErrorCode.CannotUpdatePvEFightingSquad);
@@ -433,7 +434,7 @@ namespace GameServer
             return Reply.Ok(battles.Simulate(wave, seed));
         }
 
-        private PlayerState.MissionState GetMission(PlayerState player, ApiErrorCode errorCode)
+        private PlayerState.MissionState GetMission(PlayerState player)
         {
             if (player.CurrentMission == null)
             {
@@ -445,7 +446,7 @@ namespace GameServer
 
         private SoldierInMissionDTO GetMissionSoldier(RouteRequest request, ApiErrorCode errorCode)
         {
-            var mission = GetMission(request.Player, errorCode);
+            var mission = GetMission(request.Player);
             int id = request.Int("id", errorCode);
             var soldier = mission.Soldiers.FirstOrDefault(item => item.Id == id);
             if (soldier == null)
@@ -524,8 +525,7 @@ namespace GameServer
 
         private PlayerState.BattleState CreateBattle(PlayerState.MissionState mission)
         {
-            var missionId = mission.Id.Substring(mission.Id.IndexOf('/') + 1);
-            var config = GetMissionDifficulty(mission.CampaignId, mission.Difficulty, missionId, ApiErrorCode.CannotMoveInMission);
+            var config = GetMissionDifficulty(mission.CampaignId, mission.Difficulty, mission.Id, ApiErrorCode.CannotMoveInMission);
             var waves = config.Enemies.Select(summary => Enumerable.Range(0, summary.Count).Select(index => new EnemyInBattleWaveDTO
             {
                 Enemy = CopyEnemy(summary.EnemyData, index + 1),
@@ -599,11 +599,10 @@ namespace GameServer
                 }
             }
 
-            var missionId = mission.Id.Substring(mission.Id.IndexOf('/') + 1);
-            var config = GetMissionDifficulty(mission.CampaignId, mission.Difficulty, missionId, ApiErrorCode.CannotExploreCurrentMissionPoint);
+            var config = GetMissionDifficulty(mission.CampaignId, mission.Difficulty, mission.Id, ApiErrorCode.CannotExploreCurrentMissionPoint);
             var campaign = data.FindCampaign(mission.CampaignId);
             var campaignConfig = campaign.DifficultiesConfig.First(item => item.Difficulty == mission.Difficulty);
-            var progress = player.GetMissionProgress(mission.CampaignId, mission.Difficulty, missionId);
+            var progress = player.GetMissionProgress(mission.CampaignId, mission.Difficulty, mission.Id);
             Func<Func<PlayerState.MissionProgress, bool>, bool> isCampaignDone = flag => campaign.MissionsConfig
                 .Where(item => item.DifficultiesConfig.Any(difficulty => difficulty.Difficulty == mission.Difficulty))
                 .All(item => flag(player.GetMissionProgress(mission.CampaignId, mission.Difficulty, item.Id)));

@@ -663,7 +663,15 @@ namespace GameServer
                 Soldiers = new List<SoldierInMissionDTO>();
             }
 
+            /// <summary>
+            /// The mission's configuration id, which the client keys the mission by.
+            /// </summary>
             public string Id { get; set; }
+
+            /// <summary>
+            /// Which start of a mission this is, on this server.
+            /// </summary>
+            public int Run { get; set; }
 
             public string CampaignId { get; set; }
 
