@@ -155,14 +155,29 @@ namespace GameServer
             return new SoldierStats(stat(SoldierStat.MaxHealth), stat(SoldierStat.Attack), stat(SoldierStat.Defense), stat(SoldierStat.Speed), stat(SoldierStat.Dodge));
         }
 
-        private AttackStats GetWeaponStats(SoldierInfo soldier)
+        /// <summary>
+        /// The start weapon, or the first weapon among the skills when none is set (a wave that
+        /// came over the wire has its skills but no AddSkill call).
+        /// </summary>
+        private static WeaponName GetWeapon(SoldierInfo soldier)
         {
-            if (soldier.StartWeapon == WeaponName.None)
+            if (soldier.StartWeapon != WeaponName.None)
+            {
+                return soldier.StartWeapon;
+            }
+
+            var skill = soldier.Skills.FirstOrDefault(item => SkillUtils.IsWeapon(item.Name) && SkillUtils.GetWeaponBySkill(item.Name) != WeaponName.None);
+            return skill == null ? WeaponName.None : SkillUtils.GetWeaponBySkill(skill.Name);
+        }
+
+        private AttackStats GetWeaponStats(SoldierInfo soldier, WeaponName weapon)
+        {
+            if (weapon == WeaponName.None)
             {
                 return BareHandsStats;
             }
 
-            var skillName = SkillUtils.GetSkillWeaponBy(soldier.StartWeapon);
+            var skillName = SkillUtils.GetSkillWeaponBy(weapon);
             var skill = soldier.Skills.FirstOrDefault(item => item.Name == skillName);
             var stats = skill == null ? AttackStats.Empty : data.Skills.GetAttackSkillStats(skill.Name, skill.Level);
             if (!stats.HasAnyStat())
@@ -184,6 +199,7 @@ namespace GameServer
             private readonly SimulationInfo info;
             private readonly Dictionary<SoldierIdentity, Position> positions = new Dictionary<SoldierIdentity, Position>();
             private readonly Dictionary<SoldierIdentity, int> ammunition = new Dictionary<SoldierIdentity, int>();
+            private readonly Dictionary<SoldierIdentity, WeaponName> weaponNames = new Dictionary<SoldierIdentity, WeaponName>();
             private readonly Dictionary<SoldierIdentity, AttackStats> weapons = new Dictionary<SoldierIdentity, AttackStats>();
 
             public WaveFight(BattleSimulator simulator, BattleWaveInfo wave, int seed)
@@ -196,7 +212,8 @@ namespace GameServer
                 {
                     AssertUtils.NotNull(soldier.StartPosition, "StartPosition");
                     positions[soldier.Identity] = soldier.StartPosition;
-                    weapons[soldier.Identity] = simulator.GetWeaponStats(soldier);
+                    weaponNames[soldier.Identity] = GetWeapon(soldier);
+                    weapons[soldier.Identity] = simulator.GetWeaponStats(soldier, weaponNames[soldier.Identity]);
                     ammunition[soldier.Identity] = (int)weapons[soldier.Identity].AmmoCapacity;
                 }
             }
@@ -351,10 +368,11 @@ namespace GameServer
                 parameters.SetParameter(LogKey.Position, positions[soldier.Identity]);
                 parameters.SetParameter(LogKey.TargetPosition, positions[target.Identity]);
                 var actionName = ActionName.BareHandsAttack;
-                if (soldier.StartWeapon != WeaponName.None)
+                var weaponName = weaponNames[soldier.Identity];
+                if (weaponName != WeaponName.None)
                 {
                     actionName = ActionName.WeaponAttack;
-                    parameters.SetParameter(LogKey.Weapon, soldier.StartWeapon);
+                    parameters.SetParameter(LogKey.Weapon, weaponName);
                 }
 
                 info.AddActionLog(new ActionLog(soldier.Identity, actionName, actionPoints, parameters));
