@@ -31,8 +31,6 @@ namespace UnityEngine
         public float length { get; set; }
 
         public float frameRate { get; set; } = 60f;
-
-        public WrapMode wrapMode { get; set; }
     }
 
     /// <summary>One clip's playback in an Animation: time runs from when it was played, scaled by speed.</summary>
@@ -122,8 +120,6 @@ namespace UnityEngine
         private AnimationClip defaultClip;
 
         public WrapMode wrapMode { get; set; }
-
-        public bool playAutomatically { get; set; } = true;
 
         /// <summary>The default clip (a blank one named after the object when none is set).</summary>
         public AnimationClip clip

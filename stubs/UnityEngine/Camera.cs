@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Camera, with a plain projection (looks along its +z; renders nothing).
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
@@ -11,7 +11,15 @@ namespace UnityEngine
     /// </summary>
     public sealed class Camera : Behaviour
     {
+        private static readonly List<Camera> Cameras = new List<Camera>();
+
         private float aspectValue = -1f;
+
+        private Camera()
+        {
+            Cameras.RemoveAll(c => c.isDestroyed);
+            Cameras.Add(this);
+        }
 
         public float fieldOfView { get; set; } = 60f;
 
@@ -20,8 +28,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
 
         public float nearClipPlane { get; set; } = 0.3f;
-
-        public float farClipPlane { get; set; } = 1000f;
 
         public float depth { get; set; }
 
@@ -49,8 +55,7 @@ namespace UnityEngine
         {
             get
             {
-                return Engine.AllObjects.Where(go => go.CompareTag("MainCamera") && go.activeInHierarchy)
-                    .Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+                return Cameras.FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera"));
             }
         }
 

@@ -21,8 +21,6 @@ namespace UnityEngine
     {
         private static readonly object Gate = new object();
 
-        public static bool isDebugBuild { get { return true; } }
-
         public static void Log(object message)
         {
             Write(LogType.Log, message, null);
@@ -31,11 +29,6 @@ namespace UnityEngine
         public static void Log(object message, Object context)
         {
             Write(LogType.Log, message, null);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write(LogType.Log, string.Format(format, args), null);
         }
 
         public static void LogWarning(object message)
@@ -48,11 +41,6 @@ namespace UnityEngine
             Write(LogType.Warning, message, null);
         }
 
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            Write(LogType.Warning, string.Format(format, args), null);
-        }
-
         public static void LogError(object message)
         {
             Write(LogType.Error, message, null);
@@ -61,11 +49,6 @@ namespace UnityEngine
         public static void LogError(object message, Object context)
         {
             Write(LogType.Error, message, null);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write(LogType.Error, string.Format(format, args), null);
         }
 
         public static void LogException(Exception exception)

@@ -286,14 +286,5 @@ namespace UnityEngine
             return Engine.AllObjects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllObjects.Where(go => go.tagName == tag && go.activeInHierarchy).ToArray();
-        }
     }
 }

@@ -102,13 +102,6 @@ namespace UnityEngine
             Encapsulate(bounds.max);
         }
 
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
         /// <summary>Slab test: whether the ray meets the box, and at what distance along it.</summary>
         public bool IntersectRay(Ray ray, out float distance)
         {
@@ -214,18 +207,6 @@ namespace UnityEngine
             return Vector3.Dot(m_Normal, point) + m_Distance;
         }
 
-        public bool Raycast(Ray ray, out float enter)
-        {
-            float denominator = Vector3.Dot(ray.direction, m_Normal);
-            float numerator = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
-            if (Math.Abs(denominator) < 1E-8f)
-            {
-                enter = 0f;
-                return false;
-            }
-            enter = numerator / denominator;
-            return enter > 0f;
-        }
     }
 
     /// <summary>A 4x4 transformation matrix (column vectors, as Unity's).</summary>
@@ -308,23 +289,5 @@ namespace UnityEngine
             return m;
         }
 
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-            Vector3 v = MultiplyPoint3x4(p);
-            return w != 0f && w != 1f ? v / w : v;
-        }
-
-        public Vector3 MultiplyPoint3x4(Vector3 p)
-        {
-            return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13,
-                m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        }
-
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z,
-                m20 * v.x + m21 * v.y + m22 * v.z);
-        }
     }
 }

@@ -27,11 +27,8 @@ namespace UnityEngine
     /// <summary>One finger on the screen.</summary>
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
         public float pressure { get; set; }
         public float maximumPossiblePressure { get; set; }
     }
@@ -65,11 +62,6 @@ namespace UnityEngine
         public static bool touchPressureSupported { get { return false; } }
 
         public static Gyroscope gyro { get { return gyroscope; } }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return Held.Contains(key);
-        }
 
         /// <summary>True during the frame after the key was pressed.</summary>
         public static bool GetKeyDown(KeyCode key)

@@ -125,9 +125,5 @@ namespace UnityEngine
             Invokes.Cancel(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return Invokes.IsInvoking(this, methodName);
-        }
     }
 }

@@ -38,11 +38,6 @@ namespace UnityEngine
             objectName = value ?? string.Empty;
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         public override string ToString()
         {
             return IsAlive(this) ? name + " (" + GetType().FullName + ")" : "null";

@@ -2,17 +2,14 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// A particle system: plays and stops in simulated time (a looping one until stopped, else for its
-    /// duration) and keeps its settings; emits nothing.
+    /// A particle system: keeps whether it plays and its settings; emits nothing.
     /// </summary>
     public sealed class ParticleSystem : Component
     {
         private bool playing;
-        private float playStart;
         private float startSizeMultiplier = 1f;
         private bool emissionEnabled = true;
-        private bool loop = true;
-        private float duration = 5f;
+        private MinMaxCurve emissionRate = new MinMaxCurve(10f);
 
         /// <summary>A number or a curve of a module's setting.</summary>
         public struct MinMaxCurve
@@ -23,11 +20,6 @@ namespace UnityEngine
             }
 
             public float constant { get; set; }
-
-            public static implicit operator MinMaxCurve(float constant)
-            {
-                return new MinMaxCurve(constant);
-            }
         }
 
         /// <summary>The main settings; writes go to the system.</summary>
@@ -44,18 +36,6 @@ namespace UnityEngine
             {
                 get { return system.startSizeMultiplier; }
                 set { system.startSizeMultiplier = value; }
-            }
-
-            public bool loop
-            {
-                get { return system.loop; }
-                set { system.loop = value; }
-            }
-
-            public float duration
-            {
-                get { return system.duration; }
-                set { system.duration = value; }
             }
         }
 
@@ -74,6 +54,12 @@ namespace UnityEngine
                 get { return system.emissionEnabled; }
                 set { system.emissionEnabled = value; }
             }
+
+            public MinMaxCurve rateOverTime
+            {
+                get { return system.emissionRate; }
+                set { system.emissionRate = value; }
+            }
         }
 
         public MainModule main { get { return new MainModule(this); } }
@@ -82,7 +68,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return playing && (loop || Time.time - playStart < duration); }
+            get { return playing; }
         }
 
         public void Play()
@@ -94,11 +80,7 @@ namespace UnityEngine
         {
             foreach (ParticleSystem system in Systems(withChildren))
             {
-                if (!system.isPlaying)
-                {
-                    system.playing = true;
-                    system.playStart = Time.time;
-                }
+                system.playing = true;
             }
         }
 
@@ -115,10 +97,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Fast-forwards the system by t seconds (it emits nothing).</summary>
+        /// <summary>Fast-forwards the system by t seconds and pauses it, as Unity does (it emits nothing).</summary>
         public void Simulate(float t)
         {
-            playStart -= t;
+            playing = false;
         }
 
         private ParticleSystem[] Systems(bool withChildren)

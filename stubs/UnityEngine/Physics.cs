@@ -89,12 +89,6 @@ namespace UnityEngine
 
         public float mass { get; set; } = 1f;
 
-        public RigidbodyConstraints constraints { get; set; }
-
-        public RigidbodyInterpolation interpolation { get; set; }
-
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
-
         /// <summary>A force over one physics step: the velocity changes by force / mass * fixedDeltaTime.</summary>
         public void AddForce(Vector3 force)
         {
@@ -124,10 +118,7 @@ namespace UnityEngine
     /// <summary>Raycasts against the world boxes of the enabled colliders on active objects.</summary>
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)

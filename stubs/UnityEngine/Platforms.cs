@@ -14,44 +14,56 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A Java object on Android; a desktop has no Java bridge, so it cannot be made.</summary>
+    /// <summary>A Java object on Android; a desktop has no Java bridge, so none can be made or called.</summary>
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args)
         {
-            throw new UnityException("AndroidJavaObject " + className + ": the Java bridge exists only on Android.");
+            throw Unavailable(className);
         }
 
         public void Call(string methodName, params object[] args)
         {
+            throw Unavailable(methodName);
         }
 
         public T Call<T>(string methodName, params object[] args)
         {
-            return default(T);
+            throw Unavailable(methodName);
         }
 
         public void CallStatic(string methodName, params object[] args)
         {
+            throw Unavailable(methodName);
         }
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            return default(T);
+            throw Unavailable(methodName);
+        }
+
+        public T Get<T>(string fieldName)
+        {
+            throw Unavailable(fieldName);
         }
 
         public T GetStatic<T>(string fieldName)
         {
-            return default(T);
+            throw Unavailable(fieldName);
         }
 
         public IntPtr GetRawObject()
         {
-            return IntPtr.Zero;
+            throw Unavailable("GetRawObject");
         }
 
         public void Dispose()
         {
+        }
+
+        internal static UnityException Unavailable(string what)
+        {
+            return new UnityException(what + ": the Java bridge exists only on Android.");
         }
     }
 
@@ -60,7 +72,7 @@ namespace UnityEngine
     {
         public static ArrayType ConvertFromJNIArray<ArrayType>(IntPtr array)
         {
-            throw new UnityException("AndroidJNIHelper: the Java bridge exists only on Android.");
+            throw AndroidJavaObject.Unavailable("AndroidJNIHelper.ConvertFromJNIArray");
         }
     }
 }

@@ -94,16 +94,6 @@ namespace UnityEngine
             Change(s => RemoveKey(s, key));
         }
 
-        public static void DeleteAll()
-        {
-            Change(s =>
-            {
-                s.Ints.Clear();
-                s.Floats.Clear();
-                s.Strings.Clear();
-            });
-        }
-
         public static void Save()
         {
             lock (Gate)

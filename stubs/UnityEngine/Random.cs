@@ -4,7 +4,7 @@ namespace UnityEngine
     /// <summary>The engine's random numbers.</summary>
     public static class Random
     {
-        private static System.Random generator = new System.Random();
+        private static readonly System.Random generator = new System.Random();
 
         /// <summary>A float in [min, max] (both ends included, as Unity's).</summary>
         public static float Range(float min, float max)
@@ -49,11 +49,6 @@ namespace UnityEngine
                     }
                 }
             }
-        }
-
-        internal static void Reset()
-        {
-            generator = new System.Random();
         }
     }
 }

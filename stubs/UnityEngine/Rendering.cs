@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: renderers, materials, shaders, meshes, lights and render settings (state only, nothing drawn).
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,6 +9,8 @@ namespace UnityEngine
     {
         private Material sharedMaterialValue;
         private Material[] sharedMaterialsValue = new Material[0];
+
+        [NonSerialized]
         private bool instanced;
 
         public bool enabled { get; set; } = true;
@@ -60,6 +63,17 @@ namespace UnityEngine
             }
         }
 
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])sharedMaterialsValue.Clone(); }
+            set
+            {
+                sharedMaterialsValue = value ?? new Material[0];
+                sharedMaterialValue = sharedMaterialsValue.Length > 0 ? sharedMaterialsValue[0] : null;
+                instanced = false;
+            }
+        }
+
         public Material[] materials
         {
             get
@@ -103,6 +117,9 @@ namespace UnityEngine
         public Transform rootBone { get; set; }
 
         public Mesh sharedMesh { get; set; }
+
+        /// <summary>The box of the mesh in the object's local space.</summary>
+        public Bounds localBounds { get; set; }
     }
 
     /// <summary>Renders a line.</summary>
@@ -296,7 +313,7 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static bool fog { get; set; }
-        public static Color fogColor { get; set; } = Color.gray;
+        public static Color fogColor { get; set; } = Color.grey;
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
     }

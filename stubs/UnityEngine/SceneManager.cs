@@ -14,23 +14,15 @@ namespace UnityEngine.SceneManagement
     /// <summary>A loaded scene.</summary>
     public struct Scene
     {
-        internal Scene(int handle, string name, int buildIndex)
+        internal Scene(int handle, string name)
         {
             this.handle = handle;
             this.name = name;
-            this.buildIndex = buildIndex;
         }
 
         internal int handle { get; private set; }
 
         public string name { get; private set; }
-
-        public int buildIndex { get; private set; }
-
-        public bool IsValid()
-        {
-            return handle != 0;
-        }
 
         public override string ToString()
         {
@@ -58,17 +50,6 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError(string.Format(
                     "Scene '{0}' couldn't be loaded because it has not been added to the build settings.", sceneName));
             }
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            string name = Engine.SceneNameAt(sceneBuildIndex);
-            if (name == null)
-            {
-                Debug.LogError(string.Format("Scene with build index {0} couldn't be loaded.", sceneBuildIndex));
-                return;
-            }
-            LoadScene(name);
         }
 
         internal static void OnSceneLoaded(Scene scene)

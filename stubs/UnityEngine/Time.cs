@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
@@ -31,7 +30,6 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = delta;
-            unscaledTime += delta;
             realtimeSinceStartup += delta;
             deltaTime = delta * scale;
             time += deltaTime;
@@ -46,7 +44,6 @@ namespace UnityEngine
         {
             time = 0f;
             deltaTime = 0f;
-            unscaledTime = 0f;
             unscaledDeltaTime = 0f;
             realtimeSinceStartup = 0f;
             frameCount = 0;

@@ -183,11 +183,6 @@ namespace UnityEngine.StandIn
             Pending.RemoveAll(e => e.Cancelled);
         }
 
-        public static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return Pending.Any(e => e.Owner == (object)owner && e.MethodName == methodName && !e.Cancelled);
-        }
-
         public static void Clear()
         {
             Pending.Clear();

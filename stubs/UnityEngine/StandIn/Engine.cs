@@ -20,7 +20,6 @@ namespace UnityEngine.StandIn
         internal static readonly List<Object> Assets = new List<Object>();
 
         private static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
-        private static readonly List<string> SceneOrder = new List<string>();
         private static readonly Dictionary<int, Scene> Scenes = new Dictionary<int, Scene>();
         private static readonly List<KeyValuePair<Object, float>> PendingDestroys = new List<KeyValuePair<Object, float>>();
 
@@ -52,8 +51,14 @@ namespace UnityEngine.StandIn
             set { persistentDataPath = value; }
         }
 
-        /// <summary>Where Debug writes the log (default standard output; null: nowhere).</summary>
-        public static TextWriter LogWriter { get; set; } = Console.Out;
+        private static TextWriter logWriter;
+
+        /// <summary>Where Debug writes the log: standard output unless set (TextWriter.Null: nowhere).</summary>
+        public static TextWriter LogWriter
+        {
+            get { return logWriter ?? Console.Out; }
+            set { logWriter = value; }
+        }
 
         /// <summary>True once the game called Application.Quit (the editor ignores it; the host may stop).</summary>
         public static bool QuitRequested { get; internal set; }
@@ -69,10 +74,6 @@ namespace UnityEngine.StandIn
         /// <summary>Registers the builder that creates a scene's root objects; LoadScene(name) runs it.</summary>
         public static void RegisterScene(string name, Action build)
         {
-            if (!SceneBuilders.ContainsKey(name))
-            {
-                SceneOrder.Add(name);
-            }
             SceneBuilders[name] = build;
         }
 
@@ -109,7 +110,7 @@ namespace UnityEngine.StandIn
             }
             foreach (MonoBehaviour behaviour in Behaviours.ToArray())
             {
-                if (!behaviour.started && behaviour.isActiveAndEnabled && behaviour.awoken)
+                if (!behaviour.started && behaviour.awoken && behaviour.isActiveAndEnabled)
                 {
                     behaviour.started = true;
                     Lifecycle.CallMessage(behaviour, "Start");
@@ -197,16 +198,6 @@ namespace UnityEngine.StandIn
             get { return GetScene(ActiveSceneHandle); }
         }
 
-        internal static int SceneCount
-        {
-            get { return SceneOrder.Count; }
-        }
-
-        internal static string SceneNameAt(int buildIndex)
-        {
-            return buildIndex >= 0 && buildIndex < SceneOrder.Count ? SceneOrder[buildIndex] : null;
-        }
-
         /// <summary>Queues a load for the start of the next frame; false when no builder has that name.</summary>
         internal static bool RequestSceneLoad(string name)
         {
@@ -228,7 +219,7 @@ namespace UnityEngine.StandIn
                 }
             }
             Scenes.Remove(ActiveSceneHandle);
-            Scene scene = new Scene(++lastSceneHandle, name, SceneOrder.IndexOf(name));
+            Scene scene = new Scene(++lastSceneHandle, name);
             Scenes[scene.handle] = scene;
             ActiveSceneHandle = scene.handle;
             Time.OnLevelLoaded();
@@ -246,8 +237,8 @@ namespace UnityEngine.StandIn
         private static void ResetScenes()
         {
             Scenes.Clear();
-            Scenes[DontDestroyOnLoadScene] = new Scene(DontDestroyOnLoadScene, "DontDestroyOnLoad", -1);
-            Scene untitled = new Scene(++lastSceneHandle, string.Empty, -1);
+            Scenes[DontDestroyOnLoadScene] = new Scene(DontDestroyOnLoadScene, "DontDestroyOnLoad");
+            Scene untitled = new Scene(++lastSceneHandle, string.Empty);
             Scenes[untitled.handle] = untitled;
             ActiveSceneHandle = untitled.handle;
         }
@@ -270,6 +261,7 @@ namespace UnityEngine.StandIn
                     }
                 }
             }
+            Behaviours.RemoveAll(b => b.isDestroyed);
         }
 
         /// <summary>Destroys at once: OnDisable and OnDestroy, then the object equals null.</summary>
@@ -317,7 +309,7 @@ namespace UnityEngine.StandIn
                     {
                         Coroutines.Stop(behaviour, c => true);
                         Invokes.Cancel(behaviour, null);
-                        if (behaviour.awoken && !behaviour.isDestroyed)
+                        if (behaviour.awoken)
                         {
                             Lifecycle.CallMessage(behaviour, "OnDestroy");
                         }
@@ -338,11 +330,6 @@ namespace UnityEngine.StandIn
                 foreach (Component component in member.components)
                 {
                     component.isDestroyed = true;
-                    MonoBehaviour behaviour = component as MonoBehaviour;
-                    if (behaviour != null)
-                    {
-                        Behaviours.Remove(behaviour);
-                    }
                 }
                 member.isDestroyed = true;
             }
@@ -368,7 +355,6 @@ namespace UnityEngine.StandIn
                 {
                     Lifecycle.CallMessage(behaviour, "OnDestroy");
                 }
-                Behaviours.Remove(behaviour);
             }
             component.isDestroyed = true;
             component.gameObject.components.Remove(component);

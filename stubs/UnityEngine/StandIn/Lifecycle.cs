@@ -31,7 +31,16 @@ namespace UnityEngine.StandIn
                     }
                 }
             }
-            Component component = Component.Create(componentType, go);
+            Component component;
+            try
+            {
+                component = Component.Create(componentType, go);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+                return null;
+            }
             go.components.Add(component);
             Placeholders.Fill(component, go, placeholderDepth);
             MonoBehaviour behaviour = component as MonoBehaviour;

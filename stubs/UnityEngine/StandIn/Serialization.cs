@@ -126,10 +126,17 @@ namespace UnityEngine.StandIn
                     continue;
                 }
                 object value = field.GetValue(target);
-                object filled = FillValue(field.FieldType, value, field.Name, owner, depth, nesting);
-                if (!ReferenceEquals(filled, value))
+                try
                 {
-                    field.SetValue(target, filled);
+                    object filled = FillValue(field.FieldType, value, field.Name, owner, depth, nesting);
+                    if (!ReferenceEquals(filled, value))
+                    {
+                        field.SetValue(target, filled);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
                 }
             }
         }
@@ -301,9 +308,18 @@ namespace UnityEngine.StandIn
 
         private static Object CloneAsset(Object original)
         {
-            Object copy = (Object)SerializedFields.New(original.GetType());
-            CopyFields(original, copy, new Dictionary<Object, Object>(new ReferenceComparer()));
-            copy.isDestroyed = false;
+            Type type = original.GetType();
+            ConstructorInfo copyConstructor = type.GetConstructor(new[] { type });
+            Object copy;
+            if (copyConstructor != null)
+            {
+                copy = (Object)copyConstructor.Invoke(new object[] { original });
+            }
+            else
+            {
+                copy = (Object)SerializedFields.New(type);
+                CopyFields(original, copy, new Dictionary<Object, Object>(new ReferenceComparer()));
+            }
             copy.name = original.name + "(Clone)";
             if (copy is ScriptableObject)
             {
@@ -415,7 +431,7 @@ namespace UnityEngine.StandIn
                     || (objectType.IsValueType && SerializedFields.IsEngineType(objectType)))
                 {
                     return SerializedFields.Of(objectType)
-                        .Where(f => !SerializedFields.IsEngineType(f.DeclaringType) || f.DeclaringType.IsValueType)
+                        .Where(f => !SerializedFields.IsEngineType(f.DeclaringType) || !typeof(Object).IsAssignableFrom(f.DeclaringType))
                         .Where(f => !RefersToEngineObjects(f.FieldType))
                         .Cast<MemberInfo>().ToList();
                 }
