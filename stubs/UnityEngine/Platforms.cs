@@ -42,11 +42,6 @@ namespace UnityEngine
             throw Unavailable(methodName);
         }
 
-        public T Get<T>(string fieldName)
-        {
-            throw Unavailable(fieldName);
-        }
-
         public T GetStatic<T>(string fieldName)
         {
             throw Unavailable(fieldName);

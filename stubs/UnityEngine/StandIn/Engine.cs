@@ -27,6 +27,7 @@ namespace UnityEngine.StandIn
         private static string persistentDataPath;
         private static int lastSceneHandle;
         private static string pendingScene;
+        private static TextWriter logWriter;
 
         static Engine()
         {
@@ -50,8 +51,6 @@ namespace UnityEngine.StandIn
             }
             set { persistentDataPath = value; }
         }
-
-        private static TextWriter logWriter;
 
         /// <summary>Where Debug writes the log: standard output unless set (TextWriter.Null: nowhere).</summary>
         public static TextWriter LogWriter
@@ -138,7 +137,10 @@ namespace UnityEngine.StandIn
         {
             foreach (MonoBehaviour behaviour in Behaviours.ToArray())
             {
-                Lifecycle.CallMessage(behaviour, "OnApplicationQuit");
+                if (behaviour.awoken && !behaviour.isDestroyed)
+                {
+                    Lifecycle.CallMessage(behaviour, "OnApplicationQuit");
+                }
             }
             foreach (GameObject root in Roots.ToArray())
             {
