@@ -1,3 +1,4 @@
+// Photon Chat type (from the client's tree, compiled here because ChatClient and IChatClientListener use it).
 namespace ExitGames.Client.Photon.Chat {
 	public enum ChatState {
 		/// <summary>

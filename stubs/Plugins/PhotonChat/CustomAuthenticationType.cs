@@ -1,3 +1,4 @@
+// Photon Chat type (from the client's tree, compiled here because AuthenticationValues uses it).
 namespace ExitGames.Client.Photon.Chat {
 	public enum CustomAuthenticationType : byte {
 		Custom = 0,
