@@ -12,14 +12,42 @@ namespace DarkTonic.MasterAudio
     /// </summary>
     public class MasterAudio : MonoBehaviour
     {
-        private static readonly Dictionary<string, FadingLevel> BusVolumes = new Dictionary<string, FadingLevel>();
-        private static readonly HashSet<string> MutedBuses = new HashSet<string>();
-        private static readonly HashSet<string> MutedGroups = new HashSet<string>();
-        private static readonly Dictionary<string, float> VariationPitches = new Dictionary<string, float>();
+        private static MasterAudio instance;
 
-        public static float MasterVolumeLevel { get; set; } = 1f;
+        private readonly Dictionary<string, FadingLevel> busVolumes = new Dictionary<string, FadingLevel>();
+        private readonly HashSet<string> mutedBuses = new HashSet<string>();
+        private readonly HashSet<string> mutedGroups = new HashSet<string>();
+        private readonly Dictionary<string, float> variationPitches = new Dictionary<string, float>();
+        private float masterVolumeLevel = 1f;
+        private float playlistMasterVolume = 1f;
 
-        public static float PlaylistMasterVolume { get; set; } = 1f;
+        public static float MasterVolumeLevel
+        {
+            get { return Instance.masterVolumeLevel; }
+            set { Instance.masterVolumeLevel = value; }
+        }
+
+        public static float PlaylistMasterVolume
+        {
+            get { return Instance.playlistMasterVolume; }
+            set { Instance.playlistMasterVolume = value; }
+        }
+
+        /// <summary>
+        /// The first Master Audio of the scene, or a new one when there is none.
+        /// </summary>
+        private static MasterAudio Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new GameObject("MasterAudio").AddComponent<MasterAudio>();
+                }
+
+                return instance;
+            }
+        }
 
         /// <summary>
         /// Plays nothing: the group has no clip here.
@@ -51,12 +79,12 @@ namespace DarkTonic.MasterAudio
 
         public static void MuteGroup(string sType)
         {
-            MutedGroups.Add(sType);
+            Instance.mutedGroups.Add(sType);
         }
 
         public static void UnmuteGroup(string sType)
         {
-            MutedGroups.Remove(sType);
+            Instance.mutedGroups.Remove(sType);
         }
 
         /// <summary>
@@ -64,7 +92,7 @@ namespace DarkTonic.MasterAudio
         /// </summary>
         public static void ChangeVariationPitch(string sType, bool changeAllVariations, string variationName, float pitch)
         {
-            VariationPitches[changeAllVariations ? sType : sType + "/" + variationName] = pitch;
+            Instance.variationPitches[changeAllVariations ? sType : sType + "/" + variationName] = pitch;
         }
 
         /// <summary>
@@ -78,10 +106,10 @@ namespace DarkTonic.MasterAudio
         public static void FadeBusToVolume(string busName, float newVolume, float fadeTime)
         {
             FadingLevel volume;
-            if (!BusVolumes.TryGetValue(busName, out volume))
+            if (!Instance.busVolumes.TryGetValue(busName, out volume))
             {
                 volume = new FadingLevel(1f);
-                BusVolumes.Add(busName, volume);
+                Instance.busVolumes.Add(busName, volume);
             }
 
             volume.FadeTo(newVolume, fadeTime);
@@ -89,12 +117,12 @@ namespace DarkTonic.MasterAudio
 
         public static void MuteBus(string busName)
         {
-            MutedBuses.Add(busName);
+            Instance.mutedBuses.Add(busName);
         }
 
         public static void UnmuteBus(string busName)
         {
-            MutedBuses.Remove(busName);
+            Instance.mutedBuses.Remove(busName);
         }
 
         public static void ChangePlaylistByName(string playlistControllerName, string playlistName, bool start = true)
@@ -145,6 +173,14 @@ namespace DarkTonic.MasterAudio
             foreach (PlaylistController controller in PlaylistController.All)
             {
                 controller.Volume.FadeTo(targetVolume, fadeTime);
+            }
+        }
+
+        private void Awake()
+        {
+            if (instance == null)
+            {
+                instance = this;
             }
         }
 
