@@ -15,27 +15,14 @@ namespace DarkTonic.MasterAudio
         private static readonly List<PlaylistController> Instances = new List<PlaylistController>();
 
         private readonly FadingLevel volume = new FadingLevel(1f);
-        private AudioSource activeAudioSource;
+        private readonly SongSource activeAudioSource = new SongSource();
 
         /// <summary>
-        /// The audio source of the song in play; its position is what keeps two channels in step.
+        /// The source of the song in play; its position is what keeps two channels in step.
         /// </summary>
-        public AudioSource ActiveAudioSource
+        public SongSource ActiveAudioSource
         {
-            get
-            {
-                if (activeAudioSource == null)
-                {
-                    activeAudioSource = GetComponent<AudioSource>();
-                }
-
-                if (activeAudioSource == null)
-                {
-                    activeAudioSource = gameObject.AddComponent<AudioSource>();
-                }
-
-                return activeAudioSource;
-            }
+            get { return activeAudioSource; }
         }
 
         internal static IEnumerable<PlaylistController> All
@@ -82,7 +69,7 @@ namespace DarkTonic.MasterAudio
         {
             IsPlaying = PlaylistName != null;
             IsPaused = false;
-            ActiveAudioSource.timeSamples = 0;
+            activeAudioSource.timeSamples = 0;
         }
 
         internal void PlaySong(string songName)
