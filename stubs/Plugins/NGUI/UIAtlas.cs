@@ -13,7 +13,6 @@ public class UIAtlas : MonoBehaviour
     [SerializeField]
     private Material material;
 
-    [SerializeField]
     private UIAtlas mReplacement;
 
     public List<UISpriteData> spriteList

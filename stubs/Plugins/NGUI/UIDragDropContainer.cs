@@ -2,9 +2,10 @@
 using UnityEngine;
 
 /// <summary>
-/// A place that dragged items may be dropped on; they go under reparentTarget, or under this object.
+/// A place that dragged items may be dropped on; they go under reparentTarget, or (when it is not set)
+/// under this object.
 /// </summary>
 public class UIDragDropContainer : MonoBehaviour
 {
-    public Transform reparentTarget;
+    public Transform reparentTarget { get; set; }
 }

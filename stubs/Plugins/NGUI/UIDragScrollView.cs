@@ -7,7 +7,8 @@ using UnityEngine;
 /// </summary>
 public class UIDragScrollView : MonoBehaviour
 {
-    public UIScrollView scrollView;
+    /// <summary>The scroll view to drag; when not set, the nearest in the parents.</summary>
+    public UIScrollView scrollView { get; set; }
 
     protected virtual void Start()
     {

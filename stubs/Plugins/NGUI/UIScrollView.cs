@@ -21,7 +21,8 @@ public class UIScrollView : MonoBehaviour
 
     public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
-    public UIProgressBar horizontalScrollBar;
+    /// <summary>The scroll bar that shows (and sets) the horizontal drag amount; none when not set.</summary>
+    public UIProgressBar horizontalScrollBar { get; set; }
 
     private UIPanel mPanel;
     private bool mUpdatingScrollBar;
