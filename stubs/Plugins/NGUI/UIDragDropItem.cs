@@ -23,7 +23,8 @@ public class UIDragDropItem : MonoBehaviour
     protected Transform mTrans;
     protected Transform mParent;
     protected Collider mCollider;
-    protected Collider2D mCollider2D;
+    /// <summary>The item's 2D collider: the engine stand-in has no 2D physics, so there is none (null).</summary>
+    protected Behaviour mCollider2D;
     protected UIButton mButton;
     protected UIDragScrollView mDragScrollView;
     protected UIGrid mGrid;
@@ -35,7 +36,6 @@ public class UIDragDropItem : MonoBehaviour
     {
         mTrans = transform;
         mCollider = GetComponent<Collider>();
-        mCollider2D = GetComponent<Collider2D>();
         mButton = GetComponent<UIButton>();
         mDragScrollView = GetComponent<UIDragScrollView>();
     }
