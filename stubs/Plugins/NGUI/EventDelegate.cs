@@ -17,7 +17,7 @@ public class EventDelegate
     }
 
     /// <summary>Runs the callback; false when there is none.</summary>
-    public bool Execute()
+    internal bool Execute()
     {
         if (mCallback == null)
         {

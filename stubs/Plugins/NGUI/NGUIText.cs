@@ -8,11 +8,11 @@ using UnityEngine;
 /// </summary>
 public static class NGUIText
 {
-    public static int fontSize = 16;
+    internal static int fontSize = 16;
 
-    public static int rectWidth = 1000000;
+    internal static int rectWidth = 1000000;
 
-    public static int rectHeight = 1000000;
+    internal static int rectHeight = 1000000;
 
     /// <summary>The size of the text printed with the current settings, wrapped at rectWidth.</summary>
     public static Vector2 CalculatePrintedSize(string text)

@@ -14,7 +14,7 @@ public class TweenAlpha : UITweener
     private Renderer mRenderer;
     private bool mCached;
 
-    public float value
+    private float value
     {
         get
         {

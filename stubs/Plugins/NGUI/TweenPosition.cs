@@ -10,7 +10,7 @@ public class TweenPosition : UITweener
 
     public Vector3 to;
 
-    public Vector3 value
+    private Vector3 value
     {
         get { return transform.localPosition; }
         set { transform.localPosition = value; }

@@ -10,7 +10,7 @@ public class TweenRotation : UITweener
 
     public Vector3 to;
 
-    public Quaternion value
+    private Quaternion value
     {
         get { return transform.localRotation; }
         set { transform.localRotation = value; }

@@ -2,26 +2,21 @@
 using UnityEngine;
 
 /// <summary>
-/// A widget drawn from an image: keeps how it is drawn (simple, sliced, tiled, filled), its flip and
-/// the filled part (0 to 1).
+/// A widget drawn from an image: keeps how it is drawn (simple or filled), its flip and the filled part
+/// (0 to 1).
 /// </summary>
 public abstract class UIBasicSprite : UIWidget
 {
     public enum Type
     {
         Simple,
-        Sliced,
-        Tiled,
         Filled,
-        Advanced,
     }
 
     public enum Flip
     {
         Nothing,
         Horizontally,
-        Vertically,
-        Both,
     }
 
     [SerializeField]

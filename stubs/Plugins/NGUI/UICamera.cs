@@ -5,26 +5,20 @@ using UnityEngine;
 /// <summary>
 /// The UI's event source. The engine has no screen to hit, so the host names the object that the
 /// finger lands on: Tap and Drag send that object NGUI's messages (OnPress, OnSelect, OnClick, OnDragStart,
-/// OnDrag, OnDrop, OnDragEnd) by SendMessage, with currentTouch, hoveredObject, lastHit and the other
-/// statics set as NGUI sets them while an event is delivered. An object is reached only when it is active
-/// and has an enabled collider.
+/// OnDrag, OnDrop, OnDragEnd) by SendMessage, with currentTouch, currentCamera and lastHit set as NGUI sets
+/// them while an event is delivered. An object is reached only when it is active and has an enabled
+/// collider.
 /// </summary>
 public class UICamera : MonoBehaviour
 {
-    /// <summary>One finger (or the mouse): where it is, how far it moved and which objects it is on.</summary>
+    /// <summary>One finger: how far it has moved since it came down.</summary>
     public class MouseOrTouch
     {
-        public Vector2 pos;
-        public Vector2 delta;
         public Vector2 totalDelta;
-        public GameObject current;
-        public GameObject pressed;
-        public GameObject dragged;
-        public bool dragStarted;
     }
 
     /// <summary>The enabled UI cameras.</summary>
-    public static readonly List<UICamera> list = new List<UICamera>();
+    internal static readonly List<UICamera> list = new List<UICamera>();
 
     /// <summary>The touch whose event is delivered now.</summary>
     public static MouseOrTouch currentTouch;
@@ -33,12 +27,7 @@ public class UICamera : MonoBehaviour
     public static RaycastHit lastHit;
 
     /// <summary>The object under the finger.</summary>
-    public static GameObject hoveredObject;
-
-    /// <summary>Where the last touch was, in screen pixels.</summary>
-    public static Vector2 lastTouchPosition;
-
-    public static bool isDragging;
+    internal static GameObject hoveredObject;
 
     private static Camera mCurrentCamera;
     private static GameObject mSelected;
@@ -56,49 +45,9 @@ public class UICamera : MonoBehaviour
         }
     }
 
-    /// <summary>The object that has the selection (a text field being typed in): it gets OnSelect(false) when another takes it.</summary>
-    public static GameObject selectedObject
-    {
-        get { return mSelected; }
-        set
-        {
-            if (mSelected == value)
-            {
-                return;
-            }
-            GameObject previous = mSelected;
-            mSelected = value;
-            if (previous != null)
-            {
-                Notify(previous, "OnSelect", false);
-            }
-            if (value != null)
-            {
-                Notify(value, "OnSelect", true);
-            }
-        }
-    }
-
-    public Camera cachedCamera
+    internal Camera cachedCamera
     {
         get { return GetComponent<Camera>(); }
-    }
-
-    /// <summary>Sends the message (with the argument, when not null) to the object's scripts, if it is active.</summary>
-    public static void Notify(GameObject go, string funcName, object obj)
-    {
-        if (go == null || !go.activeInHierarchy)
-        {
-            return;
-        }
-        if (obj == null)
-        {
-            go.SendMessage(funcName, SendMessageOptions.DontRequireReceiver);
-        }
-        else
-        {
-            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-        }
     }
 
     /// <summary>
@@ -132,16 +81,9 @@ public class UICamera : MonoBehaviour
             return false;
         }
         currentTouch = touch;
-        touch.dragged = go;
-        touch.dragStarted = true;
-        isDragging = true;
         Notify(go, "OnDragStart", null);
-        touch.delta = delta;
         touch.totalDelta += delta;
-        touch.pos += delta;
-        lastTouchPosition = touch.pos;
         Notify(go, "OnDrag", delta);
-        touch.current = dropTarget;
         hoveredObject = dropTarget;
         if (dropTarget != null)
         {
@@ -153,8 +95,6 @@ public class UICamera : MonoBehaviour
             Notify(dropTarget, "OnDrop", go);
         }
         Notify(go, "OnDragEnd", null);
-        isDragging = false;
-        touch.dragged = null;
         Notify(go, "OnPress", false);
         currentTouch = null;
         return true;
@@ -170,7 +110,27 @@ public class UICamera : MonoBehaviour
         list.Remove(this);
     }
 
-    /// <summary>Starts a touch on the object: sets the statics, moves the selection and sends OnPress(true).</summary>
+    /// <summary>Sends the message (with the argument, when not null) to the object's scripts, if it is active.</summary>
+    private static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go == null || !go.activeInHierarchy)
+        {
+            return;
+        }
+        if (obj == null)
+        {
+            go.SendMessage(funcName, SendMessageOptions.DontRequireReceiver);
+        }
+        else
+        {
+            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
+    /// <summary>
+    /// Starts a touch on the object: sets the statics, sends OnPress(true) and moves the selection to it
+    /// (OnSelect(false) to the object that had it, OnSelect(true) to this one).
+    /// </summary>
     private static MouseOrTouch Press(GameObject go)
     {
         if (go == null || !go.activeInHierarchy)
@@ -184,18 +144,18 @@ public class UICamera : MonoBehaviour
         }
         Camera camera = NGUITools.FindCameraForLayer(go.layer);
         mCurrentCamera = camera != null ? camera : currentCamera;
-        var touch = new MouseOrTouch { current = go, pressed = go };
-        if (mCurrentCamera != null)
-        {
-            Vector3 screen = mCurrentCamera.WorldToScreenPoint(go.transform.position);
-            touch.pos = new Vector2(screen.x, screen.y);
-        }
-        lastTouchPosition = touch.pos;
+        var touch = new MouseOrTouch();
         lastHit = MakeHit(collider);
         hoveredObject = go;
         currentTouch = touch;
         Notify(go, "OnPress", true);
-        selectedObject = go;
+        if (mSelected != go)
+        {
+            GameObject previous = mSelected;
+            mSelected = go;
+            Notify(previous, "OnSelect", false);
+            Notify(go, "OnSelect", true);
+        }
         return touch;
     }
 

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class UICenterOnChild : MonoBehaviour
 {
-    public float springStrength = 8f;
+    private const float SpringStrength = 8f;
 
     protected virtual void OnEnable()
     {
@@ -58,6 +58,6 @@ public class UICenterOnChild : MonoBehaviour
             }
         }
         offset.z = 0f;
-        SpringPanel.Begin(panel.gameObject, panelTrans.localPosition - offset, springStrength);
+        SpringPanel.Begin(panel.gameObject, panelTrans.localPosition - offset, SpringStrength);
     }
 }

@@ -93,10 +93,6 @@ public class UIDragDropItem : MonoBehaviour
         mParent = mTrans.parent;
         mGrid = NGUITools.FindInParents<UIGrid>(mParent);
         mTable = NGUITools.FindInParents<UITable>(mParent);
-        if (UICamera.currentTouch != null)
-        {
-            UICamera.currentTouch.dragged = gameObject;
-        }
         OnDragDropStart();
     }
 

@@ -1,13 +1,11 @@
 // Stand-in for NGUI: UIGrid, places its children in cells of a fixed size, row by row or column by column.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Places its (active, when hideInactive) children, in their sorted order, in cells of cellWidth by
-/// cellHeight: along a row (or a column, for a vertical arrangement) of maxPerLine cells (0: one line),
-/// then the next, from the corner named by pivot. It places them when it starts and on the frame after
-/// repositionNow is set, or at once on Reposition.
+/// Places its active children, in their order, in cells of cellWidth by cellHeight from its top left:
+/// along a row (or a column, for a vertical arrangement) of maxPerLine cells (0: one line), then the next.
+/// It places them when it starts and on the frame after repositionNow is set, or at once on Reposition.
 /// </summary>
 public class UIGrid : UIWidgetContainer
 {
@@ -17,27 +15,13 @@ public class UIGrid : UIWidgetContainer
         Vertical,
     }
 
-    public enum Sorting
-    {
-        None,
-        Alphabetic,
-        Horizontal,
-        Vertical,
-    }
-
     public Arrangement arrangement = Arrangement.Horizontal;
-
-    public Sorting sorting = Sorting.None;
-
-    public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 
     public int maxPerLine;
 
     public float cellWidth = 200f;
 
     public float cellHeight = 200f;
-
-    public bool hideInactive = true;
 
     private bool mReposition;
 
@@ -74,13 +58,6 @@ public class UIGrid : UIWidgetContainer
         mReposition = false;
         List<Transform> children = GetChildList();
         int perLine = maxPerLine > 0 ? maxPerLine : int.MaxValue;
-        int lines = children.Count == 0 ? 0 : (children.Count - 1) / perLine + 1;
-        int cells = Mathf.Min(children.Count, perLine);
-        int columns = arrangement == Arrangement.Horizontal ? cells : lines;
-        int rows = arrangement == Arrangement.Horizontal ? lines : cells;
-        Vector2 po = UIWidget.GetPivotOffset(pivot);
-        float shiftX = -po.x * Mathf.Max(columns - 1, 0) * cellWidth;
-        float shiftY = (1f - po.y) * Mathf.Max(rows - 1, 0) * cellHeight;
         for (int i = 0; i < children.Count; ++i)
         {
             int along = i % perLine;
@@ -89,7 +66,7 @@ public class UIGrid : UIWidgetContainer
             int row = arrangement == Arrangement.Horizontal ? line : along;
             Transform child = children[i];
             float z = child.localPosition.z;
-            child.localPosition = new Vector3(column * cellWidth + shiftX, -row * cellHeight + shiftY, z);
+            child.localPosition = new Vector3(column * cellWidth, -row * cellHeight, z);
         }
     }
 
@@ -112,17 +89,10 @@ public class UIGrid : UIWidgetContainer
         for (int i = 0; i < transform.childCount; ++i)
         {
             Transform child = transform.GetChild(i);
-            if (!hideInactive || child.gameObject.activeSelf)
+            if (child.gameObject.activeSelf)
             {
                 children.Add(child);
             }
-        }
-        Comparison<Transform> comparison = sorting == Sorting.Alphabetic ? SortByName
-            : sorting == Sorting.Horizontal ? SortHorizontal
-            : sorting == Sorting.Vertical ? (Comparison<Transform>)SortVertical : null;
-        if (comparison != null)
-        {
-            children.Sort(comparison);
         }
         return children;
     }

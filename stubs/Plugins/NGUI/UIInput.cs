@@ -1,19 +1,15 @@
-// Stand-in for NGUI: UIInput, a text field (value, validation, selection, onChange/onSubmit, typing).
+// Stand-in for NGUI: UIInput, a text field (value, validation, selection, onSubmit, typing).
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// A text field: keeps its value and shows it on its label (the default text when empty). A click on it
 /// selects it (through UICamera); text typed into it (Insert) goes in at the caret: onValidate may change
-/// or refuse (returning '\0') each character, a backspace removes one, and Enter submits: onSubmit runs
-/// with current set to the field. Each change of the value runs onChange.
+/// or refuse (returning '\0') each character, a backspace removes one, and Enter runs onSubmit.
 /// </summary>
 public class UIInput : MonoBehaviour
 {
     public delegate char OnValidate(string text, int charIndex, char addedChar);
-
-    /// <summary>The field whose onChange or onSubmit runs now.</summary>
-    public static UIInput current;
 
     /// <summary>The field that typing goes to.</summary>
     public static UIInput selection;
@@ -23,8 +19,6 @@ public class UIInput : MonoBehaviour
     public OnValidate onValidate;
 
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
-
-    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     /// <summary>Whether a phone keyboard would hide its own text box (kept only).</summary>
     public bool hideInput;
@@ -45,16 +39,8 @@ public class UIInput : MonoBehaviour
         {
             string text = value ?? string.Empty;
             mSelectionStart = mSelectionEnd = text.Length;
-            if (text != mValue)
-            {
-                mValue = text;
-                UpdateLabel();
-                ExecuteOnChange();
-            }
-            else
-            {
-                UpdateLabel();
-            }
+            mValue = text;
+            UpdateLabel();
         }
     }
 
@@ -68,7 +54,7 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    public bool isSelected
+    private bool isSelected
     {
         get { return selection == this; }
     }
@@ -95,7 +81,6 @@ public class UIInput : MonoBehaviour
         {
             return;
         }
-        string before = mValue;
         foreach (char typed in text)
         {
             if (typed == '\n' || typed == '\r')
@@ -126,20 +111,12 @@ public class UIInput : MonoBehaviour
             mValue = kept.Insert(start, c.ToString());
             mSelectionStart = mSelectionEnd = start + 1;
         }
-        if (mValue != before)
-        {
-            UpdateLabel();
-            ExecuteOnChange();
-        }
+        UpdateLabel();
     }
 
-    /// <summary>Runs onSubmit with current set to this field.</summary>
-    public void Submit()
+    private void Submit()
     {
-        UIInput previous = current;
-        current = this;
         EventDelegate.Execute(onSubmit);
-        current = previous;
     }
 
     protected virtual void Start()
@@ -190,13 +167,5 @@ public class UIInput : MonoBehaviour
         {
             label.text = mValue;
         }
-    }
-
-    private void ExecuteOnChange()
-    {
-        UIInput previous = current;
-        current = this;
-        EventDelegate.Execute(onChange);
-        current = previous;
     }
 }

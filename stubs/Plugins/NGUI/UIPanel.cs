@@ -33,7 +33,7 @@ public class UIPanel : UIRect
     }
 
     /// <summary>The alpha with the panels' above it.</summary>
-    public float finalAlpha
+    internal float finalAlpha
     {
         get
         {
@@ -89,7 +89,7 @@ public class UIPanel : UIRect
     }
 
     /// <summary>Whether the widget's rectangle overlaps the clipping region (always, when not clipping).</summary>
-    public bool IsVisible(UIWidget widget)
+    internal bool IsVisible(UIWidget widget)
     {
         if (mClipping == UIDrawCall.Clipping.None || mClipping == UIDrawCall.Clipping.ConstrainButDontClip)
         {

@@ -2,14 +2,10 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A drop-down list: keeps its items and the chosen one; choosing another runs onChange with current
-/// set to the list.
+/// A drop-down list: keeps its items and the chosen one; choosing another runs onChange.
 /// </summary>
 public class UIPopupList : UIWidgetContainer
 {
-    /// <summary>The list whose onChange runs now.</summary>
-    public static UIPopupList current;
-
     public List<string> items = new List<string>();
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -26,10 +22,7 @@ public class UIPopupList : UIWidgetContainer
                 return;
             }
             mSelectedItem = value;
-            UIPopupList previous = current;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = previous;
         }
     }
 }

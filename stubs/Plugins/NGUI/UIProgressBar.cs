@@ -4,13 +4,10 @@ using UnityEngine;
 
 /// <summary>
 /// A bar that keeps a value from 0 to 1: a change fills the foreground widget (when it is a filled
-/// sprite) and runs onChange with current set to the bar.
+/// sprite) and runs onChange.
 /// </summary>
 public class UIProgressBar : UIWidgetContainer
 {
-    /// <summary>The bar whose onChange runs now.</summary>
-    public static UIProgressBar current;
-
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     [SerializeField]
@@ -37,15 +34,12 @@ public class UIProgressBar : UIWidgetContainer
             }
             mValue = clamped;
             ForceUpdate();
-            UIProgressBar previous = current;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = previous;
         }
     }
 
     /// <summary>Shows the value on the foreground widget.</summary>
-    public void ForceUpdate()
+    private void ForceUpdate()
     {
         var sprite = mFG as UIBasicSprite;
         if (sprite != null && sprite.type == UIBasicSprite.Type.Filled)

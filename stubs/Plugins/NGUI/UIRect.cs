@@ -17,10 +17,6 @@ public abstract class UIRect : MonoBehaviour
         public float relative;
         public int absolute;
 
-        public AnchorPoint()
-        {
-        }
-
         public AnchorPoint(float relative)
         {
             this.relative = relative;

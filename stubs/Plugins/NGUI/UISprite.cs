@@ -26,7 +26,7 @@ public class UISprite : UIBasicSprite
     }
 
     /// <summary>The sprite's data in the atlas, or null when the atlas has no sprite of that name.</summary>
-    public UISpriteData GetAtlasSprite()
+    private UISpriteData GetAtlasSprite()
     {
         return mAtlas != null && !string.IsNullOrEmpty(mSpriteName) ? mAtlas.GetSprite(mSpriteName) : null;
     }

@@ -44,7 +44,7 @@ public class UIWidget : UIRect
 
     public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
 
-    public float aspectRatio = 1f;
+    protected float aspectRatio = 1f;
 
     private UIPanel mPanel;
 
@@ -61,15 +61,9 @@ public class UIWidget : UIRect
     }
 
     /// <summary>The alpha with the panels' above it.</summary>
-    public float finalAlpha
+    internal float finalAlpha
     {
         get { return panel != null ? alpha * panel.finalAlpha : alpha; }
-    }
-
-    public Pivot pivot
-    {
-        get { return mPivot; }
-        set { mPivot = value; }
     }
 
     public int depth
@@ -110,13 +104,13 @@ public class UIWidget : UIRect
     }
 
     /// <summary>Where the pivot sits in the rectangle: (0, 0) bottom left to (1, 1) top right.</summary>
-    public Vector2 pivotOffset
+    private Vector2 pivotOffset
     {
         get { return GetPivotOffset(mPivot); }
     }
 
     /// <summary>Bottom left, top left, top right, bottom right, in the widget's own space.</summary>
-    public Vector3[] localCorners
+    internal Vector3[] localCorners
     {
         get
         {
@@ -130,7 +124,7 @@ public class UIWidget : UIRect
     }
 
     /// <summary>The panel that holds this widget (the nearest in its parents).</summary>
-    public UIPanel panel
+    internal UIPanel panel
     {
         get
         {
@@ -154,7 +148,7 @@ public class UIWidget : UIRect
         }
     }
 
-    public static Vector2 GetPivotOffset(Pivot pivot)
+    internal static Vector2 GetPivotOffset(Pivot pivot)
     {
         float x = pivot == Pivot.TopLeft || pivot == Pivot.Left || pivot == Pivot.BottomLeft ? 0f
             : pivot == Pivot.TopRight || pivot == Pivot.Right || pivot == Pivot.BottomRight ? 1f : 0.5f;
@@ -191,7 +185,7 @@ public class UIWidget : UIRect
     }
 
     /// <summary>Forgets the cached panel: the widget moved in the hierarchy.</summary>
-    public void ParentHasChanged()
+    internal void ParentHasChanged()
     {
         mPanel = null;
     }

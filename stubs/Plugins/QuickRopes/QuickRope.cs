@@ -6,11 +6,11 @@ namespace PicoGames.QuickRopes
 {
     /// <summary>
     /// A rope along its spline: Generate lays its links along the spline's control points, one every
-    /// linkSpacing units.
+    /// LinkSpacing units.
     /// </summary>
     public class QuickRope : MonoBehaviour
     {
-        public float linkSpacing = 0.25f;
+        private const float LinkSpacing = 0.25f;
 
         private readonly Spline spline = new Spline();
         private readonly List<Vector3> links = new List<Vector3>();
@@ -30,7 +30,7 @@ namespace PicoGames.QuickRopes
                 return;
             }
             links.Add(points[0]);
-            float step = Mathf.Max(linkSpacing, 0.01f);
+            float step = LinkSpacing;
             for (int i = 1; i < points.Count; ++i)
             {
                 Vector3 from = points[i - 1];
