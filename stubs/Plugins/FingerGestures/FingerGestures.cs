@@ -214,7 +214,7 @@ public class FingerGestures : MonoBehaviour
         finger.IsDown = true;
         finger.Position = position;
         finger.StartPosition = position;
-        finger.StartTime = Time.unscaledTime;
+        finger.StartTime = Time.realtimeSinceStartup;
         finger.Moved = false;
         touches.Add(finger);
         if (touches.Count == 2)
@@ -267,7 +267,7 @@ public class FingerGestures : MonoBehaviour
         bool wasOnlyFinger = touches.Count == 1;
         finger.IsDown = false;
         touches.Remove(finger);
-        float heldDown = Time.unscaledTime - finger.StartTime;
+        float heldDown = Time.realtimeSinceStartup - finger.StartTime;
         if (fingerUp != null)
         {
             fingerUp(finger.Index, finger.Position, heldDown);

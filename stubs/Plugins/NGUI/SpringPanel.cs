@@ -34,7 +34,7 @@ public class SpringPanel : MonoBehaviour
             mPanel = GetComponent<UIPanel>();
         }
         Vector3 before = transform.localPosition;
-        float step = 1f - Mathf.Exp(-strength * Time.deltaTime);
+        float step = 1f - (float)System.Math.Exp(-strength * Time.deltaTime);
         Vector3 after = Vector3.Lerp(before, mTarget, step);
         bool arrived = (after - mTarget).sqrMagnitude < 0.01f;
         if (arrived)

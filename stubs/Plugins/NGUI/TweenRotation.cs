@@ -2,13 +2,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Tweens the object's local rotation between two sets of Euler angles.
+/// Tweens the object's local rotation, the short way round.
 /// </summary>
 public class TweenRotation : UITweener
 {
-    public Vector3 from;
+    public Quaternion from = Quaternion.identity;
 
-    public Vector3 to;
+    public Quaternion to = Quaternion.identity;
 
     private Quaternion value
     {
@@ -20,17 +20,14 @@ public class TweenRotation : UITweener
     public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
     {
         TweenRotation comp = Begin<TweenRotation>(go, duration);
-        comp.from = comp.value.eulerAngles;
-        comp.to = rot.eulerAngles;
+        comp.from = comp.value;
+        comp.to = rot;
         comp.FinishIfInstant();
         return comp;
     }
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Quaternion.Euler(new Vector3(
-            Mathf.LerpAngle(from.x, to.x, factor),
-            Mathf.LerpAngle(from.y, to.y, factor),
-            Mathf.LerpAngle(from.z, to.z, factor)));
+        value = Quaternion.Slerp(from, to, factor);
     }
 }

@@ -418,19 +418,15 @@ public class iTween : MonoBehaviour
                 }
                 break;
             case Kind.Rotate:
-                Vector3 from = (Vector3)fromValue;
-                Vector3 to = (Vector3)toValue;
-                var euler = new Vector3(
-                    Mathf.LerpAngle(from.x, to.x, eased),
-                    Mathf.LerpAngle(from.y, to.y, eased),
-                    Mathf.LerpAngle(from.z, to.z, eased));
+                Quaternion rotation = Quaternion.Slerp(
+                    Quaternion.Euler((Vector3)fromValue), Quaternion.Euler((Vector3)toValue), eased);
                 if (isLocal)
                 {
-                    transform.localRotation = Quaternion.Euler(euler);
+                    transform.localRotation = rotation;
                 }
                 else
                 {
-                    transform.rotation = Quaternion.Euler(euler);
+                    transform.rotation = rotation;
                 }
                 break;
             case Kind.Scale:
