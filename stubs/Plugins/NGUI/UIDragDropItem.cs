@@ -2,11 +2,10 @@
 using UnityEngine;
 
 /// <summary>
-/// A draggable item. A drag that starts on it picks it up: its collider (or
-/// button) is switched off and its scroll-view dragging paused, then OnDragDropStart; each drag moves it
-/// (OnDragDropMove); letting go calls OnDragDropRelease with the object under the finger, which puts it
-/// under the drop container found there, or back where it was, has its grid or table placed again, and
-/// ends with OnDragDropEnd.
+/// A draggable item. A drag that starts on it picks it up: its collider (or button) is switched off and
+/// its scroll-view dragging paused, then OnDragDropStart; each drag moves it (OnDragDropMove); letting go
+/// calls OnDragDropRelease with the object under the finger, which puts it under the drop container found
+/// there, or back where it was, has its grid or table placed again, and ends with OnDragDropEnd.
 /// </summary>
 public class UIDragDropItem : MonoBehaviour
 {
@@ -23,8 +22,10 @@ public class UIDragDropItem : MonoBehaviour
     protected Transform mTrans;
     protected Transform mParent;
     protected Collider mCollider;
+
     /// <summary>The item's 2D collider: the engine stand-in has no 2D physics, so there is none (null).</summary>
     protected Behaviour mCollider2D;
+
     protected UIButton mButton;
     protected UIDragScrollView mDragScrollView;
     protected UIGrid mGrid;
