@@ -44,6 +44,15 @@ namespace Dranera.Troopers.Common
         /// <summary>
         /// Burst of shots.
         /// </summary>
-        Burst
+        Burst,
+
+        Attack,
+        AttackCooldown,
+        AttackRange,
+        AttackType,
+        Clip,
+        CriticalDamage,
+        Damage,
+        Movement
     }
 }

@@ -9,6 +9,8 @@ namespace Dranera.Troopers.Common
         Shot,
         Burst,
         Buckshot,
-        Melee
+        Melee,
+
+        None = -1
     }
 }

@@ -11,6 +11,20 @@ namespace Dranera.Troopers.Common
         PremiumLarge,
         PvPMedium,
         MedalMedium,
-        Ads
+        Ads,
+
+        Clan,
+        ClanMembership,
+        Energy,
+        GoldenEvent,
+        Librarian,
+        LimitedPromotion,
+        SocialNetwork,
+        SocialNetworkPaf,
+        Special,
+        Supply,
+        TrainingChest,
+        Tutorial,
+        None = -1
     }
 }

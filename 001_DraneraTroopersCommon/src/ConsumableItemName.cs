@@ -9,6 +9,15 @@ namespace Dranera.Troopers.Common
         EnergyRefill,
         Heal,
         Revive,
-        AirStrike
+        AirStrike,
+
+        Acidosis,
+        BearVest,
+        DraftRefill,
+        EnergyBig,
+        EnergySmall,
+        GrappleHook1,
+        HalfOfVodka,
+        MelterBag
     }
 }

@@ -7,6 +7,8 @@ namespace Dranera.Troopers.Common
     {
         Easy,
         Medium,
-        Hard
+        Hard,
+
+        Nightmare
     }
 }

@@ -20,6 +20,11 @@ namespace Dranera.Troopers.Common
         URE_Commando,
         URE_Rocketeer,
         URE_Spy,
-        Free = 100
+        Free = 100,
+
+        Basic = 16,
+        Crate = 17,
+        Silver = 18,
+        Supply = 19
     }
 }

@@ -13,6 +13,8 @@ namespace Dranera.Troopers.Common
         CritChance,
         CritMult,
         Dodge,
-        TrueStrike
+        TrueStrike,
+
+        None = -1
     }
 }

@@ -6,6 +6,8 @@ namespace Dranera.Troopers.Common
     public enum InAppPurchaseContentType
     {
         Gold,
-        Offer
+        Offer,
+
+        Cash
     }
 }

@@ -9,6 +9,11 @@ namespace Dranera.Troopers.Common
         DraftCardPart,
         GloryPoints,
         Cash,
-        RealCurrency = 100
+        RealCurrency = 100,
+
+        Free = 4,
+        Soft = 5,
+        Coin = 6,
+        Food = 7
     }
 }

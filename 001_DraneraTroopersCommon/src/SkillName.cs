@@ -295,6 +295,9 @@ namespace Dranera.Troopers.Common
         SynergyBonusCritMultiplier = 10302,
         SynergyBonusHitChance = 10303,
         SynergyBonusMinAttackRange = 10304,
-        SynergyBonusMaxAttackRange = 10305
+        SynergyBonusMaxAttackRange = 10305,
+
+        Unarmed = 105,
+        None = -1
     }
 }

@@ -10,6 +10,12 @@ namespace Dranera.Troopers.Common
         Scout,
         Commando,
         Rocketeer,
-        Spy
+        Spy,
+
+        Heavy,
+        HeavyTank,
+        Support,
+        Agent,
+        Paramedic
     }
 }

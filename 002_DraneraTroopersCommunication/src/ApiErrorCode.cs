@@ -23,6 +23,7 @@ namespace Dranera.Troopers.Communication
 
         // In-mission error codes
         PlayerNotInMission = 60,
+        ExplorationAlreadyCompleted = 61,
 
         // Battle error codes
         PlayerNotInBattle = 70,

@@ -56,7 +56,7 @@ public class AdRewardsProgress
         {
             switch (adReward.Name)
             {
-                case AdRewardName.ChestAdReward:
+                case AdRewardName.Chest:
                     var adRewardProvider = CreateChestAdRewardProvider(adReward);
                     // Each provider is subscribed here and unsubscribed in
                     // RemoveAdRewardsEventHandlers. Both must stay paired.
@@ -98,7 +98,7 @@ public class AdRewardsProgress
     {
         switch (e.AdRewardName)
         {
-            case AdRewardName.ChestAdReward:
+            case AdRewardName.Chest:
                 // The cast holds because ChestAdRewardProvider always raises
                 // ApplyChestAdRewardEventArgs.
                 var chestIdentity = ((ApplyChestAdRewardEventArgs)e).ChestIdentity;

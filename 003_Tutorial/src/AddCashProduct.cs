@@ -31,6 +31,6 @@ public sealed class AddCashProduct : BlackMarketProduct {
 		var gameConfigProvider = new GameConfigProvider();
 		var cashPriceInGold = gameConfigProvider.ShopConfiguration.GetCashPriceInGold(cashAmount);
 		// Cash is always priced in coins.
-		return new Price(PriceType.Coins, cashPriceInGold);
+		return new Price(PriceType.Gold, cashPriceInGold);
 	}
 }

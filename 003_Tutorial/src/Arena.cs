@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dranera.Troopers.Common;
 using Dranera.Unity.Common.Core;
+using Dranera.Troopers.Common.Simulation;
 
 /// <summary>
 /// Arena state for one arena configuration. Update replaces it from server data, and battle results

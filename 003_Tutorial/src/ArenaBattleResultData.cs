@@ -18,7 +18,7 @@ public class ArenaBattleResultData
     {
         // Throws if SimulationInfo or its wave info is null, so read it only after a simulation
         // has been assigned.
-        get { return SimulationInfo.BattleWaveInfo.AttackerSquad.BattleWaveResult == BattleWaveResult.Victory; }
+        get { return SimulationInfo.BattleWaveInfo.AttackerSquad.BattleWaveResult == BattleWaveResult.Win; }
     }
 
     /// <summary>

@@ -63,7 +63,7 @@ public sealed class ArenaOpponent
     public BattleSquadInfo GetBattleSquadInfo()
     {
         BattleSoldierInfo[] soldiersInfoArray = this.FightingSquad.GetFighters()
-                                                .Select((soldier, i) => BattleUtils.ToSoldierInfo(soldier, Camp.Right, i))
+                                                .Select((soldier, i) => BattleUtils.ToSoldierInfo(soldier, Camp.Defender, i))
                                                 .ToArray();
         DispositionUtils.ConvertToFightingIndex(soldiersInfoArray);
 

@@ -52,7 +52,7 @@ public sealed class AttackSettingsMode : BattlePreparationModeBase
 	/// </summary>
 	public override void SelectSoldier(SoldierIdentity identity)
 	{
-		if (identity.Camp == Camp.Red)
+		if (identity.Camp == Camp.Attacker)
 		{
 			SelectAttacker(identity);
 			HighlightPossibleTargets();

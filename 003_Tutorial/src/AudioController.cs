@@ -138,7 +138,7 @@ public sealed class AudioController : PersistentGenericSingleton<AudioController
 	public void PlayMusic(AudioKeys.MusicKey key, Channels channel) {
 		var playlistName = GetPlaylistName(channel);
 		// NONE stops the channel instead of switching playlists.
-		if (key == AudioKeys.MusicKey.NONE) {
+		if (key == AudioKeys.MusicKey.None) {
 			MasterAudio.StopPlaylist(playlistName);
 			return;
 		}
@@ -152,7 +152,7 @@ public sealed class AudioController : PersistentGenericSingleton<AudioController
 
 	public void PlayMusicClip(AudioKeys.MusicKey key, AudioKeys.MusicClipKey clipKey, Channels channel) {
 		var playlistName = GetPlaylistName(channel);
-		if (key == AudioKeys.MusicKey.NONE || clipKey == AudioKeys.MusicClipKey.NONE) {
+		if (key == AudioKeys.MusicKey.None || clipKey == AudioKeys.MusicClipKey.None) {
 			MasterAudio.StopPlaylist(playlistName);
 			return;
 		}
@@ -163,7 +163,7 @@ public sealed class AudioController : PersistentGenericSingleton<AudioController
 
 	public void ChangePlaylist(AudioKeys.MusicKey key, Channels channel) {
 		var playlistName = GetPlaylistName(channel);
-		if (key == AudioKeys.MusicKey.NONE) {
+		if (key == AudioKeys.MusicKey.None) {
 			MasterAudio.StopPlaylist(playlistName);
 			return;
 		}
@@ -173,7 +173,7 @@ public sealed class AudioController : PersistentGenericSingleton<AudioController
 
 	public void PlayMusicClip(AudioKeys.MusicClipKey clipKey, Channels channel) {
 		var playlistName = GetPlaylistName(channel);
-		if (clipKey == AudioKeys.MusicClipKey.NONE) {
+		if (clipKey == AudioKeys.MusicClipKey.None) {
 			MasterAudio.StopPlaylist(playlistName);
 			return;
 		}
@@ -296,7 +296,7 @@ public sealed class AudioController : PersistentGenericSingleton<AudioController
     }
 
     public void FadeBus(AudioKeys.Bus busKey, bool mute) {
-	    if (busKey == AudioKeys.Bus.NONE) {
+	    if (busKey == AudioKeys.Bus.None) {
 	        return;
 	    }
 
@@ -305,7 +305,7 @@ public sealed class AudioController : PersistentGenericSingleton<AudioController
     }
 
 	public void MuteBus(AudioKeys.Bus busKey, bool mute) {
-	    if (busKey == AudioKeys.Bus.NONE) {
+	    if (busKey == AudioKeys.Bus.None) {
 	        return;
 	    }
 
@@ -321,7 +321,7 @@ public sealed class AudioController : PersistentGenericSingleton<AudioController
     }
 
 	public void SetBusVolume(AudioKeys.Bus busKey, float volume) {
-        if (busKey == AudioKeys.Bus.NONE) {
+        if (busKey == AudioKeys.Bus.None) {
             return;
         }
 

@@ -330,21 +330,21 @@ public static class AudioKeys
 
             switch (weaponName)
             {
-            case Dranera.Troopers.Common.Simulation.WeaponName.M16:
-            case Dranera.Troopers.Common.Simulation.WeaponName.ACR:
-            case Dranera.Troopers.Common.Simulation.WeaponName.Steyr:
-            case Dranera.Troopers.Common.Simulation.WeaponName.AK47:
-            case Dranera.Troopers.Common.Simulation.WeaponName.F2000:
-            case Dranera.Troopers.Common.Simulation.WeaponName.M14:
-            case Dranera.Troopers.Common.Simulation.WeaponName.Minigun:
-            case Dranera.Troopers.Common.Simulation.WeaponName.Lewis:
-            case Dranera.Troopers.Common.Simulation.WeaponName.M249:
-            case Dranera.Troopers.Common.Simulation.WeaponName.Maxim:
-            case Dranera.Troopers.Common.Simulation.WeaponName.GatlingLaser:
-            case Dranera.Troopers.Common.Simulation.WeaponName.Knife:
-            case Dranera.Troopers.Common.Simulation.WeaponName.Shocker:
-            case Dranera.Troopers.Common.Simulation.WeaponName.Katana:
-            case Dranera.Troopers.Common.Simulation.WeaponName.Fist:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultM16:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultACR:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultSteyr:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultAK47:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultF2000:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultM14:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineMinigun:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineLewis:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineM249:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineMaxim:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineGatlingLaser:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MeleeKnife:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MeleeShocker:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MeleeKatana:
+            case Dranera.Troopers.Common.Simulation.WeaponName.Fists:
             case Dranera.Troopers.Common.Simulation.WeaponName.None:
                 return true;
             default:
@@ -360,9 +360,9 @@ public static class AudioKeys
         {
             switch (weaponAttackInfo.WeaponName)
             {
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireRocketLauncher:
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireM202:
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireJavelin:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireSingleRocket:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireM202:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireJavelin:
                     return true;
                 default:
                     return false;
@@ -379,92 +379,92 @@ public static class AudioKeys
 
             switch (weaponName)
             {
-            case Dranera.Troopers.Common.Simulation.WeaponName.M16:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultM16:
                 return AudioKeys.Battle.BattleSfx.AssaultM16;
-            case Dranera.Troopers.Common.Simulation.WeaponName.ACR:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultACR:
                 return AudioKeys.Battle.BattleSfx.AssaultACR;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Steyr:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultSteyr:
                 return AudioKeys.Battle.BattleSfx.AssaultSteyr;
-            case Dranera.Troopers.Common.Simulation.WeaponName.AK47:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultAK47:
                 return AudioKeys.Battle.BattleSfx.AssaultAK47;
-            case Dranera.Troopers.Common.Simulation.WeaponName.F2000:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultF2000:
                 return weaponAttackInfo.IsPrimaryAttack ? AudioKeys.Battle.BattleSfx.AssaultRifleF2000 : AudioKeys.Battle.BattleSfx.AssaultRifleF2000UnderbarrelGrenade;
-            case Dranera.Troopers.Common.Simulation.WeaponName.M14:
+            case Dranera.Troopers.Common.Simulation.WeaponName.AssaultM14:
                 // The M14 secondary attack reuses the F2000 underbarrel grenade clip.
                 return weaponAttackInfo.IsPrimaryAttack ? GetAssaultRifleM14Sfx(shotsCount) : AudioKeys.Battle.BattleSfx.AssaultRifleF2000UnderbarrelGrenade;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Minigun:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineMinigun:
                 return AudioKeys.Battle.BattleSfx.MachineMinigun;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Lewis:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineLewis:
                 return AudioKeys.Battle.BattleSfx.MachineLewis;
-            case Dranera.Troopers.Common.Simulation.WeaponName.M249:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineM249:
                 return AudioKeys.Battle.BattleSfx.MachineM249;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Maxim:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineMaxim:
                 return AudioKeys.Battle.BattleSfx.MachineMaxim;
-            case Dranera.Troopers.Common.Simulation.WeaponName.GatlingLaser:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MachineGatlingLaser:
                 return AudioKeys.Battle.BattleSfx.GatlingLaser;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Remington:
+            case Dranera.Troopers.Common.Simulation.WeaponName.ShotgunRemington:
                 return AudioKeys.Battle.BattleSfx.ShotgunRemington;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Spas12:
+            case Dranera.Troopers.Common.Simulation.WeaponName.ShotgunSpas12:
                 return AudioKeys.Battle.BattleSfx.ShotgunSpas12;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Jackhammer:
+            case Dranera.Troopers.Common.Simulation.WeaponName.ShotgunJackhammer:
                 return AudioKeys.Battle.BattleSfx.ShotgunJackhammer;
             case Dranera.Troopers.Common.Simulation.WeaponName.Mark4:
                 return AudioKeys.Battle.BattleSfx.ShotgunMark4;
-            case Dranera.Troopers.Common.Simulation.WeaponName.HookShotgun:
+            case Dranera.Troopers.Common.Simulation.WeaponName.ShotgunHook:
                 return weaponAttackInfo.IsPrimaryAttack ? AudioKeys.Battle.BattleSfx.HookShotgunShot : AudioKeys.Battle.BattleSfx.HookShotgunHook;
             // The fire variants of the launchers share the base launch sound; their extra impact
             // sound comes from GetTargetHitAdditionalSfx.
-            case Dranera.Troopers.Common.Simulation.WeaponName.RocketLauncher:
-            case Dranera.Troopers.Common.Simulation.WeaponName.FireRocketLauncher:
+            case Dranera.Troopers.Common.Simulation.WeaponName.LauncherSingleRocket:
+            case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireSingleRocket:
                 return AudioKeys.Battle.BattleSfx.LauncherSingleRocket;
             case Dranera.Troopers.Common.Simulation.WeaponName.HookLauncher:
                 // HookLauncher reuses the hook clip from HookShotgun.
                 return AudioKeys.Battle.BattleSfx.HookShotgunHook;
-            case Dranera.Troopers.Common.Simulation.WeaponName.ShockingLauncher:
+            case Dranera.Troopers.Common.Simulation.WeaponName.LauncherShocking:
                 return AudioKeys.Battle.BattleSfx.ShockingLauncher;
-            case Dranera.Troopers.Common.Simulation.WeaponName.M202:
-            case Dranera.Troopers.Common.Simulation.WeaponName.FireM202:
+            case Dranera.Troopers.Common.Simulation.WeaponName.LauncherM202:
+            case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireM202:
                 return AudioKeys.Battle.BattleSfx.LauncherM202;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Javelin:
-            case Dranera.Troopers.Common.Simulation.WeaponName.FireJavelin:
+            case Dranera.Troopers.Common.Simulation.WeaponName.LauncherJavelin:
+            case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireJavelin:
                 return AudioKeys.Battle.BattleSfx.LauncherJavelin;
-            case Dranera.Troopers.Common.Simulation.WeaponName.FireGrenadeLauncher:
+            case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireGrenade:
                 return AudioKeys.Battle.BattleSfx.LauncherFireGrenade;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Knife:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MeleeKnife:
                 return AudioKeys.Battle.BattleSfx.Knife;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Shocker:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MeleeShocker:
                 return AudioKeys.Battle.BattleSfx.Shocker;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Katana:
+            case Dranera.Troopers.Common.Simulation.WeaponName.MeleeKatana:
                 return AudioKeys.Battle.BattleSfx.None;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Fist:
+            case Dranera.Troopers.Common.Simulation.WeaponName.Fists:
             case Dranera.Troopers.Common.Simulation.WeaponName.None:
                 return AudioKeys.Battle.BattleSfx.FacePunch;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Magnum:
+            case Dranera.Troopers.Common.Simulation.WeaponName.PistolMagnum:
                 return AudioKeys.Battle.BattleSfx.PistolMagnum;
-            case Dranera.Troopers.Common.Simulation.WeaponName.DesertEagle:
+            case Dranera.Troopers.Common.Simulation.WeaponName.PistolDesertEagle:
                 return AudioKeys.Battle.BattleSfx.PistolDesertEagle;
-            case Dranera.Troopers.Common.Simulation.WeaponName.SignalGun:
+            case Dranera.Troopers.Common.Simulation.WeaponName.PistolSignal:
                 return AudioKeys.Battle.BattleSfx.SignalGun;
             case Dranera.Troopers.Common.Simulation.WeaponName.Magnum2:
                 return AudioKeys.Battle.BattleSfx.Magnum2;
-            case Dranera.Troopers.Common.Simulation.WeaponName.SVD:
+            case Dranera.Troopers.Common.Simulation.WeaponName.RifleSVD:
                 return AudioKeys.Battle.BattleSfx.RifleSVD;
-            case Dranera.Troopers.Common.Simulation.WeaponName.Barret:
+            case Dranera.Troopers.Common.Simulation.WeaponName.RifleBarret:
                 return AudioKeys.Battle.BattleSfx.RifleBarret;
-            case Dranera.Troopers.Common.Simulation.WeaponName.L96:
+            case Dranera.Troopers.Common.Simulation.WeaponName.RifleL96:
                 return AudioKeys.Battle.BattleSfx.RifleL96;
-            case Dranera.Troopers.Common.Simulation.WeaponName.TwinRifle:
+            case Dranera.Troopers.Common.Simulation.WeaponName.RifleTwin:
                 return AudioKeys.Battle.BattleSfx.RifleTwin;
-            case Dranera.Troopers.Common.Simulation.WeaponName.LaserRifle:
+            case Dranera.Troopers.Common.Simulation.WeaponName.RifleLaser:
                 return AudioKeys.Battle.BattleSfx.LaserRifle;
             // All four grenade types share one throw sound; the distinct sound comes only on the
             // hit.
-            case Dranera.Troopers.Common.Simulation.WeaponName.Grenade:
-            case Dranera.Troopers.Common.Simulation.WeaponName.BlindnessGrenade:
-            case Dranera.Troopers.Common.Simulation.WeaponName.DeafenGrenade:
-            case Dranera.Troopers.Common.Simulation.WeaponName.VacuumGrenade:
+            case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeLemon:
+            case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeBlindness:
+            case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeStunning:
+            case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeVacuum:
                 return AudioKeys.Battle.BattleSfx.DeafenBlindnessGrenade;
-            case Dranera.Troopers.Common.Simulation.WeaponName.MolotovCocktail:
+            case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeMolotov:
                 return AudioKeys.Battle.BattleSfx.MolotovCocktail;
             default:
                 return AudioKeys.Battle.BattleSfx.None;
@@ -475,9 +475,9 @@ public static class AudioKeys
         {
             switch (weaponAttackInfo.WeaponName)
             {
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireRocketLauncher:
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireM202:
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireJavelin:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireSingleRocket:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireM202:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireJavelin:
                     return AudioKeys.Battle.BattleSfx.FireWeaponHit;
                 default:
                     return AudioKeys.Battle.BattleSfx.None;
@@ -492,35 +492,35 @@ public static class AudioKeys
         {
             switch (weaponAttackInfo.WeaponName)
             {
-                case Dranera.Troopers.Common.Simulation.WeaponName.F2000:
+                case Dranera.Troopers.Common.Simulation.WeaponName.AssaultF2000:
                     return weaponAttackInfo.IsPrimaryAttack ? AudioKeys.Battle.BattleSfx.None : AudioKeys.Battle.BattleSfx.AssaultRifleF2000GrenadeHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.M14:
+                case Dranera.Troopers.Common.Simulation.WeaponName.AssaultM14:
                     return weaponAttackInfo.IsPrimaryAttack ? AudioKeys.Battle.BattleSfx.None : AudioKeys.Battle.BattleSfx.MolotovCocktailHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.RocketLauncher:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherSingleRocket:
                 case Dranera.Troopers.Common.Simulation.WeaponName.HookLauncher:
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireRocketLauncher:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireSingleRocket:
                 // A plain Grenade hit reuses the single-rocket explosion.
-                case Dranera.Troopers.Common.Simulation.WeaponName.Grenade:
+                case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeLemon:
                     return AudioKeys.Battle.BattleSfx.LauncherSingleRocketHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.ShockingLauncher:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherShocking:
                     return AudioKeys.Battle.BattleSfx.ShockingLauncherHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.M202:
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireM202:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherM202:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireM202:
                     return AudioKeys.Battle.BattleSfx.LauncherM202Hit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.Javelin:
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireJavelin:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherJavelin:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireJavelin:
                     return AudioKeys.Battle.BattleSfx.LauncherJavelinHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.FireGrenadeLauncher:
+                case Dranera.Troopers.Common.Simulation.WeaponName.LauncherFireGrenade:
                     return AudioKeys.Battle.BattleSfx.LauncherFireGrenadeHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.SignalGun:
+                case Dranera.Troopers.Common.Simulation.WeaponName.PistolSignal:
                     return AudioKeys.Battle.BattleSfx.SignalGunHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.MolotovCocktail:
+                case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeMolotov:
                     return AudioKeys.Battle.BattleSfx.MolotovCocktailHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.BlindnessGrenade:
+                case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeBlindness:
                     return AudioKeys.Battle.BattleSfx.BlindnessGrenadeHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.DeafenGrenade:
+                case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeStunning:
                     return AudioKeys.Battle.BattleSfx.DeafenGrenadeHit;
-                case Dranera.Troopers.Common.Simulation.WeaponName.VacuumGrenade:
+                case Dranera.Troopers.Common.Simulation.WeaponName.GrenadeVacuum:
                     return AudioKeys.Battle.BattleSfx.VacuumGrenadeHit;
                 default:
                     return AudioKeys.Battle.BattleSfx.None;
@@ -532,7 +532,7 @@ public static class AudioKeys
         /// </summary>
         public static AudioKeys.Battle.BattleSfx GetWeaponHitEffectSfx(Dranera.Troopers.Common.Simulation.WeaponName weapon)
         {
-            if (weapon == Dranera.Troopers.Common.Simulation.WeaponName.F2000)
+            if (weapon == Dranera.Troopers.Common.Simulation.WeaponName.AssaultF2000)
             {
                 return AudioKeys.Battle.BattleSfx.AssaultRifleF2000Ricochet;
             }
@@ -653,7 +653,10 @@ public static class AudioKeys
             AssaultSteyr = 88,
             LauncherJavelin = 89,
             LauncherJavelinHit = 90,
-            FireWeaponHit = 91
+            FireWeaponHit = 91,
+
+            PlayerTroopHunter = 92,
+            EnemyHunter = 93
         }
     }
 }

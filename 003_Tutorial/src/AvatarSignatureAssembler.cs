@@ -215,31 +215,31 @@ public static class AvatarSignatureAssembler
     {
         switch (soldierSpecialization)
         {
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyJungle:
+            case Dranera.Troopers.Common.SoldierSpecialization.Jungle:
                 // Enemy blanks are grouped by location. A boss specialization ignores class and
                 // always loads the shared "Boss" prefab.
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "Jungle", ConvertEnemyClassToPrefabName(soldierClass));
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyJungleBoss:
+            case Dranera.Troopers.Common.SoldierSpecialization.JungleBoss:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "Jungle", "Boss");
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyEagleNest:
+            case Dranera.Troopers.Common.SoldierSpecialization.EagleNest:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "EagleNest", ConvertEnemyClassToPrefabName(soldierClass));
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyEagleNestBoss:
+            case Dranera.Troopers.Common.SoldierSpecialization.EagleNestBoss:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "EagleNest", "Boss");
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyManhattan:
+            case Dranera.Troopers.Common.SoldierSpecialization.Manhattan:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "Manhattan", ConvertEnemyClassToPrefabName(soldierClass));
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyManhattanBoss:
+            case Dranera.Troopers.Common.SoldierSpecialization.ManhattanBoss:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "Manhattan", "Boss");
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyBangkok:
+            case Dranera.Troopers.Common.SoldierSpecialization.Bangkok:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "Bangkok", ConvertEnemyClassToPrefabName(soldierClass));
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyBangkokBoss:
+            case Dranera.Troopers.Common.SoldierSpecialization.BangkokBoss:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "Bangkok", "Boss");
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyCareer:
+            case Dranera.Troopers.Common.SoldierSpecialization.Career:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "Career", ConvertEnemyClassToPrefabName(soldierClass));
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemyCareerBoss:
+            case Dranera.Troopers.Common.SoldierSpecialization.CareerBoss:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "Career", "Boss");
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemySevernyLane:
+            case Dranera.Troopers.Common.SoldierSpecialization.SevernyLane:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "SevernyLane", ConvertEnemyClassToPrefabName(soldierClass));
-            case Dranera.Troopers.Common.SoldierSpecialization.EnemySevernyLaneBoss:
+            case Dranera.Troopers.Common.SoldierSpecialization.SevernyLaneBoss:
                 return string.Format("{0}{1}/{2}", "Soldiers/Blanks/Enemies/", "SevernyLane", "Boss");
         }
         // Non-enemy or unlisted specializations yield "Unknown", which fails to load and leads to

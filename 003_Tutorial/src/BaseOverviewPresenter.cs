@@ -97,7 +97,7 @@ public sealed class BaseOverviewPresenter
     {
         // The shop opens on offers when at least one offer exists, otherwise on soft currency.
         int offersCount = Shop.GetShopProducts(product => product.Contents == ShopProductContents.Offer).Count;
-        PopupManager.ShowShop(offersCount > 0 ? ShopProductContents.Offer : ShopProductContents.SoftCurrency);
+        PopupManager.ShowShop(offersCount > 0 ? ShopProductContents.Offer : ShopProductContents.Cash);
     }
 
     private void View_ChestsButtonClick()

@@ -39,7 +39,7 @@ public abstract class BaseTroopersOperation<TSucceededArgs> : BaseOperation<TSuc
                 HandleInternalServerError();
                 break;
 
-            case ApiErrorCode.NewClientVersion:
+            case ApiErrorCode.InvalidClientVersion:
                 Logger.LogWarning("New client version is available. The client should be updated.", "NETWORKING");
                 HandleNewClientVersionAvailable();
                 break;

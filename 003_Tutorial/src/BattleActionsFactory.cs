@@ -48,19 +48,19 @@ public sealed class BattleActionsFactory
             case ActionName.Move:
                 action = CreateMoveAction(log);
                 break;
-            case ActionName.PrimaryShoot:
+            case ActionName.WeaponAttack:
                 action = CreateWeaponBattleAction(log, WeaponAttackType.Primary);
                 break;
-            case ActionName.ThrowGrenade:
+            case ActionName.GrenadeAttack:
                 action = CreateGrenadeBattleAction(log, WeaponAttackType.Primary);
                 break;
-            case ActionName.UnderBarrelHookWeaponShoot:
+            case ActionName.UnderBarrelHookAttack:
                 action = CreateWeaponBattleAction(log, WeaponAttackType.Secondary);
                 break;
-            case ActionName.BareHands:
+            case ActionName.BareHandsAttack:
                 action = CreateBareHandsAction(log);
                 break;
-            case ActionName.Reload:
+            case ActionName.WeaponReload:
                 action = new ReloadAction(log.SoldierId, log.SoldierActionPoints, grid, log.ActionName);
                 break;
             case ActionName.ChangeWeaponToSwitch:
@@ -70,14 +70,14 @@ public sealed class BattleActionsFactory
                 break;
             case ActionName.ChangeWeaponToPunch:
             // Both names read the target weapon from LogKey.Weapon.
-            case ActionName.ChangeWeapon:
+            case ActionName.WeaponChange:
                 action = CreateChangeWeaponAction(log);
                 break;
             case ActionName.Regeneration:
                 action = CreateRegenerationAction(log);
                 break;
             // The amount is read from LogKey.Heal as a plain int, unlike Regeneration, which reads
-            // a HealLogItem from LogKey.HealLog.
+            // a HealLogItem from LogKey.HealItem.
             case ActionName.Rich:
                 action = CreateRichAction(log);
                 break;
@@ -86,22 +86,22 @@ public sealed class BattleActionsFactory
             case ActionName.Burning:
                 action = new DiscardEffectAction(grid, log.ActionName, log.SoldierId, EffectType.Burning);
                 break;
-            case ActionName.HolyFire_stop:
+            case ActionName.DiscardHolyFire:
                 action = new DiscardEffectAction(grid, log.ActionName, log.SoldierId, EffectType.HolyFire);
                 break;
-            case ActionName.DeafenStop:
+            case ActionName.DiscardDeafen:
                 action = new DiscardEffectAction(grid, log.ActionName, log.SoldierId, EffectType.Deafen);
                 break;
-            case ActionName.Bleeding_stop:
+            case ActionName.DiscardBleeding:
                 action = new DiscardEffectAction(grid, log.ActionName, log.SoldierId, EffectType.Bleeding);
                 break;
-            case ActionName.Invisibility_stop:
+            case ActionName.DiscardInvisibility:
                 action = new DiscardEffectAction(grid, log.ActionName, log.SoldierId, EffectType.Invisibility);
                 break;
-            case ActionName.Provocation_stop:
+            case ActionName.DiscardProvocation:
                 action = new DiscardEffectAction(grid, log.ActionName, log.SoldierId, EffectType.Provocation);
                 break;
-            case ActionName.AnEyeForAnEye_stop:
+            case ActionName.DiscardAnEyeForAnEye:
                 action = new DiscardEffectAction(grid, log.ActionName, log.SoldierId, EffectType.AnEyeForAnEye);
                 break;
             case ActionName.Radioactive_stop:
@@ -110,10 +110,10 @@ public sealed class BattleActionsFactory
             case ActionName.Burning_start:
                 action = CreateBurningAction(log);
                 break;
-            case ActionName.Bleeding_start:
+            case ActionName.Bleeding:
                 action = CreateBleedingAction(log);
                 break;
-            case ActionName.HolyFire_start:
+            case ActionName.HolyFire:
                 // Holy fire start is shown with the same RegenerationAction as Regeneration,
                 // driven by the heal amount in the log.
                 action = CreateHolyFireAction(log);
@@ -124,29 +124,29 @@ public sealed class BattleActionsFactory
             case ActionName.MoleHoles:
                 action = CreateMoleHolesAction(log);
                 break;
-            case ActionName.Aviastrike:
+            case ActionName.AirStrike:
                 action = CreateAirStrikeAction(log);
                 break;
-            case ActionName.RoundStarted:
+            case ActionName.StartRound:
                 // Round start needs nothing from the log, only the grid.
                 action = new RoundStartedAction(grid);
                 break;
             case ActionName.ExperienceChanged:
                 action = CreateExperienceChangedAction(log);
                 break;
-            case ActionName.ProvocationStart:
-                action = new ProvocationAction(log.SoldierId, grid, ActionName.ProvocationStart);
+            case ActionName.Provocation:
+                action = new ProvocationAction(log.SoldierId, grid, ActionName.Provocation);
                 break;
             case ActionName.DervishDance:
                 action = CreateDervishDanceAction(log);
                 break;
-            case ActionName.Poison_start:
+            case ActionName.Poison:
                 action = CreatePoisonAction(log);
                 break;
             case ActionName.HookWeaponShoot:
                 action = CreateHookAttackAction(log);
                 break;
-            case ActionName.MoveOnMotorbike:
+            case ActionName.Motorcycle:
                 action = CreateMotorbikeMoveAction(log);
                 break;
             case ActionName.RefillActionPoints:
@@ -156,7 +156,7 @@ public sealed class BattleActionsFactory
                 // This is the only action built with the battle as well as the grid.
                 action = new RefillActionPointsFinishedAction(grid, battle, ActionName.RefillActionPointsFinished);
                 break;
-            case ActionName.Buffed:
+            case ActionName.Buff:
             case ActionName.DiscardBuff:
             case ActionName.NewBuffIncreaseStatistics:
             case ActionName.NewBuffDecreaseStatistics:
@@ -202,7 +202,7 @@ public sealed class BattleActionsFactory
 
     private BattleAction CreateRegenerationAction(ActionLog log)
     {
-        var healLog = log.Parameters.GetParameter<HealLogItem>(LogKey.HealLog);
+        var healLog = log.Parameters.GetParameter<HealLogItem>(LogKey.HealItem);
         return new RegenerationAction(log.SoldierId, grid, log.ActionName, healLog.Amount);
     }
 
@@ -214,19 +214,19 @@ public sealed class BattleActionsFactory
 
     private BattleAction CreateBurningAction(ActionLog log)
     {
-        var damageItem = log.Parameters.GetParameter<DamageLogItem>(LogKey.DamageItems);
+        var damageItem = log.Parameters.GetParameter<DamageLogItem>(LogKey.DamageItem);
         return new BurningAction(log.SoldierId, grid, ActionName.Burning_start, damageItem);
     }
 
     private BattleAction CreateBleedingAction(ActionLog log)
     {
-        var damageItem = log.Parameters.GetParameter<DamageLogItem>(LogKey.DamageItems);
-        return new BleedingAction(log.SoldierId, grid, ActionName.Bleeding_start, damageItem);
+        var damageItem = log.Parameters.GetParameter<DamageLogItem>(LogKey.DamageItem);
+        return new BleedingAction(log.SoldierId, grid, ActionName.Bleeding, damageItem);
     }
 
     private BattleAction CreateHolyFireAction(ActionLog log)
     {
-        var healLog = log.Parameters.GetParameter<HealLogItem>(LogKey.HealLog);
+        var healLog = log.Parameters.GetParameter<HealLogItem>(LogKey.HealItem);
         return new RegenerationAction(log.SoldierId, grid, log.ActionName, healLog.Amount);
     }
 
@@ -252,7 +252,7 @@ public sealed class BattleActionsFactory
     {
         var targetIdentity = log.Parameters.GetParameter<SoldierIdentity>(LogKey.Target);
         var damageLog = log.Parameters.GetParameter<DamageLog>(LogKey.Damage);
-        return new AirStrikeAction(log.SoldierId, log.SoldierActionPoints, grid, ActionName.Aviastrike, damageLog, targetIdentity);
+        return new AirStrikeAction(log.SoldierId, log.SoldierActionPoints, grid, ActionName.AirStrike, damageLog, targetIdentity);
     }
 
     private BattleAction CreateExperienceChangedAction(ActionLog log)
@@ -266,22 +266,22 @@ public sealed class BattleActionsFactory
     {
         var targetIdentity = log.Parameters.GetParameter<SoldierIdentity>(LogKey.Target);
         var damageLog = log.Parameters.GetParameter<DamageLog>(LogKey.Damage);
-        // The hook attack is built with ActionName.Aviastrike as its action name.
-        return new UnderBarrelHookAttackAction(log.SoldierId, log.SoldierActionPoints, grid, ActionName.Aviastrike, damageLog, targetIdentity);
+        // The hook attack is built with ActionName.AirStrike as its action name.
+        return new UnderBarrelHookAttackAction(log.SoldierId, log.SoldierActionPoints, grid, ActionName.AirStrike, damageLog, targetIdentity);
     }
 
     private BattleAction CreateMotorbikeMoveAction(ActionLog log)
     {
         // As with a plain move, the motorbike destination comes from LogKey.From.
         var to = log.Parameters.GetParameter<Position>(LogKey.From);
-        return new MotorbikeMoveAction(log.SoldierId, log.SoldierActionPoints, grid, ActionName.MoveOnMotorbike, to);
+        return new MotorbikeMoveAction(log.SoldierId, log.SoldierActionPoints, grid, ActionName.Motorcycle, to);
     }
 
     private BattleAction CreatePoisonAction(ActionLog log)
     {
-        var damageLog = log.Parameters.GetParameter<DamageLogItem>(LogKey.DamageItems);
-        // The poison action is tagged with ActionName.Bleeding_start.
-        return new PoisonAction(log.SoldierId, grid, ActionName.Bleeding_start, damageLog);
+        var damageLog = log.Parameters.GetParameter<DamageLogItem>(LogKey.DamageItem);
+        // The poison action is tagged with ActionName.Bleeding.
+        return new PoisonAction(log.SoldierId, grid, ActionName.Bleeding, damageLog);
     }
 
     private BattleAction CreateDervishDanceAction(ActionLog log)
@@ -335,15 +335,15 @@ public sealed class BattleActionsFactory
                 action = new MeleeAttackCompositeAction(actorIdentity, actorActionPoints, grid, targetIdentity, from, to,
                                                         damageLog, log.ActionName, weapon, attackType);
                 break;
-            case WeaponName.Ak47:
+            case WeaponName.AssaultAK47:
             case WeaponName.AksuAlfa:
-            case WeaponName.Minigun:
+            case WeaponName.MachineMinigun:
             case WeaponName.Vintorez:
             case WeaponName.CC_MK23:
             case WeaponName.ColtLW:
             case WeaponName.LrsParasniperShotgun:
             case WeaponName.ArmyPistol:             
-            case WeaponName.Bazooka:
+            case WeaponName.LauncherSingleRocket:
             case WeaponName.GreenLaser:
             case WeaponName.RedLaser:
             case WeaponName.BlueLaser:
@@ -380,7 +380,7 @@ public sealed class BattleActionsFactory
             default:
                 Logger.LogError(string.Format("Can't create weapon action with this type '{0}'", log.Parameters.GetParameter<WeaponName>(LogKey.Weapon)), "BATTLE");
                 action = new DistantAttackCompositeAction(actorIdentity, actorActionPoints, grid, targetIdentity,
-                                                            damageLog, log.ActionName, WeaponName.Ak47, WeaponAttackType.Primary);
+                                                            damageLog, log.ActionName, WeaponName.AssaultAK47, WeaponAttackType.Primary);
                 break;
         }
 
@@ -401,10 +401,10 @@ public sealed class BattleActionsFactory
 
         switch (weapon)
         {
-            case WeaponName.Grenade:
+            case WeaponName.GrenadeLemon:
             case WeaponName.GrenadeCluster:
             case WeaponName.GrenadeSmoke:
-            case WeaponName.GrenadeStun:
+            case WeaponName.GrenadeStunning:
             case WeaponName.GrenadeWhite:
                 action = new GrenadeAttackCompositeAction(actorIdentity, actorActionPoints, grid, targetIdentity,
                                                             damageLog, log.ActionName, weapon, action_weapon, attackType);
@@ -414,7 +414,7 @@ public sealed class BattleActionsFactory
                 // the branch from the ModifiedThrowingType value.
                 Logger.LogError(string.Format("Can't create weapon action with this type '{0}'", log.Parameters.GetParameter<WeaponName>(LogKey.Weapon)), "BATTLE");
                 action = new DistantAttackCompositeAction(actorIdentity, actorActionPoints, grid, targetIdentity,
-                                                            damageLog, log.ActionName, WeaponName.Grenade, WeaponAttackType.Primary);
+                                                            damageLog, log.ActionName, WeaponName.GrenadeLemon, WeaponAttackType.Primary);
                 break;
         }
 
@@ -429,16 +429,16 @@ public sealed class BattleActionsFactory
         // DiscardBuff carries a single impact for its own soldier.
         switch (log.ActionName)
         {
-            case ActionName.Buffed:
+            case ActionName.Buff:
             case ActionName.NewBuffIncreaseStatistics:
             case ActionName.NewBuffDecreaseStatistics:
             case ActionName.DiscardStatic:
             case ActionName.RemoveBadBuff:
-                var buffStatImpactList = log.Parameters.GetParameter<SoldierBuffStatImpactList>(LogKey.LogBuffStatImpacts);
+                var buffStatImpactList = log.Parameters.GetParameter<SoldierBuffStatImpactList>(LogKey.SoldiersBuffImpacts);
                 action = new ApplyBuffAction(grid, log.ActionName, buffStatImpactList);
                 break;
             case ActionName.DiscardBuff:
-                var buffStatImpact = log.Parameters.GetParameter<BuffStatImpact>(LogKey.DiscardedLogBuffStatImpact);
+                var buffStatImpact = log.Parameters.GetParameter<BuffStatImpact>(LogKey.BuffImpact);
                 action = new DiscardBuffAction(grid, log.ActionName, log.SoldierId, buffStatImpact);
                 break;
             default:

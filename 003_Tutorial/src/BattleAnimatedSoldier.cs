@@ -365,11 +365,11 @@ public sealed class BattleAnimatedSoldier : FightingAnimatedSoldier
         // its sound.
         switch (weaponName)
         {
-            case WeaponName.Knife:
+            case WeaponName.MeleeKnife:
             case WeaponName.Bat:
-            case WeaponName.Grenade:
-            case WeaponName.MolotovCoctail:
-            case WeaponName.RpgRockets:
+            case WeaponName.GrenadeLemon:
+            case WeaponName.GrenadeMolotov:
+            case WeaponName.LauncherSingleRocket:
             case WeaponName.FreezeRay:
             case WeaponName.BadAlien:
             case WeaponName.Bottle:
@@ -388,7 +388,7 @@ public sealed class BattleAnimatedSoldier : FightingAnimatedSoldier
             case DamageEffectName.ArmoredSoldierQuickPower:
             case DamageEffectName.ArmoredSoldierBoost:
             case DamageEffectName.Barrier:
-            case DamageEffectName.Burn:
+            case DamageEffectName.Burning:
             default:
                 Death();
                 break;

@@ -87,9 +87,9 @@ public sealed class BattleEndRewardPresenter : MonoBehaviour
             // Draw uses the defeat sound; any unlisted result also falls back to it.
             case BattleWaveResult.Draw:
                 return AudioKeys.UISfx.Defeat;
-            case BattleWaveResult.Loss:
+            case BattleWaveResult.Lost:
                 return AudioKeys.UISfx.Defeat;
-            case BattleWaveResult.Victory:
+            case BattleWaveResult.Win:
                 return AudioKeys.UISfx.Victory;
         }
 

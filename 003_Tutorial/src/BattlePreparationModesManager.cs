@@ -233,7 +233,7 @@ public sealed class BattlePreparationModesManager : Singleton<BattlePreparationM
     /// </summary>
     private void UpdatePlayerSquad()
     {
-        var allyAliveSoldiers = Grid.GetAliveSoldiers(s => s.Identity.Camp == Camp.Red);
+        var allyAliveSoldiers = Grid.GetAliveSoldiers(s => s.Identity.Camp == Camp.Attacker);
         foreach (var battleSoldierView in allyAliveSoldiers)
         {
             Grid.RemoveSoldier(battleSoldierView, true);
@@ -279,7 +279,7 @@ public sealed class BattlePreparationModesManager : Singleton<BattlePreparationM
         // is passed on as a target for the current attacker.
         if (attackSettingsMode.IsActive)
         {
-            if (identity.Camp == Camp.Red)
+            if (identity.Camp == Camp.Attacker)
             {
                 IsAttackerSoldierSelected = true;
                 ShowTrooperActionsMenu(identity);
@@ -304,7 +304,7 @@ public sealed class BattlePreparationModesManager : Singleton<BattlePreparationM
             }
             else
             {
-                if (identity.Camp == Camp.Red)
+                if (identity.Camp == Camp.Attacker)
                 {
                     ShowTrooperActionsMenu(identity);
                 }
@@ -392,14 +392,14 @@ public sealed class BattlePreparationModesManager : Singleton<BattlePreparationM
     private void TrooperActionsView_ConsumableUsed(int soldierId, ConsumableItemName consumableItemName)
     {
         // Consumables are used only on player soldiers, so the identity is always built as Red.
-        SoldierIdentity identity = new SoldierIdentity(soldierId, Camp.Red);
+        SoldierIdentity identity = new SoldierIdentity(soldierId, Camp.Attacker);
         switch (consumableItemName)
         {
-            case ConsumableItemName.Regeneration:
+            case ConsumableItemName.Heal:
                 PlayHealVfx(identity);
                 BattleSquadPreparationController.HealSoldier(identity);
                 break;
-            case ConsumableItemName.Reanimation:
+            case ConsumableItemName.Revive:
                 // The highlight is removed and the view created before the controller reanimates
                 // the soldier; then the soldier is selected as if it had been tapped.
                 RemoveDeadHighlight(identity);

@@ -38,7 +38,7 @@ public sealed class BattleResultView : MonoBehaviour
 
         switch (result)
         {
-            case BattleWaveResult.Victory:
+            case BattleWaveResult.Win:
                 animation = winWeaponAnimation;
                 winWeaponAnimation.gameObject.SetActive(true);
                 drawWeaponAnimation.gameObject.SetActive(false);
@@ -50,7 +50,7 @@ public sealed class BattleResultView : MonoBehaviour
                 drawWeaponAnimation.gameObject.SetActive(true);
                 loseWeaponAnimation.gameObject.SetActive(false);
                 break;
-            case BattleWaveResult.Loss:
+            case BattleWaveResult.Lost:
                 animation = loseWeaponAnimation;
                 winWeaponAnimation.gameObject.SetActive(false);
                 drawWeaponAnimation.gameObject.SetActive(false);
@@ -70,12 +70,12 @@ public sealed class BattleResultView : MonoBehaviour
                 victoryLabel.gameObject.SetActive(false);
                 defeatLabel.gameObject.SetActive(false);
                 break;
-            case BattleWaveResult.Loss:
+            case BattleWaveResult.Lost:
                 drawLabel.gameObject.SetActive(false);
                 victoryLabel.gameObject.SetActive(false);
                 defeatLabel.gameObject.SetActive(true);
                 break;
-            case BattleWaveResult.Victory:
+            case BattleWaveResult.Win:
                 drawLabel.gameObject.SetActive(false);
                 victoryLabel.gameObject.SetActive(true);
                 defeatLabel.gameObject.SetActive(false);

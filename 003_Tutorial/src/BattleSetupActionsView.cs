@@ -45,12 +45,12 @@ public class BattleSetupActionsView : MonoBehaviour
         {
             if (canHeal)
             {
-                var button = SetupConsumableButton(ConsumableItemName.Syringe, missionController);
+                var button = SetupConsumableButton(ConsumableItemName.Heal, missionController);
                 consumableButtons.Add(button);
             }
             if (canRevive)
             {
-                var button = SetupConsumableButton(ConsumableItemName.Defibrillator, missionController);
+                var button = SetupConsumableButton(ConsumableItemName.Revive, missionController);
                 consumableButtons.Add(button);
             }
         }

@@ -130,8 +130,8 @@ public sealed class BattleSetupPresenter
         view.SetCurrentWave(battle.CurrentWaveIndex);
         view.SetupAistrikeButton(
             squadMetaController.IsAirStrikeAvailable,
-            squadMetaController.ConsumablesStateProvider.GetConsumablesCount(ConsumableItemName.Airstrike),
-            squadMetaController.ConsumablesStateProvider.GetConsumablesLimit(ConsumableItemName.Airstrike),
+            squadMetaController.ConsumablesStateProvider.GetConsumablesCount(ConsumableItemName.AirStrike),
+            squadMetaController.ConsumablesStateProvider.GetConsumablesLimit(ConsumableItemName.AirStrike),
             squadMetaController.ConsumableRefilling);
         view.Show();
     }
@@ -216,8 +216,8 @@ public sealed class BattleSetupPresenter
     {
         view.SetupAistrikeButton(
             squadMetaController.IsAirStrikeAvailable,
-            squadMetaController.ConsumablesStateProvider.GetConsumablesCount(ConsumableItemName.Airstrike),
-            squadMetaController.ConsumablesStateProvider.GetConsumablesLimit(ConsumableItemName.Airstrike),
+            squadMetaController.ConsumablesStateProvider.GetConsumablesCount(ConsumableItemName.AirStrike),
+            squadMetaController.ConsumablesStateProvider.GetConsumablesLimit(ConsumableItemName.AirStrike),
             squadMetaController.ConsumableRefilling);
     }
 

@@ -83,7 +83,7 @@ public sealed class BattleSetupView : MonoBehaviour
 
         if (isEnabled)
         {
-            airStrikeButton.Initialize(Dranera.Troopers.Common.ConsumableItemName.Airstrike, count, limit, consumableRefilling);
+            airStrikeButton.Initialize(Dranera.Troopers.Common.ConsumableItemName.AirStrike, count, limit, consumableRefilling);
         }
     }
 

@@ -6,6 +6,7 @@ using Dranera.Unity.SqliteData;
 using Dranera.Troopers;
 using Dranera.Troopers.Common.Simulation;
 using UnityEngine;
+using Dranera.Troopers.Common.Utils;
 
 public sealed class BattleSoldierView : MonoBehaviour
 {

@@ -139,7 +139,7 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
             battleSoldier.Effects.DiscardAllEffects();
             var runDuration = StartSoldierRunning(battleSoldier);
             // Only left-camp soldiers count toward the all-started event and its longest duration.
-            if (soldierId.Camp == Camp.Left)
+            if (soldierId.Camp == Camp.Attacker)
             {
                 movementDurations.Add(runDuration);
                 soldiersStartedMovementCount++;
@@ -242,7 +242,7 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
         for (int i = 0; i < arrangingSoldiers.Count; i++)
         {
             var item = arrangingSoldiers[i];
-            if (item.Identity.Camp == Camp.Left)
+            if (item.Identity.Camp == Camp.Attacker)
             {
                 leftSoldiersCount++;
             }

@@ -143,7 +143,7 @@ public sealed class BattleSoldiersCreator : Singleton<BattleSoldiersCreator>
         }
 
         // A camp other than Left gets the right spawn points.
-        return camp == Camp.Left ? leftSquadSpawnPoints : rightSquadSpawnPoints;
+        return camp == Camp.Attacker ? leftSquadSpawnPoints : rightSquadSpawnPoints;
     }
 
     private bool IsNeedCustomCreationSquadCreation()

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dranera.Troopers.Common;
+using Dranera.Troopers.Common.Simulation;
 using Dranera.Troopers.Common
     . Simulation;
 

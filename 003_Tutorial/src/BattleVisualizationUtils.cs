@@ -13,10 +13,10 @@ public static class BattleVisualizationUtils
         switch (weapon)
         {
             case WeaponName.Bayonet:
-            case WeaponName.Katana:
+            case WeaponName.MeleeKatana:
             case WeaponName.Fists:
             case WeaponName.Club:
-            case WeaponName.Knife:
+            case WeaponName.MeleeKnife:
             case WeaponName.Unarmed:
                 return true;
             default:

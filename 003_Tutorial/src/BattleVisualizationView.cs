@@ -50,9 +50,9 @@ public sealed class BattleVisualizationView : MonoBehaviour
         // The skip control starts hidden on every initialisation.
         cinematicSkip.gameObject.SetActive(false);
 
-        var playerSquad = battle.GetSquad(Camp.Player);
+        var playerSquad = battle.GetSquad(Camp.Attacker);
 
-        var opponentSquad = battle.GetSquad(Camp.Opponent);
+        var opponentSquad = battle.GetSquad(Camp.Defender);
 
         attackerHealthBar.SetName(playerSquad.Name);
         // For multiwave battles the defender bar shows a generic localized enemy name rather than
@@ -80,7 +80,7 @@ public sealed class BattleVisualizationView : MonoBehaviour
         // and MaxHealth.
         var healthNormalizedValue = health / maxHealth;
 
-        if (camp == Camp.Player)
+        if (camp == Camp.Attacker)
         {
             attackerHealthBar.SetHealthValue(healthNormalizedValue);
         }
@@ -103,7 +103,7 @@ public sealed class BattleVisualizationView : MonoBehaviour
 
     private string GetDefenderText(Battle battle)
     {
-        var opponentSquad = battle.GetSquad(Camp.Opponent);
+        var opponentSquad = battle.GetSquad(Camp.Defender);
         string defenderHealthBarName;
         if (battle.Settings.IsMultiwaveBattle)
         {

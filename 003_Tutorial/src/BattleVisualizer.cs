@@ -304,7 +304,7 @@ public sealed class BattleVisualizer : Singleton<BattleVisualizer>
 
     private void SoldiersCreator_SoldiersCreated(BattleSoldiersCreator.SoldiersCreatedEventArgs e)
     {
-        if (e.Camp == Camp.Player)
+        if (e.Camp == Camp.Attacker)
         {
             // Only the player camp triggers the fade and the camera lock, so the fade runs once
             // per creation.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dranera.Troopers.Common.Utils;
 
 /// <summary>
 /// Represents view logic for buff.

@@ -141,7 +141,7 @@ public sealed class BulletsManager : Singleton<BulletsManager>
                 return "GrenadeNapalm";
             case WeaponName.GrenadeLauncherShockingLauncher:
                 return "GrenadeShockingLauncher";
-            case WeaponName.GatlingLaserGun:
+            case WeaponName.MachineGatlingLaser:
                 return "GatlingLaserProjectile";
             default:
                 Logger.LogWarning(string.Format("There is no bullet prefab in the Resources folder for the weapon of type {0}, attack type {1}", weaponName, WeaponAttackType.Primary), "BULLET_LAUNCHER");

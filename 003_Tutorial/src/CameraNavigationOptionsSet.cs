@@ -51,7 +51,7 @@ public sealed class CameraNavigationOptionsSet
         get
         {
             foreach (CameraNavigationParameterlessOption option in parameterlessOptions) {
-                if (option == CameraNavigationParameterlessOption.ShowDefaultScreenAfterNavigation) {
+                if (option == CameraNavigationParameterlessOption.ShowDefaultScreen) {
                     return true;
                 }
             }

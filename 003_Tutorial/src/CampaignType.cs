@@ -6,4 +6,6 @@ public enum CampaignType
     Story  = 0,
     Event  = 1,
     Raid   = 2,
+
+    EliteMissions = 3
 }

@@ -12,9 +12,9 @@ public static class ChatChannelInfoExtension
     {
     case PhotonChatServerRegion.Asia:
       return "asia";
-    case PhotonChatServerRegion.Europe:
+    case PhotonChatServerRegion.Eu:
       return "eu";
-    case PhotonChatServerRegion.US:
+    case PhotonChatServerRegion.Us:
       return "usa";
     default:
       // Any region value not listed here throws rather than falling back to a default.

@@ -22,7 +22,7 @@ public class ChestAdRewardProvider : AdRewardProvider
     {
         get
         {
-            return AdRewardName.ChestAdReward;
+            return AdRewardName.Chest;
         }
     }
 

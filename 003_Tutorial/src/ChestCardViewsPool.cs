@@ -238,7 +238,7 @@ public class ChestCardViewsPool : MonoBehaviour
             Dranera.Troopers.Common.ConsumableItemName consumableName = ((ConsumableItem)itemStack.Item).Name;
             // Both refill kinds share the energy refill header as their name, and their
             // description comes from their own localized name.
-            if (consumableName == Dranera.Troopers.Common.ConsumableItemName.DraftRefill || consumableName == Dranera.Troopers.Common.ConsumableItemName.EnergyFill)
+            if (consumableName == Dranera.Troopers.Common.ConsumableItemName.DraftRefill || consumableName == Dranera.Troopers.Common.ConsumableItemName.EnergyRefill)
             {
                 return Loc.GetTranslation("PopupEnergyRefill", Constants.LocKeys.Popups.EnergyRefill.HEADER);
             }
@@ -290,7 +290,7 @@ public class ChestCardViewsPool : MonoBehaviour
         if (itemStack.Item is ConsumableItem)
         {
             Dranera.Troopers.Common.ConsumableItemName consumableName = ((ConsumableItem)itemStack.Item).Name;
-            if (consumableName == Dranera.Troopers.Common.ConsumableItemName.DraftRefill || consumableName == Dranera.Troopers.Common.ConsumableItemName.EnergyFill)
+            if (consumableName == Dranera.Troopers.Common.ConsumableItemName.DraftRefill || consumableName == Dranera.Troopers.Common.ConsumableItemName.EnergyRefill)
             {
                 return consumableName.GetLocalizedName();
             }

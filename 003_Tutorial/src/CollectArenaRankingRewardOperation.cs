@@ -14,7 +14,7 @@ public class CollectArenaRankingRewardOperation : AuthorizedOperation<CollectAre
         string url)
         : base(webClient, operationsFailureHandler, offersSynchronizationHandler, url)
     {
-        RestRequestType = Dranera.Unity.Common.Networking.Rest.RequestType.POST;
+        RestRequestType = Dranera.Unity.Common.Networking.Rest.RequestType.Post;
     }
 
     protected override Type GetResponseOkObjectType()

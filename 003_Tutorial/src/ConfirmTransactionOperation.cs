@@ -32,7 +32,7 @@ public sealed class ConfirmTransactionOperation : AuthorizedOperation<PurchaseCo
     {
         // The dictionary overload below wraps the properties in a DTO before calling the base
         // SetRequestContent.
-        RestRequestType = RequestType.POST;
+        RestRequestType = RequestType.Post;
         SetRequestContent(purchaseProperties);
     }
 

@@ -31,7 +31,7 @@ public sealed class ConnectSocialNetworkOperation : AuthorizedOperation<ConnectS
         // ToDto throws NotSupportedException for access data other than Google Play or Game
         // Center, so the operation cannot be built for them.
         SetRequestContent(data.ToDto());
-        RestRequestType = RequestType.POST;
+        RestRequestType = RequestType.Post;
     }
 
     #region Overridden internal members
@@ -123,15 +123,15 @@ public sealed class ConnectSocialNetworkOperation : AuthorizedOperation<ConnectS
         // is not raised.
         switch(responseError.Code)
         {
-            case ApiErrorCode.AccountAlreadySwitchedFromDevice:
+            case ApiErrorCode.ArmyAlreadyConnected:
                 baseArgs.FailureReason = SocialConnectFailureReason.ArmyAlreadyConnected;
                 OnFailed(baseArgs);
                 break;
-            case ApiErrorCode.InvalidSocialAccessData:
+            case ApiErrorCode.InvalidSocialCredentials:
                 baseArgs.FailureReason = SocialConnectFailureReason.InvalidSocialCredentials;
                 OnFailed(baseArgs);
                 break;
-            case ApiErrorCode.AccountSwitchToAnotherDevice:
+            case ApiErrorCode.SocialAccountConnectedToAnotherArmy:
                 baseArgs.FailureReason = SocialConnectFailureReason.SocialAccountConnectedToAnotherArmy;
                 OnFailed(baseArgs);
                 break;

@@ -34,6 +34,6 @@ public sealed class ConsumableProduct : BlackMarketProduct {
 
 	private Price GetPrice() {
 		var priceInGold = consumableRefilling.GetRefillPriceGold(consumableName);
-		return new Price(PriceType.Coins, priceInGold);
+		return new Price(PriceType.Gold, priceInGold);
 	}
 }

@@ -33,7 +33,7 @@ public static class ConsumableUtils
         switch (consumableItemName)
         {
             // This translation has a placeholder that gets the configured energy gain.
-            case ConsumableItemName.EnergyBottle:
+            case ConsumableItemName.EnergyIncrease:
                 var increaseEnergyAmount = Config.ConsumableConfiguration.EnergyIncreaseAmount;
                 return string.Format(translation, increaseEnergyAmount);
             case ConsumableItemName.MelterBag:

@@ -27,6 +27,6 @@ public sealed class CustomMultiwaveSquadCreator : MonoBehaviour
 
     public Transform[] GetCustomSquadSpawnPoints(Camp camp)
     {
-        return camp == Camp.Left ? leftSquadSpawnPoints : rightSquadSpawnPoints;
+        return camp == Camp.Attacker ? leftSquadSpawnPoints : rightSquadSpawnPoints;
     }
 }

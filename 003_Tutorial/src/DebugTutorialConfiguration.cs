@@ -405,7 +405,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
         TutorialActionCondition locationCondition = CreateTutorialLocaitonCondition(TutorialLocationName.BattlePreparation);
         var isEquippedSoldierListNotEmptyCondition = new TutorialActionCondition
         {
-            Name = TutorialConditionName.BattleState,
+            Name = TutorialConditionName.BattleStateCondition,
             Parameters =
             {
                 new TutorialParameter
@@ -458,7 +458,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
         TutorialActionCondition skipCondition = CreateTutorialPartCompletedCondition("FirstBattleTactics_SetVictim");
 
         TutorialWaitUserAction waitUserAction = CreateTutorialWaitAction(
-            TutorialWaitUserActionName.BattleUnitTapped,
+            TutorialWaitUserActionName.SelectBattleSoldier,
             TutorialLocationName.BattlePreparation);
         // Soldier tag 0 selects the attacker here. SetVictim uses tag 1.
         waitUserAction.Parameters.Add(new TutorialParameter
@@ -491,7 +491,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
         TutorialActionCondition locationCondition = CreateTutorialLocaitonCondition(TutorialLocationName.BattleField);
 
         TutorialWaitUserAction waitUserAction = CreateTutorialWaitAction(
-            TutorialWaitUserActionName.BattleUnitTapped,
+            TutorialWaitUserActionName.SelectBattleSoldier,
             TutorialLocationName.BattleField);
         waitUserAction.Parameters.Add(new TutorialParameter
         {
@@ -523,7 +523,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
         TutorialActionCondition locationCondition = CreateTutorialLocaitonCondition(TutorialLocationName.BattlePreparation);
         var isSquadLeaderAlive = new TutorialActionCondition
         {
-            Name = TutorialConditionName.BattleState,
+            Name = TutorialConditionName.BattleStateCondition,
             Parameters =
             {
                 new TutorialParameter
@@ -588,7 +588,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     private TutorialPartConfig GetPartCfg_Training_OpenSoldierTrainingMenu()
     {
         TutorialStepConfig openTrainingMenuStep = CreateNoParamsActionStepCfg(
-            TutorialWaitUserActionName.TrainingMenuOpened,
+            TutorialWaitUserActionName.OpenSoldierTrainingMenu,
             TutorialLocationName.CharackteristicsAction,
             TutorialLocationName.CharackteristicsEvolutionTraining);
         TutorialStepConfig incompletableStep = CreateIncompletabelStepCfg();
@@ -610,7 +610,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     private TutorialPartConfig GetPartCfg_Training_InitializeTraining()
     {
         TutorialStepConfig executeTrainingStep = CreateNoParamsActionStepCfg(
-            TutorialWaitUserActionName.TrainingInitialized,
+            TutorialWaitUserActionName.InitializeSoldierTraining,
             TutorialLocationName.CharackteristicsEvolutionTraining);
         TutorialStepConfig incompletableStep = CreateIncompletabelStepCfg();
 
@@ -631,7 +631,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     private TutorialPartConfig GetPartCfg_Training_TrainSoldier()
     {
         TutorialStepConfig executeTrainingStep = CreateNoParamsActionStepCfg(
-            TutorialWaitUserActionName.SoldierTrained,
+            TutorialWaitUserActionName.TrainSoldier,
             TutorialLocationName.CharackteristicsEvolutionConfirm);
 
         return new TutorialPartConfig
@@ -649,7 +649,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     {
         var isFirstEvolutionCompleted = new TutorialActionCondition
         {
-            Name = TutorialConditionName.ProfileState,
+            Name = TutorialConditionName.PlayerStateCondition,
             Parameters =
             {
                 new TutorialParameter
@@ -672,7 +672,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     {
         TutorialActionCondition squadNotEmptyCondition = new TutorialActionCondition
         {
-            Name = TutorialConditionName.ProfileState,
+            Name = TutorialConditionName.PlayerStateCondition,
             Parameters =
             {
                 new TutorialParameter
@@ -738,7 +738,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     private TutorialPartConfig GetPartCfg_Equipment_OpenSoldierEquipmentMenu()
     {
         TutorialStepConfig openEquipmentMenuStep = CreateNoParamsActionStepCfg(
-            TutorialWaitUserActionName.EquipmentMenuOpened,
+            TutorialWaitUserActionName.OpenSoldierEquipmentMenu,
             TutorialLocationName.CharackteristicsAction,
             TutorialLocationName.CharackteristicsEquipmentSoldier);
         TutorialStepConfig incompletableStep = CreateIncompletabelStepCfg();
@@ -760,7 +760,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     private TutorialPartConfig GetPartCfg_Equipment_OpenInventory()
     {
         TutorialStepConfig openInventoryMenuStep = CreateNoParamsActionStepCfg(
-            TutorialWaitUserActionName.InventoryOpened,
+            TutorialWaitUserActionName.OpenEquipmentInventory,
             TutorialLocationName.CharackteristicsEquipmentSoldier,
             TutorialLocationName.CharackteristicsEquipmentSoldierCategory);
         TutorialStepConfig incompletableStep = CreateIncompletabelStepCfg();
@@ -782,7 +782,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     private TutorialPartConfig GetPartCfg_Equipment_SelectEquipment()
     {
         TutorialStepConfig selectEquipment = CreateNoParamsActionStepCfg(
-            TutorialWaitUserActionName.EquipmentSelected,
+            TutorialWaitUserActionName.SelectEquipment,
             TutorialLocationName.CharackteristicsEquipmentSoldierCategory,
             TutorialLocationName.CharackteristicsEquipmentInventory);
         TutorialStepConfig incompletableStep = CreateIncompletabelStepCfg();
@@ -805,7 +805,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     private TutorialPartConfig GetPartCfg_Equipment_SetEquipment()
     {
         TutorialStepConfig setEquipment = CreateNoParamsActionStepCfg(
-            TutorialWaitUserActionName.EquipmentSet,
+            TutorialWaitUserActionName.SetEquipment,
             TutorialLocationName.CharackteristicsEquipmentInventory);
 
         return new TutorialPartConfig
@@ -822,7 +822,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     {
         TutorialActionCondition soldierIsEquippedCondition = new TutorialActionCondition
         {
-            Name = TutorialConditionName.ProfileState,
+            Name = TutorialConditionName.PlayerStateCondition,
             Parameters =
             {
                 new TutorialParameter
@@ -846,7 +846,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     {
         TutorialActionCondition equipmentIsNotEmpty = new TutorialActionCondition
         {
-            Name = TutorialConditionName.ProfileState,
+            Name = TutorialConditionName.PlayerStateCondition,
             Parameters =
             {
                 new TutorialParameter
@@ -941,9 +941,9 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     /// </summary>
     private TutorialStepConfig CreateTapButtonStepCfg(int buttonTag, params TutorialLocationName[] requiredLocations)
     {
-        var waitUserAction = CreateTutorialWaitAction(TutorialWaitUserActionName.TapButton,
+        var waitUserAction = CreateTutorialWaitAction(TutorialWaitUserActionName.ClickButton,
             requiredLocations);
-        waitUserAction.Parameters.Add(new TutorialParameter { Name = TutorialParameterName.TutorialButtonTag, ValueInteger = buttonTag });
+        waitUserAction.Parameters.Add(new TutorialParameter { Name = TutorialParameterName.ButtonTag, ValueInteger = buttonTag });
         return new TutorialStepConfig { WaitUserAction = waitUserAction };
     }
 
@@ -981,7 +981,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     {
         // The location enum is stored as its integer value, so reordering TutorialLocationName
         // changes what stored conditions mean.
-        var result = new TutorialActionCondition { Name = TutorialConditionName.IsLocationActive };
+        var result = new TutorialActionCondition { Name = TutorialConditionName.TutorialLocationCondition };
         result.Parameters.Add(new TutorialParameter
         {
             Name = TutorialParameterName.TutorialLocationName,
@@ -994,15 +994,15 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     {
         // Holds when the part named partName is completed. The name must match a part Name
         // exactly.
-        var result = new TutorialActionCondition { Name = TutorialConditionName.PartCompleted };
+        var result = new TutorialActionCondition { Name = TutorialConditionName.TutorialPartCondition };
         result.Parameters.Add(new TutorialParameter
         {
-            Name = TutorialParameterName.IsPartCompleted,
+            Name = TutorialParameterName.IsTutorialPartCompleted,
             ValueBoolean = true
         });
         result.Parameters.Add(new TutorialParameter
         {
-            Name = TutorialParameterName.PartName,
+            Name = TutorialParameterName.TutorialPartName,
             ValueString = partName
         });
         return result;
@@ -1017,7 +1017,7 @@ public sealed class DebugTutorialConfiguration : ITutorialConfiguration
     {
         var result = new TutorialActionCondition
         {
-            Name = isUnion ? TutorialConditionName.CombineUnion : TutorialConditionName.CombineIntersection
+            Name = isUnion ? TutorialConditionName.OrCondition : TutorialConditionName.AndCondition
         };
         foreach (var cond in innerConditions)
         {

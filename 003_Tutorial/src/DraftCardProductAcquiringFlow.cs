@@ -50,7 +50,7 @@ public sealed class DraftCardProductAcquiringFlow : ShopProductAcquiringFlow {
 
 	private void LogCoinsSpent(Price price) {
         // Free purchases and non-coin prices log no coins-spent event.
-        if (price.Amount > 0 && draftCardSaleSlot.CardPrice.Type == PriceType.Coins) {
+        if (price.Amount > 0 && draftCardSaleSlot.CardPrice.Type == PriceType.Gold) {
             AnalyticLogger.LogCoinsSpent(AnalyticLogger.CoinsSpentReason.DraftCard, "Premium_Draftcard", (int)(price.Amount * draftCardsAmount));
         }
 	}

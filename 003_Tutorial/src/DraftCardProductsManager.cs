@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Dranera.Troopers.Common;
 
 /// <summary>
 /// Keeps one shop product per draft card sale slot and rebuilds the whole list whenever the sale

@@ -50,7 +50,7 @@ public sealed class EquipmentConfiguration : EquipmentConfigurationBase
         {
             Logger.LogError(string.Format("Equipment class is not configured for the item {0}", equipmentItemName), "CONFIGURATION");
             // Falls back to First so the item still gets a usable class.
-            return EquipmentItemClass.First;
+            return EquipmentItemClass.Boots;
         }
     }
 

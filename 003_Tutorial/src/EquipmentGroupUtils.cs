@@ -1,5 +1,6 @@
 using Dranera.Troopers.Common;
 using UnityEngine;
+using Dranera.Troopers.Common.Utils;
 
 public static class EquipmentGroupUtils
 {

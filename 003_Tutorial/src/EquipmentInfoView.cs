@@ -4,6 +4,7 @@ using Dranera.Unity.Localization;
 using System;
 
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 /// <summary>
 /// Popup body for one equipment item. Every button and view is driven by the fitting room given to
@@ -130,7 +131,7 @@ public sealed class EquipmentInfoView : MonoBehaviour
         if (itemFittingRoom.IsItemForSetToSlot)
         {
             var state = itemFittingRoom.CanEquipItem ?
-                UIEventButton.UIEventButtonState.Normal : UIEventButton.UIEventButtonState.Locked;
+                UIEventButton.UIEventButtonState.Enabled : UIEventButton.UIEventButtonState.DisabledInteractive;
 
             setButton.SetState(state);
         }

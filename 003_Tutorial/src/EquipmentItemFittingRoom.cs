@@ -79,12 +79,12 @@ public class EquipmentItemFittingRoom
 
     public virtual Price GetRemovePrice()
     {
-        return new Price(PriceType.FreeGold, 0);
+        return new Price(PriceType.Free, 0);
     }
 
     public virtual Price GetUpgradePrice()
     {
-        return new Price(PriceType.FreeGold, 0);
+        return new Price(PriceType.Free, 0);
     }
 
     public virtual void SetItem()

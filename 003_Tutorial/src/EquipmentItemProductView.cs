@@ -1,5 +1,6 @@
 using Dranera.Troopers.Common;
 using UnityEngine;
+using Dranera.Troopers.Common.Utils;
 
 /// <summary>
 /// Equipment tile: rarity colours are set once, while ownership and sold-out state refresh on every

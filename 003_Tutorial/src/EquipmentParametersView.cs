@@ -1,6 +1,7 @@
 using Dranera.Troopers.Common;
 
 using UnityEngine;
+using Dranera.Troopers.Common.Utils;
 
 public sealed class EquipmentParametersView : MonoBehaviour
 {

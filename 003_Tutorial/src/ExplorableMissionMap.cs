@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Assertions;
-using Logger = Utils.Logging.Logger;
 
 /// <summary>
 /// Bridges map taps to path selection and forwards exploration state changes to path tiles.

@@ -1,7 +1,6 @@
 using System;
 using Dranera.Troopers.Common.ServerCommands.LoginCommands;
 using System.Security.Cryptography;
-using Loc = LocalizationData;
 
 public sealed class GameCenterSocialNetwork : ISocialNetwork
 {

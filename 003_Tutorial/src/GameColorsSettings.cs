@@ -234,7 +234,7 @@ public class GameColorsSettings : ScriptableObject
                     return Legendary;
                 case DraftCardName.Premium:
                     return Premium;
-                case DraftCardName.PremiumUncommonRare:
+                case DraftCardName.Premium_UR:
                     return PremiumUncommonRare;
                 case DraftCardName.Free:
                     return Free;

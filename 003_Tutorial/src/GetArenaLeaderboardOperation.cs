@@ -16,7 +16,7 @@ public sealed class GetArenaLeaderboardOperation : AuthorizedOperation<GetArenaL
         string url)
         : base(webClient, operationsFailureHandler, offersSynchronizationHandler, url)
     {
-        RestRequestType = RequestType.GET;
+        RestRequestType = RequestType.Get;
     }
 
     protected override Type GetResponseOkObjectType()

@@ -1,5 +1,4 @@
 using Dranera.Troopers;
-using Loc = LocalizationData;
 using Dranera.Troopers.Common.Configuration.Data;
 
 public sealed class GooglePlayConfiguration : ISocialConnectionConfiguration

@@ -96,7 +96,7 @@ public sealed class Grid : Singleton<Grid>
         {
             var isFirstCampExists = false;
             // This initial value is overwritten by the first soldier before any comparison.
-            var campId = Camp.Player;
+            var campId = Camp.Attacker;
             foreach (var soldier in this.aliveSoldiers)
             {
                 if (isFirstCampExists)

@@ -184,7 +184,7 @@ public sealed class HitEffectsManager : Singleton<HitEffectsManager>
             case WeaponName.AssaultRifleG3SG1:
             case WeaponName.AssaultRifleSigSG:
             case WeaponName.AssaultRifleMP5SD:
-            case WeaponName.GatlingLaserGun:
+            case WeaponName.MachineGatlingLaser:
             case WeaponName.AssaultRifleMK17CQC:
             case WeaponName.SniperRifleAuroraA34:
             case WeaponName.SniperRifleTheStingerV19:

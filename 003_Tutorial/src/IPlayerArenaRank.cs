@@ -23,5 +23,7 @@ public interface IPlayerArenaRank : IArenaRank {
 public enum RecruitedSoldierContribution {
 	Newcommer,
 	UnlockSignatureSkill,
-	UpgradeSignatureSkill
+	UpgradeSignatureSkill,
+
+	NothingNew
 }

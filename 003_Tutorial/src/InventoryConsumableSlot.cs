@@ -4,6 +4,7 @@ using Dranera.Utils.Unity.Editor;
 using Dranera.PocketStrike;
 using Dranera.Troopers.Client.Logic;
 using Dranera.Troopers.Client;
+using Dranera.Utils.Unity;
 
 public class InventoryConsumableSlot : MonoBehaviour
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Dranera.Troopers.Client.Logic;
+using Dranera.Utils.Unity;
 
 public class InventoryMedalSlot : MonoBehaviour
 {

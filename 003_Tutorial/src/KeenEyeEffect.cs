@@ -98,9 +98,9 @@ public sealed class KeenEyeEffect : BattleSoldierContinuousEffect
             case WeaponName.Rifle:
             case WeaponName.MachineGun:
             case WeaponName.SniperRifle:
-            case WeaponName.GrenadeLauncher:
-            case WeaponName.SignalPistol:
-            case WeaponName.Molotov:
+            case WeaponName.LauncherGrenade:
+            case WeaponName.PistolSignal:
+            case WeaponName.GrenadeMolotov:
             case WeaponName.GrenadeRed:
             case WeaponName.Petard:
             case WeaponName.Flamethrower:
@@ -118,7 +118,7 @@ public sealed class KeenEyeEffect : BattleSoldierContinuousEffect
             case WeaponName.GrenadeLauncherElite:
             case WeaponName.Crossbow:
             case WeaponName.Shotgun:
-            case WeaponName.Bazooka:
+            case WeaponName.LauncherSingleRocket:
             case WeaponName.Harpoon:
             case WeaponName.Boomerang:
             case WeaponName.GrenadeSlow:

@@ -73,7 +73,7 @@ public sealed class LoginOperation : BaseTroopersOperation<LoginSucceededEventAr
 				errorEventArgs.FailureReason = AuthorizationFailureReason.PlayerNotFound;
 				OnFailed(errorEventArgs);
 				break;
-			case Dranera.Troopers.Communication.ApiErrorCode.LoginInvalidRequestSignature:
+			case Dranera.Troopers.Communication.ApiErrorCode.InvalidLoginRequestSignature:
 				errorEventArgs.FailureReason = AuthorizationFailureReason.InvalidRequestSignature;
 				OnFailed(errorEventArgs);
 				break;
@@ -81,7 +81,7 @@ public sealed class LoginOperation : BaseTroopersOperation<LoginSucceededEventAr
 				errorEventArgs.FailureReason = AuthorizationFailureReason.InvalidSocialLoginToken;
 				OnFailed(errorEventArgs);
 				break;
-			case Dranera.Troopers.Communication.ApiErrorCode.LoginInvalidRequest:
+			case Dranera.Troopers.Communication.ApiErrorCode.InvalidLoginRequestData:
 				errorEventArgs.FailureReason = AuthorizationFailureReason.InvalidRequest;
 				OnFailed(errorEventArgs);
 				break;

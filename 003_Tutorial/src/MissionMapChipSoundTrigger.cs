@@ -46,7 +46,7 @@ public sealed class MissionMapChipSoundTrigger : MonoBehaviour
   public void PlayMoveSfx(bool isRotateNeeded)
   {
     StartIdleSfxPitchUpdate();
-    var sfxKey = isRotateNeeded ? AudioKeys.UISfx.MapChipRotateMove : AudioKeys.UISfx.MapChipMove;
+    var sfxKey = isRotateNeeded ? AudioKeys.UISfx.MapChipTurns : AudioKeys.UISfx.MapChipMoveForward;
     PersistentGenericSingleton<AudioController>.Instance.PlayUISfx(sfxKey);
   }
 

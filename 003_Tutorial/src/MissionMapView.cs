@@ -97,10 +97,10 @@ public sealed class MissionMapView : MonoBehaviour
         // still rebuilt.
         switch (consumableItemName)
         {
-            case Dranera.Troopers.Common.ConsumableItemName.Medkit:
+            case Dranera.Troopers.Common.ConsumableItemName.Heal:
                 squadPreparationController.HealSoldier(soldierId);
                 break;
-            case Dranera.Troopers.Common.ConsumableItemName.Adrenaline:
+            case Dranera.Troopers.Common.ConsumableItemName.Revive:
                 squadPreparationController.ReviveSoldier(soldierId);
                 break;
         }

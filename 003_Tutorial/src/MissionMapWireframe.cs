@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Logger = Utils.Logging.Logger;
 
 /// <summary>
 /// Keeps the map's size, bounds and centre in sync with its cells; every AddCell recomputes them

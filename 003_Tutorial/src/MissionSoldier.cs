@@ -118,7 +118,7 @@ public sealed class MissionSoldier
 	{
 		get
 		{
-			return soldier.Stats.GetStatValueFull(SoldierStat.Health);
+			return soldier.Stats.GetStatValueFull(SoldierStat.MaxHealth);
 		}
 	}
 

@@ -52,6 +52,6 @@ public sealed class MultiWaveBattle : Battle {
         currentWaveIndex = waveIndex;
         totalWavesCount = wavesCount;
 
-        OpponentSquad = new BattleSquad(opponentSquadInfo.Soldiers, Camp.Right, opponentSquadInfo.Name);
+        OpponentSquad = new BattleSquad(opponentSquadInfo.Soldiers, Camp.Defender, opponentSquadInfo.Name);
     }
 }

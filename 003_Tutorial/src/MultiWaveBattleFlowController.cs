@@ -171,7 +171,7 @@ public sealed class MultiWaveBattleFlowController : IBattleFlowController
             // With no further wave to prepare, or after anything but a victory, clearing the next
             // opponent ends the chain of waves.
             if (this.battleWavePreparingStateData == null
-            || simualtionInfo.BattleWaveInfo.AttackerSquad.BattleWaveResult != Dranera.Troopers.Common.BattleWaveResult.Victory)
+            || simualtionInfo.BattleWaveInfo.AttackerSquad.BattleWaveResult != Dranera.Troopers.Common.BattleWaveResult.Win)
             {
                 this.BattleSquadPreparationController.NextOpponentSquad = null;
             }

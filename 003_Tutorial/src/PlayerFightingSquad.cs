@@ -122,7 +122,7 @@ public abstract class PlayerFightingSquad : IPlayerFightingSquad, IFightingSquad
         foreach (var fightingUnit in fighters) {
             var soldier = army.GetSoldier(fightingUnit.Value.Id);
             // Player soldiers always go on the left camp, keeping their slot index as position.
-            var soldierInfo = BattleUtils.ToSoldierInfo(soldier, Camp.Left, fightingUnit.Key);
+            var soldierInfo = BattleUtils.ToSoldierInfo(soldier, Camp.Attacker, fightingUnit.Key);
             result.Add(soldierInfo);
         }
 

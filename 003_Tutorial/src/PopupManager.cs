@@ -239,7 +239,7 @@ public sealed class PopupManager : MonoBehaviour
             case PriceType.GloryPoints:
                 ShowGloryPointsRollInfo();
                 break;
-            case PriceType.DraftCardParts:
+            case PriceType.DraftCardPart:
                 ShowNotEnoughDraftCardPartsHint();
                 break;
         }

@@ -35,7 +35,7 @@ public sealed class PriceButton : MonoBehaviour
     public void SetPrice(Price price)
     {
         // Hard prices use blue. Every other price type uses green.
-        var isBlue = price.Type == PriceType.Hard;
+        var isBlue = price.Type == PriceType.Gold;
 
         blueButton.gameObject.SetActive(isBlue);
         greenButton.gameObject.SetActive(!isBlue);

@@ -23,12 +23,12 @@ public class PriceCollectorFactory
         AssertUtils.NotNull(price, "price");
         switch (price.Type)
         {
-            case PriceType.ResourcesInCash:
-            case PriceType.ResourcesInPoints:
-            case PriceType.ResourcesInCrystals:
+            case PriceType.Cash:
+            case PriceType.GloryPoints:
+            case PriceType.Gold:
             case PriceType.Free:
                 return new ResourcesPriceCollector(player.Resources);
-            case PriceType.DraftCardParts:
+            case PriceType.DraftCardPart:
                 return new DraftCardPartsPriceCollector(player.GetInventoryAccess<DraftCardPart>());
             // Any other type logs an error and falls through to return null, so callers must check
             // the result.

@@ -16,7 +16,7 @@ public sealed class PvEFightingSquadEditingPresenter : FightingSquadEditingPrese
     /// </summary>
     private readonly List<Rarity> allowedRarities = new List<Rarity>
         {
-            Rarity.Common, Rarity.Special, Rarity.Rare, Rarity.Elite, Rarity.Legendary
+            Rarity.Common, Rarity.Uncommon, Rarity.Rare, Rarity.Epic, Rarity.Legendary
         };
 
     public PvEFightingSquadEditingPresenter(FightingSquadEditingView view, IArmy army, PvEProgress pveProgress, FightingSquadTrooperViewFactory trooperViewFactory)

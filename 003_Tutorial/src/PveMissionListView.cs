@@ -65,7 +65,7 @@ public sealed class PveMissionListView : MonoBehaviour
                 return set.Difficulty;
             }
 
-            return Difficulty.Novice;
+            return Difficulty.Easy;
         }
     }
 

@@ -167,7 +167,7 @@ public sealed class PveMissionSelectionPresenter
 		// Any result other than Ok leaves the current mission untouched.
 		Action<DialogResult> onConfirmAction = result =>
 		{
-			if (result == DialogResult.Ok)
+			if (result == DialogResult.Yes)
 			{
 				SelectMission(missionKey);
 			}
@@ -279,7 +279,7 @@ public sealed class PveMissionSelectionPresenter
 		HideAllPagesExcept(args.Page);
 		// Selecting a campaign records a key with an empty mission id at Normal difficulty,
 		// marking the campaign as chosen before any mission is picked.
-		pveProgress.SelectMission(new CampaignMissionKey(args.CampaignId, string.Empty, Difficulty.Normal));
+		pveProgress.SelectMission(new CampaignMissionKey(args.CampaignId, string.Empty, Difficulty.Easy));
 	}
 	
 	private void PveProgress_Updated()

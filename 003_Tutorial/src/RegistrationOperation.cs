@@ -41,11 +41,11 @@ public sealed class RegistrationOperation : BaseTroopersOperation<RegistrationSu
 
 		switch (responseError.Code)
 		{
-			case Dranera.Troopers.Communication.ApiErrorCode.RegistrationInvalidRequestSignature:
+			case Dranera.Troopers.Communication.ApiErrorCode.InvalidRegisterRequestSignature:
 				errorEventArgs.FailureReason = AuthorizationFailureReason.InvalidRequestSignature;
 				OnFailed(errorEventArgs);
 				break;
-			case Dranera.Troopers.Communication.ApiErrorCode.RegistrationInvalidRequest:
+			case Dranera.Troopers.Communication.ApiErrorCode.InvalidRegisterRequestData:
 				errorEventArgs.FailureReason = AuthorizationFailureReason.InvalidRequest;
 				OnFailed(errorEventArgs);
 				break;

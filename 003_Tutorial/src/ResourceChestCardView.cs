@@ -22,6 +22,6 @@ public class ResourceChestCardView : ChestCardView
     protected override void PlayCollectSFX()
     {
         // Cash gets the coin sound; any other resource falls through to the diamond sound.
-        PersistentGenericSingleton<AudioController>.Instance.PlayUISfx(resourceType == VisualizableRewardComponent.Cash ? AudioKeys.UISfx.GoldBoxCoinBop : AudioKeys.UISfx.DiamondBoxDiamondBop);
+        PersistentGenericSingleton<AudioController>.Instance.PlayUISfx(resourceType == VisualizableRewardComponent.Cash ? AudioKeys.UISfx.CollectCash : AudioKeys.UISfx.CollectGold);
     }
 }

@@ -25,12 +25,12 @@ public class ResourcesPriceCollector : IPriceCollector
         {
             case PriceType.Free:
                 return true;
-            case PriceType.ResourcesInCash:
+            case PriceType.Cash:
                 // Amount is cast to int before comparing, so any fractional part is dropped.
                 return playerResources.Cash >= (int)price.Amount;
-            case PriceType.ResourcesInPoints:
+            case PriceType.GloryPoints:
                 return playerResources.GloryPoints >= (int)price.Amount;
-            case PriceType.ResourcesInCrystals:
+            case PriceType.Gold:
                 return playerResources.Gold >= (int)price.Amount;
             default:
                 Logger.LogError(string.Format("There is no price type {0}", price.Type), "UNGROUPED");
@@ -52,13 +52,13 @@ public class ResourcesPriceCollector : IPriceCollector
         // Free and unknown types fall through with nothing subtracted.
         switch (price.Type)
         {
-            case PriceType.ResourcesInCrystals:
+            case PriceType.Gold:
                 playerResources.SubtractGold((int)price.Amount);
                 break;
-            case PriceType.ResourcesInCash:
+            case PriceType.Cash:
                 playerResources.SubtractCash((int)price.Amount);
                 break;
-            case PriceType.ResourcesInPoints:
+            case PriceType.GloryPoints:
                 playerResources.SubtractGloryPoints((int)price.Amount);
                 break;
         }
@@ -71,11 +71,11 @@ public class ResourcesPriceCollector : IPriceCollector
         // Free has no balance, so it hits the default branch, logs an error and yields 0.
         switch (price.Type)
         {
-            case PriceType.ResourcesInCrystals:
+            case PriceType.Gold:
                 return playerResources.Gold;
-            case PriceType.ResourcesInCash:
+            case PriceType.Cash:
                 return playerResources.Cash;
-            case PriceType.ResourcesInPoints:
+            case PriceType.GloryPoints:
                 return playerResources.GloryPoints;
             default:
                 Logger.LogError(string.Format("Can't get available amount of type {0}.", price.Type), "UNGROUPED");

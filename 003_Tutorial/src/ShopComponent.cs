@@ -44,7 +44,7 @@ public sealed class ShopComponent : RestComponent, IShopComponent
         // ServerUrl + "/api/shop/buy/cash/500".
         string urlMask = Game.ServerUrl + "/api/shop/buy/cash/{0}";
         var url = string.Format(urlMask, amount);
-        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> BuyChest(ChestName chestName)
@@ -55,7 +55,7 @@ public sealed class ShopComponent : RestComponent, IShopComponent
         // Enums are sent as their integer values, so renumbering ChestName changes what the server
         // receives.
         var url = string.Format(urlMask, (int)chestName);
-        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> BuyDraftCard(DraftCardName draftCardName, PriceType draftCardPriceType, int amount)
@@ -66,7 +66,7 @@ public sealed class ShopComponent : RestComponent, IShopComponent
         // Segment order is name, price type, amount. For example, values 3, 1 and 10 give
         // ".../draftcard/3/1/10". The order must match the server route.
         var url = string.Format(urlMask, (int)draftCardName, (int)draftCardPriceType, amount);
-        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> BuyConsumableItem(ConsumableItemName consumableItemName)
@@ -75,7 +75,7 @@ public sealed class ShopComponent : RestComponent, IShopComponent
 
         string urlMask = Game.ServerUrl + "/api/shop/buy/consumable/{0}";
         var url = string.Format(urlMask, (int)consumableItemName);
-        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ public sealed class ShopComponent : RestComponent, IShopComponent
 
         string urlMask = Game.ServerUrl + "/api/shop/buy/equipment/{0}/{1}";
         var url = string.Format(urlMask, (int)name, (int)rarity);
-        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> BuyAllEquipmentItem(EquipmentItemName name, Rarity rarity)
@@ -104,7 +104,7 @@ public sealed class ShopComponent : RestComponent, IShopComponent
         // Same arguments as BuyEquipmentItem, but uses the "buyall" route instead of "buy".
         string urlMask = Game.ServerUrl + "/api/shop/buyall/equipment/{0}/{1}";
         var url = string.Format(urlMask, (int)name, (int)rarity);
-        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> AcceptOffer(string offerId)
@@ -115,7 +115,7 @@ public sealed class ShopComponent : RestComponent, IShopComponent
         // offerId is inserted as given, with no escaping. A null id produces an empty segment,
         // giving ".../offers//accept".
         var url = string.Format(urlMask, offerId);
-        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, TroopersOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     /// <summary>

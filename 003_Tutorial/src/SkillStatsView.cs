@@ -63,7 +63,7 @@ public sealed class SkillStatsView : UIWidgetContainer {
         switch (stat) {
             case AttackStat.Damage:
                 return skillDamageView;
-            case AttackStat.Accuracy:
+            case AttackStat.HitChance:
                 return skillAccuracyView;
             case AttackStat.AttackRange:
                 return skillAttackRangeView;

@@ -1,6 +1,5 @@
 using System;
 using Dranera.Troopers;
-using Loc = LocalizationData;
 
 public sealed class SocialNetworkManager
 {

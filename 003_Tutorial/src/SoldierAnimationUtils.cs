@@ -15,7 +15,7 @@ public static class SoldierAnimationUtils
         switch (weaponName)
         {
             case WeaponName.AcidGun:
-            case WeaponName.FlameThrower:
+            case WeaponName.Flamethrower:
             case WeaponName.ThrowingHook:
             case WeaponName.IncenseBomb:
             case WeaponName.FreezingBomb:
@@ -39,13 +39,13 @@ public static class SoldierAnimationUtils
 
             case WeaponName.SpineGrenade:
             case WeaponName.IonicGrenade:
-            case WeaponName.StunGrenade:
-            case WeaponName.FragGrenade:
+            case WeaponName.GrenadeStunning:
+            case WeaponName.GrenadeLemon:
                 return MecanimConstants.SolidActionTriggers.SufferFromGrenadeId;
 
             // Only a secondary hook-shotgun attack plays the hook reaction; a primary attack gets
             // the generic reaction.
-            case WeaponName.HookShotgun:
+            case WeaponName.ShotgunHook:
                 return GetSufferActionFromShotgunHook(weaponAttackInfo.AttackType);
 
             default:
@@ -108,7 +108,7 @@ public static class SoldierAnimationUtils
             case WeaponName.AssassinSword:
                 return 2.417f;
             case WeaponName.InstantKarmaProc:
-            case WeaponName.FlameThrower:
+            case WeaponName.Flamethrower:
             case WeaponName.IncenseBomb:
             case WeaponName.AcidGun:
             case WeaponName.MinigunBw:

@@ -84,7 +84,7 @@ public sealed class SoldierAssembler
         return soldierView;
     }
 
-    public static SoldierAvatar CreateSoldierAvatarWithWeapon(WeaponName weapon, Dranera.Troopers.Common.SoldierSignature soldierSignature, Dranera.Troopers.Common.SoldierRank soldierRank = Dranera.Troopers.Common.SoldierRank.First)
+    public static SoldierAvatar CreateSoldierAvatarWithWeapon(WeaponName weapon, Dranera.Troopers.Common.SoldierSignature soldierSignature, Dranera.Troopers.Common.SoldierRank soldierRank = Dranera.Troopers.Common.SoldierRank.Private)
     {
         GameObject soldierWithWeaponPrefab = GetSoldierWithWeaponPrefab(weapon);
         GameObject avatarGO = UnityEngine.Object.Instantiate(soldierWithWeaponPrefab);
@@ -158,9 +158,9 @@ public sealed class SoldierAssembler
         {
             // All throwables share one "SoldierWithGrenade" template. Other weapons map to
             // "SoldierWith" plus the enum name.
-            case WeaponName.FragGrenade:
+            case WeaponName.GrenadeLemon:
             case WeaponName.AcidGrenade:
-            case WeaponName.SmokeGrenade:
+            case WeaponName.GrenadeSmoke:
             case WeaponName.C4:
             case WeaponName.ConcussionGrenade:
                 weaponSuffix = "Grenade";

@@ -42,7 +42,7 @@ public sealed class SoldierComponent : RestComponent, ISoldierComponent, ISoldie
 
         string urlMask = Game.ServerUrl + "/api/soldiers/{0}/uprank";
         var url = string.Format(urlMask, soldierId);
-        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> TrainSoldier(int soldierId, IEnumerable<InventoryItemIdentityStack> badgeStacks)
@@ -53,7 +53,7 @@ public sealed class SoldierComponent : RestComponent, ISoldierComponent, ISoldie
         var url = string.Format(urlMask, soldierId);
         // The badge stacks travel in the request body, not the URL. They must be set before the
         // operation is sent.
-        var operation = new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        var operation = new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
         operation.SetRequestContent(badgeStacks);
         return operation;
     }
@@ -64,7 +64,7 @@ public sealed class SoldierComponent : RestComponent, ISoldierComponent, ISoldie
 
         string urlMask = Game.ServerUrl + "/api/soldiers/{0}/pvpcooldown/reset";
         var url = string.Format(urlMask, soldierId);
-        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> RemoveEquipment(int soldierId, EquipmentItemClass equipmentItemClass)
@@ -75,7 +75,7 @@ public sealed class SoldierComponent : RestComponent, ISoldierComponent, ISoldie
         // The equipment class is sent as an int in the second path segment. For example, soldier 7
         // with class value 2 gives ".../soldiers/7/equipment/2/remove".
         var url = string.Format(urlMask, soldierId, (int)equipmentItemClass);
-        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> SetEquipment(int soldierId, EquipmentItemIdentity itemIdentity)
@@ -84,7 +84,7 @@ public sealed class SoldierComponent : RestComponent, ISoldierComponent, ISoldie
 
         string urlMask = Game.ServerUrl + "/api/soldiers/{0}/equipment/set";
         var url = string.Format(urlMask, soldierId);
-        var operation = new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        var operation = new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
         // Serialized as IInventoryItemIdentity, so the generic type argument decides how the body
         // is shaped.
         operation.SetRequestContent<IInventoryItemIdentity>(itemIdentity);
@@ -97,7 +97,7 @@ public sealed class SoldierComponent : RestComponent, ISoldierComponent, ISoldie
 
         string urlMask = Game.ServerUrl + "/api/soldiers/{0}/equipment/{1}/upgrade";
         var url = string.Format(urlMask, soldierId, (int) equipmentItemClass);
-        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> ChangeSoldierFighterStatus(int soldierId, bool isFighter)
@@ -110,7 +110,7 @@ public sealed class SoldierComponent : RestComponent, ISoldierComponent, ISoldie
         // The server route must accept that casing.
         var url = string.Format(urlMask, soldierId, isFighter);
         // This is the only request here sent as PUT. All the others are POST.
-        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.PUT);
+        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Put);
     }
 
     public IAsyncOperation<EventArgs> CompleteSoldierHealing(int soldierId)
@@ -119,7 +119,7 @@ public sealed class SoldierComponent : RestComponent, ISoldierComponent, ISoldie
 
         string urlMask = Game.ServerUrl + "/api/soldiers/{0}/healing/complete";
         var url = string.Format(urlMask, soldierId);
-        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 
     public IAsyncOperation<EventArgs> SynchronizeSoldierHealing(int soldierId)
@@ -128,6 +128,6 @@ public sealed class SoldierComponent : RestComponent, ISoldierComponent, ISoldie
 
         string urlMask = Game.ServerUrl + "/api/soldiers/{0}/healing/synchronize";
         var url = string.Format(urlMask, soldierId);
-        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.POST);
+        return new NoResponseDataOnSuccessOperation(WebClient, PocketTroopsOperationsFailureHandler, offersSynchronizationHandler, url, RequestType.Post);
     }
 }

@@ -32,7 +32,7 @@ public sealed class SoldierParametersView : MonoBehaviour
 
     public void SetStats(ISoldierStats soldierStats)
     {
-		healthView.SetSoldierStat(Dranera.Troopers.Common.SoldierStat.Health, soldierStats);
+		healthView.SetSoldierStat(Dranera.Troopers.Common.SoldierStat.MaxHealth, soldierStats);
 		attackView.SetSoldierStat(Dranera.Troopers.Common.SoldierStat.Attack, soldierStats);
 		defenseView.SetSoldierStat(Dranera.Troopers.Common.SoldierStat.Defense, soldierStats);
 		speedView.SetSoldierStat(Dranera.Troopers.Common.SoldierStat.Speed, soldierStats);
@@ -43,7 +43,7 @@ public sealed class SoldierParametersView : MonoBehaviour
     /// </summary>
     public void UpdateStats(ISoldierStats soldierStats, float normFxDuration = 1f)
     {
-		healthView.UpdateSoldierStat(Dranera.Troopers.Common.SoldierStat.Health, soldierStats, normFxDuration);
+		healthView.UpdateSoldierStat(Dranera.Troopers.Common.SoldierStat.MaxHealth, soldierStats, normFxDuration);
 		attackView.UpdateSoldierStat(Dranera.Troopers.Common.SoldierStat.Attack, soldierStats, normFxDuration);
 		defenseView.UpdateSoldierStat(Dranera.Troopers.Common.SoldierStat.Defense, soldierStats, normFxDuration);
 		speedView.UpdateSoldierStat(Dranera.Troopers.Common.SoldierStat.Speed, soldierStats, normFxDuration);

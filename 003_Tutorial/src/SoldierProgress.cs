@@ -350,15 +350,15 @@ public sealed class PlayerSoldierRankProgress
     {
         switch (medalRequirement.MedalName)
         {
-            case MedalName.AlphaMedal:
+            case MedalName.Alpha:
                 var alphaMedalIdentity = new AlphaMedalIdentity(medalRequirement.MedalTier);
                 return new AlphaMedal(alphaMedalIdentity);
 
-            case MedalName.BasicMedal:
+            case MedalName.Basic:
                 var basicMedalIdentity = new BasicMedalIdentity(medalRequirement.MedalTier);
                 return new Medal(basicMedalIdentity);
 
-            case MedalName.SpecialMedal:
+            case MedalName.Special:
                 // Special medals are also keyed to the soldier's class, so a medal for another
                 // class does not match.
                 var specialMedalIdentity = new SpecialMedalIdentity(medalRequirement.MedalTier, this.soldierPassport.Class);

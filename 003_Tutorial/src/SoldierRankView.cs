@@ -1,5 +1,6 @@
 using Dranera.Troopers.Common;
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 /// <summary>
 /// The click handler is tied to OnEnable/OnDisable, so the rank info popup opens only while the

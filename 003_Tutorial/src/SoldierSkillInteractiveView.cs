@@ -31,7 +31,7 @@ public sealed class SoldierSkillInteractiveView : SoldierSkillView
 
         this.skill = skill;
 
-        var state = active ? UIEventButton.UIEventButtonState.Normal : UIEventButton.UIEventButtonState.Locked;
+        var state = active ? UIEventButton.UIEventButtonState.Enabled : UIEventButton.UIEventButtonState.DisabledInteractive;
         button.SetState(state);
     }
 

@@ -48,15 +48,15 @@ public static class SoldierSkillsUtils
 				// Math.Round uses banker's rounding: 12.5 becomes 12 and 13.5 becomes 14.
 				return ((int)Math.Round (weaponAttack)).ToString (CultureInfo.InvariantCulture);
 			}
-			case AttackStat.Accuracy:
+			case AttackStat.HitChance:
 			case AttackStat.AttackCooldown:
 				// The "0%" format multiplies by 100 and drops decimals, so 0.8 becomes "80%"; it
 				// uses the current culture, unlike the branches above and below.
 				return string.Format ("{0:0%}", impact.Apply (skillValue));
-			case AttackStat.Amplification:
+			case AttackStat.AttackFactor:
 				// Two decimals in the current culture, so 1.5 becomes "x1.50".
 				return string.Format ("x{0:N2}", impact.Apply (skillValue));
-			case AttackStat.Ammo:
+			case AttackStat.AmmoCapacity:
 			{
 				var clip = soldierSkill.Skill.GetAttackStat (AttackStat.Clip);
 				var clipImpact = statsBonus [AttackStat.Clip];

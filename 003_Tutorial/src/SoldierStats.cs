@@ -55,7 +55,7 @@ public abstract class SoldierStats : ISoldierStats, ISoldierStatsBonusProvider, 
 
     public int MaxHealthFull
     {
-        get { return GetStatValueFull(SoldierStat.Health); }
+        get { return GetStatValueFull(SoldierStat.MaxHealth); }
     }
 
     public int DodgeFull
@@ -94,7 +94,7 @@ public abstract class SoldierStats : ISoldierStats, ISoldierStatsBonusProvider, 
     {
         switch (parameter)
         {
-            case SoldierStat.Health:
+            case SoldierStat.MaxHealth:
                 return MaxHealth;
             case SoldierStat.Attack:
                 return Attack;

@@ -26,7 +26,7 @@ public class SoldierSynergySkillInteractiveView : MonoBehaviour
         skillView.Setup(synergySkill.Skill, active);
         skill = synergySkill;
 
-        var state = active ? UIEventButton.UIEventButtonState.Normal : UIEventButton.UIEventButtonState.Locked;
+        var state = active ? UIEventButton.UIEventButtonState.Enabled : UIEventButton.UIEventButtonState.DisabledInteractive;
         button.SetState(state);
     }
 

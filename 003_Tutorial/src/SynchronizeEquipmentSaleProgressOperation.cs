@@ -19,7 +19,7 @@ public class SynchronizeEquipmentSaleProgressOperation : AuthorizedOperation<Equ
         : base(webClient, operationsFailureHandler, offersSynchronizationHandler, url)
     {
         // No body is set, so the server's stored progress is what comes back.
-        RestRequestType = RequestType.POST;
+        RestRequestType = RequestType.Post;
     }
 
     /// <summary>

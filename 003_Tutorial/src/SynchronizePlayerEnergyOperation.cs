@@ -20,7 +20,7 @@ public sealed class SynchronizePlayerEnergyOperation : AuthorizedOperation<Playe
     {
         // The body is never set, so the request goes out with no content and the server alone
         // decides the energy values it sends back.
-        RestRequestType = RequestType.POST;
+        RestRequestType = RequestType.Post;
     }
 
     /// <summary>

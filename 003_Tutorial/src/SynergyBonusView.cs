@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using Dranera.Troopers.Common.Utils;
 
 public class SynergyBonusView : MonoBehaviour {
     

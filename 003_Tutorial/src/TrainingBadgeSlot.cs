@@ -1,6 +1,7 @@
 using System;
 using Dranera.Utils.Unity.Editor;
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 /// <summary>
 /// One slot of a badge list. It turns hold-button input into badge events and raises them only

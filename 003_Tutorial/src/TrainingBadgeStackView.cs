@@ -1,6 +1,7 @@
 using Dranera.Utils.Unity.Editor;
 using UnityEngine;
 using Dranera.Troopers.Common;
+using Dranera.Troopers.Common.Utils;
 
 /// <summary>
 /// Draws one badge stack: icon, count and rarity-tinted backgrounds. It also remembers the badge

@@ -276,7 +276,7 @@ public sealed class TutorialLocationsFactory : ITutorialLocationsFactory
     private void RegisterSoldierSelectedLocation()
     {
         // Checks only the selection state; it adds no screen or popup condition.
-        TutorialLocation inventoryLocation = new SoldierSelectedLocation(Dranera.Troopers.Common.Simulation.Camp.Attackers);
+        TutorialLocation inventoryLocation = new SoldierSelectedLocation(Dranera.Troopers.Common.Simulation.Camp.Attacker);
 
         this.RegisterLocation("SoldierSelected", inventoryLocation);
     }

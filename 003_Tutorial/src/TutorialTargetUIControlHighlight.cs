@@ -1,5 +1,6 @@
 using Tutorial;
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 /// <summary>
 /// Highlights UI controls by running their animations while the step is active.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 /// <summary>
 /// Slides the sprite by moving its anchor offsets along two curves; size comes from the left anchor

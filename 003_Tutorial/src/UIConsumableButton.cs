@@ -76,7 +76,7 @@ public class UIConsumableButton : MonoBehaviour
 
         if (isRefillNeeded)
         {
-            priceView.ShowPrice(new Price(PriceType.GetCoins, refillPriceGold));
+            priceView.ShowPrice(new Price(PriceType.Gold, refillPriceGold));
         }
         else
         {
@@ -89,7 +89,7 @@ public class UIConsumableButton : MonoBehaviour
     {
         string title = Loc.GetTranslation("Shop", "BuyConsumableProductConfirmationTitle");
         string providedInfo = Loc.GetTranslation("Shop", "BuyConsumableProductConfirmationMessage");
-        var price = new Price(PriceType.GetCoins, consumableRefilling.GetRefillPriceGold(ConsumableName));
+        var price = new Price(PriceType.Gold, consumableRefilling.GetRefillPriceGold(ConsumableName));
 
         PopupManager.ShowPriceConfirmationDialog(title, providedInfo, price, OnBuyConsumableRefillConfirmed);
     }

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 /// <summary>
 /// Drives every UIEffect in effects from 0 to 1 over effectsDuration seconds, in Update.

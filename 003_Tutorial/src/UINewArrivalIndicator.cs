@@ -1,5 +1,6 @@
 using Dranera.Utils.Unity.Editor;
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 /// <summary>
 /// Both parts are optional; Show and Hide do nothing for whichever one is unassigned.

@@ -250,7 +250,7 @@ public sealed class UIPveMissionSelectionPage : UIPage
 	{
 		// The reward popup uses the mission list's chosen difficulty only while that list is
 		// visible, otherwise Normal.
-		Difficulty difficulty = missionListView.gameObject.activeSelf ? missionListView.SelectedDifficulty : Difficulty.Normal;
+		Difficulty difficulty = missionListView.gameObject.activeSelf ? missionListView.SelectedDifficulty : Difficulty.Easy;
 		PopupManager.ShowPveRewardPopup(campaign, difficulty);
 	}
 

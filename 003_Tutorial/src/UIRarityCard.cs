@@ -1,6 +1,7 @@
 using System;
 using Dranera.Troopers.Common;
 using UnityEngine;
+using Dranera.Troopers.Common.Utils;
 
 public class UIRarityCard : MonoBehaviour
 {

@@ -96,7 +96,7 @@ public class UITabButton : MonoBehaviour
 	/// </summary>
 	public void SetEnabled(bool isEnabled)
 	{
-		var state = isEnabled == true ? UIEventButton.UIEventButtonState.Normal : UIEventButton.UIEventButtonState.Disabled;
+		var state = isEnabled == true ? UIEventButton.UIEventButtonState.Enabled : UIEventButton.UIEventButtonState.Disabled;
 		button.SetState(state);
 
 		if (transparancyControlWidget)

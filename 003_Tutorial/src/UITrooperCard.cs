@@ -2,6 +2,8 @@ using System;
 using Dranera.Troopers.Common;
 using Dranera.Utils.Unity.Editor;
 using UnityEngine;
+using Dranera.Troopers.Common.Utils;
+using Dranera.Utils.Unity;
 
 /// <summary>
 /// Avatar, class and rarity colouring for a single soldier.

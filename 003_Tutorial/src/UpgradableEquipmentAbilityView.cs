@@ -2,6 +2,7 @@ using Dranera.Troopers.Common;
 
 
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 public sealed class UpgradableEquipmentAbilityView : MonoBehaviour
 {

@@ -20,7 +20,7 @@ public sealed class ValidateNameOperation : AuthorizedOperation<string>
     {
         // The raw name string is the whole body, with no wrapper object around it.
         SetRequestContent(name);
-        RestRequestType = RequestType.POST;
+        RestRequestType = RequestType.Post;
     }
 
     /// <summary>

@@ -80,7 +80,17 @@ namespace Dranera.Troopers.Common.Simulation
         /// <summary>
         /// None is 1000, not 0, so a default ActionName is Move rather than None.
         /// </summary>
-        None = 1000
+        None = 1000,
+
+        ChangeWeaponToSwitch = 81,
+        ChangeWeaponToPunch = 82,
+        Radioactive_stop = 83,
+        Burning_start = 84,
+        HookWeaponShoot = 85,
+        NewBuffIncreaseStatistics = 86,
+        NewBuffDecreaseStatistics = 87,
+        DiscardStatic = 88,
+        RemoveBadBuff = 89
     }
 
     /// <summary>
@@ -177,7 +187,11 @@ namespace Dranera.Troopers.Common.Simulation
 
         ActionPointsBonus = 24,
 
-        LastChance = 25
+        LastChance = 25,
+
+        ArmoredSoldierBoost = 26,
+        ArmoredSoldierQuickPower = 27,
+        Barrier = 28
     }
 
     public enum Direction
@@ -241,7 +255,12 @@ namespace Dranera.Troopers.Common.Simulation
 
         BuffImpact = 22,
 
-        SoldiersBuffImpacts = 23
+        SoldiersBuffImpacts = 23,
+
+        From = 24,
+        ShootingTo = 25,
+        InstantaneousExperience = 26,
+        ModifiedThrowingType = 27
     }
 
     public enum WeaponName
@@ -315,7 +334,237 @@ namespace Dranera.Troopers.Common.Simulation
         GrenadeBlindness = 401,
         GrenadeStunning = 402,
         GrenadeVacuum = 403,
-        GrenadeMolotov = 404
+        GrenadeMolotov = 404,
+
+        // Rifle weapons (band 0).
+        SniperRifle = 6,
+        SniperRifleElite = 7,
+        SniperRiflePro = 8,
+        Sniper = 9,
+        SniperRifle1 = 10,
+        SniperRifle2 = 11,
+        SniperRifle3 = 12,
+        SniperRifleCritical = 13,
+        SniperRifleHide = 14,
+        SniperRifleMiss = 15,
+        SniperRifleSuffering = 16,
+        SniperRaneHarmony = 17,
+        SniperRifleAmazon = 18,
+        SniperRifleAuroraA34 = 19,
+
+        // Rifle weapons, continued (band 220).
+        SniperRifleBestellerSBR2 = 220,
+        SniperRifleCentaur12R = 221,
+        SniperRifleCentaur25R = 222,
+        SniperRifleHanzo = 223,
+        SniperRifleTheStingerV19 = 224,
+        SniperRifleVictorVX3 = 225,
+        Vintorez = 226,
+
+        // Assault weapons (band 20).
+        Rifle = 27,
+        RifleElite = 28,
+        RiflePro = 29,
+        AKser = 30,
+        AS_Val = 31,
+        Ak74BSO = 32,
+        Ak74U = 33,
+        AksuAlfa = 34,
+        Assault1 = 35,
+        Assault2 = 36,
+        Assault3 = 37,
+        Assault4 = 38,
+        Assault5 = 39,
+
+        // Assault weapons, continued (band 240).
+        DsaBur = 240,
+        G3A3 = 241,
+        Mp5K = 242,
+        MachinePistol = 243,
+        AssaultRifleAKKA74U = 244,
+        AssaultRifleAKS74U = 245,
+        AssaultRifleAR18 = 246,
+        AssaultRifleFN49 = 247,
+        AssaultRifleFSIF2000 = 248,
+        AssaultRifleG3SG1 = 249,
+        AssaultRifleM14Defender = 250,
+        AssaultRifleM16A4 = 251,
+        AssaultRifleM4A145 = 252,
+        AssaultRifleMK17CQC = 253,
+        AssaultRifleMP5SD = 254,
+        AssaultRifleSigSG = 255,
+        AssaultRifleGrenade = 256,
+        AssaultRifleGrenadeSuffering = 257,
+        AssaultRifleHide = 258,
+        ARCombatKnife = 259,
+
+        // Assault weapons, continued (band 260).
+        ARCombatKnifeCritical = 260,
+        ARCombatKnifeMiss = 261,
+        ARCombatKnifeSuffering = 262,
+
+        // Machine weapons (band 40).
+        MachineGun = 46,
+        MachineGunElite = 47,
+        MachineGunPro = 48,
+        LightMachinegun = 49,
+        MinigunBw = 50,
+        HeavyMachineGunBGM = 51,
+        LightMachineGunAxion = 52,
+        LightMachineGunKEGCC38 = 53,
+        LightMachineGunNgM60E4 = 54,
+        LightMachineGunPKM = 55,
+        GreenMachinegunLaser = 56,
+        RedMachinegunLaser = 57,
+        BlueMachinegunLaser = 58,
+
+        // Shotgun weapons (band 60).
+        Shotgun = 66,
+        ShotgunSimple = 67,
+        Mark4 = 68,
+        MossbergCombatShotgun = 69,
+        Remington870Shotgun = 70,
+        LrsParasniperShotgun = 71,
+        Shootgun = 72,
+        SuperShotgun = 73,
+        ShotgunCritical = 74,
+        ShotgunHide = 75,
+        ShotgunPiercing = 76,
+
+        // Launcher weapons (band 80).
+        GrenadeLauncherElite = 85,
+        GrenadeLauncherPro = 86,
+        HookLauncher = 87,
+        IARLauncher = 88,
+        OneShotLauncherSignalGun = 89,
+        LauncherSingleFireNgRPG7 = 97,
+        LauncherSingleFireCatfish = 98,
+        LauncherSingleFireGikbarsh = 99,
+
+        // Launcher weapons, continued (band 280).
+        LauncherSingleFireLiliya = 280,
+        RemoteRocketLauncherLaurelCrown = 281,
+        RemoteRocketLauncherWhale = 282,
+        GrenadeLauncherFlash = 283,
+        GrenadeLauncherLemon = 284,
+        GrenadeLauncherLemon2 = 285,
+        GrenadeLauncherLemonFromAssaultRifle = 286,
+        GrenadeLauncherMolotov = 287,
+        GrenadeLauncherNapalm = 288,
+        GrenadeLauncherShockingLauncher = 289,
+        GrenadeLauncherStun = 290,
+        GrenadeLauncherVacuumgrenade = 291,
+
+        // Melee weapons (band 100).
+        Unarmed = 105,
+        Fists = 106,
+        Bayonet = 107,
+        Club = 108,
+        MeleeBlade = 109,
+        MeleeKukri = 110,
+        MeleeBrassKnukles = 111,
+        MeleeSpear = 112,
+        AssassinSword = 113,
+        FatalKnifeTier1 = 114,
+        FatalKnifeTier2 = 115,
+        Bat = 116,
+        Bottle = 117,
+        Guitar = 118,
+        Maul = 119,
+
+        // Melee weapons, continued (band 300).
+        Trident = 300,
+        Sickle = 301,
+        ManAtArms = 302,
+
+        // Pistol weapons (band 120).
+        Pistol = 124,
+        PistolElite = 125,
+        PistolPro = 126,
+        ArmyPistol = 127,
+        CC_MK23 = 128,
+        ColtLW = 129,
+        Revolver = 130,
+        GoldenPistol = 131,
+        Magnum2 = 132,
+        Verner = 133,
+        VernerDual = 134,
+
+        // Grenade weapons (band 400).
+        GrenadeSmoke = 405,
+        GrenadeCluster = 406,
+        GrenadeWhite = 407,
+        AcidGrenade = 408,
+        C4 = 409,
+        ConcussionGrenade = 410,
+        Grenade1 = 411,
+        Grenade2 = 412,
+        RG01 = 413,
+        GrenadeAntidote = 414,
+        GrenadeBlue = 415,
+        GrenadeRadiation = 416,
+        GrenadeRed = 417,
+        GrenadeShock = 418,
+        GrenadeSlow = 419,
+
+        // Grenade weapons, continued (band 420).
+        Petard = 420,
+        RageGrenade = 421,
+        SpineGrenade = 422,
+        IonicGrenade = 423,
+        FreezingBomb = 424,
+        IncenseBomb = 425,
+
+        // Special (exotic) weapons (band 140).
+        Crossbow = 140,
+        Arbalet = 141,
+        Harpoon = 142,
+        Boomerang = 143,
+        Flamethrower = 144,
+        AcidGun = 145,
+        ShockGun = 146,
+        ThunderBolt = 147,
+        FreezeRay = 148,
+        StunGun = 149,
+        Stun = 150,
+        ThrowingHook = 151,
+        HookUnderBarrel = 152,
+        KamikadzeMode = 153,
+        InstantKarmaProc = 154,
+        GreenLaser = 155,
+        RedLaser = 156,
+        BlueLaser = 157,
+
+        // Drone attacks (band 160).
+        AngryDroneLaser = 160,
+        AngryDroneLaserCritical = 161,
+        AngryDroneMelee = 162,
+        AngryDroneHide = 163,
+        AngryDroneSuffering = 164,
+        BomberDrone = 165,
+        BomberHealDrone1 = 166,
+        BomberHealDrone2 = 167,
+        BomberHealDrone3 = 168,
+        BomberHealDrone4 = 169,
+
+        // Creature attacks (band 180).
+        CritterShoot = 180,
+        CritterShootCritical = 181,
+        CritterMelee = 182,
+        CritterProximity = 183,
+        CritterSuffering = 184,
+        DogBite = 185,
+        BadAlien = 186,
+        CollectorBoss = 187,
+
+        // Hacking attacks (band 200).
+        Hacking1 = 200,
+        Hacking2 = 201,
+        Hacking3 = 202,
+        Hacking4 = 203,
+        Hacking5 = 204,
+        Hacking6 = 205
+
     }
 
     #endregion Enumerations

@@ -23,7 +23,7 @@ namespace Tutorial
             }
 
             // For any camp other than Attackers this is always false.
-            return this.camp == Dranera.Troopers.Common.Simulation.Camp.Attackers && this.BattlePreparationModesManager.IsAttackerSoldierSelected;
+            return this.camp == Dranera.Troopers.Common.Simulation.Camp.Attacker && this.BattlePreparationModesManager.IsAttackerSoldierSelected;
         }
     }
 }

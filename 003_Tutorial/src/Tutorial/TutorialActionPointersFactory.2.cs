@@ -95,7 +95,7 @@ namespace Tutorial
             // other camp is pointed at directly.
             var camp = (Dranera.Troopers.Common.Simulation.Camp)waitActionData.GetIntegerParameter("BattleCamp");
 
-            if (camp == Camp.Left)
+            if (camp == Camp.Attacker)
             {
                 return new PlayerBattleSoldierInteractionPointer(new ResourcesHelper(false, false), GameObjectTagName.BattleSoldierActionContextMenu);
             }

@@ -99,7 +99,7 @@ namespace Tutorial
         {
             // Built lazily once and then reused across passes, so only a single pointer instance
             // per owner is ever created.
-            return soldierPointer ?? (soldierPointer = new BattleSoldierInteractionPointer(Camp.Left, resources));
+            return soldierPointer ?? (soldierPointer = new BattleSoldierInteractionPointer(Camp.Attacker, resources));
         }
 
         private IEnumerator WaitContextMenuOpened(TrooperActionsContextFloatingView menu)

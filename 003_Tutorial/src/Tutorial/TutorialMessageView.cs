@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 namespace Tutorial
 {

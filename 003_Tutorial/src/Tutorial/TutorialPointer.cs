@@ -215,7 +215,7 @@ namespace Tutorial
             for (int i = 0; i < opponents.Count; i++)
             {
                 // Only Right camp soldiers count as opponents; Left is the player's side.
-                if (opponents[i].Identity.Camp == Camp.Right)
+                if (opponents[i].Identity.Camp == Camp.Defender)
                 {
                     trooperCount++;
                 }

@@ -77,7 +77,26 @@ namespace Dranera.Troopers.Common.Configuration.Data
 
         MissionCompletionRewardPopup = 18,
 
-        MissionExplorationRewardPopup = 19
+        MissionExplorationRewardPopup = 19,
+
+        Battle = 20,
+        BattleDifficulty = 21,
+        BattleField = 22,
+        BattleGather = 23,
+        BattleList = 24,
+        BattleMap = 25,
+        BattleMission = 26,
+        BattlePreparation = 27,
+        BattlePreparationAmmo = 28,
+        CharackteristicsAction = 29,
+        CharackteristicsEquipmentInventory = 30,
+        CharackteristicsEquipmentSoldier = 31,
+        CharackteristicsEquipmentSoldierCategory = 32,
+        CharackteristicsEvolutionConfirm = 33,
+        CharackteristicsEvolutionTraining = 34,
+        Hangar = 35,
+        ResultsScreen = 36,
+        WinScreen = 37
     }
 
     /// <summary>
@@ -128,7 +147,20 @@ namespace Dranera.Troopers.Common.Configuration.Data
 
         OpponentsMoreThan = 20,
 
-        BattleConsumablesNeedAvailable = 21
+        BattleConsumablesNeedAvailable = 21,
+
+        CounterValue = 22,
+        HasEquippedSoldiers = 23,
+        HasSoldiers = 24,
+        HasUnequippedItems = 25,
+        IsEvolutionCompleted = 26,
+        IsFirstSoldierEquipped = 27,
+        MaximumSquadHealthPercent = 28,
+        MinimumAllyHeroHealth = 29,
+        MinimumCorrectMoveTilesCount = 30,
+        MinimumIncorrectMoveTilesCount = 31,
+        MinimumSoftCurrency = 32,
+        TutorialSoldierTag = 33
     }
 
     /// <summary>
@@ -176,6 +208,13 @@ namespace Dranera.Troopers.Common.Configuration.Data
 
         SetEquipment = 23,
 
-        OpenBattleSoldierContextMenu = 24
+        OpenBattleSoldierContextMenu = 24,
+
+        ChangeTilesStateDoneButHeroNotPresent = 25,
+        CommandNetworkBeginBattle = 26,
+        CommandNetworkClientVersion = 27,
+        PlayerTapButtonIndexChanged = 28,
+        RuntimeFirstHealingWaitPanelAppears = 29,
+        TapEnemyPerson = 30
     }
 }
