@@ -2,18 +2,17 @@ using UnityEngine;
 
 /// <summary>
 /// A component of which the game holds one that outlives scene loads, made on its own game object
-/// when first asked for; none is made while the application quits.
+/// when first asked for.
 /// </summary>
 public abstract class LazyPersistentSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     private static T instance;
-    private static bool isApplicationQuitting;
 
     public static T Instance
     {
         get
         {
-            if (instance == null && !isApplicationQuitting)
+            if (instance == null)
             {
                 instance = FindObjectOfType<T>();
                 if (instance == null)
@@ -28,8 +27,10 @@ public abstract class LazyPersistentSingleton<T> : MonoBehaviour where T : MonoB
         }
     }
 
+    /// <summary>
+    /// Called by the engine before it quits; subclasses save their state here.
+    /// </summary>
     protected virtual void OnApplicationQuit()
     {
-        isApplicationQuitting = true;
     }
 }
