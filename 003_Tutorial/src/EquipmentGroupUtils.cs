@@ -119,7 +119,7 @@ public static class EquipmentGroupUtils
             return InventoryLocUtils.GetItemsCountFormatted( itemsCount );
         }
         // levels are counted from 0, so add one to the displayed level
-        return EquipmentLocUtils.GetLocalizedLevel( equipmentItemGroupIdentity.ItemIdentity.ItemLevel + 1 );
+        return SoldierSkillsLocUtils.GetLocalizedLevel( equipmentItemGroupIdentity.ItemIdentity.ItemLevel + 1 );
     }
 
     private static string GetEquipmentIdentityFilterSprite( EquipmentItemGroupIdentity equipmentItemGroupIdentity ) {

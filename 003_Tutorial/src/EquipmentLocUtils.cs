@@ -1,15 +1,10 @@
 using Dranera.Troopers.Common;
 
 /// <summary>
-/// Texts of the equipment: names, classes and levels.
+/// Names of the equipment items and classes.
 /// </summary>
 public static class EquipmentLocUtils
 {
-    public static string GetLocalizedLevel(int equipmentLevel)
-    {
-        return SoldierSkillsLocUtils.GetLocalizedLevel(equipmentLevel);
-    }
-
     public static string GetLocalizedName(this EquipmentItemName itemName)
     {
         return Loc.GetTranslation("Equipment", itemName.ToString());
