@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Helpers over collections.
@@ -14,5 +16,43 @@ public static class CollectionExtensions
     {
         AssertUtils.NotNull(list, "list");
         return list.Count == 0 ? default(T) : list[random.Next(list.Count)];
+    }
+
+    /// <summary>
+    /// Puts the list's items in a random order, in place.
+    /// </summary>
+    public static void Shuffle<T>(this IList<T> list)
+    {
+        AssertUtils.NotNull(list, "list");
+        for (int i = list.Count - 1; i > 0; i--)
+        {
+            int j = random.Next(i + 1);
+            T item = list[i];
+            list[i] = list[j];
+            list[j] = item;
+        }
+    }
+
+    /// <summary>
+    /// The items sorted by the comparison; items that compare equal keep their order.
+    /// </summary>
+    public static IEnumerable<T> OrderBy<T>(this IEnumerable<T> source, Func<T, T, int> comparison)
+    {
+        AssertUtils.NotNull(source, "source");
+        AssertUtils.NotNull(comparison, "comparison");
+        return Enumerable.OrderBy(source, item => item, Comparer<T>.Create((first, second) => comparison(first, second)));
+    }
+
+    /// <summary>
+    /// Copies every pair of the source into the dictionary, replacing the values of keys it has.
+    /// </summary>
+    public static void AddAllKVPFrom<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IDictionary<TKey, TValue> source)
+    {
+        AssertUtils.NotNull(dictionary, "dictionary");
+        AssertUtils.NotNull(source, "source");
+        foreach (KeyValuePair<TKey, TValue> pair in source)
+        {
+            dictionary[pair.Key] = pair.Value;
+        }
     }
 }

@@ -1,6 +1,5 @@
 using Dranera.Troopers.Common;
 using UnityEngine;
-using Dranera.Troopers.Common.Utils;
 
 public static class EquipmentGroupUtils
 {
@@ -55,7 +54,7 @@ public static class EquipmentGroupUtils
         {
             case EquipmentGroupType.EquipmentItemIdentity:
                 EquipmentItemGroupIdentity equipmentItemGroupIdentity = ( EquipmentItemGroupIdentity ) groupIdentity;
-                return RarityUtils.GetInventoryColor( equipmentItemGroupIdentity.ItemIdentity.ItemRarity );
+                return RarityUtils.GetColor( equipmentItemGroupIdentity.ItemIdentity.ItemRarity );
             case EquipmentGroupType.EquipmentClass:
             case EquipmentGroupType.EquipmentSetName:
                 return Constants.Colors.Inventory.RarityCommon;

@@ -1,6 +1,5 @@
 using Dranera.Troopers.Common;
 using UnityEngine;
-using Dranera.Troopers.Common.Utils;
 
 /// <summary>
 /// Equipment tile: rarity colours are set once, while ownership and sold-out state refresh on every
@@ -77,7 +76,7 @@ public class EquipmentItemProductView : ShopProductView
 
     void SetupRarityColors()
     {
-        background.color = RarityUtils.GetShopColor(EquipmentProduct.EquipmentItem.Rarity);
+        background.color = RarityUtils.GetColor(EquipmentProduct.EquipmentItem.Rarity);
         priceHolder.color = RarityUtils.GetShopColorDark(EquipmentProduct.EquipmentItem.Rarity);
         glowSprite.color = RarityUtils.GetShopGlowColor(EquipmentProduct.EquipmentItem.Rarity);
     }

@@ -1,7 +1,6 @@
 using Dranera.Troopers.Common;
 
 using UnityEngine;
-using Dranera.Troopers.Common.Utils;
 
 public sealed class EquipmentParametersView : MonoBehaviour
 {

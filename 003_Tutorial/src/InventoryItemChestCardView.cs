@@ -2,7 +2,6 @@ using Dranera.Troopers.Common;
 using Dranera.Unity.Extension;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Dranera.Troopers.Common.Utils;
 
 /// <summary>
 /// Card for an inventory item, adding a description tinted by the rarity set in the inspector.

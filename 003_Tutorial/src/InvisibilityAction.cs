@@ -8,7 +8,7 @@ public sealed class InvisibilityAction : BattleAction
     private BattleSoldierView actor;
 
     public InvisibilityAction(SoldierIdentity actorIdentity, Grid grid)
-        : base(grid, ActionName.Invisibility)
+        : base(grid, ActionName.Invisible)
     {
         AssertUtils.NotNull(actorIdentity, "actorIdentity");
 

@@ -1,5 +1,7 @@
+using System;
+
 /// <summary>
-/// Texts of the battle screen and of the social networks.
+/// Texts of the battle screen and of the social networks, and how long ago something happened.
 /// </summary>
 public static class LocUtils
 {
@@ -14,6 +16,64 @@ public static class LocUtils
     public static SocialTexts Social
     {
         get { return social; }
+    }
+
+    /// <summary>
+    /// How long before now (on the server's clock) a UTC time was, e.g. "5 min ago".
+    /// </summary>
+    public static string ToLocalizedTimeAgoFormat(this DateTime utcTime)
+    {
+        TimeSpan ago = ServerTime.UtcNow - utcTime;
+        if (ago.TotalMinutes < 1)
+        {
+            return Loc.GetTranslation("TimeAgo", "JustNow");
+        }
+        if (ago.TotalHours < 1)
+        {
+            return Loc.GetFormatedTranslation("TimeAgo", "MinutesAgoFormat", (int)ago.TotalMinutes);
+        }
+        if (ago.TotalDays < 1)
+        {
+            return Loc.GetFormatedTranslation("TimeAgo", "HoursAgoFormat", (int)ago.TotalHours);
+        }
+
+        return Loc.GetFormatedTranslation("TimeAgo", "DaysAgoFormat", (int)ago.TotalDays);
+    }
+
+    /// <summary>
+    /// A time left as text: its largest part ("5h"), its two largest parts ("5h 07m"), the same
+    /// without a second part of zero ("5h"), or its largest part in words ("5 hours").
+    /// </summary>
+    public static string ToFormattedString(this TimeSpan time, TimeSpanStringFormat format)
+    {
+        if (time < TimeSpan.Zero)
+        {
+            time = TimeSpan.Zero;
+        }
+
+        int[] values = { time.Days, time.Hours, time.Minutes, time.Seconds };
+        string[] units = { "Days", "Hours", "Minutes", "Seconds" };
+        int first = 0;
+        while (first < values.Length - 1 && values[first] == 0)
+        {
+            first++;
+        }
+
+        switch (format)
+        {
+            case TimeSpanStringFormat.LongSingleTimeComponent:
+                return Loc.GetFormatedTranslation("Time", units[first] + "LongFormat", values[first]);
+            case TimeSpanStringFormat.ShortCoupleTimeComponent:
+            case TimeSpanStringFormat.ShortCoupleTimeComponentTrimmed:
+                string firstPart = Loc.GetFormatedTranslation("Time", units[first] + "ShortFormat", values[first]);
+                bool hasSecondPart = first < values.Length - 1
+                    && (format == TimeSpanStringFormat.ShortCoupleTimeComponent || values[first + 1] != 0);
+                return hasSecondPart
+                    ? string.Format("{0} {1}", firstPart, Loc.GetFormatedTranslation("Time", units[first + 1] + "ShortFormat", values[first + 1].ToString("00")))
+                    : firstPart;
+            default:
+                return Loc.GetFormatedTranslation("Time", units[first] + "ShortFormat", values[first]);
+        }
     }
 
     public sealed class BattleTexts

@@ -10,7 +10,7 @@ public sealed class RoundStartedAction : BattleAction
     private static int roundsToDrawValue;
 
     public RoundStartedAction(Grid grid)
-        : base(grid, ActionName.BattleRoundStarted)
+        : base(grid, ActionName.StartRound)
     {
         // The counter is static, so building any instance resets it for all to the maximum.
         roundsToDrawValue = Dranera.Troopers.Common.Constants.SimulationRoundsMax;

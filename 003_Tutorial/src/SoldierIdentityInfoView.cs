@@ -1,6 +1,5 @@
 using Dranera.Troopers.Common;
 using UnityEngine;
-using Dranera.Troopers.Common.Utils;
 
 /// <summary>
 /// Shows a soldier's name, class icon, rarity text and rarity-coloured background.

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using Dranera.Troopers.Common.Utils;
 
 public class SynergyBonusView : MonoBehaviour {
     

@@ -1,7 +1,6 @@
 using Dranera.Utils.Unity.Editor;
 using UnityEngine;
 using Dranera.Troopers.Common;
-using Dranera.Troopers.Common.Utils;
 
 /// <summary>
 /// Draws one badge stack: icon, count and rarity-tinted backgrounds. It also remembers the badge
@@ -63,7 +62,7 @@ public sealed class TrainingBadgeStackView : MonoBehaviour
 
     private void SetupBackground(TrainingBadge badge)
     {
-        background.color = RarityUtils.GetInventoryColor(badge.Rarity);
+        background.color = RarityUtils.GetColor(badge.Rarity);
         background.enabled = ((badge.Rarity != Rarity.Common) || (showBackgroundForCommonRarity));
 
         if (infoBackground) 

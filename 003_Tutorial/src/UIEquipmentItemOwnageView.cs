@@ -1,7 +1,6 @@
 using Dranera.Troopers.Common;
 using Dranera.Utils.Unity.Editor;
 using UnityEngine;
-using Dranera.Troopers.Common.Utils;
 
 /// <summary>
 /// Shows who holds an equipment item and either its upgrade progress, when equipped, or a plain

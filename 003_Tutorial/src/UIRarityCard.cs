@@ -1,7 +1,6 @@
 using System;
 using Dranera.Troopers.Common;
 using UnityEngine;
-using Dranera.Troopers.Common.Utils;
 
 public class UIRarityCard : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System;
 using Dranera.Troopers.Common;
 using Dranera.Utils.Unity.Editor;
 using UnityEngine;
-using Dranera.Troopers.Common.Utils;
 using Dranera.Utils.Unity;
 
 /// <summary>

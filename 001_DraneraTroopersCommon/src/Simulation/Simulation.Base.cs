@@ -90,7 +90,8 @@ namespace Dranera.Troopers.Common.Simulation
         NewBuffIncreaseStatistics = 86,
         NewBuffDecreaseStatistics = 87,
         DiscardStatic = 88,
-        RemoveBadBuff = 89
+        RemoveBadBuff = 89,
+        BattleFinished = 90
     }
 
     /// <summary>
