@@ -48,10 +48,6 @@ namespace Dranera.Troopers.Command.ServerClient.Misc
 {
 }
 
-namespace Dranera.Troopers.Common.Collections.Generic
-{
-}
-
 namespace Dranera.Troopers.Common.Communication.Advertisement
 {
 }
@@ -125,10 +121,6 @@ namespace Dranera.Troopers.Common.ServerCommands.LoginCommands
 }
 
 namespace Dranera.Troopers.Common.Simulation.Battles
-{
-}
-
-namespace Dranera.Troopers.Common.SoldierNaming
 {
 }
 
