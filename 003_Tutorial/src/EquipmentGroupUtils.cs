@@ -54,7 +54,7 @@ public static class EquipmentGroupUtils
         {
             case EquipmentGroupType.EquipmentItemIdentity:
                 EquipmentItemGroupIdentity equipmentItemGroupIdentity = ( EquipmentItemGroupIdentity ) groupIdentity;
-                return RarityUtils.GetInventoryColor( equipmentItemGroupIdentity.ItemIdentity.ItemRarity );
+                return RarityUtils.GetColor( equipmentItemGroupIdentity.ItemIdentity.ItemRarity );
             case EquipmentGroupType.EquipmentClass:
             case EquipmentGroupType.EquipmentSetName:
                 return Constants.Colors.Inventory.RarityCommon;
@@ -118,7 +118,7 @@ public static class EquipmentGroupUtils
             return InventoryLocUtils.GetItemsCountFormatted( itemsCount );
         }
         // levels are counted from 0, so add one to the displayed level
-        return EquipmentLocUtils.GetLocalizedLevel( equipmentItemGroupIdentity.ItemIdentity.ItemLevel + 1 );
+        return SoldierSkillsLocUtils.GetLocalizedLevel( equipmentItemGroupIdentity.ItemIdentity.ItemLevel + 1 );
     }
 
     private static string GetEquipmentIdentityFilterSprite( EquipmentItemGroupIdentity equipmentItemGroupIdentity ) {

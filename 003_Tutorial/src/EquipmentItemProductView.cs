@@ -76,7 +76,7 @@ public class EquipmentItemProductView : ShopProductView
 
     void SetupRarityColors()
     {
-        background.color = RarityUtils.GetShopColor(EquipmentProduct.EquipmentItem.Rarity);
+        background.color = RarityUtils.GetColor(EquipmentProduct.EquipmentItem.Rarity);
         priceHolder.color = RarityUtils.GetShopColorDark(EquipmentProduct.EquipmentItem.Rarity);
         glowSprite.color = RarityUtils.GetShopGlowColor(EquipmentProduct.EquipmentItem.Rarity);
     }

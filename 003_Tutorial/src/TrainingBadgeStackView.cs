@@ -62,7 +62,7 @@ public sealed class TrainingBadgeStackView : MonoBehaviour
 
     private void SetupBackground(TrainingBadge badge)
     {
-        background.color = RarityUtils.GetInventoryColor(badge.Rarity);
+        background.color = RarityUtils.GetColor(badge.Rarity);
         background.enabled = ((badge.Rarity != Rarity.Common) || (showBackgroundForCommonRarity));
 
         if (infoBackground) 

@@ -2,6 +2,7 @@ using System;
 using Dranera.Troopers.Common;
 using Dranera.Utils.Unity.Editor;
 using UnityEngine;
+using Dranera.Utils.Unity;
 
 /// <summary>
 /// Avatar, class and rarity colouring for a single soldier.
