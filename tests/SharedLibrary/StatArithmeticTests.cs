@@ -4,6 +4,8 @@ using Xunit;
 
 namespace Troopers.Tests.SharedLibrary
 {
+    using SoldierStats = Dranera.Troopers.Common.SoldierStats;
+
     /// <summary>
     /// L5: stat impacts combined, undone and applied, and impacts read from level expressions.
     /// </summary>

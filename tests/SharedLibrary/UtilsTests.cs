@@ -8,6 +8,8 @@ using Xunit;
 
 namespace Troopers.Tests.SharedLibrary
 {
+    using AssertUtils = Dranera.Troopers.Common.Utils.AssertUtils;
+
     /// <summary>
     /// L7, L8 and L9: the seeded random service, skill text formatting, argument guards and
     /// repeating schedules.
