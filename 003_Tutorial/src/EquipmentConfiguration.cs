@@ -1,4 +1,4 @@
-using System;
+using InvalidOperationException = System.InvalidOperationException;
 using System.Collections.Generic;
 using System.Linq;
 using Dranera.Troopers.Common;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dranera.Utils.Unity.Editor;
+using _Project.Code.Assembly_CSharp.Equipment.Inventory;
 using UnityEngine;
 
 /// <summary>

@@ -5,4 +5,5 @@ public enum SkillClass {
 	Weapon,
 	Ability,
 	Grenade,
+	Unknown,
 }

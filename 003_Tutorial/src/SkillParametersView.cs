@@ -33,7 +33,7 @@ public sealed class SkillParametersView : UIWidgetContainer {
     /// Not called from Setup, so the level label keeps whatever state it had.
     /// </summary>
     void ShowSkillLevel(SoldierSkill skill) {
-        if (skill.Class == SoldierSkillClass.Unknown) {
+        if (skill.Class == SkillClass.Unknown) {
             skillLevelLabel.gameObject.SetActive(false);
         }
         else {

@@ -132,7 +132,7 @@ namespace Tutorial
         {
             // Healing is recognised as use of this one consumable through the context menu tagged
             // by this value; the data supplies no parameter for it.
-            return new WaitBattleSoldierConsumableUse(actionPointer, requiredLocation, GameObjectTagName.BattleSoldierActionContextMenu, Dranera.Troopers.Common.ConsumableItemName.GrappleHook1);
+            return new WaitBattleSoldierConsumableUse(actionPointer, requiredLocation, GameObjectTagName.BattleSoldierActionContextMenu, HealingsInventoryAction.HealingItemName);
         }
 
         private static WaitUserAction CreateWaitObjectInteractionAction(ITutorialActionPointer actionPointer, TutorialLocation requiredLocation, ITutorialWaitUserActionData data)
