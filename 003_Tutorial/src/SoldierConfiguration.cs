@@ -3,7 +3,6 @@ using System.Linq;
 using Dranera.Troopers.Common;
 using Dranera.Troopers.Common.Configuration;
 using Dranera.Troopers.Common.Configuration.Data;
-using Dranera.Troopers.Common.Utils;
 
 /// <summary>
 /// The client's view of the soldier rules: the shared level, rank and stat lookups, plus the
@@ -62,6 +61,6 @@ public sealed class SoldierConfiguration : SoldierConfigurationBase
         var critChance = weapon.HasAttackStat(AttackStat.CritChance) ? weapon.GetAttackStat(AttackStat.CritChance) : 0;
         var critMultiplier = weapon.HasAttackStat(AttackStat.CritMultiplier) ? weapon.GetAttackStat(AttackStat.CritMultiplier) : 1;
 
-        return SoldierUtils.CalculateRating(stats.MaxHealthFull, attack, stats.DefenseFull, stats.SpeedFull, stats.DodgeFull, critChance, critMultiplier);
+        return Dranera.Troopers.Common.Utils.SoldierUtils.CalculateRating(stats.MaxHealthFull, attack, stats.DefenseFull, stats.SpeedFull, stats.DodgeFull, critChance, critMultiplier);
     }
 }
