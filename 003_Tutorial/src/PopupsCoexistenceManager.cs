@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Orders the shown pop-ups: each newly shown one gets a depth above the others, the fade panel
+/// Orders the shown pop-ups: each newly shown one gets a depth above the top one, the fade panel
 /// lies just under the top one and blocks the UI below it, and the top panel is faded, hidden or
 /// lifted as the top pop-up asks. A pop-up that hides on losing focus is hidden when another one
 /// comes over it.
@@ -16,6 +16,7 @@ public sealed class PopupsCoexistenceManager
     private readonly UITransparentEventButton fadePanelButton;
     private readonly TopPanelPresenter topPanel;
     private readonly List<IPopupCoexistenceManager> shownPopups = new List<IPopupCoexistenceManager>();
+    private readonly Dictionary<IPopupCoexistenceManager, int> popupDepths = new Dictionary<IPopupCoexistenceManager, int>();
 
     private bool isTopPanelHiddenByPopup;
 
@@ -51,9 +52,11 @@ public sealed class PopupsCoexistenceManager
     {
         AssertUtils.NotNull(popup, "popup");
 
-        shownPopups.Remove(popup);
+        Remove(popup);
         var previousTop = TopPopup;
+        var depth = previousTop == null ? FIRST_POPUP_DEPTH : popupDepths[previousTop] + POPUP_DEPTH_STEP;
         shownPopups.Add(popup);
+        popupDepths[popup] = depth;
         if (previousTop != null && previousTop.IsHiddenOnLosingFocus)
         {
             // Hiding unregisters the pop-up again through its own coexistence manager.
@@ -61,20 +64,21 @@ public sealed class PopupsCoexistenceManager
         }
 
         UpdateCoexistence();
-        return GetDepth(shownPopups.IndexOf(popup));
+        return depth;
     }
 
     public void Unregister(IPopupCoexistenceManager popup)
     {
-        if (shownPopups.Remove(popup))
+        if (Remove(popup))
         {
             UpdateCoexistence();
         }
     }
 
-    private static int GetDepth(int index)
+    private bool Remove(IPopupCoexistenceManager popup)
     {
-        return FIRST_POPUP_DEPTH + index * POPUP_DEPTH_STEP;
+        popupDepths.Remove(popup);
+        return shownPopups.Remove(popup);
     }
 
     private void UpdateCoexistence()
@@ -83,7 +87,7 @@ public sealed class PopupsCoexistenceManager
         var hasPopups = top != null;
         fadePanel.gameObject.SetActive(hasPopups);
         fadePanelButton.IsEnabled = hasPopups;
-        var topDepth = hasPopups ? GetDepth(shownPopups.Count - 1) : FIRST_POPUP_DEPTH;
+        var topDepth = hasPopups ? popupDepths[top] : FIRST_POPUP_DEPTH;
         fadePanel.depth = topDepth - 1;
 
         if (topPanel == null)
