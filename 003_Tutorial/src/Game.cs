@@ -32,6 +32,8 @@ public sealed class Game
 
         AchievementsController = new AchievementsController();
         AuthorizationController = new AuthorizationController(this, componentContainer, SocialNetworkManager.GameCenterManager, SocialNetworkManager.GooglePlayManager);
+        // No rewarded video provider is built in yet: every request answers that no video is
+        // available.
         rewardedVideoCollection = new RewardedVideoCollection(new IRewardedVideoProvider[0]);
         // The player subscribes to the authorization events in its constructor, so it hears the
         // first login before the purchases manager and the start screen do.
