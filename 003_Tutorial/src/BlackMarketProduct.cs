@@ -73,14 +73,14 @@ public abstract class BlackMarketProduct : IProductAcquiring {
 	protected virtual void AcquiringFlow_AcquireSucceeded() {
 		// A success marks both cash and any purchase as succeeded.
 		var eventArgs = new ProductAcquiringFinishedEventArgs(BLACK_MARKET_PRODUCT_ID, ContentsAsReward, 
-		                                                      cashPurchaseSucceeded: true, anyPurchaseSucceeded: true);
+		                                                      isProductContentsApplied: true, isSucceeded: true);
 		OnAcquireFinished(eventArgs);
 	}
 	
 	private void AcquiringFlow_AcquireFailed() {
 		// A failure clears both flags.
 		var eventArgs = new ProductAcquiringFinishedEventArgs(BLACK_MARKET_PRODUCT_ID, ContentsAsReward, 
-		                                                      cashPurchaseSucceeded: false, anyPurchaseSucceeded: false);
+		                                                      isProductContentsApplied: false, isSucceeded: false);
 		OnAcquireFinished(eventArgs);
 	}
 	

@@ -8,6 +8,13 @@ public sealed class CashProduct : ShopProduct
     private readonly IShopComponent shopComponent;
     private readonly CashProductData productData;
 
+    public CashProduct(IShopComponent shopComponent, CashProductData productData)
+        : base(productData.Id, ShopProductContents.Cash, new ShopProductAlwaysNotNewMarker())
+    {
+        this.shopComponent = shopComponent;
+        this.productData = productData;
+    }
+
     public override Price Price
     {
         get { return GetPrice(); }
@@ -30,7 +37,7 @@ public sealed class CashProduct : ShopProduct
         {
             // The reward adds the coins and subtracts the gold price, so 500 coins for 20 gold
             // gives coin +500 and gold -20.
-            var playerReward = new PlayerReward(rewardCoin: RawCashContent, rewardGold: -(int)Price.Amount);
+            var playerReward = new PlayerReward(cash: RawCashContent, gold: -(int)Price.Amount);
             return new ApplicableReward(playerReward, Player);
         }
     }

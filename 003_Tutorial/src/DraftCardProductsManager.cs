@@ -83,13 +83,14 @@ public sealed class DraftCardProductsManager : ShopProductsManager
 
         ShopProduct shopProduct = null;
 
-        // Only coin, gold and food prices make a product; any other price type is logged and
-        // yields null.
+        // Only coin, gold, food and draft card part prices make a product; any other price type is
+        // logged and yields null.
         switch (draftCardSaleSlot.CardPrice.Type)
         {
             case PriceType.Coin:
             case PriceType.Gold:
             case PriceType.Food:
+            case PriceType.DraftCardPart:
                 shopProduct = new UnlimitedPaidDraftCardProduct(shopComponent, draftCardSaleSlot, newArrivalMarker);
                 break;
             default:

@@ -56,7 +56,7 @@ public class EquipmentSaleProvider
         }
 
         // Sorted by rating, highest first.
-        var comparer = new ObjectsComparer<PlayerSoldier>((s1, s2) => s2.Rating.CompareTo(s1.Rating));
+        var comparer = new GenericComparer<PlayerSoldier>((s1, s2) => s2.Rating.CompareTo(s1.Rating));
         var sortedList = soldiersList.OrderBy(s => s, comparer);
         // Prefers the highest-rated soldier whose matching item can still level up, and otherwise
         // the highest-rated one of all.

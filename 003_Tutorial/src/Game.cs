@@ -32,7 +32,7 @@ public sealed class Game
 
         AchievementsController = new AchievementsController();
         AuthorizationController = new AuthorizationController(this, componentContainer, SocialNetworkManager.GameCenterManager, SocialNetworkManager.GooglePlayManager);
-        rewardedVideoCollection = new RewardedVideoCollection(new IRewardedVideoProvider[0]);
+        rewardedVideoCollection = new RewardedVideoCollection(new IRewardedVideoProvider[] { new RewardedVideoAdsProvider() });
         // The player subscribes to the authorization events in its constructor, so it hears the
         // first login before the purchases manager and the start screen do.
         Player = new Player(componentContainer, AuthorizationController, rewardedVideoCollection, AchievementsController);

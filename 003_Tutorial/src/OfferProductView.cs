@@ -73,7 +73,7 @@ public sealed class OfferProductView : ShopProductView
         // A new GameConfigProvider is created on every call; this happens only once, during
         // Initialize.
         OfferConfiguration offerConfiguration = new GameConfigProvider().OfferConfiguration;
-        OfferBackgroundColor offerBackgroundColor = offerConfiguration.GetOfferBackgroundColor(OfferProduct.OffetConfigurationId);
+        string offerBackgroundColor = offerConfiguration.GetOfferBackgroundColor(OfferProduct.OffetConfigurationId);
         return gameColorsSettings.GetOfferBackgroundColor(offerBackgroundColor);
 	}
 }

@@ -21,8 +21,8 @@ public static class ShopUtils
 
 	/// <summary>
 	/// Sort rank of each price type; lower ranks come first, so Gold sorts before GloryPoints,
-	/// Soft, Cash and Free. A price type missing here makes ComparePrice throw
-	/// KeyNotFoundException.
+	/// Soft, Cash, Free, draft card parts and real money. A price type missing here makes
+	/// ComparePrice throw KeyNotFoundException.
 	/// </summary>
 	private static Dictionary<PriceType, int> priceTypeSortOrder = new Dictionary<PriceType, int>
 	{
@@ -30,7 +30,9 @@ public static class ShopUtils
 		{ PriceType.GloryPoints, 1 },
 		{ PriceType.Soft, 2 },
 		{ PriceType.Cash, 3 },
-		{ PriceType.Free, 4 }
+		{ PriceType.Free, 4 },
+		{ PriceType.DraftCardPart, 5 },
+		{ PriceType.RealCurrency, 6 }
 	};
 
 	/// <summary>
