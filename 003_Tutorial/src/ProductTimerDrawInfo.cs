@@ -18,7 +18,7 @@ public sealed class ProductTimerDrawInfo : TimerDrawInfo
         get
         {
             // Once the timer reaches zero the text becomes empty, not a zero time.
-            return TimerRemainingTime > TimeSpan.Zero ? TimerRemainingTime.ToShortCoupleTimeComonentString(false) : string.Empty;
+            return TimerRemainingTime > TimeSpan.Zero ? TimerRemainingTime.ToFormattedString(TimeSpanStringFormat.ShortCoupleTimeComponent) : string.Empty;
         }
     }
 }

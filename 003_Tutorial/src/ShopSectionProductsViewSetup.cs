@@ -413,7 +413,7 @@ public sealed class ShopSectionProductsViewSetup : MonoBehaviour
 
     private void HideProductViews()
     {
-        layoutContentsAnimation.HideContents();
+        layoutContentsAnimation.HideContents(false);
     }
 
     private void StartSpecificSetupOfRepositionedViews(bool animate)
@@ -600,7 +600,7 @@ public sealed class ShopSectionProductsViewSetup : MonoBehaviour
         }
         else
         {
-            layoutContentsAnimation.ShowContents();
+            layoutContentsAnimation.ShowContents(false);
         }
     }
 
