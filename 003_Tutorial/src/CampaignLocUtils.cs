@@ -7,4 +7,9 @@ public static class CampaignLocUtils
     {
         return Loc.GetTranslation("ScenariosScreen", string.Format("{0}PageTitle", campaignType));
     }
+
+    public static string GetCampaignName(string campaignId)
+    {
+        return Loc.GetTranslation("ScenariosScreen", string.Format("{0}_Name", campaignId));
+    }
 }

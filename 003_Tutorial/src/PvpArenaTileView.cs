@@ -133,7 +133,7 @@ public class PvpArenaTileView : MonoBehaviour
 	private Texture LoadBackgroundTexture(string arenaId)
 	{
 		var resourceHelper = new ResourcesHelper(false, false);
-		return resourceHelper.LoadTexture<Texture2D>(string.Format("UI/CampaignBackgrounds/PvP/{0}.png", arenaId));
+		return resourceHelper.LoadTexture(string.Format("UI/CampaignBackgrounds/PvP/{0}.png", arenaId));
 	}
 
 	private void ToggleInfoPage(bool toggle)

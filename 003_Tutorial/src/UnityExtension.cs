@@ -98,6 +98,23 @@ public static class UnityExtension
         transform.localScale = Vector3.one;
     }
 
+    /// <summary>
+    /// Back to the parent's origin (isLocal), or to the world's origin with no rotation; the scale
+    /// is reset either way.
+    /// </summary>
+    public static void Reset(this Transform transform, bool isLocal)
+    {
+        if (isLocal)
+        {
+            transform.Reset();
+            return;
+        }
+
+        transform.position = Vector3.zero;
+        transform.rotation = Quaternion.identity;
+        transform.localScale = Vector3.one;
+    }
+
     public static void SetLayerRecursively(this Transform transform, int layer)
     {
         transform.gameObject.layer = layer;
