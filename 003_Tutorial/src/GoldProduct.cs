@@ -64,14 +64,6 @@ public abstract class GoldProduct : ShopProduct
         get { return new ApplicableReward(new PlayerReward(0, RawGoldContent), player); }
     }
 
-    /// <summary>
-    /// The store takes the payment, so nothing the player holds has to cover it.
-    /// </summary>
-    public override bool CanAcquire()
-    {
-        return true;
-    }
-
     protected override ShopProductAcquiringFlow CreateAcquiringFlow()
     {
         return new InAppPurchaseAcquiringFlow(purchaseManager, shopComponent, authorizationController, player, Id);

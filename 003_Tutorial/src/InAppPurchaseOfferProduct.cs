@@ -37,14 +37,6 @@ public sealed class InAppPurchaseOfferProduct : OfferProduct
         get { return new PriceInRealCurrency(purchaseRepresentationData.FormatedPrice, (double)inAppPurchaseData.PriceUSD); }
     }
 
-    /// <summary>
-    /// The store takes the payment; the offer only has to be active.
-    /// </summary>
-    public override bool CanAcquire()
-    {
-        return Offer.IsActive;
-    }
-
     protected override ShopProductAcquiringFlow CreateAcquiringFlow()
     {
         return new InAppPurchaseAcquiringFlow(purchaseManager, shopComponent, authorizationController, player, purchaseRepresentationData.Id);

@@ -27,6 +27,7 @@ public class PriceCollectorFactory
             case PriceType.GloryPoints:
             case PriceType.Gold:
             case PriceType.Free:
+            case PriceType.RealCurrency:
                 return new ResourcesPriceCollector(player.Resources);
             case PriceType.DraftCardPart:
                 return new DraftCardPartsPriceCollector(player.GetInventoryAccess<DraftCardPart>());

@@ -24,6 +24,8 @@ public class ResourcesPriceCollector : IPriceCollector
         switch (price.Type)
         {
             case PriceType.Free:
+            // The store collects real money: nothing the player holds has to cover it.
+            case PriceType.RealCurrency:
                 return true;
             case PriceType.Cash:
                 // Amount is cast to int before comparing, so any fractional part is dropped.
@@ -49,7 +51,7 @@ public class ResourcesPriceCollector : IPriceCollector
             Logger.LogError("Player cannot pay the price because it cannot cover it.", "UNGROUPED");
         }
 
-        // Free and unknown types fall through with nothing subtracted.
+        // Free, real money and unknown types fall through with nothing subtracted.
         switch (price.Type)
         {
             case PriceType.Gold:
