@@ -36,11 +36,59 @@ public static class CollectionExtensions
     /// <summary>
     /// The items sorted by the comparison; items that compare equal keep their order.
     /// </summary>
-    public static IEnumerable<T> OrderBy<T>(this IEnumerable<T> source, Func<T, T, int> comparison)
+    public static IEnumerable<T> OrderBy<T>(this IEnumerable<T> source, Comparison<T> comparison)
     {
         AssertUtils.NotNull(source, "source");
         AssertUtils.NotNull(comparison, "comparison");
-        return Enumerable.OrderBy(source, item => item, Comparer<T>.Create((first, second) => comparison(first, second)));
+        return Enumerable.OrderBy(source, item => item, Comparer<T>.Create(comparison));
+    }
+
+    /// <summary>
+    /// Exchanges the items at the two indexes, in place.
+    /// </summary>
+    public static void Swap<T>(this IList<T> list, int firstIndex, int secondIndex)
+    {
+        AssertUtils.NotNull(list, "list");
+        T item = list[firstIndex];
+        list[firstIndex] = list[secondIndex];
+        list[secondIndex] = item;
+    }
+
+    /// <summary>
+    /// Whether both hold the same items as often, in any order.
+    /// </summary>
+    public static bool IsSameCollection<T>(this IEnumerable<T> first, IEnumerable<T> second)
+    {
+        AssertUtils.NotNull(first, "first");
+        AssertUtils.NotNull(second, "second");
+        List<T> unmatched = second.ToList();
+        foreach (T item in first)
+        {
+            if (!unmatched.Remove(item))
+            {
+                return false;
+            }
+        }
+        return unmatched.Count == 0;
+    }
+
+    /// <summary>
+    /// Whether both hold the same distinct items, in any order.
+    /// </summary>
+    public static bool IsSameSet<T>(this IEnumerable<T> first, IEnumerable<T> second)
+    {
+        AssertUtils.NotNull(first, "first");
+        AssertUtils.NotNull(second, "second");
+        return new HashSet<T>(first).SetEquals(second);
+    }
+
+    /// <summary>
+    /// The first items of the list, up to the length; the rest of its end is left out.
+    /// </summary>
+    public static IEnumerable<T> TrimEnd<T>(this IList<T> list, int length)
+    {
+        AssertUtils.NotNull(list, "list");
+        return list.Take(length);
     }
 
     /// <summary>

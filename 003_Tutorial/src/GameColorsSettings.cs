@@ -117,15 +117,15 @@ public class GameColorsSettings : ScriptableObject
         {
             switch (rarity)
             {
-                case Rarity.Common:
+                case Dranera.Troopers.Common.Rarity.Common:
                     return common;
-                case Rarity.Uncommon:
+                case Dranera.Troopers.Common.Rarity.Uncommon:
                     return uncommon;
-                case Rarity.Rare:
+                case Dranera.Troopers.Common.Rarity.Rare:
                     return rare;
-                case Rarity.Epic:
+                case Dranera.Troopers.Common.Rarity.Epic:
                     return epic;
-                case Rarity.Legendary:
+                case Dranera.Troopers.Common.Rarity.Legendary:
                     return legendary;
                 default:
                     return Color.white;

@@ -24,7 +24,7 @@ public class InventoryEquipmentPresenter
     /// </summary>
     public void ShowView()
     {
-        var allItemsGroup = equipmentGrouping.GetEquipmentGroup();
+        var allItemsGroup = equipmentGrouping.GetEquipmentGroup(new IEquipmentFilter[0]);
         view.SetAllItemsGroup(allItemsGroup);
         AddInventoryEventHandlers();
         view.EquipmentItemSelected += View_EquipmentItemSelected1;

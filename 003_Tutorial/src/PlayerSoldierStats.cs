@@ -9,6 +9,13 @@ public sealed class PlayerSoldierStats : PersonSoldierStats
 {
     private readonly PlayerSoldierProgress soldierProgress;
 
+    public PlayerSoldierStats(ISoldierPassport soldierPassport, PlayerSoldierProgress soldierProgress,
+        ISoldierStatsBonusProvider[] statsBonusProviders, ISoldierAttackStatsBonusProvider[] attackStatsBonusProviders)
+        : base(soldierPassport, soldierProgress, statsBonusProviders, attackStatsBonusProviders)
+    {
+        this.soldierProgress = soldierProgress;
+    }
+
     /// <summary>
     /// Occurs when soldier stats are changed.
     /// </summary>
@@ -18,8 +25,6 @@ public sealed class PlayerSoldierStats : PersonSoldierStats
         // upgrades.
         add
         {
-            // The soldierProgress field here is never assigned in the code shown, so it stays
-            // null.
             soldierProgress.LevelUpgraded += value;
             soldierProgress.RankUpgraded += value;
         }

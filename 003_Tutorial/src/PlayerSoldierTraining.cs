@@ -40,7 +40,7 @@ public sealed class PlayerSoldierTraining
         // must consult IsMaxBadgesVarietySelected first.
         this.selectedBadges = new List<InventoryItemStack<TrainingBadge>>(MAX_BADGES_VARIATIONS_COUNT);
 
-        this.StatsIncrease = SoldierStats.Empty;
+        this.StatsIncrease = Dranera.Troopers.Common.SoldierStats.Empty;
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public sealed class PlayerSoldierTraining
     /// <summary>
     /// Gets a value indicating how many soldier stats will be increased after currently selected badges will be applied.
     /// </summary>
-    public SoldierStats StatsIncrease { get; private set; }
+    public Dranera.Troopers.Common.SoldierStats StatsIncrease { get; private set; }
 
     /// <summary>
     /// Gets a value indicating whether at least one badge is selected.
@@ -238,7 +238,7 @@ public sealed class PlayerSoldierTraining
     {
         // StatsIncrease is cleared directly and ExperienceIncreaseAmountChanged is not raised.
         selectedBadges.Clear();
-        StatsIncrease = SoldierStats.Empty;
+        StatsIncrease = Dranera.Troopers.Common.SoldierStats.Empty;
     }
 
     private void ConsumeBadges(IList<InventoryItemStack<TrainingBadge>> badges)
@@ -302,7 +302,7 @@ public sealed class PlayerSoldierTraining
     /// <summary>
     /// Returns Empty unless to is above from. Stats are read at the current rank for both levels.
     /// </summary>
-    private SoldierStats GetStatsIncreaseBetweenLevels(int from, int to)
+    private Dranera.Troopers.Common.SoldierStats GetStatsIncreaseBetweenLevels(int from, int to)
     {
         if (to > from)
         {
@@ -325,11 +325,11 @@ public sealed class PlayerSoldierTraining
             int statDodgeIncreaseAmount = statDodgeIncreased - statDodgeCurrent;
 
             // The SoldierStats constructor takes MaxHealth first, not Attack.
-            return new SoldierStats(statMaxHealthIncreaseAmount, statAttackIncreaseAmount, statDefenseIncreaseAmount, statSpeedIncreaseAmount, statDodgeIncreaseAmount);
+            return new Dranera.Troopers.Common.SoldierStats(statMaxHealthIncreaseAmount, statAttackIncreaseAmount, statDefenseIncreaseAmount, statSpeedIncreaseAmount, statDodgeIncreaseAmount);
         }
         else
         {
-            return SoldierStats.Empty;
+            return Dranera.Troopers.Common.SoldierStats.Empty;
         }
     }
 

@@ -103,7 +103,7 @@ public sealed class RecruitmentCardsView : MonoBehaviour
 
     public void DisableInput()
     {
-        slidingButtons.Hide(animated: false);
+        slidingButtons.Hide(true);
     }
 
     /// <summary>

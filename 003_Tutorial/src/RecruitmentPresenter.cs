@@ -97,7 +97,7 @@ public sealed class RecruitmentPresenter
 	private void EnableUIInput()
 	{
         PersistentGenericSingleton<ProgressHUD>.Instance.Hide();
-		Singleton<TopPanelPresenter>.Instance.Show();
+		Singleton<TopPanelPresenter>.Instance.Show(true);
 
 		cardsView.EnableInput();
 	}
@@ -105,7 +105,7 @@ public sealed class RecruitmentPresenter
 	private void DisableUIInput()
 	{
         PersistentGenericSingleton<ProgressHUD>.Instance.Show();
-        Singleton<TopPanelPresenter>.Instance.Hide(hideBackButton: true);
+        Singleton<TopPanelPresenter>.Instance.Hide(true);
 
 		cardsView.DisableInput();
 	}

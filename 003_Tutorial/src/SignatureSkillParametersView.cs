@@ -23,7 +23,7 @@ public sealed class SignatureSkillParametersView : UIWidgetContainer {
 
     void ShowSkillView(SoldierSkill skill, bool isLocked) {
         // A locked skill is drawn as not awakened.
-        skillView.Setup(skill, isAwaiken: !isLocked);
+        skillView.Setup(skill, active: !isLocked);
     }
 
     void ShowSkillClass(SoldierSignatureSkill skill) {

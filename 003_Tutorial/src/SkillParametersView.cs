@@ -21,7 +21,7 @@ public sealed class SkillParametersView : UIWidgetContainer {
     }
 
     void ShowSkillView(SoldierSkill skill, bool isLocked) {
-        skillView.Setup(skill, isAwaiken: !isLocked);
+        skillView.Setup(skill, active: !isLocked);
     }
 
     void ShowSkillClass(SoldierSkill skill) {

@@ -98,7 +98,7 @@ public sealed class SoldierAvatarsCollectFxSystem : MonoBehaviour
         var fxObject = collectFXPool.GetObject(activeFxRoot);
         var uiTrooperCard = fxObject.GetComponent<UITrooperCard>();
         // The card is re-shown for each soldier because pooled cards keep their previous content.
-        uiTrooperCard.Show(soldierSignature, showDetailsMessege: false);
+        uiTrooperCard.Show(soldierSignature);
 
         return fxObject;
     }

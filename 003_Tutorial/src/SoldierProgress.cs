@@ -100,7 +100,7 @@ public sealed class PlayerSoldierProgress : PersonSoldierProgress, ISoldierStats
 
     public SoldierStatsImpact GetSoldierStatsBonus()
     {
-        SoldierStats stats = this.Training.StatsIncrease;
+        var stats = this.Training.StatsIncrease;
         // Each training gain is packed into a StatImpact with 1 as its first argument.
         var statsBonus = new SoldierStatsImpact(
             new StatImpact(1, stats.MaxHealth),

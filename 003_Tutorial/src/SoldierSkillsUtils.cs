@@ -83,7 +83,7 @@ public static class SoldierSkillsUtils
 		// Upcoming skills follow the unlocked ones and carry the soldier rank that unlocks them.
 		foreach (SoldierSkill skill in skills.UpcomingSecondarySkills) 
 		{
-			int level = skills.GetSkillUnlockSoldierRank (skill.Name);
+			SoldierRank level = skills.GetSkillUnlockSoldierRank (skill.Name);
 			var skill_ = new SecondarySkillInfo (skill, level);
 			secondarySkills.Add (skill_);
 		}

@@ -22,6 +22,26 @@ public static class UnityExtension
     }
 
     /// <summary>
+    /// Whether the point is in front of the camera and within its view.
+    /// </summary>
+    public static bool IsVisible(this Vector3 point, Camera camera)
+    {
+        Vector3 viewportPoint = camera.WorldToViewportPoint(point);
+        return viewportPoint.z > 0f
+            && viewportPoint.x >= 0f && viewportPoint.x <= 1f
+            && viewportPoint.y >= 0f && viewportPoint.y <= 1f;
+    }
+
+    /// <summary>
+    /// Whether the engine has destroyed the object, which then compares equal to null while the
+    /// reference is still held.
+    /// </summary>
+    public static bool IsDestroyed(this Object obj)
+    {
+        return obj == null;
+    }
+
+    /// <summary>
     /// Whether every coordinate is a finite number.
     /// </summary>
     public static bool IsValid(this Vector3 vector)

@@ -9,7 +9,7 @@ namespace Dranera.Unity.Common.Core
 
         public string BundleIdentifier { get; set; }
 
-        public string StoreIdentity { get; set; }
+        public Dranera.Troopers.Common.ApplicationStoreName StoreIdentity { get; set; }
 
         public string StoreLink { get; set; }
 
