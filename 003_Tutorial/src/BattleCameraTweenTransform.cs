@@ -83,13 +83,13 @@ public sealed class BattleCameraTweenTransform : Singleton<BattleCameraTweenTran
 		// The container's local pivot is recorded while it is a child of the camera. This is the
 		// relation that ResetControllingElementsState puts back before each tween.
 		MakeCameraAsParent();
-		movingContainerLocalPivotForCamera = new PivotInfo(camMovingParentsContainer, isLocal: true);
+		movingContainerLocalPivotForCamera = new PivotInfo(camMovingParentsContainer, isFromLocal: true);
 		MakeCameraAsChild();
 		// After the pivots are captured, the camera returns to the first animation frame.
 		cameraNormPositionController.SampleFrame(0);
 	}
 
-	public void TweenCameraToPreparationPhase(float tweenTime, bool isShakeWhileTween)
+	public void TweenCameraToPreparationPhase(float tweenTime, bool isShakeWhileTween = false)
 	{
 		PivotInfo cameraPivotForTacticsMode = GetCameraPivotForTacticsMode();
 		BattleLocationEnvironmentSettings.BattleFogSettings battleFogSettings = battleLocationEnvironmentSettings.GetBattleFogSettings(PersistentGenericSingleton<SceneLoadingController>.Instance.LoadedScene);
@@ -321,7 +321,7 @@ public sealed class BattleCameraTweenTransform : Singleton<BattleCameraTweenTran
 	private void InitializeBattleStartCameraState()
 	{
 		cameraNormPositionController.SampleFrame(startBattleAnimationFrame);
-		animControllerBattleStartLocalPivot = new PivotInfo(cameraNormPositionController.transform, isLocal: true);
+		animControllerBattleStartLocalPivot = new PivotInfo(cameraNormPositionController.transform, isFromLocal: true);
 	}
 
 	private string GetCameraZoomAnimation()

@@ -193,7 +193,7 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
         battleSoldierView.AnimatedSoldier.MoveEnded += AnimatedSoldier_MoveEnded;
         
         var pathPositions = GetMovementPath(battleSoldierView.transform.position, targetPosition);
-        var duration = battleSoldierView.AnimatedSoldier.Run(pathPositions, isInstantIdleTransition: true, speedFactor: soldierMovementSpeedFactor);
+        var duration = battleSoldierView.AnimatedSoldier.Run(pathPositions, speedFactor: soldierMovementSpeedFactor);
         return duration;
     }
 

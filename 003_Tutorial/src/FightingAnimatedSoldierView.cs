@@ -12,7 +12,7 @@ public sealed class FightingAnimatedSoldierView : PlayerAnimatedSoldierView
     {
         base.OnSoldierRankUp();
 
-        var weapon = soldier.Skills.Weapon.Name.GetWeaponBySkill();
+        var weapon = SkillUtils.GetWeaponBySkill(soldier.Skills.Weapon.Name);
         (animatedSoldier as FightingAnimatedSoldier).ChangeWeapon(weapon, soldier.Progress.Rank);
     }
 }

@@ -121,7 +121,7 @@ public sealed class MultiWaveBattleFlowController : IBattleFlowController
         // Throws if battleWavePreparingStateData is null. Call this only after an exploration that
         // returned a preparing state.
         var soldierInfos = new List<BattleSoldierInfo>(battleWavePreparingStateData.Enemies.Select(e => e.ToSoldierInfo()));
-        var opponentSquadInfo = new Dranera.Troopers.Common.Simulation.BattleSquadInfo(soldierInfos, soldierInfos.Count, battle.OpponentSquad.Name);
+        var opponentSquadInfo = new BattleSquadInfo(soldierInfos, soldierInfos.Count, battle.OpponentSquad.Name);
         DispositionUtils.PlaceSquad(opponentSquadInfo);
         this.battle.PrepareNextWave(opponentSquadInfo, battleWavePreparingStateData.WaveIndex, battleWavePreparingStateData.WavesCount);
         this.BattleSquadPreparationController.NextOpponentSquad = battle.OpponentSquad;

@@ -86,7 +86,7 @@ public class SingleWaveBattleFlowController : IBattleFlowController
         ProgressHud.Show();
         // Attacker–victim pairs are sent by soldier Id. ToDictionary throws if two pairs have the
         // same attacker Id.
-        var setupRequest = new SetupBattleWaveData(BattleSquadPreparationController.AttackerVictimPairs.ToDictionary(k => k.Key.Id, v => v.Value.Id), BattleSquadPreparationController.AttackerArrangement);
+        var setupRequest = new SetupBattleWaveData(BattleSquadPreparationController.AttackerVictimPairs.ToDictionary(k => k.Key.Id, v => v.Value.Id), BattleSquadPreparationController.AttackerArrangement, null);
         this.SimulationResultProvider.RequestSimulationResult(setupRequest);
         BattlePreparationModesManager.Instance.DeactivateBattleWavePreparation();
     }

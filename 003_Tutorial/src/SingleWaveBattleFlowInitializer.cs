@@ -23,7 +23,7 @@ public class SingleWaveBattleFlowInitializer : MonoBehaviour
     {
         if (this.Location != null)
         {
-            LazySingleton<CamerasFadeController>.Instance.FadeInOverlay();
+            LazySingleton<CamerasFadeController>.Instance.FadeInOverlay(0f);
             this.Location.Initialize(this.singlewaveEnvironment);
         }
     }

@@ -27,7 +27,7 @@ public sealed class SoundAttackController : MonoBehaviour
     {
         var weaponAttackInfo = new WeaponAttackInfo(soldierAvatar.Weapon, WeaponAttackType.Primary);
         // Melee attacks always use sound variant 1 of the primary attack.
-        string resourceName = AudioKeys.Battle.GetWeaponAttackSfx(weaponAttackInfo, 1);
+        var resourceName = AudioKeys.Battle.GetWeaponAttackSfx(weaponAttackInfo, 1);
         AudioController.PlayBattleSfx(resourceName, soldierAvatar.transform);
     }
 }

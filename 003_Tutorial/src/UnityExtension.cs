@@ -98,6 +98,28 @@ public static class UnityExtension
         transform.localScale = Vector3.one;
     }
 
+    /// <summary>
+    /// Back to the parent's origin; the local scale back to one too when includingScale.
+    /// </summary>
+    public static void Reset(this Transform transform, bool includingScale)
+    {
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
+        if (includingScale)
+        {
+            transform.localScale = Vector3.one;
+        }
+    }
+
+    /// <summary>
+    /// Puts the transform where the pivot transform is, in world space.
+    /// </summary>
+    public static void SetGlobalPivot(this Transform transform, Transform pivot)
+    {
+        transform.position = pivot.position;
+        transform.rotation = pivot.rotation;
+    }
+
     public static void SetLayerRecursively(this Transform transform, int layer)
     {
         transform.gameObject.layer = layer;
