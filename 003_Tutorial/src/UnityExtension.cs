@@ -99,16 +99,20 @@ public static class UnityExtension
     }
 
     /// <summary>
-    /// Back to the parent's origin; the local scale back to one too when includingScale.
+    /// Back to the parent's origin (isLocal), or to the world's origin with no rotation; the scale
+    /// is reset either way.
     /// </summary>
-    public static void Reset(this Transform transform, bool includingScale)
+    public static void Reset(this Transform transform, bool isLocal)
     {
-        transform.localPosition = Vector3.zero;
-        transform.localRotation = Quaternion.identity;
-        if (includingScale)
+        if (isLocal)
         {
-            transform.localScale = Vector3.one;
+            transform.Reset();
+            return;
         }
+
+        transform.position = Vector3.zero;
+        transform.rotation = Quaternion.identity;
+        transform.localScale = Vector3.one;
     }
 
     /// <summary>
