@@ -7,13 +7,15 @@ using Dranera.Troopers.Common;
 /// The player's squad in a mission between and before battle waves: heals and revives soldiers with
 /// consumables, sets up the next wave (targets, formation, air strike) and, in a raid, takes a new
 /// fighting squad. A raid replaces its fallen by editing the squad; other missions heal them.
-/// Updated is raised while the mission is active, whenever the squad changes.
+/// Updated is raised while the mission is active, whenever the squad changes. Consumables that
+/// have run out are bought for gold.
 /// </summary>
-public sealed class MissionSquadPreparationController : ISquadMetaController, IMissionActivatableComponent
+public sealed class MissionSquadPreparationController : ISquadMetaController, IMissionActivatableComponent, IConsumableRefilling
 {
     private readonly PvEProgress pveProgress;
     private readonly IMissionComponent missionComponent;
     private readonly GameConfigProvider configProvider = new GameConfigProvider();
+    private readonly ConsumableRefilling consumableRefilling;
 
     public MissionSquadPreparationController(
         PvEProgress pveProgress,
@@ -32,7 +34,7 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
         this.missionComponent = missionComponent;
         MissionSquad = missionSquad;
         ConsumablesStateProvider = new ConsumablesStateProvider(consumablesInventory);
-        ConsumableRefilling = new ConsumableRefilling(ConsumablesStateProvider);
+        consumableRefilling = new ConsumableRefilling(ConsumablesStateProvider);
     }
 
     public event Action Updated;
@@ -41,7 +43,10 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
 
     public IConsumablesStateProvider ConsumablesStateProvider { get; private set; }
 
-    public IConsumableRefilling ConsumableRefilling { get; private set; }
+    public IConsumableRefilling ConsumableRefilling
+    {
+        get { return this; }
+    }
 
     public bool IsEditArmyAvailable
     {
@@ -65,8 +70,9 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
     {
         get
         {
-            var missionKey = pveProgress.SelectedMissionKey;
-            return missionKey != null && configProvider.PvEConfiguration.GetCampaignType(missionKey.CampaignId) == CampaignType.Raid;
+            var mission = pveProgress.CurrentMission;
+            return mission != null && mission.MissionKey != null
+                && configProvider.PvEConfiguration.GetCampaignType(mission.MissionKey.CampaignId) == CampaignType.Raid;
         }
     }
 
@@ -165,6 +171,26 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
             return soldier;
         }).ToList();
         MissionSquad.UpdateMissionSoldiers(fighters);
+    }
+
+    public bool IsRefillNeeded(ConsumableItemName consumableItemName)
+    {
+        return consumableRefilling.IsRefillNeeded(consumableItemName);
+    }
+
+    public int GetRefillPriceGold(ConsumableItemName consumableItemName)
+    {
+        return consumableRefilling.GetRefillPriceGold(consumableItemName);
+    }
+
+    public void AddConsumableItem(ConsumableItemName consumableItemName)
+    {
+        consumableRefilling.AddConsumableItem(consumableItemName);
+    }
+
+    public void RefillConsumable(ConsumableItemName consumableItemName, Action onComplete)
+    {
+        consumableRefilling.RefillConsumable(consumableItemName, onComplete);
     }
 
     private MissionSoldier GetSoldier(int soldierId)
