@@ -115,6 +115,15 @@ public static class UnityExtension
         transform.localScale = Vector3.one;
     }
 
+    /// <summary>
+    /// Puts the transform where the pivot transform is, in world space.
+    /// </summary>
+    public static void SetGlobalPivot(this Transform transform, Transform pivot)
+    {
+        transform.position = pivot.position;
+        transform.rotation = pivot.rotation;
+    }
+
     public static void SetLayerRecursively(this Transform transform, int layer)
     {
         transform.gameObject.layer = layer;
