@@ -99,20 +99,25 @@ public static class UnityExtension
     }
 
     /// <summary>
-    /// Back to the parent's origin (isLocal), or to the world's origin with no rotation; the scale
-    /// is reset either way.
+    /// Back to the parent's origin; the local scale back to one too when includingScale.
     /// </summary>
-    public static void Reset(this Transform transform, bool isLocal)
+    public static void Reset(this Transform transform, bool includingScale)
     {
-        if (isLocal)
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
+        if (includingScale)
         {
-            transform.Reset();
-            return;
+            transform.localScale = Vector3.one;
         }
+    }
 
-        transform.position = Vector3.zero;
-        transform.rotation = Quaternion.identity;
-        transform.localScale = Vector3.one;
+    /// <summary>
+    /// Puts the transform where the pivot transform is, in world space.
+    /// </summary>
+    public static void SetGlobalPivot(this Transform transform, Transform pivot)
+    {
+        transform.position = pivot.position;
+        transform.rotation = pivot.rotation;
     }
 
     public static void SetLayerRecursively(this Transform transform, int layer)
