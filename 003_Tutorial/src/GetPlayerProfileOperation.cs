@@ -22,10 +22,10 @@ public class PlayerEventArgs : EventArgs
 /// </summary>
 public sealed class PlayerProfileReceivedEventArgs : EventArgs
 {
-    public PlayerProfileReceivedEventArgs(PlayerProfileData playerProfileData)
+    public PlayerProfileReceivedEventArgs(Dranera.Troopers.Common.PlayerProfileData playerProfileData)
     {
         PlayerProfileData = playerProfileData;
     }
 
-    public PlayerProfileData PlayerProfileData { get; private set; }
+    public Dranera.Troopers.Common.PlayerProfileData PlayerProfileData { get; private set; }
 }

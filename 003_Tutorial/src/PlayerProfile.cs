@@ -7,9 +7,9 @@ using Dranera.Troopers.Common;
 /// </summary>
 public class PlayerProfile
 {
-    private PlayerProfileData profileData;
+    private Dranera.Troopers.Common.PlayerProfileData profileData;
 
-    public PlayerProfile(PlayerProfileData profileData)
+    public PlayerProfile(Dranera.Troopers.Common.PlayerProfileData profileData)
     {
         this.profileData = profileData;
     }

@@ -41,7 +41,7 @@ public class PlayerProfilesManager
         var storyMissions = player.PvEProgress.StoryCampaigns.SelectMany(storyCampaign => storyCampaign.CampaignDifficulties.SelectMany(difficulty => difficulty.Missions));
         // Built from the local player state on each call and never cached, so it always reflects
         // current data.
-        var currentPlayerProfileData = new PlayerProfileData
+        var currentPlayerProfileData = new Dranera.Troopers.Common.PlayerProfileData
         {
             AvatarSoldierSignature = player.Army.BestSoldier,
             Name = player.Identity.Name,

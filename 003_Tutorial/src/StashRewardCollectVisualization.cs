@@ -3,8 +3,8 @@ using Dranera.Troopers.Common;
 using UnityEngine;
 
 /// <summary>
-/// Plays flying-resource and item effects for a reward that goes to the stash; showResource is
-/// false, so the top-panel counters are not shown.
+/// Plays flying-resource and item effects for a reward that goes to the stash, with no amount
+/// hint.
 /// </summary>
 public sealed class StashRewardCollectVisualization : MonoBehaviour
 {
@@ -50,6 +50,6 @@ public sealed class StashRewardCollectVisualization : MonoBehaviour
     private void VisualizeResourceCollect(int resourceValue, RewardComponentFxVisualizationSettings visualizationSettings)
     {
         var resource = ShopUtils.ToTopPanelResourceType(visualizationSettings.RewardComponent);
-        resourceCollectFxSystem.PlayFx(visualizationSettings.FxStartPositionGlobal, resource, resourceValue, visualizationSettings.FxNormalizedDuration, showResource: false);
+        resourceCollectFxSystem.PlayFx(visualizationSettings.FxStartPositionGlobal, resource, resourceValue, visualizationSettings.FxNormalizedDuration, showHint: false);
     }
 }

@@ -23,7 +23,7 @@ public sealed class TileExplorationStateMark : MonoBehaviour
 		tileMark.gameObject.SetActive(true);
 		tileMark.material.color = discoveredMarkerColor;
 		
-		tileStateTransition.Show(playTweens: false);
+		tileStateTransition.Show(isInstant: true);
 	}
 
 	public void SetExplored()
@@ -31,13 +31,13 @@ public sealed class TileExplorationStateMark : MonoBehaviour
 		tileMark.gameObject.SetActive(true);
 		tileMark.material.color = exploredMarkerColor;
 
-		tileStateTransition.Hide(playTweens: false);
+		tileStateTransition.Hide(isInstant: true);
 	}
 
 	public void SetUnknown()
 	{
 		// Leaves the mark's current visibility and colour unchanged.
-		tileStateTransition.Show(playTweens: false);
+		tileStateTransition.Show(isInstant: true);
 	}
 
 	public void SetNext()
