@@ -63,7 +63,7 @@ public sealed class PopupBuyEnergy : Popup
 
     private void InitializeButton(UIConsumableButton button, ConsumableItemName consumableName)
     {
-        button.Initialize(consumableName, Consumables.GetConsumablesCount(consumableName), Consumables.GetConsumablesLimit(consumableName), squadPreparationController);
+        button.Initialize(consumableName, Consumables.GetConsumablesCount(consumableName), Consumables.GetConsumablesLimit(consumableName), squadPreparationController.ConsumableRefilling);
     }
 
     private void ConsumableButton_Clicked(ConsumableItemName consumableName)

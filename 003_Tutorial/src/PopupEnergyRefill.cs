@@ -36,7 +36,7 @@ public sealed class PopupEnergyRefill : Popup
 
         var consumables = squadPreparationController.ConsumablesStateProvider;
         energyLabel.text = string.Format("{0}/{1}", playerEnergy.Amount, playerEnergy.MaxAmount);
-        refillButton.Initialize(REFILL_ITEM, consumables.GetConsumablesCount(REFILL_ITEM), consumables.GetConsumablesLimit(REFILL_ITEM), squadPreparationController);
+        refillButton.Initialize(REFILL_ITEM, consumables.GetConsumablesCount(REFILL_ITEM), consumables.GetConsumablesLimit(REFILL_ITEM), squadPreparationController.ConsumableRefilling);
     }
 
     private void RefillButton_Clicked(ConsumableItemName consumableName)
