@@ -10,12 +10,11 @@ using Dranera.Troopers.Common;
 /// Updated is raised while the mission is active, whenever the squad changes. Consumables that
 /// have run out are bought for gold.
 /// </summary>
-public sealed class MissionSquadPreparationController : ISquadMetaController, IMissionActivatableComponent, IConsumableRefilling
+public sealed class MissionSquadPreparationController : ISquadMetaController, IMissionActivatableComponent
 {
     private readonly PvEProgress pveProgress;
     private readonly IMissionComponent missionComponent;
     private readonly GameConfigProvider configProvider = new GameConfigProvider();
-    private readonly ConsumableRefilling consumableRefilling;
 
     public MissionSquadPreparationController(
         PvEProgress pveProgress,
@@ -34,7 +33,7 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
         this.missionComponent = missionComponent;
         MissionSquad = missionSquad;
         ConsumablesStateProvider = new ConsumablesStateProvider(consumablesInventory);
-        consumableRefilling = new ConsumableRefilling(ConsumablesStateProvider);
+        ConsumableRefilling = new ConsumableRefilling(ConsumablesStateProvider);
     }
 
     public event Action Updated;
@@ -43,10 +42,7 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
 
     public IConsumablesStateProvider ConsumablesStateProvider { get; private set; }
 
-    public IConsumableRefilling ConsumableRefilling
-    {
-        get { return this; }
-    }
+    public IConsumableRefilling ConsumableRefilling { get; private set; }
 
     public bool IsEditArmyAvailable
     {
@@ -171,26 +167,6 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
             return soldier;
         }).ToList();
         MissionSquad.UpdateMissionSoldiers(fighters);
-    }
-
-    public bool IsRefillNeeded(ConsumableItemName consumableItemName)
-    {
-        return consumableRefilling.IsRefillNeeded(consumableItemName);
-    }
-
-    public int GetRefillPriceGold(ConsumableItemName consumableItemName)
-    {
-        return consumableRefilling.GetRefillPriceGold(consumableItemName);
-    }
-
-    public void AddConsumableItem(ConsumableItemName consumableItemName)
-    {
-        consumableRefilling.AddConsumableItem(consumableItemName);
-    }
-
-    public void RefillConsumable(ConsumableItemName consumableItemName, Action onComplete)
-    {
-        consumableRefilling.RefillConsumable(consumableItemName, onComplete);
     }
 
     private MissionSoldier GetSoldier(int soldierId)
