@@ -7,7 +7,8 @@ using Dranera.Troopers.Common;
 /// The player's squad in a mission between and before battle waves: heals and revives soldiers with
 /// consumables, sets up the next wave (targets, formation, air strike) and, in a raid, takes a new
 /// fighting squad. A raid replaces its fallen by editing the squad; other missions heal them.
-/// Updated is raised while the mission is active, whenever the squad changes.
+/// Updated is raised while the mission is active, whenever the squad changes. Consumables that
+/// have run out are bought for gold.
 /// </summary>
 public sealed class MissionSquadPreparationController : ISquadMetaController, IMissionActivatableComponent
 {
@@ -65,8 +66,9 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
     {
         get
         {
-            var missionKey = pveProgress.SelectedMissionKey;
-            return missionKey != null && configProvider.PvEConfiguration.GetCampaignType(missionKey.CampaignId) == CampaignType.Raid;
+            var mission = pveProgress.CurrentMission;
+            return mission != null && mission.MissionKey != null
+                && configProvider.PvEConfiguration.GetCampaignType(mission.MissionKey.CampaignId) == CampaignType.Raid;
         }
     }
 
