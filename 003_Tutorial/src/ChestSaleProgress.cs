@@ -106,7 +106,7 @@ public sealed class ChestSaleProgress
         var chestIdentity = new ChestIdentity(args.ChestName, args.ChestTier);
         var newChest = new Chest(chestIdentity);
 
-        playerInventory.PutItems(newChest);
+        playerInventory.PutItem(newChest);
     }
 
     private void OnUpdated()
