@@ -17,6 +17,10 @@ public sealed class EquipmentFilteringView : MonoBehaviour
     [SerializeField]
     private UISprite classFilterIcon;
 
+    [Tooltip("Sprite of the filter by equipment class while the group has no class.")]
+    [SerializeField]
+    private string classFilterSpriteName;
+
     [Tooltip("Button of the filter by equipment set.")]
     [SerializeField]
     private UIEventButton setFilterButton;
@@ -25,12 +29,14 @@ public sealed class EquipmentFilteringView : MonoBehaviour
     [SerializeField]
     private UISprite setFilterIcon;
 
+    [Tooltip("Sprite of the filter by equipment set while the group has no set.")]
+    [SerializeField]
+    private string setFilterSpriteName;
+
     [Tooltip("Button cancelling the selection of a filter; shown in selection mode only.")]
     [SerializeField]
     private UIEventButton cancelSelectionButton;
 
-    private string classFilterDefaultSprite;
-    private string setFilterDefaultSprite;
     private bool isSelectionMode;
 
     /// <summary>
@@ -55,9 +61,6 @@ public sealed class EquipmentFilteringView : MonoBehaviour
 
     private void Awake()
     {
-        classFilterDefaultSprite = classFilterIcon.spriteName;
-        setFilterDefaultSprite = setFilterIcon.spriteName;
-
         classFilterButton.Click += ClassFilterButton_Click;
         setFilterButton.Click += SetFilterButton_Click;
         cancelSelectionButton.Click += CancelSelectionButton_Click;
@@ -71,8 +74,8 @@ public sealed class EquipmentFilteringView : MonoBehaviour
         AssertUtils.NotNull(group, "group");
 
         CurrentEquipmentGroup = group;
-        SetupFilterIcon(classFilterIcon, EquipmentGroupType.EquipmentClass, classFilterDefaultSprite);
-        SetupFilterIcon(setFilterIcon, EquipmentGroupType.EquipmentSetName, setFilterDefaultSprite);
+        SetupFilterIcon(classFilterIcon, EquipmentGroupType.EquipmentClass, classFilterSpriteName);
+        SetupFilterIcon(setFilterIcon, EquipmentGroupType.EquipmentSetName, setFilterSpriteName);
         CancelFilterSelectionMode();
     }
 
