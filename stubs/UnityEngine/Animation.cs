@@ -261,16 +261,25 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The mecanim animator: keeps its parameters and layer weights as set; it has no controller, so no
-    /// state changes and nothing moves.
+    /// The mecanim animator: keeps its parameters and layer weights as set; its controller has no state
+    /// machine, so no state changes and nothing moves.
     /// </summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+        private readonly Dictionary<int, object> parameterValues = new Dictionary<int, object>();
         private readonly List<string> layers = new List<string> { "Base Layer" };
         private readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 
         public float speed { get; set; } = 1f;
+
+        /// <summary>The controller asset; missing art is a blank controller with no parameters.</summary>
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
+
+        /// <summary>The parameters that the controller declares.</summary>
+        public AnimatorControllerParameter[] parameters
+        {
+            get { return runtimeAnimatorController == null ? new AnimatorControllerParameter[0] : runtimeAnimatorController.parameters.ToArray(); }
+        }
 
         /// <summary>A name's hash (CRC-32 of its UTF-8 bytes).</summary>
         public static int StringToHash(string name)
@@ -289,23 +298,23 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
-            parameters[StringToHash(name)] = value;
+            parameterValues[StringToHash(name)] = value;
         }
 
         public bool GetBool(string name)
         {
             object value;
-            return parameters.TryGetValue(StringToHash(name), out value) && value is bool && (bool)value;
+            return parameterValues.TryGetValue(StringToHash(name), out value) && value is bool && (bool)value;
         }
 
         public void SetFloat(string name, float value)
         {
-            parameters[StringToHash(name)] = value;
+            parameterValues[StringToHash(name)] = value;
         }
 
         public void SetFloat(int id, float value)
         {
-            parameters[id] = value;
+            parameterValues[id] = value;
         }
 
         public float GetFloat(string name)
@@ -316,7 +325,7 @@ namespace UnityEngine
         public float GetFloat(int id)
         {
             object value;
-            return parameters.TryGetValue(id, out value) && value is float ? (float)value : 0f;
+            return parameterValues.TryGetValue(id, out value) && value is float ? (float)value : 0f;
         }
 
         /// <summary>Sets the trigger; with no controller, no transition consumes it.</summary>
@@ -327,7 +336,7 @@ namespace UnityEngine
 
         public void SetTrigger(int id)
         {
-            parameters[id] = true;
+            parameterValues[id] = true;
         }
 
         /// <summary>The layer's index (a layer the controller would hold is numbered when first asked for).</summary>
@@ -373,5 +382,53 @@ namespace UnityEngine
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
         }
+    }
+}
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// An animator controller asset: its name and the parameters that it declares.
+    /// </summary>
+    public class RuntimeAnimatorController : Object
+    {
+        internal readonly List<AnimatorControllerParameter> parameters = new List<AnimatorControllerParameter>();
+    }
+
+    /// <summary>
+    /// A controller that plays another controller's states with some clips replaced by name.
+    /// </summary>
+    public class AnimatorOverrideController : RuntimeAnimatorController
+    {
+        private readonly Dictionary<string, AnimationClip> overrides = new Dictionary<string, AnimationClip>();
+
+        public AnimatorOverrideController(RuntimeAnimatorController controller)
+        {
+            runtimeAnimatorController = controller;
+            if (controller != null)
+            {
+                parameters.AddRange(controller.parameters);
+            }
+        }
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+        public AnimationClip this[string name]
+        {
+            get
+            {
+                AnimationClip clip;
+                return overrides.TryGetValue(name, out clip) ? clip : null;
+            }
+            set { overrides[name] = value; }
+        }
+    }
+
+    /// <summary>
+    /// One parameter of an animator controller.
+    /// </summary>
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; }
     }
 }

@@ -207,6 +207,21 @@ namespace UnityEngine
             return Vector3.Dot(m_Normal, point) + m_Distance;
         }
 
+        /// <summary>Where the ray meets the plane: false when it runs parallel or points away.</summary>
+        public bool Raycast(Ray ray, out float enter)
+        {
+            float along = Vector3.Dot(ray.direction, m_Normal);
+            float from = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
+            if (Mathf.Approximately(along, 0f))
+            {
+                enter = 0f;
+                return false;
+            }
+
+            enter = from / along;
+            return enter > 0f;
+        }
+
     }
 
     /// <summary>A 4x4 transformation matrix (column vectors, as Unity's).</summary>
