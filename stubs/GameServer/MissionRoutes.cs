@@ -169,7 +169,7 @@ namespace GameServer
         {
             var player = request.Player;
             var mission = GetMission(player);
-            var path = request.Body<List<int>>(ApiErrorCode.CannotMoveInMission);
+            var path = request.Body<IEnumerable<int>>(ApiErrorCode.CannotMoveInMission).ToList();
             var graph = new MapGraphController(mission.Map.GraphData);
             if (mission.Battle != null || path.Count == 0 || !graph.IsPathValid(new[] { mission.CurrentPointId }.Concat(path)))
             {
