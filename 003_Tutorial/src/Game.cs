@@ -169,9 +169,13 @@ public sealed class Game
         return (Scene)Enum.Parse(typeof(Scene), sceneName);
     }
 
+    /// <summary>
+    /// BugReporter's writers exist only outside the editor (GameInitializationBehaviour initializes it
+    /// there), so the editor keeps its own log.
+    /// </summary>
     private static void ConfigureLogging(ServerUrlData.ClientLoggingData loggingData)
     {
-        if (loggingData == null)
+        if (loggingData == null || UnityEngine.Application.isEditor)
         {
             return;
         }

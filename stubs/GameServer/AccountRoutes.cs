@@ -58,7 +58,7 @@ namespace GameServer
                 {
                     "LoggingData", new JObject
                     {
-                        { "LocalLoggerData", new JObject { { "LevelMin", "Info" } } },
+                        { "LocalLoggerData", new JObject { { "LevelMin", "Debug" } } },
                         { "RemoteLoggerData", new JObject { { "LevelMin", "Error" }, { "SupportedClientVersions", new JArray() }, { "MessagesToFilter", new JArray() } } },
                         { "CanSendLogReports", false },
                         { "LogGroups", new JArray() },

@@ -10,10 +10,13 @@ using Xunit;
 namespace Troopers.Tests.GameServer
 {
     /// <summary>
-    /// A2: the start path against the server stand-in, over plain HTTP on a free port.
+    /// A2: the start path against the server stand-in, over plain HTTP on a free port, read and
+    /// written by the client's own serializer and mapped to the client's player data.
     /// </summary>
     public class GameServerStartTests
     {
+        private static readonly TroopersSerializer Serializer = new TroopersSerializer();
+
         [Fact]
         public void UnknownDeviceRegistersThenLogsInWithAFullPlayer()
         {
@@ -25,21 +28,22 @@ namespace Troopers.Tests.GameServer
 
                 var unknown = Post(http, host.Url + "/api/account/device/login", login);
                 Assert.Equal(HttpStatusCode.Conflict, unknown.StatusCode);
-                Assert.Equal(ApiErrorCode.PlayerNotFound, WireJson.Deserialize<ResponseError>(Read(unknown)).Code);
+                Assert.Equal(ApiErrorCode.PlayerNotFound, Serializer.Deserialize<ResponseError>(Read(unknown)).Code);
 
                 var registration = new RegisterRequestDTO { DeviceId = "device-a", Name = "Bravo Team", Country = "DE", GameConfigVersion = "INVALID" };
-                var registered = WireJson.Deserialize<ResponseOk<RegistrationResponseDTO>>(Read(Post(http, host.Url + "/api/account/device/register", registration))).Content;
+                var registered = Serializer.Deserialize<ResponseOk<RegistrationResponseDTO>>(Read(Post(http, host.Url + "/api/account/device/register", registration))).Content;
                 Assert.Equal("Bravo Team", registered.Player.Name);
                 Assert.NotNull(registered.GameConfig);
 
                 login.GameConfigVersion = registered.GameConfig.Version;
                 var response = Post(http, host.Url + "/api/account/device/login", login);
                 Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-                var content = WireJson.Deserialize<ResponseOk<LoginResponseDTO>>(Read(response)).Content;
+                var content = Serializer.Deserialize<ResponseOk<LoginResponseDTO>>(Read(response)).Content;
                 var player = content.Player;
+                PlayerData entity = player.ToEntity();
                 Assert.Null(content.GameConfig);
                 Assert.NotNull(content.PvEConfig);
-                Assert.Equal(registered.Player.Id, player.Id);
+                Assert.Equal(registered.Player.Id, entity.Id);
                 Assert.False(string.IsNullOrEmpty(player.AuthToken));
                 Assert.NotEqual(registered.Player.AuthToken, player.AuthToken);
                 Assert.True(player.Energy.Amount > 0);
@@ -62,13 +66,13 @@ namespace Troopers.Tests.GameServer
                 Assert.NotEmpty(player.OfferProgress.VisibleOffers);
                 Assert.NotEmpty(player.AdRewards.Rewards);
                 Assert.NotNull(player.TutorialProgress);
-                Assert.Null(player.CurrentMission);
+                Assert.Null(entity.CurrentMissionData);
             }
         }
 
         private static HttpResponseMessage Post(HttpClient http, string url, object body)
         {
-            var json = WireJson.Serialize(body, body.GetType());
+            var json = Serializer.Serialize(body, body.GetType());
             return http.PostAsync(url, new StringContent(json, Encoding.UTF8, "application/json")).Result;
         }
 

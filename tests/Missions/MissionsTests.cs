@@ -1,23 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
+using System.IO;
 using System.Linq;
-using System.Threading;
 using Dranera.Troopers.Common;
 using Dranera.Unity.Common.Core;
-using GameServer;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.StandIn;
+using Troopers.Host;
 using Xunit;
 
 namespace Troopers.Tests.Missions
 {
     /// <summary>
-    /// The rules of missions and the arena, through the game as the start scene builds it, against
-    /// the game server stand-in: a new player with three soldiers in the PvE squad, and the server's
-    /// mission map (start 1; reward point 2 and plain point 3 next to it; battle point 4 after both;
-    /// finish 5).
+    /// The rules of missions and the arena, through the game as the host starts it, against the game
+    /// server stand-in: a new player, registered on the registration screen, with three soldiers in
+    /// the PvE squad, and the server's mission map (start 1; reward point 2 and plain point 3 next to
+    /// it; battle point 4 after both; finish 5).
     /// </summary>
     public sealed class MissionsTests : IDisposable
     {
@@ -26,31 +22,28 @@ namespace Troopers.Tests.Missions
         private const string ArenaConfigurationId = "arena_1";
         private const int FinishPoint = 5;
 
-        private readonly GameServerHost server = new GameServerHost();
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "troopers-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly GameSession session;
         private readonly Game game;
 
         public MissionsTests()
         {
-            Engine.Reset();
-            server.Start(GameServerHost.GetFreePort());
-            Environment.SetEnvironmentVariable(WebApiConnections.UrlOverrideVariable, server.Url);
-            Engine.RegisterScene("Start", BuildStartScene);
-            SceneManager.LoadScene("Start");
-            Engine.Step(0.02f);
-
+            session = new GameSession(dataFolder);
+            session.StartServer();
+            session.Launch();
+            RunFramesUntil(() => session.SceneName == "Registration");
+            session.Tap("nicknameInput");
+            session.Type("Map Testers");
+            session.Tap("registerButton");
             game = GameContext.Game;
-            game.InitializeCommunicationWithServer();
-            RunFramesUntil(() => game.ServerUrl != null);
-            game.AuthorizationController.RegisterWithDevice("Map Testers");
             RunFramesUntil(() => game.Player.IsLoggedIn);
         }
 
         public void Dispose()
         {
-            Engine.Reset();
+            session.Dispose();
             ServerTime.UpdateServerDeltaTime(DateTime.UtcNow, TimeSpan.Zero);
-            Environment.SetEnvironmentVariable(WebApiConnections.UrlOverrideVariable, null);
-            server.Dispose();
+            Directory.Delete(dataFolder, true);
         }
 
         [Fact]
@@ -75,7 +68,7 @@ namespace Troopers.Tests.Missions
             Assert.Equal(4, mission.MissionState.CurrentNode);
             Assert.DoesNotContain(FinishPoint, mission.MissionState.ExploredNodes);
             Assert.Equal(energy - 2 * energyPerStep, game.Player.Energy.Amount);
-            RunFramesUntil(() => server.Players.Single().CurrentMission.CurrentPointId == 4);
+            RunFramesUntil(() => session.Server.Players.Single().CurrentMission.CurrentPointId == 4);
         }
 
         [Fact]
@@ -130,7 +123,7 @@ namespace Troopers.Tests.Missions
         [Fact]
         public void ARankedPlayerTakesTheRewardOfTheBracketOfTheRankOnce()
         {
-            var arenaState = server.Players.Single().GetArena(ArenaConfigurationId, DateTime.UtcNow);
+            var arenaState = session.Server.Players.Single().GetArena(ArenaConfigurationId, DateTime.UtcNow);
             arenaState.StartSeason(DateTime.UtcNow - TimeSpan.FromDays(8));
             arenaState.IsEntered = true;
             arenaState.Scores = 60;
@@ -149,7 +142,7 @@ namespace Troopers.Tests.Missions
             Assert.False(rank.CanTakeRankReward);
             Assert.Equal(gold + 100, game.Player.Resources.Gold);
             Assert.Equal(1, game.Player.GetInventoryAccess<Chest>().GetCount(chest => chest.Name == ChestName.PvPMedium && chest.Tier == ChestTier.Rare));
-            RunFramesUntil(() => arenaState.Scores == 0 && server.Players.Single().Gold == gold + 100);
+            RunFramesUntil(() => arenaState.Scores == 0 && session.Server.Players.Single().Gold == gold + 100);
         }
 
         private Mission StartMission()
@@ -186,31 +179,9 @@ namespace Troopers.Tests.Missions
             return string.Format("{0}-{1}{2}", range.MinRank, range.MaxRank, range.IsPlayerRange ? " player" : string.Empty);
         }
 
-        /// <summary>
-        /// The start scene's persistent objects, with RunBehaviour last: it builds the game from them.
-        /// </summary>
-        private static void BuildStartScene()
+        private void RunFramesUntil(Func<bool> condition)
         {
-            var restClient = new GameObject("RestClient");
-            restClient.AddComponent<RestClient>();
-            restClient.AddComponent<RestClientFailureHandler>();
-            new GameObject("SceneLoadingController").AddComponent<SceneLoadingController>();
-            new GameObject("Metronome").AddComponent<Metronome>();
-            new GameObject("LoadingScreen").AddComponent<LoadingScreen>();
-            new GameObject("ProgressHUD").AddComponent<ProgressHUD>();
-            new GameObject("PushNotificationsRegistrator").AddComponent<PushNotificationsRegistrator>();
-            new GameObject("RunBehaviour").AddComponent<RunBehaviour>();
-        }
-
-        private static void RunFramesUntil(Func<bool> condition)
-        {
-            Stopwatch stopwatch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(stopwatch.Elapsed < TimeSpan.FromSeconds(10), "The game did not get there in time.");
-                Engine.Step(0.02f);
-                Thread.Sleep(5);
-            }
+            Assert.True(session.RunUntil(condition, 10f), "The game did not get there in time.");
         }
     }
 }

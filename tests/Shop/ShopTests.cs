@@ -1,48 +1,42 @@
 using System;
-using System.Diagnostics;
+using System.IO;
 using System.Linq;
-using System.Threading;
 using Dranera.Troopers.Common;
 using Dranera.Unity.Common.Core;
-using GameServer;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.StandIn;
+using Troopers.Host;
 using Xunit;
 
 namespace Troopers.Tests.Shop
 {
     /// <summary>
-    /// The shop's rules, through the game as the start scene builds it, against the game server
-    /// stand-in: a new player (100 gold, no draft card parts) and the configured products.
+    /// The shop's rules, through the game as the host starts it, against the game server stand-in: a
+    /// new player registered on the registration screen (100 gold, no draft card parts) and the
+    /// configured products.
     /// </summary>
     public sealed class ShopTests : IDisposable
     {
-        private readonly GameServerHost server = new GameServerHost();
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "troopers-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly GameSession session;
         private readonly Game game;
 
         public ShopTests()
         {
-            Engine.Reset();
-            server.Start(GameServerHost.GetFreePort());
-            Environment.SetEnvironmentVariable(WebApiConnections.UrlOverrideVariable, server.Url);
-            Engine.RegisterScene("Start", BuildStartScene);
-            SceneManager.LoadScene("Start");
-            Engine.Step(0.02f);
-
+            session = new GameSession(dataFolder);
+            session.StartServer();
+            session.Launch();
+            RunFramesUntil(() => session.SceneName == "Registration");
+            session.Tap("nicknameInput");
+            session.Type("Shop Testers");
+            session.Tap("registerButton");
             game = GameContext.Game;
-            game.InitializeCommunicationWithServer();
-            RunFramesUntil(() => game.ServerUrl != null);
-            game.AuthorizationController.RegisterWithDevice("Shop Testers");
             RunFramesUntil(() => game.Player.IsLoggedIn);
         }
 
         public void Dispose()
         {
-            Engine.Reset();
+            session.Dispose();
             ServerTime.UpdateServerDeltaTime(DateTime.UtcNow, TimeSpan.Zero);
-            Environment.SetEnvironmentVariable(WebApiConnections.UrlOverrideVariable, null);
-            server.Dispose();
+            Directory.Delete(dataFolder, true);
         }
 
         [Fact]
@@ -58,7 +52,7 @@ namespace Troopers.Tests.Shop
             Assert.Equal(1, game.Player.GetInventoryAccess<DraftCard>().GetCount(card => card.Identity.Name == DraftCardName.Rare));
             Assert.False(GetPaidDraftCard(DraftCardName.Rare, PriceType.Gold).CanAcquire());
             Assert.True(GetPaidDraftCard(DraftCardName.Common, PriceType.Gold).CanAcquire());
-            RunFramesUntil(() => server.Players.Single().Gold == 10);
+            RunFramesUntil(() => session.Server.Players.Single().Gold == 10);
         }
 
         [Fact]
@@ -96,22 +90,6 @@ namespace Troopers.Tests.Shop
             Assert.True(GetFreeDraftCard().CanAcquire());
         }
 
-        /// <summary>
-        /// The start scene's persistent objects, with RunBehaviour last: it builds the game from them.
-        /// </summary>
-        private static void BuildStartScene()
-        {
-            var restClient = new GameObject("RestClient");
-            restClient.AddComponent<RestClient>();
-            restClient.AddComponent<RestClientFailureHandler>();
-            new GameObject("SceneLoadingController").AddComponent<SceneLoadingController>();
-            new GameObject("Metronome").AddComponent<Metronome>();
-            new GameObject("LoadingScreen").AddComponent<LoadingScreen>();
-            new GameObject("ProgressHUD").AddComponent<ProgressHUD>();
-            new GameObject("PushNotificationsRegistrator").AddComponent<PushNotificationsRegistrator>();
-            new GameObject("RunBehaviour").AddComponent<RunBehaviour>();
-        }
-
         private UnlimitedPaidDraftCardProduct GetPaidDraftCard(DraftCardName name, PriceType priceType)
         {
             return game.Shop.GetShopProducts(ShopSection.DraftCards).OfType<UnlimitedPaidDraftCardProduct>()
@@ -136,15 +114,9 @@ namespace Troopers.Tests.Shop
             RunFramesUntil(() => synchronized);
         }
 
-        private static void RunFramesUntil(Func<bool> condition)
+        private void RunFramesUntil(Func<bool> condition)
         {
-            Stopwatch stopwatch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(stopwatch.Elapsed < TimeSpan.FromSeconds(10), "The game did not get there in time.");
-                Engine.Step(0.02f);
-                Thread.Sleep(5);
-            }
+            Assert.True(session.RunUntil(condition, 10f), "The game did not get there in time.");
         }
     }
 }

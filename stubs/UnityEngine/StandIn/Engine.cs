@@ -19,6 +19,7 @@ namespace UnityEngine.StandIn
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
         internal static readonly List<Object> Assets = new List<Object>();
 
+        internal static readonly Dictionary<Type, Type> PlaceholderTypes = new Dictionary<Type, Type>();
         private static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
         private static readonly Dictionary<int, Scene> Scenes = new Dictionary<int, Scene>();
         private static readonly List<KeyValuePair<Object, float>> PendingDestroys = new List<KeyValuePair<Object, float>>();
@@ -74,6 +75,15 @@ namespace UnityEngine.StandIn
         public static void RegisterScene(string name, Action build)
         {
             SceneBuilders[name] = build;
+        }
+
+        /// <summary>
+        /// Names the concrete component that is the blank placeholder of an unset reference of an abstract
+        /// type (otherwise it stays null). Kept across Reset, as the registered scenes are.
+        /// </summary>
+        public static void RegisterPlaceholder(Type abstractType, Type placeholderType)
+        {
+            PlaceholderTypes[abstractType] = placeholderType;
         }
 
         /// <summary>Presses (true) or releases (false) a key for the next frames.</summary>

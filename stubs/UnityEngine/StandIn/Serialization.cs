@@ -105,11 +105,12 @@ namespace UnityEngine.StandIn
     /// Blank placeholders for unset serialized references, as missing art: a Component field gets a child
     /// object named after the field holding a component of its type, a GameObject field a child object, an
     /// asset field an empty asset; each placeholder fills its own fields the same way, to a fixed depth.
-    /// Strings become empty, arrays and lists empty, serializable classes new instances, as Unity's do.
+    /// Strings become empty, arrays and lists empty, serializable classes new instances, as Unity's do. An
+    /// abstract type gets the concrete one that the host names (Engine.RegisterPlaceholder), else nothing.
     /// </summary>
     internal static class Placeholders
     {
-        public const int Depth = 3;
+        public const int Depth = 6;
         private const int MaxNesting = 7;
 
         public static void Fill(object target, GameObject owner, int depth)
@@ -174,6 +175,11 @@ namespace UnityEngine.StandIn
 
         private static Object Create(Type type, string name, GameObject owner, int depth)
         {
+            Type concrete;
+            if (type.IsAbstract && Engine.PlaceholderTypes.TryGetValue(type, out concrete))
+            {
+                type = concrete;
+            }
             if (type.IsAbstract || type == typeof(Object) || type == typeof(Component))
             {
                 return null;

@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Dranera.Unity.Common.Core;
+using GameServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+
+namespace Troopers.Host
+{
+    /// <summary>
+    /// The game as the host runs it on the engine stand-in: the scenes' builders registered, the first
+    /// scene loaded, frames stepped at a fixed rate paced in real time (so that the server's answers
+    /// arrive), and the player's fingers: a tap on an object by its name, typing into the input field, and
+    /// what the active screens and pop-ups show.
+    /// </summary>
+    public sealed class GameSession : IDisposable
+    {
+        public const float FrameSeconds = 1f / 30f;
+
+        private readonly Stopwatch clock = Stopwatch.StartNew();
+        private readonly string previousPersistentDataPath = Engine.PersistentDataPath;
+        private double nextFrameMilliseconds;
+
+        /// <summary>Registers the scenes; the game keeps its files in persistentDataPath when one is given.</summary>
+        public GameSession(string persistentDataPath = null)
+        {
+            if (persistentDataPath != null)
+            {
+                Engine.PersistentDataPath = persistentDataPath;
+            }
+
+            SceneBuilders.RegisterAll();
+        }
+
+        /// <summary>The server stand-in started in-process, or null (the game then calls its configured address).</summary>
+        public GameServerHost Server { get; private set; }
+
+        public string SceneName
+        {
+            get { return SceneManager.GetActiveScene().name; }
+        }
+
+        /// <summary>Starts the server stand-in in-process on a free port and points the client at it.</summary>
+        public void StartServer()
+        {
+            Server = new GameServerHost();
+            Server.Start(GameServerHost.GetFreePort());
+            Environment.SetEnvironmentVariable(WebApiConnections.UrlOverrideVariable, Server.Url);
+        }
+
+        /// <summary>Starts the game: the first scene loads on the next frame.</summary>
+        public void Launch()
+        {
+            SceneManager.LoadScene(Scene.Initialization.ToString());
+        }
+
+        /// <summary>Quits the game: every object goes (the server and the persistent data stay).</summary>
+        public void Quit()
+        {
+            Engine.Reset();
+        }
+
+        /// <summary>One frame, no earlier than its time comes.</summary>
+        public void Step()
+        {
+            Engine.Step(FrameSeconds);
+            nextFrameMilliseconds = Math.Max(nextFrameMilliseconds + FrameSeconds * 1000, clock.ElapsedMilliseconds - 100);
+            int wait = (int)(nextFrameMilliseconds - clock.ElapsedMilliseconds);
+            if (wait > 0)
+            {
+                Thread.Sleep(wait);
+            }
+        }
+
+        public void Wait(float seconds)
+        {
+            for (float waited = 0f; waited < seconds; waited += FrameSeconds)
+            {
+                Step();
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds (true) or the time is up (false).</summary>
+        public bool RunUntil(Func<bool> condition, float timeoutSeconds = 20f)
+        {
+            for (float waited = 0f; !condition(); waited += FrameSeconds)
+            {
+                if (waited > timeoutSeconds)
+                {
+                    return false;
+                }
+
+                Step();
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// The finger on the shown object of that name: a touch comes down for a frame and lifts (what
+        /// finger gestures see) with an NGUI click on the object in between. A blank placeholder stands for
+        /// the prefab, which would have a collider: one is added where there is none.
+        /// </summary>
+        public bool Tap(string objectName)
+        {
+            GameObject target = ShownObjects().FirstOrDefault(go => go.name == objectName);
+            if (target == null)
+            {
+                Log("No shown object is named " + objectName + ".");
+                return false;
+            }
+
+            if (target.GetComponent<Collider>() == null)
+            {
+                target.AddComponent<BoxCollider>();
+            }
+
+            Engine.SetTouches(new Touch { position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = TouchPhase.Began });
+            Step();
+            bool clicked = UICamera.Tap(target);
+            Engine.SetTouches();
+            Step();
+            return clicked;
+        }
+
+        /// <summary>Types into the selected input field, or else the only shown one; "\n" submits.</summary>
+        public bool Type(string text)
+        {
+            UIInput input = UIInput.selection;
+            if (input == null)
+            {
+                var shown = ShownObjects().Select(go => go.GetComponent<UIInput>()).Where(i => i != null && i.enabled).ToList();
+                input = shown.Count == 1 ? shown[0] : null;
+            }
+
+            if (input == null)
+            {
+                Log("No input field is selected: tap one first.");
+                return false;
+            }
+
+            input.Insert(text);
+            return true;
+        }
+
+        /// <summary>The active screens and pop-ups (and other shown objects) with their visible labels and their buttons.</summary>
+        public string DescribeScreen()
+        {
+            var text = new StringBuilder("Scene " + SceneName + Environment.NewLine);
+            foreach (var panel in ShownObjects().GroupBy(Owner))
+            {
+                var labels = panel.Select(go => go.GetComponent<UILabel>()).Where(l => l != null && l.isVisible && l.text.Length > 0).Select(l => "\"" + l.text + "\"").ToList();
+                var buttons = panel.Where(go => go.GetComponent<IUIEventControl>() != null || go.GetComponent<UIButton>() != null).Select(go => go.name).ToList();
+                var inputs = panel.Where(go => go.GetComponent<UIInput>() != null).Select(go => go.name).ToList();
+                if (labels.Count + buttons.Count + inputs.Count > 0)
+                {
+                    text.AppendLine(Describe(panel.Key));
+                    text.AppendLine("  labels: " + string.Join(" ", labels));
+                    text.AppendLine("  buttons: " + string.Join(", ", buttons));
+                    if (inputs.Count > 0)
+                    {
+                        text.AppendLine("  inputs: " + string.Join(", ", inputs));
+                    }
+                }
+            }
+
+            return text.ToString();
+        }
+
+        /// <summary>Ends the game, stops the in-process server and gives the engine back its data folder.</summary>
+        public void Dispose()
+        {
+            Engine.Reset();
+            Engine.PersistentDataPath = previousPersistentDataPath;
+            if (Server != null)
+            {
+                Server.Stop();
+                Environment.SetEnvironmentVariable(WebApiConnections.UrlOverrideVariable, null);
+                Server = null;
+            }
+        }
+
+        /// <summary>The active objects that are not inside a hidden menu screen or pop-up.</summary>
+        private static IEnumerable<GameObject> ShownObjects()
+        {
+            return Engine.AllObjects.Where(go => go.activeInHierarchy && IsShown(Owner(go)));
+        }
+
+        /// <summary>The menu screen or pop-up that the object belongs to, else its root.</summary>
+        private static GameObject Owner(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                if (t.GetComponent<MenuScreen>() != null || t.GetComponent<Popup>() != null)
+                {
+                    return t.gameObject;
+                }
+            }
+
+            return go.transform.root.gameObject;
+        }
+
+        private static bool IsShown(GameObject owner)
+        {
+            var screen = owner.GetComponent<MenuScreen>();
+            var popup = owner.GetComponent<Popup>();
+            return (screen == null || screen.IsActive) && (popup == null || popup.IsActive);
+        }
+
+        private static string Describe(GameObject owner)
+        {
+            if (owner.GetComponent<MenuScreen>() != null)
+            {
+                return "screen " + owner.name;
+            }
+
+            return owner.GetComponent<Popup>() != null ? "popup " + owner.name : owner.name;
+        }
+
+        private static void Log(string message)
+        {
+            Engine.LogWriter.WriteLine(message);
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Threading;
+
+namespace Troopers.Host
+{
+    /// <summary>
+    /// The start: `dotnet run --project host [-- --server]`. Runs the game and plays the typed lines:
+    /// tap &lt;object name&gt;, type &lt;text&gt;, wait &lt;seconds&gt;, screen, quit. The log goes to standard output.
+    /// With --server the server stand-in runs in-process on a free port.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            var lines = new BlockingCollection<string>();
+            new Thread(() => ReadLines(lines)) { IsBackground = true }.Start();
+            using (var session = new GameSession())
+            {
+                if (Array.IndexOf(args, "--server") >= 0)
+                {
+                    session.StartServer();
+                }
+
+                session.Launch();
+                string line;
+                while (true)
+                {
+                    session.Step();
+                    if (!lines.TryTake(out line))
+                    {
+                        continue;
+                    }
+
+                    if (line == null)
+                    {
+                        return 0;
+                    }
+
+                    string[] command = line.Trim().Split(new[] { ' ' }, 2);
+                    string argument = command.Length > 1 ? command[1] : string.Empty;
+                    switch (command[0])
+                    {
+                        case "tap":
+                            session.Tap(argument);
+                            break;
+                        case "type":
+                            session.Type(argument.Replace("\\n", "\n"));
+                            break;
+                        case "wait":
+                            session.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
+                            break;
+                        case "screen":
+                            Console.Write(session.DescribeScreen());
+                            break;
+                        case "quit":
+                            return 0;
+                        case "":
+                            break;
+                        default:
+                            Console.WriteLine("Commands: tap <object name>, type <text>, wait <seconds>, screen, quit");
+                            break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>Standard input's lines, then null at its end.</summary>
+        private static void ReadLines(BlockingCollection<string> lines)
+        {
+            string line;
+            do
+            {
+                line = Console.ReadLine();
+                lines.Add(line);
+            }
+            while (line != null);
+        }
+    }
+}
