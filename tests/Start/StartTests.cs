@@ -36,7 +36,7 @@ namespace Troopers.Tests.Start
         {
             Register("Bravo Team");
 
-            Assert.True(session.RunUntil(() => session.DescribeScreen().Contains("\"Intro_Welcome\"")), session.DescribeScreen());
+            Assert.True(session.RunUntil(() => session.DescribeScreen().Contains("\"Welcome to your base, commander! Tap to continue.\"")), session.DescribeScreen());
             Assert.Equal("MilitaryBase", session.SceneName);
             Assert.Contains("screen BaseOverviewScreen", session.DescribeScreen());
             Assert.Equal("Bravo Team", GameContext.Game.Player.Identity.Name);
@@ -70,7 +70,7 @@ namespace Troopers.Tests.Start
             session.Tap("registerButton");
             session.Wait(0.5f);
 
-            Assert.Contains("\"NAME YOUR ARMY\"", session.DescribeScreen());
+            Assert.Contains("\"Name your army\"", session.DescribeScreen());
             Assert.Equal("Registration", session.SceneName);
             Assert.Empty(session.Server.Players);
         }
