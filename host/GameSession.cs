@@ -104,11 +104,12 @@ namespace Troopers.Host
         /// <summary>
         /// The finger on the shown object of that name: a touch comes down for a frame and lifts (what
         /// finger gestures see) with an NGUI click on the object in between. A blank placeholder stands for
-        /// the prefab, which would have a collider: one is added where there is none.
+        /// the prefab, which would have a collider: one is added where there is none. A name such as
+        /// "PopupShop/closeButton" picks the object inside an object of that name.
         /// </summary>
         public bool Tap(string objectName)
         {
-            GameObject target = ShownObjects().FirstOrDefault(go => go.name == objectName);
+            GameObject target = ShownObjects().FirstOrDefault(go => PathEndsWith(go.transform, objectName.Split('/')));
             if (target == null)
             {
                 Log("No shown object is named " + objectName + ".");
@@ -189,6 +190,26 @@ namespace Troopers.Host
         private static IEnumerable<GameObject> ShownObjects()
         {
             return Engine.AllObjects.Where(go => go.activeInHierarchy && IsShown(Owner(go)));
+        }
+
+        /// <summary>The object bears the last name, and its ancestors the others in that order.</summary>
+        private static bool PathEndsWith(Transform transform, string[] names)
+        {
+            if (transform.name != names[names.Length - 1])
+            {
+                return false;
+            }
+
+            int i = names.Length - 2;
+            for (Transform t = transform.parent; t != null && i >= 0; t = t.parent)
+            {
+                if (t.name == names[i])
+                {
+                    i--;
+                }
+            }
+
+            return i < 0;
         }
 
         /// <summary>The menu screen or pop-up that the object belongs to, else its root.</summary>

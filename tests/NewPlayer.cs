@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Linq;
+using Dranera.Unity.Common.Core;
+using GameServer;
+using Troopers.Host;
+using Xunit;
+
+namespace Troopers.Tests
+{
+    /// <summary>
+    /// A new player as the start brings one in: the host's scenes on the engine stand-in against the
+    /// server stand-in in-process, its own persistent data folder, the army name typed on the
+    /// registration screen, and the base overview screen shown. The jobs' tests go on from there with
+    /// the player's fingers.
+    /// </summary>
+    public sealed class NewPlayer : IDisposable
+    {
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "troopers-player-" + Guid.NewGuid().ToString("N"));
+
+        public NewPlayer(string armyName = "Bravo Team")
+        {
+            Session = new GameSession(dataFolder);
+            Session.StartServer();
+            Session.Launch();
+            RunUntil(() => Session.SceneName == "Registration", "the registration screen");
+            Tap("nicknameInput");
+            Assert.True(Session.Type(armyName));
+            Tap("registerButton");
+            RunUntil(() => Session.SceneName == "MilitaryBase" && Screen.Contains("screen BaseOverviewScreen"), "the base overview screen");
+        }
+
+        public GameSession Session { get; private set; }
+
+        public Game Game
+        {
+            get { return GameContext.Game; }
+        }
+
+        /// <summary>The player as the server stand-in keeps it.</summary>
+        public PlayerState OnServer
+        {
+            get { return Session.Server.Players.Single(); }
+        }
+
+        /// <summary>What the active screens and pop-ups show.</summary>
+        public string Screen
+        {
+            get { return Session.DescribeScreen(); }
+        }
+
+        public void Tap(string objectName)
+        {
+            Assert.True(Session.Tap(objectName), "Could not tap " + objectName + Environment.NewLine + Screen);
+        }
+
+        public void RunUntil(Func<bool> condition, string what, float timeoutSeconds = 20f)
+        {
+            Assert.True(Session.RunUntil(condition, timeoutSeconds), "Waited in vain for " + what + Environment.NewLine + Screen);
+        }
+
+        /// <summary>Runs frames until the text shows in a visible label.</summary>
+        public void RunUntilShown(string text)
+        {
+            RunUntil(() => Screen.Contains("\"" + text + "\""), "\"" + text + "\"");
+        }
+
+        public void Dispose()
+        {
+            Session.Dispose();
+            ServerTime.UpdateServerDeltaTime(DateTime.UtcNow, TimeSpan.Zero);
+            Directory.Delete(dataFolder, true);
+        }
+    }
+}
