@@ -129,13 +129,23 @@ namespace Troopers.Host
             return clicked;
         }
 
-        /// <summary>Types into the selected input field, or else the only shown one; "\n" submits.</summary>
+        /// <summary>
+        /// Types into the selected input field, or else the only shown one; "\n" submits. With no input
+        /// field shown, the keys go to the immediate-mode GUI's text area (the editor's debug fields).
+        /// </summary>
         public bool Type(string text)
         {
             UIInput input = UIInput.selection;
             if (input == null)
             {
                 var shown = ShownObjects().Select(go => go.GetComponent<UIInput>()).Where(i => i != null && i.enabled).ToList();
+                if (shown.Count == 0)
+                {
+                    Engine.TypeKeys(text);
+                    Step();
+                    return true;
+                }
+
                 input = shown.Count == 1 ? shown[0] : null;
             }
 

@@ -40,6 +40,7 @@ public class MainChatView : MonoBehaviour
 
     public void Show()
     {
+        this.RemoveEventHandlers();
         this.AddEventHandlers();
         this.contentRoot.SetActive(true);
         // The initial state is applied one frame later, after the child views have run their own

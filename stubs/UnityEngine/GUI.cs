@@ -107,9 +107,10 @@ namespace UnityEngine
             return value;
         }
 
+        /// <summary>The text with the characters typed this frame (the text area has the keyboard).</summary>
         public static string TextArea(Rect position, string text)
         {
-            return text;
+            return text + Input.inputString;
         }
 
         public static void BeginGroup(Rect position)

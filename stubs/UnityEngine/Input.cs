@@ -57,6 +57,9 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
 
+        /// <summary>The characters typed on the keyboard this frame.</summary>
+        public static string inputString { get; internal set; } = string.Empty;
+
         public static int touchCount { get { return touches.Length; } }
 
         public static bool touchPressureSupported { get { return false; } }
@@ -118,6 +121,7 @@ namespace UnityEngine
         {
             Down.Clear();
             Up.Clear();
+            inputString = string.Empty;
         }
 
         internal static void Reset()
@@ -127,6 +131,7 @@ namespace UnityEngine
             Up.Clear();
             touches = new Touch[0];
             mousePosition = Vector3.zero;
+            inputString = string.Empty;
             gyroscope = new Gyroscope();
         }
     }

@@ -98,6 +98,12 @@ namespace UnityEngine.StandIn
             Input.SetTouches(touches);
         }
 
+        /// <summary>Characters typed on the keyboard: Input.inputString for the next frame.</summary>
+        public static void TypeKeys(string text)
+        {
+            Input.inputString = text;
+        }
+
         /// <summary>The pointer position (pixels) that Input.mousePosition reports.</summary>
         public static void SetMousePosition(Vector3 position)
         {
@@ -106,7 +112,7 @@ namespace UnityEngine.StandIn
 
         /// <summary>
         /// One frame of deltaSeconds: pending scene load, Start, FixedUpdate, Update, invokes, coroutines,
-        /// LateUpdate, end-of-frame coroutines, then the destroys that are due.
+        /// LateUpdate, OnGUI, end-of-frame coroutines, then the destroys that are due.
         /// </summary>
         public static void Step(float deltaSeconds)
         {
@@ -134,6 +140,7 @@ namespace UnityEngine.StandIn
             Invokes.Run();
             Coroutines.Resume(false);
             CallUpdates("LateUpdate");
+            CallUpdates("OnGUI");
             Coroutines.Resume(true);
             RunDueDestroys();
             Input.EndFrame();
