@@ -209,6 +209,7 @@ public class SocialConnectionView : MonoBehaviour
                 leaderboardIcon.gameObject.SetActive(false);
 
                 break;
+            case SocialNetworkName.GooglePlay :
             case SocialNetworkName.Google :
                 achievementsIcon.TrySetSpritePicture("IconGoogleAchievements", false);
                 leaderboardIcon.TrySetSpritePicture("IconGoogleLeaderboard", false);
@@ -218,8 +219,8 @@ public class SocialConnectionView : MonoBehaviour
 
                 break;
             default :
-                // Any network other than Facebook or Google throws, so a new network needs its own
-                // case here.
+                // Any network other than Facebook or Google (Play) throws, so a new network needs its
+                // own case here.
                 throw new ArgumentOutOfRangeException();
         }
     }

@@ -1,9 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using Dranera.Troopers.Communication.DataTransferObjects;
 using Dranera.Unity.Common.Core;
 using Tutorial;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Troopers.Tests.Services
@@ -64,6 +67,79 @@ namespace Troopers.Tests.Services
                 Assert.True(arrow != null && arrow.gameObject.activeInHierarchy, "No arrow points at the attack button.");
                 Assert.False(player.Game.Player.Tutorial.IsPartCompleted("Intro"));
             }
+        }
+
+        /// <summary>
+        /// The settings show the player's social connection (Google Play here); the server names that
+        /// network's connection Google, the member of its social connections that it fills.
+        /// </summary>
+        [Fact]
+        public void SettingsConnectionConvertsToTheServersConnectionName()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.RunUntilShown(Welcome);
+                player.Tap("screenClickButton");
+                player.Tap("TopPanel/settingsButton");
+                player.RunUntil(() => player.Screen.Contains("popup PopupSettings"), "the settings");
+
+                SocialConnection shown = player.Game.Player.SocialConnections.First();
+                Assert.True(shown.SocialNetworkInfo.Name == SocialNetworkName.GooglePlay, "Settings show " + shown.SocialNetworkInfo.Name);
+                SocialConnectionName serverName = shown.SocialNetworkInfo.Name.ToSocialConnectionName();
+                Assert.Equal(SocialConnectionName.Google, serverName);
+                Assert.NotNull(typeof(SocialConnectionsDTO).GetProperty(serverName.ToString()));
+                Assert.Equal(SocialConnectionName.GameCenter, SocialNetworkName.GameCenter.ToSocialConnectionName());
+            }
+        }
+
+        /// <summary>
+        /// At the start the game registers for push notifications through the service of its
+        /// platform: in the editor, the service that only logs; its empty hardware id is what sign-in
+        /// sends.
+        /// </summary>
+        [Fact]
+        public void TheStartRegistersForPushNotificationsWithTheEditorsService()
+        {
+            using (var player = new NewPlayer())
+            {
+                string log = RestartLogged(player);
+
+                Assert.Contains("[PUSH_NOTIFICATIONS] Called stub method RegisterForRemoteNotifications", log);
+                Assert.Null(player.Game.PushwooshId);
+            }
+        }
+
+        /// <summary>A returning player's login reaches the analytics stand-ins (Localytics logs what it would send).</summary>
+        [Fact]
+        public void ALoginReachesTheAnalyticsStandIns()
+        {
+            using (var player = new NewPlayer())
+            {
+                string log = RestartLogged(player);
+
+                Assert.Contains("[ANALYTIC_SYSTEM] Login", log);
+                Assert.Contains("Localytics (not sent): event Login", log);
+            }
+        }
+
+        /// <summary>Quits and starts the game again (the player logs in) and gives what it logged meanwhile.</summary>
+        private static string RestartLogged(NewPlayer player)
+        {
+            TextWriter previous = Engine.LogWriter;
+            var log = new StringWriter();
+            Engine.LogWriter = log;
+            try
+            {
+                player.Session.Quit();
+                player.Session.Launch();
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base overview screen");
+            }
+            finally
+            {
+                Engine.LogWriter = previous;
+            }
+
+            return log.ToString();
         }
 
         /// <summary>The feature settings asset's "Chat" field set, as the inspector sets it.</summary>
