@@ -49,23 +49,33 @@ namespace Troopers.Tests.Services
         }
 
         /// <summary>
-        /// The Intro welcomes the new player; a tap brings its next message, and the attack button
-        /// that it asks for is pointed at by the tutorial's arrow.
+        /// The Intro from its welcome to its end: a tap, the attack button that its arrow points at, a
+        /// campaign's missions; the server hears of the part, and back in the base the Training part
+        /// begins with its first message.
         /// </summary>
         [Fact]
-        public void TutorialIntroPointsAtTheAttackButtonAfterTheWelcome()
+        public void TutorialIntroGuidesToTheMissionsAndTrainingBeginsBackInTheBase()
         {
             using (var player = new NewPlayer())
             {
                 player.RunUntilShown(Welcome);
                 player.Tap("screenClickButton");
                 player.RunUntilShown("Tap the attack button to go to the missions.");
-
                 GameObject attackButton = GameObjectTag.GetObject(GameObjectTagName.BaseOverviewScreenAttackButton);
-                Assert.Equal("attackButton", attackButton.name);
                 TutorialArrow arrow = attackButton.transform.Find("arrowPivot").GetComponentInChildren<TutorialArrow>();
                 Assert.True(arrow != null && arrow.gameObject.activeInHierarchy, "No arrow points at the attack button.");
-                Assert.False(player.Game.Player.Tutorial.IsPartCompleted("Intro"));
+
+                player.Tap("attackButton");
+                player.RunUntilShown("Choose a campaign to see its missions.");
+                player.Tap("CampaignTile_0");
+                player.RunUntil(() => player.OnServer.TutorialProgress.Contains("Intro"), "the Intro's completion on the server");
+                Assert.True(player.Game.Player.Tutorial.IsPartCompleted("Intro"));
+                Assert.Contains("\"Jungle 1\"", player.Screen);
+
+                player.Tap("backButton");
+                player.Tap("backButton");
+                player.RunUntilShown("Select a soldier from your reserve.");
+                Assert.Contains("screen BaseOverviewScreen", player.Screen);
             }
         }
 
