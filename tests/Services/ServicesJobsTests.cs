@@ -80,8 +80,9 @@ namespace Troopers.Tests.Services
         }
 
         /// <summary>
-        /// The settings show the player's social connection (Google Play here); the server names that
-        /// network's connection Google, the member of its social connections that it fills.
+        /// The settings show the player's social connection (Google Play here) without a fault; the
+        /// server names that network's connection Google, the member of its social connections that it
+        /// fills.
         /// </summary>
         [Fact]
         public void SettingsConnectionConvertsToTheServersConnectionName()
@@ -90,8 +91,12 @@ namespace Troopers.Tests.Services
             {
                 player.RunUntilShown(Welcome);
                 player.Tap("screenClickButton");
-                player.Tap("TopPanel/settingsButton");
-                player.RunUntil(() => player.Screen.Contains("popup PopupSettings"), "the settings");
+                string log = Logged(() =>
+                {
+                    player.Tap("TopPanel/settingsButton");
+                    player.RunUntil(() => player.Screen.Contains("popup PopupSettings"), "the settings");
+                });
+                Assert.DoesNotContain("Exception", log);
 
                 SocialConnection shown = player.Game.Player.SocialConnections.First();
                 Assert.True(shown.SocialNetworkInfo.Name == SocialNetworkName.GooglePlay, "Settings show " + shown.SocialNetworkInfo.Name);
@@ -135,14 +140,23 @@ namespace Troopers.Tests.Services
         /// <summary>Quits and starts the game again (the player logs in) and gives what it logged meanwhile.</summary>
         private static string RestartLogged(NewPlayer player)
         {
+            return Logged(() =>
+            {
+                player.Session.Quit();
+                player.Session.Launch();
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base overview screen");
+            });
+        }
+
+        /// <summary>What the game logs while the action runs.</summary>
+        private static string Logged(Action action)
+        {
             TextWriter previous = Engine.LogWriter;
             var log = new StringWriter();
             Engine.LogWriter = log;
             try
             {
-                player.Session.Quit();
-                player.Session.Launch();
-                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base overview screen");
+                action();
             }
             finally
             {
