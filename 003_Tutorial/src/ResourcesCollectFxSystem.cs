@@ -59,8 +59,7 @@ public sealed class ResourcesCollectFxSystem : MonoBehaviour
         float normalizedDuration = 1f,
         bool showHint = false)
     {
-        // resourceAmount is not checked here. Zero or less makes Mathf.Log return negative
-        // infinity or NaN, and the int cast of that is not a usable count.
+        // An amount of zero or less (a price paid) flies no icons.
         var fxObjectsCount = ClampFxObjectsCount(resourceAmount);
         var fxObjects = GetFxObjects(fxObjectsCount, resource);
         var endPoint = GetFxEndPoint(resource);
@@ -103,6 +102,9 @@ public sealed class ResourcesCollectFxSystem : MonoBehaviour
     /// </summary>
     private int ClampFxObjectsCount(int count)
     {
+        if (count <= 0)
+            return 0;
+
         var fxObjectsCount = Mathf.Min(count, LIMIT_FX_VALUE) + (int)Mathf.Log(count);
 
         if (fxObjectsCount > MAX_FX_OBJECTS_COUNT)

@@ -1,5 +1,5 @@
 // Stand-in for Prime31 Google In-App Billing: billing that takes no payment. A purchase is answered
-// as cancelled, unless a test has set TestPurchasesSucceed.
+// as cancelled (the store says so on screen), unless a test has set TestPurchasesSucceed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,6 +60,7 @@ namespace Prime31
             }
             else if (!TestPurchasesSucceed)
             {
+                GoogleIABStoreMessage.Show("Purchase not paid: billing takes no payment here.");
                 GoogleIABManager.OnPurchaseFailed("Purchase not paid: billing takes no payment here.", UserCanceledResponse);
             }
             else

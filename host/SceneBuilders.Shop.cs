@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Troopers.Host
+{
+    /// <summary>
+    /// The shop pop-up's insides as the inspector would set them: a tab and a section view for each
+    /// shop section, and the pool of product tiles from which every section takes its tiles (one
+    /// prefab of each tile type, kept inactive).
+    /// </summary>
+    public static partial class SceneBuilders
+    {
+        private static readonly Type[] ShopProductViews =
+        {
+            typeof(CashProductView), typeof(GoldProductView), typeof(GoldOfferProductView), typeof(UnlimitedPaidChestProductView),
+            typeof(FreeChestProductView), typeof(ChestAdProductView), typeof(PaidDraftCardProductView), typeof(FreeDraftCardProductView),
+            typeof(EquipmentItemProductView), typeof(OfferProductView), typeof(DraftCardOfferProductView)
+        };
+
+        private static void BuildShop(GameObject popupShop)
+        {
+            var switcher = Child(popupShop, "shopSections").GetComponent<ShopSectionsSwitcher>();
+            var prefabs = Add(popupShop, "productViewPrefabs");
+            prefabs.SetActive(false);
+            var poolItems = ShopProductViews.Select(type => Fill(new PoolItem(), "cacheObject", Add(prefabs, type.Name, type).GetComponent(type))).ToArray();
+            var sections = Enum.GetValues(typeof(ShopSection)).Cast<ShopSection>().ToArray();
+            var views = sections.Select(section =>
+            {
+                var view = Add(switcher.gameObject, section + "Section", typeof(ShopSectionProductsView)).GetComponent<ShopSectionProductsView>();
+                Set(view, "section", section);
+                var setup = Child(view.gameObject, "productsSetup");
+                Set(Child(setup, "pool").GetComponent<ShopProductViewsPool>(), "productViewPoolItems", poolItems);
+                view.gameObject.SetActive(false);
+                return view;
+            }).ToArray();
+            Set(switcher, "sectionViews", views);
+            Type tabType = typeof(ShopSectionsSwitcher).GetNestedType("SectionTab", BindingFlags.NonPublic);
+            var tabs = Array.CreateInstance(tabType, sections.Length);
+            for (int i = 0; i < sections.Length; i++)
+            {
+                var tab = Fill(Activator.CreateInstance(tabType, true), "section", sections[i]);
+                tabs.SetValue(Fill(tab, "button", Add(switcher.gameObject, sections[i] + "Tab", typeof(UIEventButton)).GetComponent<UIEventButton>()), i);
+            }
+
+            Set(switcher, "tabs", tabs);
+        }
+
+        /// <summary>
+        /// A numeric value's prefab plays its counting effect: the counter, counting along an ease in and
+        /// out, is the one effect of its playback.
+        /// </summary>
+        private static void WireNumericValueViews()
+        {
+            foreach (var view in Built.SelectMany(root => root.GetComponentsInChildren<UINumericValueView>(true)))
+            {
+                var effect = (UIEffect)Get(view, "animatedValueFx");
+                Set(effect, "animationCurve", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
+                Set((UIEffectsPlayback)Get(view, "effectsPlayback"), "effects", new[] { effect });
+            }
+        }
+
+        private static object Get(Component component, string fieldName)
+        {
+            return component.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(component);
+        }
+
+        /// <summary>Sets a serialized field of a plain serializable object, as the inspector would.</summary>
+        private static T Fill<T>(T target, string fieldName, object value)
+        {
+            target.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+            return target;
+        }
+    }
+}
