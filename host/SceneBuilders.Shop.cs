@@ -19,8 +19,21 @@ namespace Troopers.Host
             typeof(EquipmentItemProductView), typeof(OfferProductView), typeof(DraftCardOfferProductView)
         };
 
-        private static void BuildShop(GameObject popupShop)
+        /// <summary>
+        /// The shop pop-up; the draft card pop-up's buttons, one for each number of cards sold at once, and
+        /// its cards of the soldiers that a draft card may bring; the equipment pop-up's stacked item.
+        /// </summary>
+        private static void BuildShop(GameObject popups)
         {
+            var summon = Child(Child(popups, "PopupBuyDraftCard"), "view").GetComponent<PremiumSummonView>();
+            Set(summon, "optionButtons", Enumerable.Range(0, 2).Select(i => Add(summon.gameObject, "optionButton" + i, typeof(PriceButton)).GetComponent<PriceButton>()).ToArray());
+            Set(summon, "optionAmountLabels", Enumerable.Range(0, 2).Select(i => Add(summon.gameObject, "optionAmountLabel" + i, typeof(UILabel)).GetComponent<UILabel>()).ToArray());
+            var chances = Child(summon.gameObject, "chanceInfoView").GetComponent<SummonSoldierChanceInfoView>();
+            Set(chances, "trooperCards", Enumerable.Range(0, 3).Select(i => Add(chances.gameObject, "trooperCard" + i, typeof(UITrooperCard)).GetComponent<UITrooperCard>()).ToArray());
+            var stackedItem = Child(Child(Child(popups, "PopupBuyEquipment"), "itemsStackView"), "itemStackSource");
+            AddComponents(stackedItem, typeof(UIPanel), typeof(CollectFx));
+            stackedItem.SetActive(false);
+            var popupShop = Child(popups, "PopupShop");
             var switcher = Child(popupShop, "shopSections").GetComponent<ShopSectionsSwitcher>();
             var prefabs = Add(popupShop, "productViewPrefabs");
             prefabs.SetActive(false);

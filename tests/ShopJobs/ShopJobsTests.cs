@@ -66,6 +66,106 @@ namespace Troopers.Tests.ShopJobs
             }
         }
 
+        [Fact]
+        public void AChestBoughtInTheSuppliesGoesToTheStashForItsGold()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "SuppliesTab", "Small chest");
+
+                TapTile(player, product => product.Id == "ChestPremiumSmallUncommon");
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyChest"), "the chest's buy pop-up");
+                player.Tap("PopupBuyChest/button");
+
+                player.RunUntil(() => !player.Screen.Contains("popup PopupBuyChest") && TopPanelShows(player, "70"), "70 gold on the top panel");
+                var chest = new ChestIdentity(ChestName.PremiumSmall, ChestTier.Uncommon);
+                Assert.Equal(1, player.OnServer.CountItems(chest));
+                Assert.Equal(70, player.OnServer.Gold);
+            }
+        }
+
+        [Fact]
+        public void ADraftCardBoughtForGoldGoesToTheInventory()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "DraftCardsTab", "Free draft card");
+                var common = new DraftCardIdentity(DraftCardName.Common);
+                int cards = player.OnServer.CountItems(common);
+
+                TapTile(player, product => product.Id == "DraftCardCommonGold");
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyDraftCard"), "the draft card's buy pop-up");
+                player.Tap("optionButton0/blueButton");
+
+                player.RunUntil(() => TopPanelShows(player, "90"), "90 gold on the top panel");
+                Assert.Equal(cards + 1, player.OnServer.CountItems(common));
+                Assert.Equal(90, player.OnServer.Gold);
+            }
+        }
+
+        [Fact]
+        public void EquipmentBoughtForCashGoesToTheInventoryAndTheSlotHasOneLess()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "SuppliesTab", "Small chest");
+                var product = player.Game.Shop.GetShopProducts(ShopSection.Supplies).OfType<EquipmentProduct>().First();
+                int itemsLeft = product.ItemsLeft;
+                int cashLeft = 5000 - (int)product.Price.Amount;
+
+                TapTile(player, tile => tile == product);
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyEquipment"), "the equipment's buy pop-up");
+                player.Tap("buyOnePrice/button");
+
+                player.RunUntil(() => TopPanelShows(player, cashLeft.ToString()), "the cash less the price on the top panel");
+                Assert.Equal(1, player.OnServer.CountItems(product.EquipmentItem.Identity));
+                Assert.Equal(itemsLeft - 1, product.ItemsLeft);
+            }
+        }
+
+        [Fact]
+        public void TheStarterOfferBoughtFromTheShopGivesItsCashAndDraftCards()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("shopButton");
+                player.RunUntilShown("Starter pack");
+
+                var uncommon = new DraftCardIdentity(DraftCardName.Uncommon);
+                int cards = player.OnServer.CountItems(uncommon);
+
+                TapTile(player, product => product.Contents == ShopProductContents.Offer);
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyDraftCard"), "the offer's buy pop-up");
+                player.Tap("optionButton0/blueButton");
+
+                player.RunUntil(() => TopPanelShows(player, "10000") && TopPanelShows(player, "50"), "10000 cash and 50 gold on the top panel");
+                Assert.Equal(cards + 2, player.OnServer.CountItems(uncommon));
+                Assert.DoesNotContain("\"Starter pack\"", player.Screen);
+            }
+        }
+
+        [Fact]
+        public void TheAdChestWithNoVideoTellsThePlayerSo()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "SuppliesTab", "Watch a video to get a chest");
+
+                TapTile(player, product => product is ChestAdProduct);
+
+                player.RunUntilShown("No video is available right now. Try again later.");
+                Assert.Equal(0, player.OnServer.CountItems(new ChestIdentity(ChestName.Ads, ChestTier.Common)));
+            }
+        }
+
+        private static void OpenSection(NewPlayer player, string tab, string shownText)
+        {
+            player.Tap("shopButton");
+            player.RunUntil(() => player.Screen.Contains("popup PopupShop"), "the shop");
+            player.Tap(tab);
+            player.RunUntilShown(shownText);
+        }
+
         private static void TapTile(NewPlayer player, Func<ShopProduct, bool> match)
         {
             var tile = UnityEngine.Object.FindObjectsOfType<ShopProductView>().First(view => view.gameObject.activeInHierarchy && view.Product != null && match(view.Product));

@@ -150,7 +150,14 @@ namespace UnityEngine.StandIn
             }
             if (type.IsArray)
             {
-                return current ?? Array.CreateInstance(type.GetElementType(), 0);
+                // Unity keeps no null element of a serializable class: each is a new instance.
+                Array array = (Array)current ?? Array.CreateInstance(type.GetElementType(), 0);
+                Type element = type.GetElementType();
+                for (int i = 0; i < array.Length && SerializedFields.IsPlainSerializable(element) && !element.IsValueType; i++)
+                {
+                    array.SetValue(FillValue(element, array.GetValue(i), name, owner, depth, nesting), i);
+                }
+                return array;
             }
             if (SerializedFields.IsList(type))
             {
