@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using Dranera.Troopers.Common;
 using UnityEngine;
 
 namespace Troopers.Host
@@ -61,11 +62,35 @@ namespace Troopers.Host
         }
 
         /// <summary>
-        /// A numeric value's prefab plays its counting effect: the counter, counting along an ease in and
-        /// out, is the one effect of its playback.
+        /// The workbench's chests, one prefab for each chest name, kept inactive and pooled by name; the
+        /// cards dealt from a chest have their clip of being brought in.
         /// </summary>
-        private static void WireNumericValueViews()
+        private static void BuildWorkbench(GameObject workbench)
         {
+            var prefabs = Add(workbench, "chestPrefabs");
+            prefabs.SetActive(false);
+            var poolItems = Enum.GetValues(typeof(ChestName)).Cast<ChestName>()
+                .Select(name => Fill(new PoolItem(), "cacheObject", Add(prefabs, "Chest" + name, typeof(ChestView)).GetComponent<ChestView>())).ToArray();
+            Set(workbench.GetComponent<WorkbenchController>(), "objectsPrefabs", poolItems);
+            var cards = Child(Child(workbench, "cardsDeckAnimationController"), "chestCardViewsPool");
+            foreach (var card in cards.GetComponentsInChildren<ChestCardView>(true))
+            {
+                // The card's clip of being brought in, which the deck waits for before the next card.
+                ((Animation)Get(card, "animationComponent")).clip = new AnimationClip { name = "Papercase_tap", length = 1f };
+            }
+        }
+
+        /// <summary>
+        /// A numeric value's prefab plays its counting effect: the counter, counting along an ease in and
+        /// out, is the one effect of its playback. The workbench's chest stack is a prefab, not shown.
+        /// </summary>
+        private static void WirePrefabs()
+        {
+            foreach (var workbench in Built.SelectMany(root => root.GetComponentsInChildren<WorkbenchView>(true)))
+            {
+                ((Component)Get(workbench, "chestPrefab")).gameObject.SetActive(false);
+            }
+
             foreach (var view in Built.SelectMany(root => root.GetComponentsInChildren<UINumericValueView>(true)))
             {
                 var effect = (UIEffect)Get(view, "animatedValueFx");
@@ -76,7 +101,14 @@ namespace Troopers.Host
 
         private static object Get(Component component, string fieldName)
         {
-            return component.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(component);
+            for (Type type = component.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    return field.GetValue(component);
+                }
+            }
         }
 
         /// <summary>Sets a serialized field of a plain serializable object, as the inspector would.</summary>

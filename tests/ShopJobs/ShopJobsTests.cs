@@ -158,6 +158,68 @@ namespace Troopers.Tests.ShopJobs
             }
         }
 
+        [Fact]
+        public void TheWorkbenchOpensAllTheChestsAndShowsWhatTheyHeld()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenWorkbenchWithASmallChest(player);
+
+                player.Tap("openAllButton");
+
+                player.RunUntil(() => player.Screen.Contains("popup PopupWorkbenchReward"), "the chests' reward");
+                int cash = player.OnServer.Cash;
+                player.Session.Wait(2f);
+                Assert.Contains("\"" + (cash - 5000) + "\"", player.Screen);
+                player.Tap("skipViewButton");
+                player.RunUntil(() => !player.Screen.Contains("popup PopupWorkbenchReward") && TopPanelShows(player, cash.ToString()), "the chests' cash on the top panel");
+                Assert.Equal(0, player.OnServer.CountItems(new ChestIdentity(ChestName.PremiumSmall, ChestTier.Uncommon)));
+                Assert.Equal(player.OnServer.Gold, player.Game.Player.Resources.Gold);
+                Assert.DoesNotContain("itemButton", player.Screen);
+            }
+        }
+
+        [Fact]
+        public void AChestTappedAtTheWorkbenchDealsItsCardsOneTapAtATime()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenWorkbenchWithASmallChest(player);
+
+                player.Tap("itemButton");
+                int cash = player.OnServer.Cash;
+                player.RunUntil(() => player.Screen.Contains("\"+"), "the first card");
+                Assert.True(TopPanelShows(player, "5000"), "The chest's reward is applied once its cards are seen.");
+                for (int i = 0; i < 5 && !TopPanelShows(player, cash.ToString()); i++)
+                {
+                    player.Tap("WorkbenchController");
+                    player.Session.Wait(1.5f);
+                }
+
+                player.RunUntil(() => TopPanelShows(player, cash.ToString()), "the chest's cash on the top panel");
+                Assert.Equal(player.OnServer.Gold, player.Game.Player.Resources.Gold);
+                Assert.Equal(0, player.OnServer.CountItems(new ChestIdentity(ChestName.PremiumSmall, ChestTier.Uncommon)));
+                Assert.DoesNotContain("itemButton", player.Screen);
+            }
+        }
+
+        private static void OpenWorkbenchWithASmallChest(NewPlayer player)
+        {
+            BuySmallChest(player);
+            player.Tap("PopupShop/closeButton");
+            player.Tap("chestsButton");
+            player.RunUntil(() => player.Screen.Contains("screen WorkbenchScreen"), "the workbench");
+        }
+
+        private static void BuySmallChest(NewPlayer player)
+        {
+            OpenSection(player, "SuppliesTab", "Small chest");
+            TapTile(player, product => product.Id == "ChestPremiumSmallUncommon");
+            player.RunUntil(() => player.Screen.Contains("popup PopupBuyChest"), "the chest's buy pop-up");
+            player.Tap("PopupBuyChest/button");
+            player.RunUntil(() => !player.Screen.Contains("popup PopupBuyChest"), "the chest bought");
+        }
+
         private static void OpenSection(NewPlayer player, string tab, string shownText)
         {
             player.Tap("shopButton");
