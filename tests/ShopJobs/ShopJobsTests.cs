@@ -190,14 +190,14 @@ namespace Troopers.Tests.ShopJobs
                 int cash = player.OnServer.Cash;
                 player.RunUntil(() => player.Screen.Contains("\"+"), "the first card");
                 Assert.True(TopPanelShows(player, "5000"), "The chest's reward is applied once its cards are seen.");
-                for (int i = 0; i < 5 && !TopPanelShows(player, cash.ToString()); i++)
+                for (int i = 0; i < 5 && player.Game.Player.Resources.Cash + player.Game.Player.Resources.Gold != cash + player.OnServer.Gold; i++)
                 {
                     player.Tap("WorkbenchController");
                     player.Session.Wait(1.5f);
                 }
 
-                player.RunUntil(() => TopPanelShows(player, cash.ToString()), "the chest's cash on the top panel");
-                Assert.Equal(player.OnServer.Gold, player.Game.Player.Resources.Gold);
+                int gold = player.OnServer.Gold;
+                player.RunUntil(() => TopPanelShows(player, cash.ToString()) && TopPanelShows(player, gold.ToString()), "the chest's cash and gold on the top panel");
                 Assert.Equal(0, player.OnServer.CountItems(new ChestIdentity(ChestName.PremiumSmall, ChestTier.Uncommon)));
                 Assert.DoesNotContain("itemButton", player.Screen);
             }

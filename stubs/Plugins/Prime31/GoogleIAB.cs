@@ -30,6 +30,7 @@ namespace Prime31
         public static void init(string publicKey)
         {
             isInitialized = true;
+            GoogleIABLifetime.Begin();
             GoogleIABManager.OnBillingSupported();
         }
 

@@ -28,6 +28,19 @@ namespace Prime31
 
         public static event Action<string> consumePurchaseFailedEvent;
 
+        /// <summary>The app has quit: nobody listens any more.</summary>
+        internal static void RemoveHandlers()
+        {
+            billingSupportedEvent = null;
+            billingNotSupportedEvent = null;
+            queryInventorySucceededEvent = null;
+            queryInventoryFailedEvent = null;
+            purchaseSucceededEvent = null;
+            purchaseFailedEvent = null;
+            consumePurchaseSucceededEvent = null;
+            consumePurchaseFailedEvent = null;
+        }
+
         internal static void OnBillingSupported()
         {
             Action handler = billingSupportedEvent;

@@ -1,0 +1,30 @@
+// Stand-in for Prime31 Google In-App Billing: the plug-in's manager object, which lives as long as the
+// app runs; when the app quits, the handlers of the billing events go with it.
+using UnityEngine;
+
+namespace Prime31
+{
+    /// <summary>
+    /// Made when billing is initialised; on quitting it drops every handler of GoogleIABManager's events,
+    /// so that the next run of the app starts with none.
+    /// </summary>
+    internal sealed class GoogleIABLifetime : MonoBehaviour
+    {
+        private static GoogleIABLifetime current;
+
+        public static void Begin()
+        {
+            if (current == null)
+            {
+                var manager = new GameObject("GoogleIABManager");
+                Object.DontDestroyOnLoad(manager);
+                current = manager.AddComponent<GoogleIABLifetime>();
+            }
+        }
+
+        private void OnApplicationQuit()
+        {
+            GoogleIABManager.RemoveHandlers();
+        }
+    }
+}
