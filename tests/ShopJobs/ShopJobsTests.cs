@@ -104,6 +104,26 @@ namespace Troopers.Tests.ShopJobs
         }
 
         [Fact]
+        public void TenDraftCardsBeyondThePlayersGoldOfferTheGoldPacksInstead()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "DraftCardsTab", "Free draft card");
+                TapTile(player, product => product.Id == "DraftCardRareGold");
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyDraftCard"), "the draft card's buy pop-up");
+
+                player.Tap("optionButton1/blueButton");
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyGold"), "the offer of gold");
+                player.Tap("PopupBuyGold/acceptButton");
+
+                player.RunUntilShown("Handful of gold");
+                Assert.DoesNotContain("popup PopupBuyDraftCard", player.Screen);
+                Assert.Equal(100, player.OnServer.Gold);
+                Assert.Equal(0, player.OnServer.CountItems(new DraftCardIdentity(DraftCardName.Rare)));
+            }
+        }
+
+        [Fact]
         public void EquipmentBoughtForCashGoesToTheInventoryAndTheSlotHasOneLess()
         {
             using (var player = new NewPlayer())
