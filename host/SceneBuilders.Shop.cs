@@ -7,9 +7,10 @@ using UnityEngine;
 namespace Troopers.Host
 {
     /// <summary>
-    /// The shop pop-up's insides as the inspector would set them: a tab and a section view for each
-    /// shop section, and the pool of product tiles from which every section takes its tiles (one
-    /// prefab of each tile type, kept inactive).
+    /// The shop's and the workbench's insides as the inspector would set them: in the shop pop-up a tab
+    /// and a section view for each shop section, and the pool of product tiles from which every section
+    /// takes its tiles (one prefab of each tile type, kept inactive); the buy pop-ups' buttons and
+    /// cards; the workbench's chests and cards; and what the prefabs wire within themselves.
     /// </summary>
     public static partial class SceneBuilders
     {
