@@ -207,8 +207,8 @@ namespace Troopers.Tests.ShopJobs
                 OpenWorkbenchWithASmallChest(player);
 
                 player.Tap("itemButton");
-                int cash = player.OnServer.Cash;
                 player.RunUntil(() => player.Screen.Contains("\"+"), "the first card");
+                int cash = player.OnServer.Cash;
                 Assert.True(TopPanelShows(player, "5000"), "The chest's reward is applied once its cards are seen.");
                 for (int i = 0; i < 5 && player.Game.Player.Resources.Cash + player.Game.Player.Resources.Gold != cash + player.OnServer.Gold; i++)
                 {
