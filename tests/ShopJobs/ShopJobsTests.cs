@@ -1,0 +1,263 @@
+using System;
+using System.Linq;
+using Dranera.Troopers.Common;
+using UnityEngine;
+using Xunit;
+
+namespace Troopers.Tests.ShopJobs
+{
+    /// <summary>
+    /// The shop's jobs as a new player does them, through the screens' own buttons: the base's shop
+    /// button and the top panel's cash and gold buttons open the shop, a tap on a product's tile buys
+    /// it (through its buy pop-up where it has one), and the workbench opens the chests.
+    /// </summary>
+    public sealed class ShopJobsTests
+    {
+        [Fact]
+        public void TheShopButtonOpensTheShopOnItsOffersAndTheTabsShowEachSection()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("shopButton");
+                player.RunUntilShown("Starter pack");
+
+                player.Tap("ResourcesTab");
+                player.RunUntilShown("Pile of cash");
+                Assert.DoesNotContain("\"Starter pack\"", player.Screen);
+                player.Tap("SuppliesTab");
+                player.RunUntilShown("Small chest");
+                player.Tap("DraftCardsTab");
+                player.RunUntilShown("Free draft card");
+                Assert.Contains("popup PopupShop", player.Screen);
+            }
+        }
+
+        [Fact]
+        public void AGoldPackBoughtFromTheTopPanelIsLeftUnpaidByTheStoreAndTheScreenSaysSo()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("coinsButton");
+                player.RunUntilShown("Handful of gold");
+
+                TapTile(player, product => product.Contents == ShopProductContents.Gold);
+
+                player.RunUntilShown("Purchase not paid: billing takes no payment here.");
+                Assert.Equal(100, player.Game.Player.Resources.Gold);
+                Assert.Equal(100, player.OnServer.Gold);
+            }
+        }
+
+        [Fact]
+        public void CashBoughtForGoldFromTheTopPanelShowsOnTheTopPanel()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("cashButton");
+                player.RunUntilShown("Pile of cash");
+
+                TapTile(player, product => product.Id == "cash_small");
+                player.RunUntilShown("Buy Pile of cash for 10 gold? You get 1,000 cash.");
+                player.Tap("yesButton");
+
+                player.RunUntil(() => TopPanelShows(player, "6000") && TopPanelShows(player, "90"), "6000 cash and 90 gold on the top panel");
+                Assert.Equal(6000, player.OnServer.Cash);
+                Assert.Equal(90, player.OnServer.Gold);
+            }
+        }
+
+        [Fact]
+        public void AChestBoughtInTheSuppliesGoesToTheStashForItsGold()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "SuppliesTab", "Small chest");
+
+                TapTile(player, product => product.Id == "ChestPremiumSmallUncommon");
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyChest"), "the chest's buy pop-up");
+                player.Tap("PopupBuyChest/button");
+
+                player.RunUntil(() => !player.Screen.Contains("popup PopupBuyChest") && TopPanelShows(player, "70"), "70 gold on the top panel");
+                var chest = new ChestIdentity(ChestName.PremiumSmall, ChestTier.Uncommon);
+                Assert.Equal(1, player.OnServer.CountItems(chest));
+                Assert.Equal(70, player.OnServer.Gold);
+            }
+        }
+
+        [Fact]
+        public void ADraftCardBoughtForGoldGoesToTheInventory()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "DraftCardsTab", "Free draft card");
+                var common = new DraftCardIdentity(DraftCardName.Common);
+                int cards = player.OnServer.CountItems(common);
+
+                TapTile(player, product => product.Id == "DraftCardCommonGold");
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyDraftCard"), "the draft card's buy pop-up");
+                player.Tap("optionButton0/blueButton");
+
+                player.RunUntil(() => TopPanelShows(player, "90"), "90 gold on the top panel");
+                Assert.Equal(cards + 1, player.OnServer.CountItems(common));
+                Assert.Equal(90, player.OnServer.Gold);
+            }
+        }
+
+        [Fact]
+        public void TenDraftCardsBeyondThePlayersGoldOfferTheGoldPacksInstead()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "DraftCardsTab", "Free draft card");
+                TapTile(player, product => product.Id == "DraftCardRareGold");
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyDraftCard"), "the draft card's buy pop-up");
+
+                player.Tap("optionButton1/blueButton");
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyGold"), "the offer of gold");
+                player.Tap("PopupBuyGold/acceptButton");
+
+                player.RunUntilShown("Handful of gold");
+                Assert.DoesNotContain("popup PopupBuyDraftCard", player.Screen);
+                Assert.Equal(100, player.OnServer.Gold);
+                Assert.Equal(0, player.OnServer.CountItems(new DraftCardIdentity(DraftCardName.Rare)));
+            }
+        }
+
+        [Fact]
+        public void EquipmentBoughtForCashGoesToTheInventoryAndTheSlotHasOneLess()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "SuppliesTab", "Small chest");
+                var product = player.Game.Shop.GetShopProducts(ShopSection.Supplies).OfType<EquipmentProduct>().First();
+                int itemsLeft = product.ItemsLeft;
+                int cashLeft = 5000 - (int)product.Price.Amount;
+
+                TapTile(player, tile => tile == product);
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyEquipment"), "the equipment's buy pop-up");
+                player.Tap("buyOnePrice/button");
+
+                player.RunUntil(() => TopPanelShows(player, cashLeft.ToString()), "the cash less the price on the top panel");
+                Assert.Equal(1, player.OnServer.CountItems(product.EquipmentItem.Identity));
+                Assert.Equal(itemsLeft - 1, product.ItemsLeft);
+            }
+        }
+
+        [Fact]
+        public void TheStarterOfferBoughtFromTheShopGivesItsCashAndDraftCards()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("shopButton");
+                player.RunUntilShown("Starter pack");
+
+                var uncommon = new DraftCardIdentity(DraftCardName.Uncommon);
+                int cards = player.OnServer.CountItems(uncommon);
+
+                TapTile(player, product => product.Contents == ShopProductContents.Offer);
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyDraftCard"), "the offer's buy pop-up");
+                player.Tap("optionButton0/blueButton");
+
+                player.RunUntil(() => TopPanelShows(player, "10000") && TopPanelShows(player, "50"), "10000 cash and 50 gold on the top panel");
+                Assert.Equal(cards + 2, player.OnServer.CountItems(uncommon));
+                Assert.DoesNotContain("\"Starter pack\"", player.Screen);
+            }
+        }
+
+        [Fact]
+        public void TheAdChestWithNoVideoTellsThePlayerSo()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "SuppliesTab", "Watch a video to get a chest");
+
+                TapTile(player, product => product is ChestAdProduct);
+
+                player.RunUntilShown("No video is available right now. Try again later.");
+                Assert.Equal(0, player.OnServer.CountItems(new ChestIdentity(ChestName.Ads, ChestTier.Common)));
+            }
+        }
+
+        [Fact]
+        public void TheWorkbenchOpensAllTheChestsAndShowsWhatTheyHeld()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenWorkbenchWithASmallChest(player);
+
+                player.Tap("openAllButton");
+
+                player.RunUntil(() => player.Screen.Contains("popup PopupWorkbenchReward"), "the chests' reward");
+                int cash = player.OnServer.Cash;
+                player.Session.Wait(2f);
+                Assert.Contains("\"" + (cash - 5000) + "\"", player.Screen);
+                player.Tap("skipViewButton");
+                player.RunUntil(() => !player.Screen.Contains("popup PopupWorkbenchReward") && TopPanelShows(player, cash.ToString()), "the chests' cash on the top panel");
+                Assert.Equal(0, player.OnServer.CountItems(new ChestIdentity(ChestName.PremiumSmall, ChestTier.Uncommon)));
+                Assert.Equal(player.OnServer.Gold, player.Game.Player.Resources.Gold);
+                Assert.DoesNotContain("itemButton", player.Screen);
+            }
+        }
+
+        [Fact]
+        public void AChestTappedAtTheWorkbenchDealsItsCardsOneTapAtATime()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenWorkbenchWithASmallChest(player);
+
+                player.Tap("itemButton");
+                player.RunUntil(() => player.Screen.Contains("\"+"), "the first card");
+                int cash = player.OnServer.Cash;
+                Assert.True(TopPanelShows(player, "5000"), "The chest's reward is applied once its cards are seen.");
+                for (int i = 0; i < 5 && player.Game.Player.Resources.Cash + player.Game.Player.Resources.Gold != cash + player.OnServer.Gold; i++)
+                {
+                    player.Tap("WorkbenchController");
+                    player.Session.Wait(1.5f);
+                }
+
+                int gold = player.OnServer.Gold;
+                player.RunUntil(() => TopPanelShows(player, cash.ToString()) && TopPanelShows(player, gold.ToString()), "the chest's cash and gold on the top panel");
+                Assert.Equal(0, player.OnServer.CountItems(new ChestIdentity(ChestName.PremiumSmall, ChestTier.Uncommon)));
+                Assert.DoesNotContain("itemButton", player.Screen);
+            }
+        }
+
+        private static void OpenWorkbenchWithASmallChest(NewPlayer player)
+        {
+            BuySmallChest(player);
+            player.Tap("PopupShop/closeButton");
+            player.Tap("chestsButton");
+            player.RunUntil(() => player.Screen.Contains("screen WorkbenchScreen"), "the workbench");
+        }
+
+        private static void BuySmallChest(NewPlayer player)
+        {
+            OpenSection(player, "SuppliesTab", "Small chest");
+            TapTile(player, product => product.Id == "ChestPremiumSmallUncommon");
+            player.RunUntil(() => player.Screen.Contains("popup PopupBuyChest"), "the chest's buy pop-up");
+            player.Tap("PopupBuyChest/button");
+            player.RunUntil(() => !player.Screen.Contains("popup PopupBuyChest"), "the chest bought");
+        }
+
+        private static void OpenSection(NewPlayer player, string tab, string shownText)
+        {
+            player.Tap("shopButton");
+            player.RunUntil(() => player.Screen.Contains("popup PopupShop"), "the shop");
+            player.Tap(tab);
+            player.RunUntilShown(shownText);
+        }
+
+        private static void TapTile(NewPlayer player, Func<ShopProduct, bool> match)
+        {
+            var tile = UnityEngine.Object.FindObjectsOfType<ShopProductView>().First(view => view.gameObject.activeInHierarchy && view.Product != null && match(view.Product));
+            player.Tap(tile.name);
+        }
+
+        private static bool TopPanelShows(NewPlayer player, string text)
+        {
+            var topPanel = player.Screen.Split('\n').SkipWhile(line => !line.StartsWith("TopPanel")).Skip(1).First();
+            return topPanel.Contains("\"" + text + "\"");
+        }
+    }
+}
