@@ -77,7 +77,8 @@ namespace Troopers.Tests.Shop
         public void TheFreeDraftCardComesBackOnlyWhenItsIntervalHasPassed()
         {
             var interval = new GameConfigProvider().ShopConfiguration.FreeDraftCardAvailabilityInterval;
-            Assert.True(GetFreeDraftCard().CanAcquire());
+            // The client's clock runs a round trip behind the server's: the card is free once it catches up.
+            RunFramesUntil(() => GetFreeDraftCard().CanAcquire());
 
             GetFreeDraftCard().Acquire();
             WaitForTheServersAnswers();
