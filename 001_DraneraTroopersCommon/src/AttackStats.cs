@@ -218,7 +218,10 @@ namespace Dranera.Troopers.Common
                 case AttackStat.MaxRange:
                     return MaxRangeValue;
                 case AttackStat.AttackFactor:
+                case AttackStat.Attack:
                     return AttackFactorValue;
+                case AttackStat.Damage:
+                    return null;
                 case AttackStat.AmmoCapacity:
                     return AmmoCapacityValue;
                 case AttackStat.Burst:

@@ -209,7 +209,7 @@ public class SocialConnectionView : MonoBehaviour
                 leaderboardIcon.gameObject.SetActive(false);
 
                 break;
-            case SocialNetworkName.Google :
+            case SocialNetworkName.GooglePlay :
                 achievementsIcon.TrySetSpritePicture("IconGoogleAchievements", false);
                 leaderboardIcon.TrySetSpritePicture("IconGoogleLeaderboard", false);
 

@@ -1,0 +1,174 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Troopers.Tests.Account
+{
+    /// <summary>
+    /// The account and home-base jobs as a new player runs them from the start, through the screens'
+    /// own buttons: social sign-in, rename, profile, settings, reset, leaderboards, the app's prompts,
+    /// the top panel, energy and the inventory.
+    /// </summary>
+    public sealed class AccountJobsTests
+    {
+        [Fact]
+        public void SigningInToGooglePlayFailsAndTheSettingsSaySo()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("TopPanel/settingsButton");
+                player.RunUntilShown("Connect to Google Play Games to keep your army on all your devices.");
+
+                player.Tap("PopupSettings/connectButton");
+
+                player.RunUntilShown("Could not sign in to Google Play Games. Please try again later.");
+                Assert.Contains("connectButton", Popup(player, "PopupSettings"));
+                Assert.DoesNotContain("disconnectButton", Popup(player, "PopupSettings"));
+                Assert.DoesNotContain("leaderboardButton", Popup(player, "PopupSettings"));
+                Assert.False(player.Game.Player.SocialConnections.HasConnectedSocialNetworks);
+                Assert.False(PersistentGenericSingleton<ProgressHUD>.Instance.IsInputBlocked);
+            }
+        }
+
+        [Fact]
+        public void TheArmyIsRenamedAndAnEmptyNameIsRefused()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("TopPanel/settingsButton");
+                player.Tap("PopupSettings/startRenameButton");
+                player.RunUntilShown("CHANGE NAME");
+                player.Tap("PopupInput/submitButton");
+
+                // The server refuses the empty name and the game starts again, with the old name.
+                player.RunUntil(() => player.Session.SceneName == "Start", "the start scene");
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
+                Assert.Equal("Bravo Team", player.OnServer.Name);
+                Assert.Contains("\"Bravo Team\"", Panel(player, "TopPanel"));
+
+                player.Tap("TopPanel/settingsButton");
+                player.Tap("PopupSettings/startRenameButton");
+                player.Tap("PopupInput/input");
+                Assert.True(player.Session.Type("Alpha! Squad"));
+                player.Tap("PopupInput/submitButton");
+                player.RunUntilShown("Change your army's name to Alpha Squad?");
+                player.Tap("PopupOptionSelection/redButton");
+
+                player.RunUntil(() => player.OnServer.Name == "Alpha Squad", "the new name on the server");
+                player.RunUntil(() => Panel(player, "TopPanel").Contains("\"Alpha Squad\""), "the new name in the top panel");
+                Assert.Contains("\"Alpha Squad\"", Popup(player, "PopupSettings"));
+                Assert.Equal(100, player.OnServer.Gold);
+            }
+        }
+
+        [Fact]
+        public void ThePlayersOwnProfileShowsTheArmy()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("TopPanel/playerInfoButton");
+
+                player.RunUntil(() => Popup(player, "PopupPlayerProfile").Contains("\"Bravo Team\""), "the profile");
+                var profile = Popup(player, "PopupPlayerProfile");
+                Assert.Contains("\"3/90\"", profile);
+                Assert.Contains("\"0/162\"", profile);
+                Assert.Contains("\"0/100\"", profile);
+                Assert.Contains("\"Sniper\"", profile);
+                Assert.Contains("\"Rambo\"", profile);
+                player.Tap("PopupPlayerProfile/closeButton");
+                player.RunUntil(() => !player.Screen.Contains("popup PopupPlayerProfile"), "the profile to close");
+            }
+        }
+
+        [Fact]
+        public void MusicAndSoundSwitchedOffInTheSettingsStayOff()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("TopPanel/settingsButton");
+                player.Tap("PopupSettings/musicToggle");
+                player.Tap("PopupSettings/soundToggle");
+
+                var audio = PersistentGenericSingleton<AudioController>.Instance;
+                Assert.False(audio.MusicEnabled);
+                Assert.False(audio.SoundEnabled);
+                player.Tap("PopupSettings/closeButton");
+                player.RunUntil(() => !player.Screen.Contains("popup PopupSettings"), "the settings to close");
+                Assert.False(PlayerPrefsExtensions.GetPlayerPrefsBool("Music", true));
+                Assert.False(PlayerPrefsExtensions.GetPlayerPrefsBool("Sfx", true));
+
+                player.Tap("TopPanel/settingsButton");
+                Assert.False(Engine.AllObjects.Single(go => go.name == "musicToggle").GetComponent<UIToggle>().value);
+            }
+        }
+
+        [Fact]
+        public void ResettingTheProgressAfterTypingTheKeyStartsTheArmyAgain()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("TopPanel/settingsButton");
+                player.RunUntilShown("Bravo Team");
+
+                // The settings view hides the reset button's container on start: shown here as a debug build would.
+                Engine.AllObjects.Single(go => go.name == "resetGameProgress").SetActive(true);
+                player.Tap("PopupSettings/resetGameProgressButton");
+                player.RunUntilShown("All your progress will be lost. Type RESET to confirm.");
+                player.OnServer.Gold = 7;
+                player.Tap("PopupConfirmWithCaptcha/captchaInput");
+                Assert.True(player.Session.Type("RESET"));
+                player.Tap("PopupConfirmWithCaptcha/yesButton");
+
+                player.RunUntil(() => player.Session.SceneName == "Start", "the start scene");
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
+                Assert.Equal(100, player.OnServer.Gold);
+                Assert.Equal(100, player.Game.Player.Resources.Gold);
+                Assert.Contains("\"Bravo Team\"", Panel(player, "TopPanel"));
+            }
+        }
+
+        [Fact]
+        public void TheTopPanelShowsTheArmyAndFollowsItsResources()
+        {
+            using (var player = new NewPlayer())
+            {
+                var panel = Panel(player, "TopPanel");
+                Assert.Contains("\"Bravo Team\"", panel);
+                Assert.Contains("\"30/30\"", panel);
+                Assert.Contains("\"5000\"", panel);
+                Assert.Contains("\"100\"", panel);
+
+                player.Tap("TopPanel/energyButton");
+                player.RunUntilShown("Energy is spent on mission steps and refills over time.");
+            }
+        }
+
+        [Fact]
+        public void TheInventoryShowsThePlayersItems()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("BaseOverviewScreen/inventoryButton");
+
+                player.RunUntil(() => player.Screen.Contains("popup PopupInventory"), "the inventory");
+                var inventory = Popup(player, "PopupInventory");
+                Assert.Contains("\"x2\"", inventory);
+            }
+        }
+
+        /// <summary>The lines that the screen shows for the pop-up.</summary>
+        private static string Popup(NewPlayer player, string name)
+        {
+            return Panel(player, "popup " + name);
+        }
+
+        private static string Panel(NewPlayer player, string header)
+        {
+            var lines = player.Screen.Split('\n').Select(line => line.TrimEnd('\r')).ToList();
+            int start = lines.IndexOf(header);
+            Assert.True(start >= 0, header + " is not shown." + System.Environment.NewLine + player.Screen);
+            return string.Join("\n", lines.Skip(start).Take(4).TakeWhile((line, i) => i == 0 || line.StartsWith("  ")));
+        }
+    }
+}
