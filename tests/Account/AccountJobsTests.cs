@@ -1,4 +1,7 @@
+using System;
 using System.Linq;
+using Dranera.Troopers.Common;
+using Dranera.Unity.Common.Core;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -154,6 +157,60 @@ namespace Troopers.Tests.Account
                 player.RunUntil(() => player.Screen.Contains("popup PopupInventory"), "the inventory");
                 var inventory = Popup(player, "PopupInventory");
                 Assert.Contains("\"x2\"", inventory);
+            }
+        }
+
+        [Fact]
+        public void SpentEnergyComesBackOnATimerAndARefillFillsItUp()
+        {
+            using (var player = new NewPlayer())
+            {
+                // The mission selection screens are the missions area's: the mission starts as their button starts it.
+                var progress = player.Game.Player.PvEProgress;
+                var started = false;
+                progress.MissionStarted += () => started = true;
+                progress.SelectMission(new CampaignMissionKey("story_1", "story_1_1", Difficulty.Easy));
+                progress.StartMission();
+                player.RunUntil(() => started, "the mission");
+                progress.CurrentMission.StartExploration(2);
+                progress.CurrentMission.ExploreNextRouteNode();
+
+                player.RunUntil(() => Panel(player, "TopPanel").Contains("\"29/30\""), "the energy spent");
+                Assert.Contains("[ffe13cff]+1[ffffff] energy in 4m", Panel(player, "TopPanel"));
+                player.RunUntil(() => player.OnServer.GetEnergy(DateTime.UtcNow) == 29, "the energy spent on the server");
+
+                // What the map shows when a route runs out of energy.
+                PopupManager.ShowEnergyRefillPopup();
+                player.RunUntilShown("Refills your energy");
+                player.Tap("PopupEnergyRefill/refillButton");
+
+                player.RunUntil(() => Panel(player, "TopPanel").Contains("\"30/30\""), "the energy refilled");
+                var refill = new ConsumableItemIdentity(ConsumableItemName.EnergyRefill);
+                player.RunUntil(() => player.OnServer.GetEnergy(DateTime.UtcNow) == 30, "the energy refilled on the server");
+                Assert.Equal(0, player.OnServer.CountItems(refill));
+                Assert.Equal(100, player.OnServer.Gold);
+            }
+        }
+
+        [Fact]
+        public void TheBackKeyOffersToQuitAndALongAbsenceStartsTheGameAgain()
+        {
+            using (var player = new NewPlayer())
+            {
+                Engine.SetKey(KeyCode.Escape, true);
+                player.Session.Step();
+                Engine.SetKey(KeyCode.Escape, false);
+                player.RunUntilShown("Do you want to quit the game?");
+                player.Tap("applicationQuitPopup/yesButton");
+                Assert.True(Engine.QuitRequested);
+
+                Engine.SetFocus(false);
+                player.Session.Wait(0.5f);
+                ServerTime.UpdateServerDeltaTime(DateTime.UtcNow.AddMinutes(3), TimeSpan.Zero);
+                Engine.SetFocus(true);
+
+                player.RunUntil(() => player.Session.SceneName == "Start", "the start scene");
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
             }
         }
 

@@ -98,6 +98,13 @@ namespace UnityEngine.StandIn
             Input.SetTouches(touches);
         }
 
+        /// <summary>The application loses (false) or regains (true) the focus: OnApplicationFocus on every active script.</summary>
+        public static void SetFocus(bool focus)
+        {
+            Messages.Send(Behaviours.Where(behaviour => behaviour.awoken).Select(behaviour => behaviour.gameObject).Distinct().ToArray(),
+                "OnApplicationFocus", focus, true, SendMessageOptions.DontRequireReceiver);
+        }
+
         /// <summary>The pointer position (pixels) that Input.mousePosition reports.</summary>
         public static void SetMousePosition(Vector3 position)
         {
