@@ -144,6 +144,12 @@ namespace Troopers.Tests.Account
 
                 player.Tap("TopPanel/energyButton");
                 player.RunUntilShown("Energy is spent on mission steps and refills over time.");
+
+                player.Tap("BaseOverviewScreen/trooperListButton");
+                player.RunUntil(() => player.Screen.Contains("screen TrooperListScreen"), "the trooper list");
+                PressBack(player);
+                player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen"), "the base overview again");
+                Assert.DoesNotContain("screen TrooperListScreen", player.Screen);
             }
         }
 
@@ -156,7 +162,12 @@ namespace Troopers.Tests.Account
 
                 player.RunUntil(() => player.Screen.Contains("popup PopupInventory"), "the inventory");
                 var inventory = Popup(player, "PopupInventory");
-                Assert.Contains("\"x2\"", inventory);
+                // Two helmets and two training badges; three of ten first aid kits, one of five refills.
+                Assert.Equal(2, inventory.Split(new[] { "\"x2\"" }, StringSplitOptions.None).Length - 1);
+                Assert.Contains("\"3/10\"", inventory);
+                Assert.Contains("\"1/5\"", inventory);
+                player.Tap("PopupInventory/closeButton");
+                player.RunUntil(() => !player.Screen.Contains("popup PopupInventory"), "the inventory to close");
             }
         }
 
@@ -197,9 +208,7 @@ namespace Troopers.Tests.Account
         {
             using (var player = new NewPlayer())
             {
-                Engine.SetKey(KeyCode.Escape, true);
-                player.Session.Step();
-                Engine.SetKey(KeyCode.Escape, false);
+                PressBack(player);
                 player.RunUntilShown("Do you want to quit the game?");
                 player.Tap("applicationQuitPopup/yesButton");
                 Assert.True(Engine.QuitRequested);
@@ -212,6 +221,14 @@ namespace Troopers.Tests.Account
                 player.RunUntil(() => player.Session.SceneName == "Start", "the start scene");
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
             }
+        }
+
+        /// <summary>The device's back key, pressed for a frame.</summary>
+        private static void PressBack(NewPlayer player)
+        {
+            Engine.SetKey(KeyCode.Escape, true);
+            player.Session.Step();
+            Engine.SetKey(KeyCode.Escape, false);
         }
 
         /// <summary>The lines that the screen shows for the pop-up.</summary>
