@@ -62,6 +62,19 @@ namespace Troopers.Tests.Account
                 player.RunUntil(() => Panel(player, "TopPanel").Contains("\"Alpha Squad\""), "the new name in the top panel");
                 Assert.Contains("\"Alpha Squad\"", Popup(player, "PopupSettings"));
                 Assert.Equal(100, player.OnServer.Gold);
+
+                // The first rename was free; the next one costs gold.
+                player.Tap("PopupSettings/startRenameButton");
+                player.Tap("PopupInput/input");
+                Assert.True(player.Session.Type("Charlie"));
+                player.Tap("PopupInput/submitButton");
+                player.RunUntilShown("Change your army's name to Charlie?");
+                player.Tap("PopupPriceConfirmation/yesButton");
+
+                player.RunUntil(() => player.OnServer.Name == "Charlie", "the paid rename on the server");
+                player.RunUntil(() => Panel(player, "TopPanel").Contains("\"Charlie\""), "the paid rename in the top panel");
+                Assert.Equal(50, player.OnServer.Gold);
+                Assert.Equal(50, player.Game.Player.Resources.Gold);
             }
         }
 
