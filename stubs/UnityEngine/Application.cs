@@ -62,10 +62,11 @@ namespace UnityEngine
         /// <summary>The engine version the client was written for.</summary>
         public static string unityVersion { get { return "2017.4.40f1"; } }
 
-        /// <summary>Opens nothing: logs the address.</summary>
+        /// <summary>Opens nothing: logs the address and keeps it in Engine.OpenedUrl.</summary>
         public static void OpenURL(string url)
         {
             Debug.Log("Application.OpenURL: " + url);
+            Engine.OpenedUrl = url;
         }
 
         /// <summary>Ignored, as in the editor; logged, and Engine.QuitRequested tells the host.</summary>

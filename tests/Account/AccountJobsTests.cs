@@ -98,7 +98,7 @@ namespace Troopers.Tests.Account
         }
 
         [Fact]
-        public void MusicAndSoundSwitchedOffInTheSettingsStayOff()
+        public void TheSettingsSwitchMusicAndSoundOffAndOpenTheReportAndTheCommunity()
         {
             using (var player = new NewPlayer())
             {
@@ -116,6 +116,12 @@ namespace Troopers.Tests.Account
 
                 player.Tap("TopPanel/settingsButton");
                 Assert.False(Engine.AllObjects.Single(go => go.name == "musicToggle").GetComponent<UIToggle>().value);
+
+                player.Tap("PopupSettings/sendReportButton");
+                Assert.StartsWith("mailto:feedback@example.com?subject=Issue%20report", Engine.OpenedUrl);
+                Assert.Contains("Bravo%20Team", Engine.OpenedUrl);
+                player.Tap("PopupSettings/joinFacebookButton");
+                Assert.Equal("https://community.example/game/", Engine.OpenedUrl);
             }
         }
 

@@ -63,6 +63,9 @@ namespace UnityEngine.StandIn
         /// <summary>True once the game called Application.Quit (the editor ignores it; the host may stop).</summary>
         public static bool QuitRequested { get; internal set; }
 
+        /// <summary>The last address that Application.OpenURL opened (a browser, store or mail app), or null.</summary>
+        public static string OpenedUrl { get; internal set; }
+
         /// <summary>Every live object, roots in order and each one's children depth-first.</summary>
         public static IEnumerable<GameObject> AllObjects
         {
@@ -181,6 +184,7 @@ namespace UnityEngine.StandIn
             SceneManager.Reset();
             pendingScene = null;
             QuitRequested = false;
+            OpenedUrl = null;
             ResetScenes();
         }
 
