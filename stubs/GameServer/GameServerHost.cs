@@ -51,6 +51,9 @@ namespace GameServer
 
         public GameData Data { get; private set; }
 
+        /// <summary>How far the server's clock runs ahead of the real one (a test's players come back later).</summary>
+        public TimeSpan ClockShift { get; set; }
+
         /// <summary>
         /// The base address, without a trailing slash: the client appends "/api/...".
         /// </summary>
@@ -205,7 +208,7 @@ namespace GameServer
 
             var match = route.Pattern.Match(path);
             var values = route.Pattern.GetGroupNames().Where(name => !char.IsDigit(name[0])).ToDictionary(name => name, name => Uri.UnescapeDataString(match.Groups[name].Value));
-            var routeRequest = new RouteRequest(player, values, request.QueryString, body, DateTime.UtcNow);
+            var routeRequest = new RouteRequest(player, values, request.QueryString, body, DateTime.UtcNow + ClockShift);
             try
             {
                 var reply = route.Handler(routeRequest);

@@ -209,6 +209,22 @@ namespace Troopers.Tests.Account
                 Assert.Contains("[ffe13cff]+1[ffffff] energy in 4m", Panel(player, "TopPanel"));
                 player.RunUntil(() => player.OnServer.GetEnergy(DateTime.UtcNow) == 29, "the energy spent on the server");
 
+                // Five minutes later (on both clocks) the unit has come back.
+                var later = TimeSpan.FromMinutes(5);
+                player.Session.Server.ClockShift = later;
+                ServerTime.UpdateServerDeltaTime(DateTime.UtcNow + later, TimeSpan.Zero);
+                player.RunUntil(() => Panel(player, "TopPanel").Contains("\"30/30\""), "the energy regenerated");
+                Assert.Equal(30, player.Game.Player.Energy.Amount);
+                Assert.Equal(TimeSpan.Zero, player.Game.Player.Energy.IncreaseTimer.RemainingTime);
+
+                // Spent again, then refilled.
+                // Back through the explored start (free) to the next new point.
+                progress.CurrentMission.StartExploration(3);
+                progress.CurrentMission.ExploreNextRouteNode();
+                progress.CurrentMission.ExploreNextRouteNode();
+                player.RunUntil(() => Panel(player, "TopPanel").Contains("\"29/30\""), "the energy spent again");
+                player.RunUntil(() => player.OnServer.GetEnergy(DateTime.UtcNow + later) == 29, "the energy spent again on the server");
+
                 // What the map shows when a route runs out of energy.
                 PopupManager.ShowEnergyRefillPopup();
                 player.RunUntilShown("Refills your energy");
@@ -216,7 +232,7 @@ namespace Troopers.Tests.Account
 
                 player.RunUntil(() => Panel(player, "TopPanel").Contains("\"30/30\""), "the energy refilled");
                 var refill = new ConsumableItemIdentity(ConsumableItemName.EnergyRefill);
-                player.RunUntil(() => player.OnServer.GetEnergy(DateTime.UtcNow) == 30, "the energy refilled on the server");
+                player.RunUntil(() => player.OnServer.GetEnergy(DateTime.UtcNow + later) == 30, "the energy refilled on the server");
                 Assert.Equal(0, player.OnServer.CountItems(refill));
                 Assert.Equal(100, player.OnServer.Gold);
             }
