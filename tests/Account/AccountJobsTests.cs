@@ -173,7 +173,7 @@ namespace Troopers.Tests.Account
         }
 
         [Fact]
-        public void TheInventoryShowsThePlayersItems()
+        public void TheInventoryShowsThePlayersItemsAndNamesTheOneTapped()
         {
             using (var player = new NewPlayer())
             {
@@ -185,6 +185,8 @@ namespace Troopers.Tests.Account
                 Assert.Equal(2, inventory.Split(new[] { "\"x2\"" }, StringSplitOptions.None).Length - 1);
                 Assert.Contains("\"3/10\"", inventory);
                 Assert.Contains("\"1/5\"", inventory);
+                player.Tap("consumablesView/button");
+                player.RunUntil(() => Panel(player, "UIHints").Contains("\"First aid kit selected\""), "the first aid kit's hint");
                 player.Tap("PopupInventory/closeButton");
                 player.RunUntil(() => !player.Screen.Contains("popup PopupInventory"), "the inventory to close");
             }
