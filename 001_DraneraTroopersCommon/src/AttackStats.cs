@@ -217,6 +217,8 @@ namespace Dranera.Troopers.Common
                     return MinRangeValue;
                 case AttackStat.MaxRange:
                     return MaxRangeValue;
+                // The client's Attack (another version's name) is this version's attack factor; its
+                // Damage divisor is not held here.
                 case AttackStat.AttackFactor:
                 case AttackStat.Attack:
                     return AttackFactorValue;

@@ -218,8 +218,8 @@ public class SocialConnectionView : MonoBehaviour
 
                 break;
             default :
-                // Any network other than Facebook or Google throws, so a new network needs its own
-                // case here.
+                // Any network other than Facebook or Google Play throws, so a new network needs its
+                // own case here.
                 throw new ArgumentOutOfRangeException();
         }
     }
