@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Dranera.Troopers.Common;
+using Dranera.Troopers.Common.Configuration.Data;
 using Dranera.Unity.Common.Core;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -258,6 +259,26 @@ namespace Troopers.Tests.Account
                 player.RunUntil(() => player.Session.SceneName == "Start", "the start scene");
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
             }
+        }
+
+        /// <summary>
+        /// The profile's army rating rests on the weapon's attack value, which the client reads under
+        /// another version's stat names (Attack, Damage) from the shared library's attack stats.
+        /// </summary>
+        [Fact]
+        public void AWeaponsAttackValueIsTheSoldiersAttackTimesItsAttackFactor()
+        {
+            var config = new ClientGameConfig();
+            config.AttackSkillsConfig.Add(new AttackSkillConfig
+            {
+                SkillName = SkillName.MachineMinigun,
+                SkillLevel = 1,
+                AttackStats = new AttackStats(0.05, 1.5, 0.7, 0, 8, 0.6, 30, 5),
+            });
+            var skills = new SkillsConfiguration(config, new ClientPresentationConfig(), null);
+
+            Assert.Equal(60, skills.GetWeaponAttackValue(SkillName.MachineMinigun, 1, 100), 6);
+            Assert.Equal(0, skills.GetWeaponAttackValue(SkillName.MachineMinigun, 2, 100), 6);
         }
 
         /// <summary>The device's back key, pressed for a frame.</summary>
