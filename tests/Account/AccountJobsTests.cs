@@ -134,7 +134,7 @@ namespace Troopers.Tests.Account
                 player.Tap("TopPanel/settingsButton");
                 player.RunUntilShown("Bravo Team");
 
-                // The settings view hides the reset button's container on start: shown here as a debug build would.
+                // The settings view hides the reset button's container on every start: shown here to reach its joined handler.
                 Engine.AllObjects.Single(go => go.name == "resetGameProgress").SetActive(true);
                 player.Tap("PopupSettings/resetGameProgressButton");
                 player.RunUntilShown("All your progress will be lost. Type RESET to confirm.");
