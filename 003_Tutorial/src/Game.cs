@@ -140,11 +140,13 @@ public sealed class Game
 
     /// <summary>
     /// Takes the game back to its start: the start scene, whose start-up builds a fresh game that
-    /// signs in again and reloads the player's state from the server.
+    /// signs in again and reloads the player's state from the server. A progress HUD that the
+    /// failed request left up goes.
     /// </summary>
     public void RefreshState()
     {
         Logger.Log("Refresh the game state: back to the start scene.", GAME_TAG);
+        PersistentGenericSingleton<ProgressHUD>.Instance.Hide();
         ChangeLocation(new UnauthorizedLocation(this), Scene.Start, true);
     }
 

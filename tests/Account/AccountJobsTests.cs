@@ -50,6 +50,7 @@ namespace Troopers.Tests.Account
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
                 Assert.Equal("Bravo Team", player.OnServer.Name);
                 Assert.Contains("\"Bravo Team\"", Panel(player, "TopPanel"));
+                Assert.False(PersistentGenericSingleton<ProgressHUD>.Instance.IsInputBlocked);
 
                 player.Tap("TopPanel/settingsButton");
                 player.Tap("PopupSettings/startRenameButton");
