@@ -29,7 +29,10 @@ namespace Troopers.Tests.Account
                 player.RunUntilShown("Could not sign in to Google Play Games. Please try again later.");
                 Assert.Contains("connectButton", Popup(player, "PopupSettings"));
                 Assert.DoesNotContain("disconnectButton", Popup(player, "PopupSettings"));
+                // Leaderboards and achievements are offered only in the connected part of the view.
                 Assert.DoesNotContain("leaderboardButton", Popup(player, "PopupSettings"));
+                Assert.DoesNotContain("achievementsButton", Popup(player, "PopupSettings"));
+                Assert.False(player.Game.LeaderboardsController.CanShowLeaderboardsScreen);
                 Assert.False(player.Game.Player.SocialConnections.HasConnectedSocialNetworks);
                 Assert.False(PersistentGenericSingleton<ProgressHUD>.Instance.IsInputBlocked);
             }
@@ -77,6 +80,7 @@ namespace Troopers.Tests.Account
                 player.RunUntil(() => Panel(player, "TopPanel").Contains("\"Charlie\""), "the paid rename in the top panel");
                 Assert.Equal(50, player.OnServer.Gold);
                 Assert.Equal(50, player.Game.Player.Resources.Gold);
+                player.RunUntil(() => Panel(player, "TopPanel").Contains("\"50\""), "the gold left in the top panel");
             }
         }
 
@@ -153,7 +157,7 @@ namespace Troopers.Tests.Account
         }
 
         [Fact]
-        public void TheTopPanelShowsTheArmyAndFollowsItsResources()
+        public void TheTopPanelShowsTheArmyAndTheBackKeyLeadsBackToTheBase()
         {
             using (var player = new NewPlayer())
             {
@@ -221,8 +225,7 @@ namespace Troopers.Tests.Account
                 Assert.Equal(30, player.Game.Player.Energy.Amount);
                 Assert.Equal(TimeSpan.Zero, player.Game.Player.Energy.IncreaseTimer.RemainingTime);
 
-                // Spent again, then refilled.
-                // Back through the explored start (free) to the next new point.
+                // Spent again (back through the explored start, which is free, to a new point), then refilled.
                 progress.CurrentMission.StartExploration(3);
                 progress.CurrentMission.ExploreNextRouteNode();
                 progress.CurrentMission.ExploreNextRouteNode();
