@@ -217,17 +217,21 @@ namespace Dranera.Troopers.Common
                     return MinRangeValue;
                 case AttackStat.MaxRange:
                     return MaxRangeValue;
-                // The client's Attack (another version's name) is this version's attack factor; its
-                // Damage divisor is not held here.
                 case AttackStat.AttackFactor:
-                case AttackStat.Attack:
                     return AttackFactorValue;
-                case AttackStat.Damage:
-                    return null;
                 case AttackStat.AmmoCapacity:
                     return AmmoCapacityValue;
                 case AttackStat.Burst:
                     return BurstValue;
+                case AttackStat.Attack:
+                case AttackStat.AttackCooldown:
+                case AttackStat.AttackRange:
+                case AttackStat.AttackType:
+                case AttackStat.Clip:
+                case AttackStat.CriticalDamage:
+                case AttackStat.Damage:
+                case AttackStat.Movement:
+                    return null;
                 default:
                     // Undefined enum values, such as cast integers, throw here, including through
                     // HasStat, HasAnyStat and the indexer.

@@ -266,8 +266,8 @@ namespace Troopers.Tests.Account
         }
 
         /// <summary>
-        /// The profile's army rating rests on the weapon's attack value, which the client reads under
-        /// another version's stat names (Attack, Damage) from the shared library's attack stats.
+        /// The profile's army rating rests on the weapon's attack value: the soldier's attack times the
+        /// weapon's attack factor (the client asked for another version's Attack and Damage stats).
         /// </summary>
         [Fact]
         public void AWeaponsAttackValueIsTheSoldiersAttackTimesItsAttackFactor()
