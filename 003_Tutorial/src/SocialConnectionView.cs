@@ -210,6 +210,7 @@ public class SocialConnectionView : MonoBehaviour
 
                 break;
             case SocialNetworkName.GooglePlay :
+            case SocialNetworkName.Google :
                 achievementsIcon.TrySetSpritePicture("IconGoogleAchievements", false);
                 leaderboardIcon.TrySetSpritePicture("IconGoogleLeaderboard", false);
 
@@ -218,7 +219,7 @@ public class SocialConnectionView : MonoBehaviour
 
                 break;
             default :
-                // Any network other than Facebook or Google Play throws, so a new network needs its
+                // Any network other than Facebook or Google (Play) throws, so a new network needs its
                 // own case here.
                 throw new ArgumentOutOfRangeException();
         }

@@ -5,5 +5,6 @@ public enum SocialNetworkName
 {
     GameCenter = 0,
     GooglePlay = 1,
+    Google = 2,
     Facebook = 3
 }
