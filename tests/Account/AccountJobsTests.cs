@@ -217,9 +217,10 @@ namespace Troopers.Tests.Account
                 Assert.Contains("[ffe13cff]+1[ffffff] energy in 4m", Panel(player, "TopPanel"));
                 player.RunUntil(() => player.OnServer.GetEnergy(DateTime.UtcNow) == 29, "the energy spent on the server");
 
-                // Five minutes later (on both clocks) the unit has come back.
+                // Five minutes later (on both clocks, once the answers under way have come) the unit has come back.
                 var later = TimeSpan.FromMinutes(5);
                 player.Session.Server.ClockShift = later;
+                player.Session.Wait(1);
                 ServerTime.UpdateServerDeltaTime(DateTime.UtcNow + later, TimeSpan.Zero);
                 player.RunUntil(() => Panel(player, "TopPanel").Contains("\"30/30\""), "the energy regenerated");
                 Assert.Equal(30, player.Game.Player.Energy.Amount);

@@ -66,6 +66,13 @@ namespace UnityEngine.StandIn
         /// <summary>The last address that Application.OpenURL opened (a browser, store or mail app), or null.</summary>
         public static string OpenedUrl { get; internal set; }
 
+        /// <summary>The application loses (false) or regains (true) the focus: OnApplicationFocus on every active script.</summary>
+        public static void SetFocus(bool focus)
+        {
+            Messages.Send(Behaviours.Where(behaviour => behaviour.awoken).Select(behaviour => behaviour.gameObject).Distinct().ToArray(),
+                "OnApplicationFocus", focus, true, SendMessageOptions.DontRequireReceiver);
+        }
+
         /// <summary>Every live object, roots in order and each one's children depth-first.</summary>
         public static IEnumerable<GameObject> AllObjects
         {
@@ -99,13 +106,6 @@ namespace UnityEngine.StandIn
         public static void SetTouches(params Touch[] touches)
         {
             Input.SetTouches(touches);
-        }
-
-        /// <summary>The application loses (false) or regains (true) the focus: OnApplicationFocus on every active script.</summary>
-        public static void SetFocus(bool focus)
-        {
-            Messages.Send(Behaviours.Where(behaviour => behaviour.awoken).Select(behaviour => behaviour.gameObject).Distinct().ToArray(),
-                "OnApplicationFocus", focus, true, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>The pointer position (pixels) that Input.mousePosition reports.</summary>
