@@ -63,6 +63,16 @@ namespace UnityEngine.StandIn
         /// <summary>True once the game called Application.Quit (the editor ignores it; the host may stop).</summary>
         public static bool QuitRequested { get; internal set; }
 
+        /// <summary>The last address that Application.OpenURL opened (a browser, store or mail app), or null.</summary>
+        public static string OpenedUrl { get; internal set; }
+
+        /// <summary>The application loses (false) or regains (true) the focus: OnApplicationFocus on every active script.</summary>
+        public static void SetFocus(bool focus)
+        {
+            Messages.Send(Behaviours.Where(behaviour => behaviour.awoken).Select(behaviour => behaviour.gameObject).Distinct().ToArray(),
+                "OnApplicationFocus", focus, true, SendMessageOptions.DontRequireReceiver);
+        }
+
         /// <summary>Every live object, roots in order and each one's children depth-first.</summary>
         public static IEnumerable<GameObject> AllObjects
         {
@@ -181,6 +191,7 @@ namespace UnityEngine.StandIn
             SceneManager.Reset();
             pendingScene = null;
             QuitRequested = false;
+            OpenedUrl = null;
             ResetScenes();
         }
 
