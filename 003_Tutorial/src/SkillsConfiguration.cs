@@ -148,10 +148,10 @@ public sealed class SkillsConfiguration : SkillConfigurationBase
 	{
 		AttackStats attackSkillStats = GetAttackSkillStats(skillName, skillLevel);
 		double num = attackSkillStats[AttackStat.Damage];
-		double num2 = attackSkillStats[AttackStat.Attack];
+		double num2 = attackSkillStats[AttackStat.AttackFactor];
 		// A positive Damage divides the soldier's attack; zero or negative leaves it unscaled,
 		// which also avoids division by zero. Example: attack 120, Damage 40, Attack 1.5 gives 120
-		// / 40 * 1.5 = 4.5; with Damage 0 it gives 120 * 1.5 = 180.
+		// / 40 * 1.5 = 4.5; with Damage 0 it gives 120 * 1.5 = 180 (the attack factor is the multiplier).
 		double num3 = ((!(num > 0.0)) ? ((double)soldierAttack) : ((double)soldierAttack / num));
 		return num3 * num2;
 	}

@@ -49,7 +49,8 @@ namespace UnityEngine
     /// <summary>
     /// Assets by path under Engine.ResourcesFolder ("a/b" is the file a/b.&lt;any extension&gt;): text files as
     /// TextAsset, a ScriptableObject type from a JSON file of its fields (an untyped load of a JSON file with a
-    /// top-level "$type" makes that type), images as Texture2D. A path with no file, or a prefab, gives null.
+    /// top-level "$type" makes that type), images as Texture2D, a prefab from its registered builder. A path with no file, or
+    /// an unregistered prefab, gives null.
     /// </summary>
     public static class Resources
     {
@@ -81,6 +82,10 @@ namespace UnityEngine
                 {
                     break;
                 }
+            }
+            if (asset == null && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+            {
+                asset = Engine.BuildPrefab(path);
             }
             if (asset != null)
             {

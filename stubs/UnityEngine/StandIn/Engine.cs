@@ -21,6 +21,8 @@ namespace UnityEngine.StandIn
 
         internal static readonly Dictionary<Type, Type> PlaceholderTypes = new Dictionary<Type, Type>();
         private static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
+        private static readonly Dictionary<string, Func<GameObject>> PrefabBuilders = new Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
+        internal static readonly HashSet<GameObject> Prefabs = new HashSet<GameObject>();
         private static readonly Dictionary<int, Scene> Scenes = new Dictionary<int, Scene>();
         private static readonly List<KeyValuePair<Object, float>> PendingDestroys = new List<KeyValuePair<Object, float>>();
 
@@ -75,6 +77,28 @@ namespace UnityEngine.StandIn
         public static void RegisterScene(string name, Action build)
         {
             SceneBuilders[name] = build;
+        }
+
+        /// <summary>
+        /// Registers the builder of the prefab that Resources.Load(path) gives (built inactive, once a run): it
+        /// stays out of every scene, and Instantiate makes active clones of it. Kept across Reset.
+        /// </summary>
+        public static void RegisterPrefab(string path, Func<GameObject> build)
+        {
+            PrefabBuilders[path] = build;
+        }
+
+        internal static GameObject BuildPrefab(string path)
+        {
+            Func<GameObject> build;
+            if (!PrefabBuilders.TryGetValue(path.Replace('\\', '/').Trim('/'), out build))
+            {
+                return null;
+            }
+            GameObject prefab = build();
+            RemoveRoot(prefab);
+            Prefabs.Add(prefab);
+            return prefab;
         }
 
         /// <summary>
@@ -163,6 +187,7 @@ namespace UnityEngine.StandIn
             Roots.Clear();
             Behaviours.Clear();
             Assets.Clear();
+            Prefabs.Clear();
             PendingDestroys.Clear();
             Coroutines.Clear();
             Invokes.Clear();
