@@ -16,6 +16,15 @@ public sealed class SoldierConfiguration : SoldierConfigurationBase
     }
 
     /// <summary>
+    /// The client asks with the soldier's experience: the level that it reaches, counted from 0 at
+    /// the rank's first level.
+    /// </summary>
+    public override int GetLevelInRank(Rarity soldierRarity, SoldierRank soldierRank, int experience)
+    {
+        return GetLevel(soldierRarity, experience) - GetMinLevelForRank(soldierRarity, soldierRank);
+    }
+
+    /// <summary>
     /// Experience gained since the start of the level that the total experience reaches.
     /// </summary>
     public int GetExperienceInCurrentLevel(Rarity soldierRarity, int totalExperience)
