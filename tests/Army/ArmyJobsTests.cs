@@ -30,15 +30,19 @@ namespace Troopers.Tests.Army
                 player.Tap("trooperListButton");
                 player.Tap("0000 Soldier/button");
                 player.RunUntil(() => player.Screen.Contains("screen PlayerSoldierPreviewScreen"), "preview");
-                player.Tap("00 BadgeView/holdButton/targetButton");
-                player.Tap("00 BadgeView/holdButton/targetButton");
+                foreach (var v in Engine.AllObjects.SelectMany(g => g.GetComponents<SoldierAbilitiesView>()))
+                {
+                    var f = (GameObject)typeof(SoldierAbilitiesView).GetField("abilityViewPrefab", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(v);
+                    var path = v.name; for (var t = v.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+                    output.WriteLine("ABV " + path + " prefab " + (f == null ? "null" : f.name + " " + string.Join(",", f.GetComponents<Component>().Select(c => c.GetType().Name))));
+                }
+                player.Tap("0002 GroupView/button");
                 player.Session.Wait(1);
+                player.Tap("PopupEquipmentInfo/view/setButton");
+                player.Session.Wait(2);
                 output.WriteLine(player.Screen);
-                player.Tap("soldierTrainingView/priceConsumeConfirmation/button");
-                player.Session.Wait(3);
-                output.WriteLine(player.Screen);
-                output.WriteLine("client " + player.Game.Player.Resources.Cash + " " + string.Join(",", player.Game.Player.Army.GetSoldiers().Select(s => s.Passport.Id + ":" + s.Progress.Experience)));
-                output.WriteLine("XP " + player.OnServer.Cash + " " + string.Join(",", player.OnServer.Soldiers.Select(s => s.Id + ":" + s.Experience)));
+                Dump2();
+                output.WriteLine("server " + string.Join(",", player.OnServer.Soldiers.Select(x => x.Id + ":" + string.Join("+", x.Equipped.Values.Select(e => e.ToString())))) + " inv " + string.Join(",", player.OnServer.Inventory.Select(i => i.ItemIdentity + "x" + i.ItemsCount)));
             }
         }
 
@@ -49,7 +53,7 @@ namespace Troopers.Tests.Army
                 {
                     var path = go.name;
                     for (var t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
-                    if (path.Contains("PlayerSoldierPreviewScreen")) output.WriteLine(path + (go.GetComponent<UILabel>() != null ? " = " + go.GetComponent<UILabel>().text : ""));
+                    if (path.Contains("PopupEquipmentInfo") || path.Contains("soldierEquipmentView")) output.WriteLine(path + (go.GetComponent<UILabel>() != null ? " = " + go.GetComponent<UILabel>().text : ""));
                 }
             }
         }
