@@ -1,61 +1,158 @@
 using System;
 using System.Linq;
 using Dranera.Troopers.Common;
-using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Troopers.Tests.Army
 {
     /// <summary>
     /// The army's jobs, each from the start as a new player meets them: registered on the registration
-    /// screen, on the base overview with its three common soldiers (Commando, Sniper, Rambo), two
-    /// common training badges, a tier 1 medal, a pair of boots, two helmets and a common draft card.
+    /// screen, on the base overview with three common soldiers (the Sniper rated first in the trooper
+    /// list), two common training badges, a tier 1 medal, a pair of boots, two helmets and a common
+    /// draft card, 5000 cash.
     /// </summary>
     public sealed class ArmyJobsTests
     {
-        private readonly ITestOutputHelper output;
-
-        public ArmyJobsTests(ITestOutputHelper output)
-        {
-            this.output = output;
-        }
+        private const string Preview = "screen PlayerSoldierPreviewScreen";
 
         [Fact]
-        public void Dump()
+        public void TheTrooperListShowsTheArmyByRatingAndTheSignaturesStillToCollect()
         {
             using (var player = new NewPlayer())
             {
                 player.Tap("trooperListButton");
-                player.Tap("0000 Soldier/button");
-                player.RunUntil(() => player.Screen.Contains("screen PlayerSoldierPreviewScreen"), "preview");
-                foreach (var v in Engine.AllObjects.SelectMany(g => g.GetComponents<SoldierAbilitiesView>()))
-                {
-                    var f = (GameObject)typeof(SoldierAbilitiesView).GetField("abilityViewPrefab", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(v);
-                    var path = v.name; for (var t = v.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
-                    output.WriteLine("ABV " + path + " prefab " + (f == null ? "null" : f.name + " " + string.Join(",", f.GetComponents<Component>().Select(c => c.GetType().Name))));
-                }
-                player.Tap("0002 GroupView/button");
-                player.Session.Wait(1);
-                player.Tap("PopupEquipmentInfo/view/setButton");
-                player.Session.Wait(2);
-                output.WriteLine(player.Screen);
-                Dump2();
-                output.WriteLine("server " + string.Join(",", player.OnServer.Soldiers.Select(x => x.Id + ":" + string.Join("+", x.Equipped.Values.Select(e => e.ToString())))) + " inv " + string.Join(",", player.OnServer.Inventory.Select(i => i.ItemIdentity + "x" + i.ItemsCount)));
+
+                player.RunUntil(() => player.Screen.Contains("screen TrooperListScreen"), "the trooper list");
+                Assert.Contains("\"Sniper\" \"20\" \"Commando\" \"11\" \"Rambo\" \"10\"", player.Screen);
+                Assert.Contains("\"Paramedic\"", player.Screen);
+                player.Tap("TrooperListScreen/cancelButton");
+                player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen"), "the base overview again");
             }
         }
 
-        private void Dump2()
+        [Fact]
+        public void ASoldiersPreviewShowsItsStatsRankAndSwitchesToTheNextSoldier()
         {
+            using (var player = new NewPlayer())
             {
-                foreach (var go in Engine.AllObjects.Where(g => g.activeInHierarchy && (g.GetComponent<UIEventButton>() != null || g.GetComponent<UILabel>() != null)))
-                {
-                    var path = go.name;
-                    for (var t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
-                    if (path.Contains("PopupEquipmentInfo") || path.Contains("soldierEquipmentView")) output.WriteLine(path + (go.GetComponent<UILabel>() != null ? " = " + go.GetComponent<UILabel>().text : ""));
-                }
+                OpenFirstSoldier(player);
+
+                Assert.Contains("\"Sniper\" \"Sniper\" \"Common\" \"Health\" \"86\" \"Defense\" \"4\" \"Attack\" \"22\" \"Speed\" \"11\" \"20\" \"Private\" \"Level [ffffff]1[-]/5\"", player.Screen);
+                player.Tap("soldierRankView/button");
+                player.RunUntil(() => player.Screen.Contains("PopupRankInfo"), "the rank info");
+                player.Tap("PopupRankInfo/closeButton");
+                player.Tap("soldierSwitcherView/switchForwardButton");
+                player.RunUntilShown("Commando");
+                Assert.Contains("\"Commando\" \"Commando\" \"Common\" \"Health\" \"108\"", player.Screen);
             }
+        }
+
+        [Fact]
+        public void TrainingWithBothBadgesTakesTheSoldierToItsNextLevel()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenFirstSoldier(player);
+
+                player.Tap("inventoryBadgesView/viewsPivot/00 BadgeView/holdButton/targetButton");
+                player.Tap("inventoryBadgesView/viewsPivot/00 BadgeView/holdButton/targetButton");
+                player.RunUntilShown("200");
+                player.Tap("soldierTrainingView/priceConsumeConfirmation/button");
+
+                player.RunUntilShown("Level [ffffff]2[-]/5");
+                player.RunUntilShown("4800");
+                Assert.Contains("\"Health\" \"93\"", player.Screen);
+                player.RunUntil(() => Sniper(player).Experience == 100 && player.OnServer.Cash == 4800, "the server's training");
+                Assert.Equal(0, player.OnServer.CountItems(new BasicTrainingBadgeIdentity(Rarity.Common)));
+            }
+        }
+
+        [Fact]
+        public void RankingUpAtTheRanksLastLevelSpendsTheMedalAndCash()
+        {
+            using (var player = new NewPlayer())
+            {
+                // The new player's soldiers are at their first level: the Sniper is given the
+                // rank's last level on the server, and the game refreshes its state from there.
+                Sniper(player).Experience = 1000;
+                player.Game.RefreshState();
+                player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen") && player.Game.Player.Army.GetSoldiers().Any(s => s.Progress.Experience == 1000), "the refreshed base");
+                OpenFirstSoldier(player);
+
+                player.Tap("rankUpView/priceConsumeConfirmation/button");
+
+                player.RunUntilShown("Corporal");
+                player.RunUntil(() => Sniper(player).Rank == SoldierRank.Corporal, "the server's rank-up");
+                Assert.Equal(4500, player.OnServer.Cash);
+                Assert.Equal(0, player.OnServer.CountItems(new BasicMedalIdentity(MedalTier.Tier1)));
+            }
+        }
+
+        [Fact]
+        public void AHelmetIsEquippedUpgradedAndRemovedAgain()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenFirstSoldier(player);
+
+                player.Tap("workshopView/equipmentGroupsView/viewsPivot/0002 GroupView/button");
+                player.RunUntilShown("BKB helmet");
+                player.Tap("PopupEquipmentInfo/view/setButton");
+                player.RunUntil(() => Sniper(player).Equipped.ContainsKey(EquipmentItemClass.Helmet), "the helmet on the server");
+                player.Tap("soldierEquipmentView/slots1/equipmentItemPivot/itemViewPrefab/button");
+                player.RunUntilShown("BKB helmet");
+                player.Tap("PopupEquipmentInfo/view/upgradePriceConsumeConfirmation/button");
+                player.RunUntil(() => Sniper(player).Equipped[EquipmentItemClass.Helmet].ItemLevel == 1, "the upgraded helmet on the server");
+                player.Tap("PopupEquipmentInfo/view/removePriceConsumeConfirmation/button");
+
+                player.RunUntil(() => !Sniper(player).Equipped.Any(), "the helmet off on the server");
+                Assert.Equal(2, player.OnServer.CountItems(new EquipmentItemIdentity(EquipmentItemName.BKBHelmet, Rarity.Common, 0))
+                    + player.OnServer.CountItems(new EquipmentItemIdentity(EquipmentItemName.BKBHelmet, Rarity.Common, 1)));
+            }
+        }
+
+        [Fact]
+        public void SalvagingTheBootsTakesThemFromTheWorkshop()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenFirstSoldier(player);
+
+                player.Tap("workshopView/equipmentGroupsView/viewsPivot/0001 GroupView/button");
+                player.RunUntilShown("BKB boots");
+                player.Tap("PopupEquipmentInfo/view/salvageButton");
+
+                player.RunUntil(() => player.OnServer.CountItems(new EquipmentItemIdentity(EquipmentItemName.BKBBoots, Rarity.Common, 0)) == 0, "the boots salvaged on the server");
+            }
+        }
+
+        [Fact]
+        public void RecruitingWithTheDraftCardAddsASoldierToTheArmy()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("recruitmentButton");
+                player.RunUntil(() => player.Screen.Contains("screen RecruitmentScreen"), "the recruitment screen");
+
+                player.Tap("RecruitmentScreen/openAllButton");
+
+                player.RunUntil(() => player.OnServer.Soldiers.Count == 4, "the recruit on the server");
+                player.RunUntil(() => player.Game.Player.Army.GetSoldiers().Count() == 4, "the recruit in the army");
+                Assert.Equal(0, player.OnServer.CountItems(new DraftCardIdentity(DraftCardName.Common)));
+            }
+        }
+
+        /// <summary>The trooper list's first card: the Sniper, the best rated soldier.</summary>
+        private static void OpenFirstSoldier(NewPlayer player)
+        {
+            player.Tap("trooperListButton");
+            player.Tap("0000 Soldier/button");
+            player.RunUntil(() => player.Screen.Contains(Preview), "the soldier's preview");
+        }
+
+        private static global::GameServer.PlayerState.SoldierState Sniper(NewPlayer player)
+        {
+            return player.OnServer.Soldiers.Single(soldier => soldier.Signature.Class == SoldierClass.Sniper);
         }
     }
 }
