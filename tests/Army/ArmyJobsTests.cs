@@ -23,8 +23,8 @@ namespace Troopers.Tests.Army
                 player.Tap("trooperListButton");
 
                 player.RunUntil(() => player.Screen.Contains("screen TrooperListScreen"), "the trooper list");
-                Assert.Contains("\"Sniper\" \"20\" \"Commando\" \"11\" \"Rambo\" \"10\"", player.Screen);
-                Assert.Contains("\"Paramedic\"", player.Screen);
+                Shows(player, "\"Sniper\" \"20\" \"Commando\" \"11\" \"Rambo\" \"10\"");
+                Shows(player, "\"Paramedic\"");
                 player.Tap("TrooperListScreen/cancelButton");
                 player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen"), "the base overview again");
             }
@@ -37,13 +37,12 @@ namespace Troopers.Tests.Army
             {
                 OpenFirstSoldier(player);
 
-                Assert.Contains("\"Sniper\" \"Sniper\" \"Common\" \"Health\" \"86\" \"Defense\" \"4\" \"Attack\" \"22\" \"Speed\" \"11\" \"20\" \"Private\" \"Level [ffffff]1[-]/5\"", player.Screen);
+                Shows(player, "\"Sniper\" \"Sniper\" \"Common\" \"Health\" \"86\" \"Defense\" \"4\" \"Attack\" \"22\" \"Speed\" \"11\" \"20\" \"Private\" \"Level [ffffff]1[-]/5\"");
+                player.Tap("soldierSwitcherView/switchForwardButton");
+                player.RunUntilShown("108");
+                Shows(player, "\"Commando\" \"Commando\" \"Common\" \"Health\" \"108\"");
                 player.Tap("soldierRankView/button");
                 player.RunUntil(() => player.Screen.Contains("PopupRankInfo"), "the rank info");
-                player.Tap("PopupRankInfo/closeButton");
-                player.Tap("soldierSwitcherView/switchForwardButton");
-                player.RunUntilShown("Commando");
-                Assert.Contains("\"Commando\" \"Commando\" \"Common\" \"Health\" \"108\"", player.Screen);
             }
         }
 
@@ -61,7 +60,7 @@ namespace Troopers.Tests.Army
 
                 player.RunUntilShown("Level [ffffff]2[-]/5");
                 player.RunUntilShown("4800");
-                Assert.Contains("\"Health\" \"93\"", player.Screen);
+                Shows(player, "\"Health\" \"93\"");
                 player.RunUntil(() => Sniper(player).Experience == 100 && player.OnServer.Cash == 4800, "the server's training");
                 Assert.Equal(0, player.OnServer.CountItems(new BasicTrainingBadgeIdentity(Rarity.Common)));
             }
@@ -75,8 +74,7 @@ namespace Troopers.Tests.Army
                 // The new player's soldiers are at their first level: the Sniper is given the
                 // rank's last level on the server, and the game refreshes its state from there.
                 Sniper(player).Experience = 1000;
-                player.Game.RefreshState();
-                player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen") && player.Game.Player.Army.GetSoldiers().Any(s => s.Progress.Experience == 1000), "the refreshed base");
+                Refresh(player, () => player.Game.Player.Army.GetSoldiers().Any(soldier => soldier.Progress.Experience == 1000));
                 OpenFirstSoldier(player);
 
                 player.Tap("rankUpView/priceConsumeConfirmation/button");
@@ -93,6 +91,10 @@ namespace Troopers.Tests.Army
         {
             using (var player = new NewPlayer())
             {
+                // An upgrade takes two more of the item: the new player has one spare helmet, and is
+                // given another on the server, from where the game refreshes its state.
+                player.OnServer.AddItem(Helmet(0), 1);
+                Refresh(player, () => player.Game.Player.GetInventoryAccess<EquipmentItem>().GetCount(item => item.Identity.IsIdentical(Helmet(0))) == 3);
                 OpenFirstSoldier(player);
 
                 player.Tap("workshopView/equipmentGroupsView/viewsPivot/0002 GroupView/button");
@@ -100,29 +102,35 @@ namespace Troopers.Tests.Army
                 player.Tap("PopupEquipmentInfo/view/setButton");
                 player.RunUntil(() => Sniper(player).Equipped.ContainsKey(EquipmentItemClass.Helmet), "the helmet on the server");
                 player.Tap("soldierEquipmentView/slots1/equipmentItemPivot/itemViewPrefab/button");
-                player.RunUntilShown("BKB helmet");
+                player.RunUntilShown("2/2");
                 player.Tap("PopupEquipmentInfo/view/upgradePriceConsumeConfirmation/button");
                 player.RunUntil(() => Sniper(player).Equipped[EquipmentItemClass.Helmet].ItemLevel == 1, "the upgraded helmet on the server");
+                Assert.Equal(0, player.OnServer.CountItems(Helmet(0)));
                 player.Tap("PopupEquipmentInfo/view/removePriceConsumeConfirmation/button");
 
                 player.RunUntil(() => !Sniper(player).Equipped.Any(), "the helmet off on the server");
-                Assert.Equal(2, player.OnServer.CountItems(new EquipmentItemIdentity(EquipmentItemName.BKBHelmet, Rarity.Common, 0))
-                    + player.OnServer.CountItems(new EquipmentItemIdentity(EquipmentItemName.BKBHelmet, Rarity.Common, 1)));
+                Assert.Equal(1, player.OnServer.CountItems(Helmet(1)));
             }
         }
 
         [Fact]
-        public void SalvagingTheBootsTakesThemFromTheWorkshop()
+        public void SalvagingAnUpgradedHelmetTakesItFromTheWorkshop()
         {
             using (var player = new NewPlayer())
             {
+                // Only upgraded items that no soldier wears can be salvaged: the player is given an
+                // upgraded helmet on the server, from where the game refreshes its state.
+                player.OnServer.AddItem(Helmet(1), 1);
+                Refresh(player, () => player.Game.Player.GetInventoryAccess<EquipmentItem>().GetCount(item => item.Identity.IsIdentical(Helmet(1))) == 1);
+                int cash = player.OnServer.Cash;
                 OpenFirstSoldier(player);
 
-                player.Tap("workshopView/equipmentGroupsView/viewsPivot/0001 GroupView/button");
-                player.RunUntilShown("BKB boots");
+                player.Tap("workshopView/equipmentGroupsView/viewsPivot/0003 GroupView/button");
+                player.RunUntilShown("BKB helmet");
                 player.Tap("PopupEquipmentInfo/view/salvageButton");
 
-                player.RunUntil(() => player.OnServer.CountItems(new EquipmentItemIdentity(EquipmentItemName.BKBBoots, Rarity.Common, 0)) == 0, "the boots salvaged on the server");
+                player.RunUntil(() => player.OnServer.CountItems(Helmet(1)) == 0, "the helmet salvaged on the server");
+                Assert.Equal(2, player.OnServer.CountItems(Helmet(0)));
             }
         }
 
@@ -140,6 +148,23 @@ namespace Troopers.Tests.Army
                 player.RunUntil(() => player.Game.Player.Army.GetSoldiers().Count() == 4, "the recruit in the army");
                 Assert.Equal(0, player.OnServer.CountItems(new DraftCardIdentity(DraftCardName.Common)));
             }
+        }
+
+        private static EquipmentItemIdentity Helmet(int level)
+        {
+            return new EquipmentItemIdentity(EquipmentItemName.BKBHelmet, Rarity.Common, level);
+        }
+
+        /// <summary>The game's own refresh of its state from the server, back to the base overview.</summary>
+        private static void Refresh(NewPlayer player, Func<bool> refreshed)
+        {
+            player.Game.RefreshState();
+            player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen") && refreshed(), "the refreshed base");
+        }
+
+        private static void Shows(NewPlayer player, string text)
+        {
+            Assert.True(player.Screen.Contains(text), "Not shown: " + text + Environment.NewLine + player.Screen);
         }
 
         /// <summary>The trooper list's first card: the Sniper, the best rated soldier.</summary>
