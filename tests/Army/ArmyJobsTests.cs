@@ -31,14 +31,17 @@ namespace Troopers.Tests.Army
         }
 
         [Fact]
-        public void ASoldiersPreviewShowsItsStatsRankAndSwitchesToTheNextSoldier()
+        public void ASoldiersPreviewShowsItsStatsAndRankAndSwitchesToAnotherSoldier()
         {
             using (var player = new NewPlayer())
             {
                 OpenFirstSoldier(player);
 
                 Shows(player, "\"Sniper\" \"Sniper\" \"Common\" \"Health\" \"86\" \"Defense\" \"4\" \"Attack\" \"22\" \"Speed\" \"11\" \"20\" \"Private\" \"Level [ffffff]1[-]/5\"");
-                player.Tap("soldierSwitcherView/switchForwardButton");
+                // The Sniper stands last in the line of the base's soldiers, the Commando before it; the
+                // soldiers switch once the camera has come to the Sniper.
+                player.RunUntil(() => Singleton<MilitaryBaseCameraManager>.Instance.CanNavigate, "the camera at the soldier");
+                player.Tap("soldierSwitcherView/switchBackwardButton");
                 player.RunUntilShown("108");
                 Shows(player, "\"Commando\" \"Commando\" \"Common\" \"Health\" \"108\"");
                 player.Tap("soldierRankView/button");
@@ -122,15 +125,19 @@ namespace Troopers.Tests.Army
                 // upgraded helmet on the server, from where the game refreshes its state.
                 player.OnServer.AddItem(Helmet(1), 1);
                 Refresh(player, () => player.Game.Player.GetInventoryAccess<EquipmentItem>().GetCount(item => item.Identity.IsIdentical(Helmet(1))) == 1);
-                int cash = player.OnServer.Cash;
                 OpenFirstSoldier(player);
 
-                player.Tap("workshopView/equipmentGroupsView/viewsPivot/0003 GroupView/button");
+                player.Tap("workshopView/equipmentGroupsView/viewsPivot/0001 GroupView/button");
                 player.RunUntilShown("BKB helmet");
                 player.Tap("PopupEquipmentInfo/view/salvageButton");
+                player.RunUntilShown("Salvage this item? It will be gone for good.");
+                player.Tap("PopupOptionSelection/redButton");
 
                 player.RunUntil(() => player.OnServer.CountItems(Helmet(1)) == 0, "the helmet salvaged on the server");
-                Assert.Equal(2, player.OnServer.CountItems(Helmet(0)));
+                // The salvaged helmet gives back plain helmets, and the workshop shows them with the boots.
+                Assert.Equal(4, player.OnServer.CountItems(Helmet(0)));
+                player.RunUntilShown("x4");
+                Shows(player, "\"Level [ffffff]1[-]/5\" \"x1\" \"x4\"");
             }
         }
 
@@ -146,6 +153,10 @@ namespace Troopers.Tests.Army
 
                 player.RunUntil(() => player.OnServer.Soldiers.Count == 4, "the recruit on the server");
                 player.RunUntil(() => player.Game.Player.Army.GetSoldiers().Count() == 4, "the recruit in the army");
+                player.RunUntil(() => player.Screen.Contains("popup PopupRecruitedSoldiers"), "the recruited soldiers");
+                Shows(player, "\"" + player.OnServer.Soldiers.Last().Signature.Class + "\"");
+                player.Tap("PopupRecruitedSoldiers/collectButton");
+                player.RunUntil(() => !player.Screen.Contains("popup PopupRecruitedSoldiers"), "the recruit collected");
                 Assert.Equal(0, player.OnServer.CountItems(new DraftCardIdentity(DraftCardName.Common)));
             }
         }
