@@ -253,6 +253,16 @@ namespace Dranera.Troopers.Common
                 case AttackStat.Burst:
                     result = BurstValue;
                     break;
+                case AttackStat.Attack:
+                case AttackStat.AttackCooldown:
+                case AttackStat.AttackRange:
+                case AttackStat.AttackType:
+                case AttackStat.Clip:
+                case AttackStat.CriticalDamage:
+                case AttackStat.Damage:
+                case AttackStat.Movement:
+                    result = null;
+                    break;
                 default:
                     // Undefined enum values throw instead of yielding an empty impact.
                     throw new NotImplementedException(string.Format("The attack stat {0} is not supported.", stat));

@@ -31,7 +31,7 @@ namespace Troopers.Tests.Army
         }
 
         [Fact]
-        public void ASoldiersPreviewShowsItsStatsAndRankAndSwitchesToAnotherSoldier()
+        public void ASoldiersPreviewShowsItsStatsRankAndWeaponAndSwitchesToAnotherSoldier()
         {
             using (var player = new NewPlayer())
             {
@@ -46,6 +46,12 @@ namespace Troopers.Tests.Army
                 Shows(player, "\"Commando\" \"Commando\" \"Common\" \"Health\" \"108\"");
                 player.Tap("soldierRankView/button");
                 player.RunUntil(() => player.Screen.Contains("PopupRankInfo"), "the rank info");
+                player.Tap("PopupRankInfo/closeButton");
+                player.RunUntil(() => !player.Screen.Contains("popup PopupRankInfo"), "the rank info closed");
+                player.Tap("soldierSkillsView/weaponSkillView/button");
+                player.RunUntil(() => player.Screen.Contains("popup PopupSkillInfo"), "the weapon's info");
+                Shows(player, "\"Accuracy\" \"[ffffff]80%\"");
+                Shows(player, "\"AK-47\"");
             }
         }
 
