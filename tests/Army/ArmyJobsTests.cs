@@ -167,6 +167,37 @@ namespace Troopers.Tests.Army
             }
         }
 
+        // The rules these jobs rest on, where the client's callers and the shared library differ.
+
+        [Fact]
+        public void TheLevelInRankCountsFromTheRanksFirstLevelByTheSoldiersExperience()
+        {
+            var soldiers = new SoldierConfiguration(GameData().GameConfig);
+
+            Assert.Equal(0, soldiers.GetLevelInRank(Rarity.Common, SoldierRank.Private, 0));
+            Assert.Equal(1, soldiers.GetLevelInRank(Rarity.Common, SoldierRank.Private, 100));
+            Assert.Equal(4, soldiers.GetLevelInRank(Rarity.Common, SoldierRank.Private, 1000));
+            Assert.Equal(0, soldiers.GetLevelInRank(Rarity.Common, SoldierRank.Corporal, 1500));
+        }
+
+        [Fact]
+        public void AWeaponsAttackIsTheSoldiersAttackByItsAttackFactorAndStatsItLacksReadAsNone()
+        {
+            var data = GameData();
+            var skills = new SkillsConfiguration(data.GameConfig, data.PresentationConfig, new SoldierConfiguration(data.GameConfig));
+            AttackStats minigun = data.GameConfig.AttackSkillsConfig.First(item => item.SkillName == SkillName.MachineMinigun && item.SkillLevel == 1).AttackStats;
+
+            Assert.Equal(100 * minigun.AttackFactor, skills.GetWeaponAttackValue(SkillName.MachineMinigun, 1, 100), 6);
+            Assert.False(minigun.HasStat(AttackStat.Clip));
+            Assert.Equal(0, minigun[AttackStat.Damage]);
+            Assert.Same(StatImpact.Empty, AttackStatsImpact.Empty[AttackStat.Clip]);
+        }
+
+        private static global::GameServer.GameData GameData()
+        {
+            return new global::GameServer.GameData(global::GameServer.GameData.FindConfigurationDirectory(AppContext.BaseDirectory));
+        }
+
         private static EquipmentItemIdentity Helmet(int level)
         {
             return new EquipmentItemIdentity(EquipmentItemName.BKBHelmet, Rarity.Common, level);
