@@ -45,7 +45,7 @@ namespace Troopers.Tests.Army
                 player.RunUntilShown("108");
                 Shows(player, "\"Commando\" \"Commando\" \"Common\" \"Health\" \"108\"");
                 player.Tap("soldierRankView/button");
-                player.RunUntil(() => player.Screen.Contains("PopupRankInfo"), "the rank info");
+                player.RunUntil(() => player.Screen.Contains("popup PopupRankInfo"), "the rank info");
                 player.Tap("PopupRankInfo/closeButton");
                 player.RunUntil(() => !player.Screen.Contains("popup PopupRankInfo"), "the rank info closed");
                 player.Tap("soldierSkillsView/weaponSkillView/button");
