@@ -139,6 +139,16 @@ namespace Troopers.Host
             }).ToArray());
         }
 
+        /// <summary>The debug battle screen's camera and its buttons, wired to the presenter as the inspector does.</summary>
+        private static void BuildDebugBattleButtons()
+        {
+            Root("UI Root", typeof(Camera), typeof(UICamera));
+            var presenter = Built.Single(root => root.name == "DebugBattle").GetComponent<DebugBattlePresenter>();
+            Add(presenter.gameObject, "runButton", typeof(BoxCollider), typeof(UIEventButton)).GetComponent<UIEventButton>().Click += presenter.Run;
+            Add(presenter.gameObject, "runRandomButton", typeof(BoxCollider), typeof(UIEventButton)).GetComponent<UIEventButton>().Click += presenter.RunRandom;
+            Add(presenter.gameObject, "defaultBattleButton", typeof(BoxCollider), typeof(UIEventButton)).GetComponent<UIEventButton>().Click += presenter.SetDefaultBattle;
+        }
+
         /// <summary>A squad's spawn points off the grid's side, one a row.</summary>
         private static Transform[] SpawnPoints(GameObject battle, string name, float x)
         {

@@ -120,6 +120,60 @@ namespace Troopers.Tests.Battles
         }
 
         /// <summary>
+        /// E4: the debug battle scene (opened as the build info's debug button does) runs the wave of
+        /// the configuration file that its inputs name, with their seed: the server stand-in fights it,
+        /// and after the battle scene's fight button the log is replayed to its end.
+        /// </summary>
+        [Fact]
+        public void TheDebugBattleRunnerReplaysTheServersFightOfAWaveFile()
+        {
+            using (var player = new NewPlayer())
+            {
+                string file = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "wave.json");
+                System.IO.File.WriteAllText(file, new TroopersSerializer().Serialize(DebugWave()));
+                UnityEngine.PlayerPrefs.SetString("CachedDebugBattlePath", file);
+                UnityEngine.PlayerPrefs.SetInt("CachedDebugBattleSeed", 7);
+                PersistentGenericSingleton<SceneLoadingController>.Instance.LoadScene(Scene.DebugBattle);
+                player.RunUntil(() => player.Session.SceneName == Scene.DebugBattle.ToString(), "the debug battle scene");
+
+                player.Tap("runButton");
+                player.RunUntil(() => player.Game.CurrentLocation is SingleWaveBattleLocation && player.Screen.Contains("screen BattleSetupScreen"), "the debug battle's setup");
+                var battle = ((SingleWaveBattleLocation)player.Game.CurrentLocation).Battle;
+                player.Tap("fightButton");
+                player.RunUntil(() => battle.CurrentSimulationInfo != null && !Singleton<BattleVisualizer>.Instance.IsBattleVisualizingInProgress, "the end of the replay", 90f);
+
+                var simulation = battle.CurrentSimulationInfo;
+                Assert.Equal(7, simulation.Seed);
+                foreach (var soldier in simulation.BattleWaveInfo.Squads.SelectMany(squad => squad.Soldiers))
+                {
+                    Assert.Equal(soldier.Health > 0, Grid.Instance.GetAliveSoldier(soldier.Identity) != null);
+                }
+            }
+        }
+
+        /// <summary>Two riflemen against one gunner, placed.</summary>
+        private static BattleWaveInfo DebugWave()
+        {
+            var wave = new BattleWaveInfo(0);
+            wave.PlaceSquad(new SquadInfo(Camp.Attacker, 6), new[] { DebugSoldier(Camp.Attacker, 1, SkillName.AssaultAK47), DebugSoldier(Camp.Attacker, 2, SkillName.AssaultAK47) });
+            wave.PlaceSquad(new SquadInfo(Camp.Defender, 6), new[] { DebugSoldier(Camp.Defender, 1, SkillName.MachineMinigun) });
+            return wave;
+        }
+
+        private static SoldierInfo DebugSoldier(Camp camp, int id, SkillName weapon)
+        {
+            var soldier = new SoldierInfo(new SoldierIdentity(id, camp), new SoldierSignature(Rarity.Common, SoldierClass.Commando, SoldierSpecialization.Spec1), 60, id - 1)
+            {
+                MaxHealth = 60,
+                Attack = 20,
+                Defense = 5,
+                Speed = 10,
+            };
+            soldier.AddSkills(new[] { new SoldierSkillData { Name = weapon, Level = 1 } });
+            return soldier;
+        }
+
+        /// <summary>
         /// The way to a mission's battle as the game's own code goes: the base's attack button, then
         /// what the mission selection's tiles and the squad preview's attack button call (those screens
         /// are another job's), then on the mission map the route to the battle point, whose exploration
