@@ -13,7 +13,9 @@ namespace Troopers.Host
     /// The battle scenes' insides as the inspector and the project would set them: the battle's
     /// managers wired to each other rather than to blank placeholders, the camps' layers, and the
     /// prefabs that the battle loads from Resources (scenery segments, the soldier template, the soldier
-    /// with a weapon) as blank prefabs carrying the components that the code finds on them.
+    /// with a weapon) as blank prefabs carrying the components that the code finds on them. Pooled
+    /// bullets fly on RandomCurveBulletFlight, whose flight takes a fixed time: the client gives most
+    /// weapons no bullet start speed, which the prefabs' own flights ignore.
     /// </summary>
     public static partial class SceneBuilders
     {
