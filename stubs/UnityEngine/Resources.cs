@@ -49,7 +49,8 @@ namespace UnityEngine
     /// <summary>
     /// Assets by path under Engine.ResourcesFolder ("a/b" is the file a/b.&lt;any extension&gt;): text files as
     /// TextAsset, a ScriptableObject type from a JSON file of its fields (an untyped load of a JSON file with a
-    /// top-level "$type" makes that type), images as Texture2D. A path with no file, or a prefab, gives null.
+    /// top-level "$type" makes that type), images as Texture2D; a prefab that the host registered (Engine.RegisterPrefab).
+    /// A path with no file, or an unregistered prefab, gives null.
     /// </summary>
     public static class Resources
     {
@@ -74,7 +75,12 @@ namespace UnityEngine
                 return cached;
             }
             Object asset = null;
-            foreach (string file in FindFiles(path))
+            GameObject prefab = Engine.BuildPrefab(path);
+            if (prefab != null)
+            {
+                asset = systemTypeInstance.IsAssignableFrom(typeof(GameObject)) ? prefab : (Object)prefab.GetComponent(systemTypeInstance);
+            }
+            foreach (string file in asset != null ? Enumerable.Empty<string>() : FindFiles(path))
             {
                 asset = Create(file, systemTypeInstance);
                 if (asset != null)

@@ -21,6 +21,7 @@ namespace UnityEngine.StandIn
 
         internal static readonly Dictionary<Type, Type> PlaceholderTypes = new Dictionary<Type, Type>();
         private static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
+        private static readonly Dictionary<string, Action<GameObject>> PrefabBuilders = new Dictionary<string, Action<GameObject>>(StringComparer.OrdinalIgnoreCase);
         private static readonly Dictionary<int, Scene> Scenes = new Dictionary<int, Scene>();
         private static readonly List<KeyValuePair<Object, float>> PendingDestroys = new List<KeyValuePair<Object, float>>();
 
@@ -75,6 +76,33 @@ namespace UnityEngine.StandIn
         public static void RegisterScene(string name, Action build)
         {
             SceneBuilders[name] = build;
+        }
+
+        /// <summary>
+        /// Registers the builder of the prefab that Resources.Load finds at the path (no file holds a prefab):
+        /// it gets the prefab's root object to fill, built once a run under an inactive holder, so that the
+        /// prefab never wakes and Instantiate's clones do. Kept across Reset, as the registered scenes are.
+        /// </summary>
+        public static void RegisterPrefab(string path, Action<GameObject> build)
+        {
+            PrefabBuilders[path.Trim('/')] = build;
+        }
+
+        /// <summary>The registered prefab at the path, built on its first load; null when none is registered.</summary>
+        internal static GameObject BuildPrefab(string path)
+        {
+            Action<GameObject> build;
+            if (!PrefabBuilders.TryGetValue(path.Replace('\\', '/').Trim('/'), out build))
+            {
+                return null;
+            }
+            GameObject holder = new GameObject("Prefab holder");
+            holder.SetActive(false);
+            Object.DontDestroyOnLoad(holder);
+            GameObject prefab = new GameObject(Path.GetFileName(path));
+            prefab.transform.SetParent(holder.transform, false);
+            build(prefab);
+            return prefab;
         }
 
         /// <summary>
