@@ -172,9 +172,16 @@ namespace GameServer
                 InteractionObjectsData = new List<InteractionObjectData>
                 {
                     new InteractionObjectData { MapPointId = 2, PrefabId = "chest" },
-                    new EnemyObjectData { MapPointId = 4, PrefabId = "enemy", Rating = difficultyConfig.RecommendedTrooperRating, Weapon = FirstWeapon(difficultyConfig) },
+                    new EnemyObjectData { MapPointId = 4, PrefabId = FirstEnemySignature(difficultyConfig), Rating = difficultyConfig.RecommendedTrooperRating, Weapon = FirstWeapon(difficultyConfig) },
                 },
             };
+        }
+
+        /// <summary>The first enemy's signature, which names the enemy's figure on the map.</summary>
+        private static string FirstEnemySignature(ClientMissionDifficultyConfig difficultyConfig)
+        {
+            var enemy = difficultyConfig.Enemies.Select(item => item.EnemyData).First();
+            return new SoldierSignature(enemy.Rarity, enemy.Class, enemy.Specialization).ToString();
         }
 
         private static SkillName FirstWeapon(ClientMissionDifficultyConfig difficultyConfig)
