@@ -129,6 +129,30 @@ namespace Troopers.Host
             return clicked;
         }
 
+        /// <summary>
+        /// The finger drags the shown object upwards and lets go over the shown target object (NGUI's drag
+        /// and drop); names as Tap's.
+        /// </summary>
+        public bool Drag(string objectName, string targetName)
+        {
+            GameObject item = ShownObjects().FirstOrDefault(go => PathEndsWith(go.transform, objectName.Split('/')));
+            GameObject target = ShownObjects().FirstOrDefault(go => PathEndsWith(go.transform, targetName.Split('/')));
+            if (item == null || target == null)
+            {
+                Log("No shown object is named " + (item == null ? objectName : targetName) + ".");
+                return false;
+            }
+
+            if (item.GetComponent<Collider>() == null)
+            {
+                item.AddComponent<BoxCollider>();
+            }
+
+            bool dragged = UICamera.Drag(item, new Vector2(0f, Screen.height / 4f), target);
+            Step();
+            return dragged;
+        }
+
         /// <summary>Types into the selected input field, or else the only shown one; "\n" submits.</summary>
         public bool Type(string text)
         {

@@ -102,11 +102,11 @@ public sealed class MissionBattleLocation : BattleLocation
     }
 
     /// <summary>
-    /// Ends the mission (its pending rewards are applied) and goes to the military base.
+    /// Ends the mission (its pending rewards are applied, the server is told) and goes to the military base.
     /// </summary>
     public void LeaveMission()
     {
-        Mission.LeaveMission();
+        Game.Player.PvEProgress.LeaveMission();
         GoToCommandCenter();
     }
 
