@@ -224,6 +224,8 @@ namespace Dranera.Troopers.Common
                 case AttackStat.Burst:
                     return BurstValue;
                 case AttackStat.Attack:
+                    // The client's name for the weapon's attack multiplier.
+                    return AttackFactorValue;
                 case AttackStat.AttackCooldown:
                 case AttackStat.AttackRange:
                 case AttackStat.AttackType:

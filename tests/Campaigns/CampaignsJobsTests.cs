@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Dranera.Troopers.Common;
 using Xunit;
@@ -67,7 +68,7 @@ namespace Troopers.Tests.Campaigns
                 OpenSquadEditing(player);
                 player.Tap("acceptButton");
                 player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
-                Assert.Contains("\"/ 100 recommended\"", player.Screen);
+                Assert.Contains("\"/ 40 recommended\"", player.Screen);
 
                 player.Tap("FightingSquadPreviewScreen/attackButton");
                 player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
@@ -75,6 +76,32 @@ namespace Troopers.Tests.Campaigns
                 Assert.Equal("Jungle", player.Session.SceneName);
                 Assert.Equal("story_1_1", player.OnServer.CurrentMission.Id);
                 Assert.True(player.Game.Player.PvEProgress.CurrentMission.IsMissionStarted);
+            }
+        }
+
+        [Fact]
+        public void D3_AFullyDiscoveredMissionCompletesInstantlyForItsEnergy()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.OnServer.GetMissionProgress("story_1", Difficulty.Easy, "story_1_1").IsFullyDiscovered = true;
+                player.Session.Quit();
+                player.Session.Launch();
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base");
+                int energy = player.OnServer.GetEnergy(DateTime.UtcNow);
+                int cash = player.OnServer.Cash;
+                OpenSquadEditing(player);
+                player.Tap("acceptButton");
+                player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
+                Assert.Contains("\"30/4\"", player.Screen);
+
+                player.Tap("instaButton");
+                player.RunUntil(() => player.Screen.Contains("popup PopupMissionCampaignReward"), "the mission's reward");
+
+                Assert.Equal(energy - 4, player.OnServer.GetEnergy(DateTime.UtcNow));
+                Assert.Equal(cash + 200, player.OnServer.Cash);
+                Assert.Equal(26, player.Game.Player.Energy.Amount);
+                Assert.Null(player.OnServer.CurrentMission);
             }
         }
 
