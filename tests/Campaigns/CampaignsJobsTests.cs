@@ -73,6 +73,8 @@ namespace Troopers.Tests.Campaigns
                 player.Tap("FightingSquadPreviewScreen/attackButton");
                 player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
 
+                // The enemy's figure on the battle point, with its strength.
+                player.RunUntilShown("40");
                 Assert.Equal("Jungle", player.Session.SceneName);
                 Assert.Equal("story_1_1", player.OnServer.CurrentMission.Id);
                 Assert.True(player.Game.Player.PvEProgress.CurrentMission.IsMissionStarted);
@@ -102,6 +104,24 @@ namespace Troopers.Tests.Campaigns
                 Assert.Equal(cash + 200, player.OnServer.Cash);
                 Assert.Equal(26, player.Game.Player.Energy.Amount);
                 Assert.Null(player.OnServer.CurrentMission);
+            }
+        }
+
+        /// <summary>
+        /// The squad is moved and points explored by taps on the map's 3D tiles, which the host's finger
+        /// cannot aim at: only the stash's button is run here.
+        /// </summary>
+        [Fact]
+        public void D5_TheMapsStashButtonTellsOfAnEmptyStash()
+        {
+            using (var player = new NewPlayer())
+            {
+                StartMission(player);
+
+                player.Tap("stashButton/button");
+
+                player.RunUntilShown("The stash is empty.");
+                Assert.DoesNotContain("popup PopupStashInfo", player.Screen);
             }
         }
 
