@@ -129,6 +129,15 @@ namespace Troopers.Host
             return clicked;
         }
 
+        /// <summary>The finger taps the screen at the point (in pixels) for what the finger gestures see, with no NGUI click.</summary>
+        public void TapScreen(Vector2 position)
+        {
+            Engine.SetTouches(new Touch { position = position, phase = TouchPhase.Began });
+            Step();
+            Engine.SetTouches();
+            Step();
+        }
+
         /// <summary>
         /// The finger drags the shown object upwards and lets go over the shown target object (NGUI's drag
         /// and drop); names as Tap's.

@@ -45,8 +45,14 @@ public sealed class BaseOverviewScreen : MenuScreen
 
     public override void Show()
     {
+        // Shown again while shown (the initial screen, then the camera anchor's), the presenter is
+        // enabled once, so Hide's Disable removes all its handlers.
+        bool wasActive = IsActive;
         base.Show();
-        Presenter.Enable();
+        if (!wasActive)
+        {
+            Presenter.Enable();
+        }
     }
 
     public override void Hide()

@@ -1,14 +1,17 @@
 using System;
 using System.Linq;
 using Dranera.Troopers.Common;
+using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Troopers.Tests.Campaigns
 {
     /// <summary>
     /// The PvE campaigns' jobs as a new player does them, through the screens' buttons from the base's
-    /// attack button: the campaigns and missions, the squad, the mission's start and its map, leaving it.
-    /// The configuration has a story campaign (two missions), an event and a raid campaign.
+    /// attack button: the campaigns and missions, the squad, the mission's start, moving and exploring on
+    /// its map (the finger on a tile as the map's camera shows it), leaving it. The configuration has a
+    /// story campaign (two missions), an event and a raid campaign.
     /// </summary>
     public sealed class CampaignsJobsTests
     {
@@ -108,20 +111,47 @@ namespace Troopers.Tests.Campaigns
         }
 
         /// <summary>
-        /// The squad is moved and points explored by taps on the map's 3D tiles, which the host's finger
-        /// cannot aim at: only the stash's button is run here.
+        /// The map (start 1 at [0, 1]; reward point 2 at [1, 0], plain point 3 at [1, 2], battle point 4 at
+        /// [2, 1], finish 5 at [3, 1]; grass elsewhere) as the map's camera shows it.
         /// </summary>
         [Fact]
-        public void D5_TheMapsStashButtonTellsOfAnEmptyStash()
+        public void D4_ATapOnAPointMovesTheSquadThereAndATapOffTheWaysIsRefused()
         {
             using (var player = new NewPlayer())
             {
                 StartMission(player);
+                var mission = player.Game.Player.PvEProgress.CurrentMission;
 
+                TapTile(player, "[0, 0]");
+                player.Session.Wait(1);
+                Assert.Equal(1, mission.MissionState.CurrentNode);
+                Assert.Equal(1, player.OnServer.CurrentMission.CurrentPointId);
+                Assert.Equal(30, player.Game.Player.Energy.Amount);
+
+                TapTile(player, "[1, 0]");
+                player.RunUntil(() => player.OnServer.CurrentMission.CurrentPointId == 2, "the move on the server");
+                Assert.Equal(2, mission.MissionState.CurrentNode);
+                Assert.Equal(29, player.Game.Player.Energy.Amount);
+            }
+        }
+
+        [Fact]
+        public void D5_TheRewardPointsCashGoesToThePlayerAndItsChestShowsInTheStash()
+        {
+            using (var player = new NewPlayer())
+            {
+                StartMission(player);
+                int cash = player.Game.Player.Resources.Cash;
+
+                TapTile(player, "[1, 0]");
+                player.RunUntil(() => player.Game.Player.Resources.Cash == cash + 100, "the reward point's cash");
                 player.Tap("stashButton/button");
+                player.RunUntil(() => player.Screen.Contains("popup PopupStashInfo"), "the stash");
 
-                player.RunUntilShown("The stash is empty.");
-                Assert.DoesNotContain("popup PopupStashInfo", player.Screen);
+                Assert.Contains("\"x1\"", player.Screen);
+                var stashed = player.Game.Player.PvEProgress.CurrentMission.Stash.Contents.InventoryItems.Single();
+                Assert.True(stashed.ItemIdentity.IsIdentical(new ChestIdentity(ChestName.Free, ChestTier.Common)));
+                Assert.Equal(cash + 100, player.OnServer.Cash);
             }
         }
 
@@ -150,6 +180,15 @@ namespace Troopers.Tests.Campaigns
             player.RunUntilShown("Jungle 1");
             player.Tap("MissionTile_0");
             player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
+        }
+
+        /// <summary>The finger on the map's tile at the grid position, "[x, y]", as the map's camera shows it.</summary>
+        private static void TapTile(NewPlayer player, string position)
+        {
+            var objects = Engine.AllObjects.ToList();
+            var camera = objects.Single(go => go.name == "MissionMapCamera").GetComponent<Camera>();
+            var tile = objects.Single(go => go.name.StartsWith(position + " ", StringComparison.Ordinal));
+            player.Session.TapScreen(camera.WorldToScreenPoint(tile.transform.position));
         }
 
         private static void StartMission(NewPlayer player)
