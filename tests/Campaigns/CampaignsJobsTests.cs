@@ -155,6 +155,46 @@ namespace Troopers.Tests.Campaigns
             }
         }
 
+        /// <summary>
+        /// A raid's squad (its editing comes first, emptied) goes with two soldiers; a soldier's card on the
+        /// map offers the replacement, whose editing adds the third (the reserve's one soldier, into the
+        /// free slot). Healing and reviving need a wounded soldier, which only a battle gives.
+        /// </summary>
+        [Fact]
+        public void D6_ASoldierAddedToARaidsSquadOnItsMapIsInTheMissionsSquadOnTheServer()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("attackButton");
+                player.RunUntilShown("Manhattan Raid");
+                player.Tap("pveRaidMissionsPage/CampaignTile_0");
+                player.RunUntilShown("Manhattan 1");
+                player.Tap("pveRaidMissionsPage/MissionTile_0");
+                player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
+                Assert.True(player.Session.Drag("0000 Soldier", "SquadSlot0"));
+                Assert.True(player.Session.Drag("0001 Soldier", "SquadSlot1"));
+                player.Tap("acceptButton");
+                player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
+                player.Tap("FightingSquadPreviewScreen/attackButton");
+                player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
+                Assert.Equal(2, player.OnServer.CurrentMission.Soldiers.Count);
+
+                player.Tap("TrooperActions0/trooperCard");
+                player.Tap("TrooperActions0/contentTable/battleSetupActionButton");
+                player.RunUntil(() => player.Screen.Contains("screen PvERaidFightingSquadEditingScreen"), "the raid squad's editing");
+                var reserve = Engine.AllObjects.Single(go => go.activeInHierarchy && go.name.EndsWith(" Soldier", StringComparison.Ordinal)
+                    && go.GetComponentInParent<FightingSquadEditingSlotView>() == null);
+                var emptySlot = Engine.AllObjects.Select(go => go.GetComponent<FightingSquadEditingSlotView>())
+                    .First(slot => slot != null && slot.gameObject.activeInHierarchy && slot.IsEmpty && !slot.IsLocked);
+                Assert.True(player.Session.Drag("PvERaidFightingSquadEditingScreen/" + reserve.name, "PvERaidFightingSquadEditingScreen/" + emptySlot.name));
+                player.Tap("PvERaidFightingSquadEditingScreen/acceptButton");
+
+                player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
+                player.RunUntil(() => player.OnServer.CurrentMission.Soldiers.Count == 3, "the squad on the server");
+                Assert.Equal(3, player.Game.Player.PvEProgress.CurrentMission.MissionSquadPreparationController.MissionSquad.MissionFightingSquad.Count);
+            }
+        }
+
         [Fact]
         public void D7_LeavingTheMissionEndsItOnTheServerAndReturnsToTheBase()
         {
