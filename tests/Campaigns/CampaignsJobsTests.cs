@@ -212,6 +212,22 @@ namespace Troopers.Tests.Campaigns
             }
         }
 
+        /// <summary>
+        /// A soldier's rating reads its weapon's Attack and Damage, the client's names: the attack is the
+        /// weapon's attack factor, a damage that 001 keeps no value for is absent (and leaves the soldier's
+        /// attack unscaled).
+        /// </summary>
+        [Fact]
+        public void AWeaponsAttackIsItsFactorAndItsDamageIsAbsent()
+        {
+            var weapon = new AttackStats(0.1, 2, 0.8, 10, 20, 1.5, 30, 3);
+
+            Assert.Equal(1.5, weapon[AttackStat.Attack]);
+            Assert.False(weapon.HasStat(AttackStat.Damage));
+            Assert.Equal(0, weapon[AttackStat.Damage]);
+            Assert.False(AttackStats.Empty.HasStat(AttackStat.Attack));
+        }
+
         private static void OpenSquadEditing(NewPlayer player)
         {
             player.Tap("attackButton");
