@@ -129,6 +129,39 @@ namespace Troopers.Host
             return clicked;
         }
 
+        /// <summary>The finger taps the screen at the point (in pixels) for what the finger gestures see, with no NGUI click.</summary>
+        public void TapScreen(Vector2 position)
+        {
+            Engine.SetTouches(new Touch { position = position, phase = TouchPhase.Began });
+            Step();
+            Engine.SetTouches();
+            Step();
+        }
+
+        /// <summary>
+        /// The finger drags the shown object upwards and lets go over the shown target object (NGUI's drag
+        /// and drop); names as Tap's.
+        /// </summary>
+        public bool Drag(string objectName, string targetName)
+        {
+            GameObject item = ShownObjects().FirstOrDefault(go => PathEndsWith(go.transform, objectName.Split('/')));
+            GameObject target = ShownObjects().FirstOrDefault(go => PathEndsWith(go.transform, targetName.Split('/')));
+            if (item == null || target == null)
+            {
+                Log("No shown object is named " + (item == null ? objectName : targetName) + ".");
+                return false;
+            }
+
+            if (item.GetComponent<Collider>() == null)
+            {
+                item.AddComponent<BoxCollider>();
+            }
+
+            bool dragged = UICamera.Drag(item, new Vector2(0f, Screen.height / 4f), target);
+            Step();
+            return dragged;
+        }
+
         /// <summary>
         /// Types into the selected input field, or else the only shown one; "\n" submits. With no input
         /// field shown, the keys go to the immediate-mode GUI's text area (the editor's debug fields).

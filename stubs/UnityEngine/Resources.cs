@@ -77,7 +77,12 @@ namespace UnityEngine
                 return cached;
             }
             Object asset = null;
-            foreach (string file in FindFiles(path))
+            GameObject prefab = Engine.BuildPrefab(path);
+            if (prefab != null)
+            {
+                asset = systemTypeInstance.IsAssignableFrom(typeof(GameObject)) ? prefab : (Object)prefab.GetComponent(systemTypeInstance);
+            }
+            foreach (string file in asset != null ? Enumerable.Empty<string>() : FindFiles(path))
             {
                 asset = Create(file, systemTypeInstance);
                 if (asset != null)

@@ -1,0 +1,259 @@
+using System;
+using System.Linq;
+using Dranera.Troopers.Common;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Troopers.Tests.Campaigns
+{
+    /// <summary>
+    /// The PvE campaigns' jobs as a new player does them, through the screens' buttons from the base's
+    /// attack button: the campaigns and missions, the squad, the mission's start, moving and exploring on
+    /// its map (the finger on a tile as the map's camera shows it), leaving it. The configuration has a
+    /// story campaign (two missions), an event and a raid campaign.
+    /// </summary>
+    public sealed class CampaignsJobsTests
+    {
+        [Fact]
+        public void D1_TheAttackButtonShowsTheCampaignsTheirRewardsAndAStorysMissions()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("attackButton");
+                player.RunUntilShown("Manhattan Raid");
+                Assert.Contains("\"Operation Jungle\"", player.Screen);
+                Assert.Contains("\"Eagle's Nest\"", player.Screen);
+
+                player.Tap("pveEventMissionsPage/rewardButton");
+                player.RunUntil(() => player.Screen.Contains("popup PopupPveRewardInfo"), "the event campaign's rewards");
+                player.Tap("PopupPveRewardInfo/closeButton");
+
+                player.Tap("pveStoryMissionsPage/CampaignTile_0");
+                player.RunUntilShown("Jungle 2");
+                Assert.Contains("\"Jungle 1\"", player.Screen);
+                Assert.Contains("\"1 energy per step\"", player.Screen);
+                Assert.DoesNotContain("\"Eagle's Nest\"", player.Screen);
+
+                player.Tap("MissionTile_0");
+                player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
+                Assert.Equal(new CampaignMissionKey("story_1", "story_1_1", Difficulty.Easy), player.Game.Player.PvEProgress.SelectedMissionKey);
+            }
+        }
+
+        [Fact]
+        public void D2_ASoldierDraggedIntoAnEmptiedSquadIsTheSquadOnTheServer()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSquadEditing(player);
+                Assert.Equal(3, player.OnServer.PvESquad.Count);
+
+                player.Tap("PvEFightingSquadEditingScreen/clearButton");
+                player.Tap("acceptButton");
+                player.RunUntilShown("The squad is empty. Add soldiers first.");
+                Assert.Contains("screen PvEFightingSquadEditingScreen", player.Screen);
+
+                Assert.True(player.Session.Drag("0001 Soldier", "SquadSlot0"));
+                player.Tap("acceptButton");
+                player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
+                int soldierId = player.Game.Player.PvEProgress.FightingSquad.GetFighters().Single().Passport.Id;
+                player.RunUntil(() => player.OnServer.PvESquad.Count == 1, "the squad on the server");
+                Assert.Equal(soldierId, player.OnServer.PvESquad.Values.Single());
+            }
+        }
+
+        [Fact]
+        public void D3_ThePreviewsAttackButtonStartsTheMissionOnItsMap()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSquadEditing(player);
+                player.Tap("acceptButton");
+                player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
+                Assert.Contains("\"/ 40 recommended\"", player.Screen);
+
+                player.Tap("FightingSquadPreviewScreen/attackButton");
+                player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
+
+                // The enemy's figure on the battle point, with its strength.
+                player.RunUntilShown("40");
+                Assert.Equal("Jungle", player.Session.SceneName);
+                Assert.Equal("story_1_1", player.OnServer.CurrentMission.Id);
+                Assert.True(player.Game.Player.PvEProgress.CurrentMission.IsMissionStarted);
+            }
+        }
+
+        [Fact]
+        public void D3_AFullyDiscoveredMissionCompletesInstantlyForItsEnergy()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.OnServer.GetMissionProgress("story_1", Difficulty.Easy, "story_1_1").IsFullyDiscovered = true;
+                player.Session.Quit();
+                player.Session.Launch();
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base");
+                int energy = player.OnServer.GetEnergy(DateTime.UtcNow);
+                int cash = player.OnServer.Cash;
+                OpenSquadEditing(player);
+                player.Tap("acceptButton");
+                player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
+                Assert.Contains("\"30/4\"", player.Screen);
+
+                player.Tap("instaButton");
+                player.RunUntil(() => player.Screen.Contains("popup PopupMissionCampaignReward"), "the mission's reward");
+
+                Assert.Equal(energy - 4, player.OnServer.GetEnergy(DateTime.UtcNow));
+                Assert.Equal(cash + 200, player.OnServer.Cash);
+                Assert.Equal(26, player.Game.Player.Energy.Amount);
+                Assert.Null(player.OnServer.CurrentMission);
+            }
+        }
+
+        /// <summary>
+        /// The map (start 1 at [0, 1]; reward point 2 at [1, 0], plain point 3 at [1, 2], battle point 4 at
+        /// [2, 1], finish 5 at [3, 1]; grass elsewhere) as the map's camera shows it.
+        /// </summary>
+        [Fact]
+        public void D4_ATapOnAPointMovesTheSquadThereAndATapOffTheWaysIsRefused()
+        {
+            using (var player = new NewPlayer())
+            {
+                StartMission(player);
+                var mission = player.Game.Player.PvEProgress.CurrentMission;
+
+                TapTile(player, "[0, 0]");
+                player.Session.Wait(1);
+                Assert.Equal(1, mission.MissionState.CurrentNode);
+                Assert.Equal(1, player.OnServer.CurrentMission.CurrentPointId);
+                Assert.Equal(30, player.Game.Player.Energy.Amount);
+
+                TapTile(player, "[1, 0]");
+                player.RunUntil(() => player.OnServer.CurrentMission.CurrentPointId == 2, "the move on the server");
+                Assert.Equal(2, mission.MissionState.CurrentNode);
+                Assert.Equal(29, player.Game.Player.Energy.Amount);
+            }
+        }
+
+        [Fact]
+        public void D5_TheRewardPointsCashGoesToThePlayerAndItsChestShowsInTheStash()
+        {
+            using (var player = new NewPlayer())
+            {
+                StartMission(player);
+                int cash = player.Game.Player.Resources.Cash;
+
+                TapTile(player, "[1, 0]");
+                player.RunUntil(() => player.Game.Player.Resources.Cash == cash + 100, "the reward point's cash");
+                player.Tap("stashButton/button");
+                player.RunUntil(() => player.Screen.Contains("popup PopupStashInfo"), "the stash");
+
+                Assert.Contains("\"x1\"", player.Screen);
+                var stashed = player.Game.Player.PvEProgress.CurrentMission.Stash.Contents.InventoryItems.Single();
+                Assert.True(stashed.ItemIdentity.IsIdentical(new ChestIdentity(ChestName.Free, ChestTier.Common)));
+                Assert.Equal(cash + 100, player.OnServer.Cash);
+            }
+        }
+
+        /// <summary>
+        /// A raid's squad (its editing comes first, emptied) goes with two soldiers; a soldier's card on the
+        /// map offers the replacement, whose editing adds the third (the reserve's one soldier, into the
+        /// free slot). Healing and reviving need a wounded soldier, which only a battle gives.
+        /// </summary>
+        [Fact]
+        public void D6_ASoldierAddedToARaidsSquadOnItsMapIsInTheMissionsSquadOnTheServer()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("attackButton");
+                player.RunUntilShown("Manhattan Raid");
+                player.Tap("pveRaidMissionsPage/CampaignTile_0");
+                player.RunUntilShown("Manhattan 1");
+                player.Tap("pveRaidMissionsPage/MissionTile_0");
+                player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
+                Assert.True(player.Session.Drag("0000 Soldier", "SquadSlot0"));
+                Assert.True(player.Session.Drag("0001 Soldier", "SquadSlot1"));
+                player.Tap("acceptButton");
+                player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
+                player.Tap("FightingSquadPreviewScreen/attackButton");
+                player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
+                Assert.Equal(2, player.OnServer.CurrentMission.Soldiers.Count);
+
+                player.Tap("TrooperActions0/trooperCard");
+                player.Tap("TrooperActions0/contentTable/battleSetupActionButton");
+                player.RunUntil(() => player.Screen.Contains("screen PvERaidFightingSquadEditingScreen"), "the raid squad's editing");
+                var reserve = Engine.AllObjects.Single(go => go.activeInHierarchy && go.name.EndsWith(" Soldier", StringComparison.Ordinal)
+                    && go.GetComponentInParent<FightingSquadEditingSlotView>() == null);
+                var emptySlot = Engine.AllObjects.Select(go => go.GetComponent<FightingSquadEditingSlotView>())
+                    .First(slot => slot != null && slot.gameObject.activeInHierarchy && slot.IsEmpty && !slot.IsLocked);
+                Assert.True(player.Session.Drag("PvERaidFightingSquadEditingScreen/" + reserve.name, "PvERaidFightingSquadEditingScreen/" + emptySlot.name));
+                player.Tap("PvERaidFightingSquadEditingScreen/acceptButton");
+
+                player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
+                player.RunUntil(() => player.OnServer.CurrentMission.Soldiers.Count == 3, "the squad on the server");
+                Assert.Equal(3, player.Game.Player.PvEProgress.CurrentMission.MissionSquadPreparationController.MissionSquad.MissionFightingSquad.Count);
+            }
+        }
+
+        [Fact]
+        public void D7_LeavingTheMissionEndsItOnTheServerAndReturnsToTheBase()
+        {
+            using (var player = new NewPlayer())
+            {
+                StartMission(player);
+
+                player.Tap("leaveMissionButton/leaveMissionButton");
+                player.RunUntilShown("Leave the mission? Your progress on it will be lost.");
+                player.Tap("redButton");
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base");
+
+                Assert.False(player.Game.Player.PvEProgress.CurrentMission.IsMissionStarted);
+                player.RunUntil(() => player.OnServer.CurrentMission == null, "the mission's end on the server");
+            }
+        }
+
+        /// <summary>
+        /// A soldier's rating reads its weapon's Attack and Damage, the client's names: the attack is the
+        /// weapon's attack factor, a damage that 001 keeps no value for is absent (and leaves the soldier's
+        /// attack unscaled).
+        /// </summary>
+        [Fact]
+        public void AWeaponsAttackIsItsFactorAndItsDamageIsAbsent()
+        {
+            var weapon = new AttackStats(0.1, 2, 0.8, 10, 20, 1.5, 30, 3);
+
+            Assert.Equal(1.5, weapon[AttackStat.Attack]);
+            Assert.False(weapon.HasStat(AttackStat.Damage));
+            Assert.Equal(0, weapon[AttackStat.Damage]);
+            Assert.False(AttackStats.Empty.HasStat(AttackStat.Attack));
+        }
+
+        private static void OpenSquadEditing(NewPlayer player)
+        {
+            player.Tap("attackButton");
+            player.RunUntilShown("Operation Jungle");
+            player.Tap("pveStoryMissionsPage/CampaignTile_0");
+            player.RunUntilShown("Jungle 1");
+            player.Tap("MissionTile_0");
+            player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
+        }
+
+        /// <summary>The finger on the map's tile at the grid position, "[x, y]", as the map's camera shows it.</summary>
+        private static void TapTile(NewPlayer player, string position)
+        {
+            var objects = Engine.AllObjects.ToList();
+            var camera = objects.Single(go => go.name == "MissionMapCamera").GetComponent<Camera>();
+            var tile = objects.Single(go => go.name.StartsWith(position + " ", StringComparison.Ordinal));
+            player.Session.TapScreen(camera.WorldToScreenPoint(tile.transform.position));
+        }
+
+        private static void StartMission(NewPlayer player)
+        {
+            OpenSquadEditing(player);
+            player.Tap("acceptButton");
+            player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
+            player.Tap("FightingSquadPreviewScreen/attackButton");
+            player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
+        }
+    }
+}
