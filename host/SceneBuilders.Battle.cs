@@ -59,7 +59,7 @@ namespace Troopers.Host
         /// </summary>
         private static void BuildBattleScene()
         {
-            AddComponents(Built.Single(root => root.name == "UI Root"), typeof(UICamerasQueue), typeof(FadingUICamera));
+            AddComponents(Built.Single(root => root.name == "UI Root"), typeof(FadingUICamera));
             var battle = Built.Single(root => root.name == "Battle");
             foreach (string layer in new[] { Camp.Attacker.ToString(), Camp.Defender.ToString(), "WalkingDead" })
             {

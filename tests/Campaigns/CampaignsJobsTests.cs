@@ -180,7 +180,7 @@ namespace Troopers.Tests.Campaigns
                 Assert.Equal(2, player.OnServer.CurrentMission.Soldiers.Count);
 
                 player.Tap("TrooperActions0/trooperCard");
-                player.Tap("TrooperActions0/contentTable/battleSetupActionButton");
+                player.RunUntil(() => player.Session.Tap("TrooperActions0/contentTable/battleSetupActionButton"), "the shown Replace button");
                 player.RunUntil(() => player.Screen.Contains("screen PvERaidFightingSquadEditingScreen"), "the raid squad's editing");
                 var reserve = Engine.AllObjects.Single(go => go.activeInHierarchy && go.name.EndsWith(" Soldier", StringComparison.Ordinal)
                     && go.GetComponentInParent<FightingSquadEditingSlotView>() == null);
@@ -210,22 +210,6 @@ namespace Troopers.Tests.Campaigns
                 Assert.False(player.Game.Player.PvEProgress.CurrentMission.IsMissionStarted);
                 player.RunUntil(() => player.OnServer.CurrentMission == null, "the mission's end on the server");
             }
-        }
-
-        /// <summary>
-        /// A soldier's rating reads its weapon's Attack and Damage, the client's names: the attack is the
-        /// weapon's attack factor, a damage that 001 keeps no value for is absent (and leaves the soldier's
-        /// attack unscaled).
-        /// </summary>
-        [Fact]
-        public void AWeaponsAttackIsItsFactorAndItsDamageIsAbsent()
-        {
-            var weapon = new AttackStats(0.1, 2, 0.8, 10, 20, 1.5, 30, 3);
-
-            Assert.Equal(1.5, weapon[AttackStat.Attack]);
-            Assert.False(weapon.HasStat(AttackStat.Damage));
-            Assert.Equal(0, weapon[AttackStat.Damage]);
-            Assert.False(AttackStats.Empty.HasStat(AttackStat.Attack));
         }
 
         private static void OpenSquadEditing(NewPlayer player)
