@@ -129,6 +129,30 @@ namespace Troopers.Host
             return clicked;
         }
 
+        /// <summary>
+        /// The finger drags the shown object (upwards) and lets it go over the shown drop target: NGUI's drag
+        /// messages. A blank placeholder target gets the collider that its prefab would have.
+        /// </summary>
+        public bool Drag(string objectName, string dropTargetName)
+        {
+            GameObject target = ShownObjects().FirstOrDefault(go => PathEndsWith(go.transform, objectName.Split('/')));
+            GameObject dropTarget = ShownObjects().FirstOrDefault(go => PathEndsWith(go.transform, dropTargetName.Split('/')));
+            if (target == null || dropTarget == null)
+            {
+                Log("No shown object is named " + (target == null ? objectName : dropTargetName) + ".");
+                return false;
+            }
+
+            if (dropTarget.GetComponent<Collider>() == null)
+            {
+                dropTarget.AddComponent<BoxCollider>();
+            }
+
+            bool dragged = UICamera.Drag(target, new Vector2(0f, 100f), dropTarget);
+            Step();
+            return dragged;
+        }
+
         /// <summary>Types into the selected input field, or else the only shown one; "\n" submits.</summary>
         public bool Type(string text)
         {

@@ -45,6 +45,10 @@ namespace Troopers.Host
                         case "tap":
                             session.Tap(argument);
                             break;
+                        case "drag":
+                            int lastSpace = Math.Max(argument.LastIndexOf(' '), 0);
+                            session.Drag(argument.Substring(0, lastSpace), argument.Substring(lastSpace).Trim());
+                            break;
                         case "type":
                             session.Type(argument.Replace("\\n", "\n"));
                             break;

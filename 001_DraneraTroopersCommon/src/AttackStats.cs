@@ -223,6 +223,15 @@ namespace Dranera.Troopers.Common
                     return AmmoCapacityValue;
                 case AttackStat.Burst:
                     return BurstValue;
+                case AttackStat.Attack:
+                case AttackStat.AttackCooldown:
+                case AttackStat.AttackRange:
+                case AttackStat.AttackType:
+                case AttackStat.Clip:
+                case AttackStat.CriticalDamage:
+                case AttackStat.Damage:
+                case AttackStat.Movement:
+                    return null;
                 default:
                     // Undefined enum values, such as cast integers, throw here, including through
                     // HasStat, HasAnyStat and the indexer.

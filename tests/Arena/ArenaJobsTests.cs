@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Troopers.Tests.Arena
+{
+    /// <summary>
+    /// The arena's jobs as a new player runs them from the base overview, through the screens' own
+    /// buttons: the arena page of the mission selection, its pass, the squad editor, the opponents,
+    /// the fight, the rewards and the leaderboard. The server stand-in's arena_1 costs 1,000 cash,
+    /// takes three soldiers of Common to Rare rarity, and the new player has three Common soldiers.
+    /// </summary>
+    public sealed class ArenaJobsTests
+    {
+        private const string ArenaConfigurationId = "arena_1";
+
+        [Fact]
+        public void F1_ThePlayerPaysTheArenaPassAndGoesOnToTheArenaSquad()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenArenaPage(player);
+                player.RunUntilShown("Training Arena");
+                player.Tap("arenaTile/buyPassButton");
+                player.RunUntilShown("Buy a pass to enter this arena?");
+                player.Tap("PopupPriceConfirmation/yesButton");
+
+                player.RunUntil(() => player.Screen.Contains("screen PvPFightingSquadEditingScreen"), "the arena squad editor");
+                Assert.Equal(4000, player.Game.Player.Resources.Cash);
+                Assert.True(player.Game.Player.PvPProgress.Arenas.Single().IsEntered);
+                player.RunUntil(() => player.OnServer.GetArena(ArenaConfigurationId, DateTime.UtcNow).IsEntered, "the server's entry");
+                Assert.Equal(4000, player.OnServer.Cash);
+            }
+        }
+
+        [Fact]
+        public void F2_TheSoldiersDraggedIntoTheSlotsBecomeTheArenaSquad()
+        {
+            using (var player = new NewPlayer())
+            {
+                EnterArena(player);
+                var soldiers = player.Game.Player.Army.GetSoldiers().Select(soldier => soldier.Passport.Id).ToList();
+
+                for (int slot = 0; slot < 3; slot++)
+                {
+                    Assert.True(player.Session.Drag(string.Format("{0:0000} Soldier", slot), "squadSlot" + slot));
+                }
+
+                player.Tap("PvPFightingSquadEditingScreen/acceptButton");
+
+                player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the arena squad preview");
+                var arena = player.Game.Player.PvPProgress.Arenas.Single();
+                Assert.Equal(soldiers.OrderBy(id => id), arena.FightingSquad.GetFighters().Select(soldier => soldier.Passport.Id).OrderBy(id => id));
+                player.RunUntil(() => player.OnServer.GetArena(ArenaConfigurationId, DateTime.UtcNow).Squad.Count == 3, "the server's squad");
+                Assert.Equal(soldiers.OrderBy(id => id), player.OnServer.GetArena(ArenaConfigurationId, DateTime.UtcNow).Squad.Values.OrderBy(id => id));
+            }
+        }
+
+        /// <summary>The tutorial's first message out of the way, the attack button, then the arena's tab.</summary>
+        private static void OpenArenaPage(NewPlayer player)
+        {
+            player.RunUntil(() => player.Screen.Contains("screenClickButton"), "the tutorial's first message");
+            player.Tap("screenClickButton");
+            player.Tap("attackButton");
+            player.RunUntil(() => player.Screen.Contains("screen MissionSelectionScreen"), "the mission selection");
+            player.Tap("pvpMissionSelectionPageTab/button");
+        }
+
+        /// <summary>The arena page, the pass paid: the arena squad editor.</summary>
+        private static void EnterArena(NewPlayer player)
+        {
+            OpenArenaPage(player);
+            player.Tap("arenaTile/buyPassButton");
+            player.Tap("PopupPriceConfirmation/yesButton");
+            player.RunUntil(() => player.Screen.Contains("screen PvPFightingSquadEditingScreen"), "the arena squad editor");
+        }
+    }
+}
