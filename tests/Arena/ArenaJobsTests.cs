@@ -56,6 +56,34 @@ namespace Troopers.Tests.Arena
             }
         }
 
+        /// <summary>
+        /// The opponent of the server's first three is shown first; a reroll shows the next one, and once the
+        /// three are used up the server finds three new ones, the first of which is shown.
+        /// </summary>
+        [Fact]
+        public void F3_TheOpponentsAreFoundAndRerolledOnTheOpponentArmyScreen()
+        {
+            using (var player = new NewPlayer())
+            {
+                FindOpponent(player);
+                var arena = player.OnServer.GetArena(ArenaConfigurationId, DateTime.UtcNow);
+                var found = arena.Opponents;
+                Assert.Equal(3, found.Count);
+                player.RunUntilShown(found[0].Name);
+
+                player.Tap("rerollButton");
+                player.RunUntilShown(found[1].Name);
+                player.Tap("rerollButton");
+                player.RunUntilShown(found[2].Name);
+                player.Tap("rerollButton");
+
+                player.RunUntil(() => !ReferenceEquals(arena.Opponents, found), "the server's new opponents");
+                player.RunUntilShown(arena.Opponents[0].Name);
+                Assert.Contains("rerollButton", player.Screen);
+                Assert.Contains("Power", player.Screen);
+            }
+        }
+
         /// <summary>The tutorial's first message out of the way, the attack button, then the arena's tab.</summary>
         private static void OpenArenaPage(NewPlayer player)
         {
@@ -64,6 +92,21 @@ namespace Troopers.Tests.Arena
             player.Tap("attackButton");
             player.RunUntil(() => player.Screen.Contains("screen MissionSelectionScreen"), "the mission selection");
             player.Tap("pvpMissionSelectionPageTab/button");
+        }
+
+        /// <summary>The arena entered, the three soldiers dragged into the squad and the squad accepted: the opponent army screen.</summary>
+        private static void FindOpponent(NewPlayer player)
+        {
+            EnterArena(player);
+            for (int slot = 0; slot < 3; slot++)
+            {
+                Assert.True(player.Session.Drag(string.Format("{0:0000} Soldier", slot), "squadSlot" + slot));
+            }
+
+            player.Tap("PvPFightingSquadEditingScreen/acceptButton");
+            player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the arena squad preview");
+            player.Tap("FightingSquadPreviewScreen/nextButton");
+            player.RunUntil(() => player.Screen.Contains("screen OpponentArmyPreviewScreen"), "the opponent army screen");
         }
 
         /// <summary>The arena page, the pass paid: the arena squad editor.</summary>
