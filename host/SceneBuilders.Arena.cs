@@ -9,8 +9,9 @@ using Object = UnityEngine.Object;
 namespace Troopers.Host
 {
     /// <summary>
-    /// The prefabs that the base loads from Resources for the arena's fighters (the fighting soldier and the
-    /// soldier with a weapon), as blank prefabs carrying the components that the code finds on them.
+    /// The arena's screens as the inspector would set them up, and the prefabs that the base loads from Resources
+    /// for the arena's fighters (the fighting soldier and the soldier with a weapon), as blank prefabs carrying the
+    /// components that the code finds on them.
     /// </summary>
     public static partial class SceneBuilders
     {
@@ -18,14 +19,22 @@ namespace Troopers.Host
 
         private static void RegisterArenaResources()
         {
-            Engine.RegisterResource("Soldiers/MilitaryBase/FightingSoldier",
-                () => ArenaPrefab("FightingSoldier", typeof(FightingAnimatedSoldier), typeof(FightingAnimatedSoldierView)));
+            Engine.RegisterPrefab("Soldiers/MilitaryBase/FightingSoldier",
+                () => ResourcePrefab("FightingSoldier", typeof(FightingAnimatedSoldier), typeof(FightingAnimatedSoldierView)));
             foreach (WeaponName weapon in Enum.GetValues(typeof(WeaponName)))
             {
                 string name = "SoldierWith" + weapon;
-                Engine.RegisterResource("Soldiers/SoldiersWithWeapons/" + name,
-                    () => ArenaPrefab(name, typeof(Animator), typeof(SoldierAvatar), typeof(MecanimAnimLibrary), typeof(BulletLauncher)));
+                Engine.RegisterPrefab("Soldiers/SoldiersWithWeapons/" + name,
+                    () => ResourcePrefab(name, typeof(Animator), typeof(SoldierAvatar), typeof(MecanimAnimLibrary), typeof(BulletLauncher)));
             }
+        }
+
+        /// <summary>A prefab that Resources gives: built inactive with its components.</summary>
+        private static GameObject ResourcePrefab(string name, params Type[] components)
+        {
+            var prefab = new GameObject(name);
+            prefab.SetActive(false);
+            return AddComponents(prefab, components);
         }
 
         /// <summary>The base's five places of the fighting squad's soldiers (the slots' indexes 0 to 4), as the scene has them.</summary>
@@ -54,6 +63,43 @@ namespace Troopers.Host
             view.gameObject.AddComponent<UIPanel>();
             Set(view, "powerViews", Enumerable.Range(0, 3).Select(i => Add(view.gameObject, "powerView" + i, typeof(UIPowerView)).GetComponent<UIPowerView>()).ToArray());
             Set(Get<OpponentSlotsCreator>(slots, "slotsCreator"), "slotPrefab", ArenaPrefab("OpponentSlot", typeof(HardCameraLinker), typeof(OpponentSoldierSlot)));
+        }
+
+        /// <summary>
+        /// The arena rewards screen's milestone and ranking items (two milestones, two relative and two absolute
+        /// brackets) and its two tabs ("milestonesTab", "rankingTab").
+        /// </summary>
+        private static void BuildArenaRewards(ArenaRewardsScreen screen)
+        {
+            var milestones = Get<ArenaMilestoneRewardView>(screen, "milestoneView");
+            Set(milestones, "milestioneViews", Enumerable.Range(0, 2).Select(i => Add(milestones.gameObject, "milestone" + i, typeof(ArenaMilestoneRewardItemView))
+                .GetComponent<ArenaMilestoneRewardItemView>()).ToArray());
+            var ranking = Get<ArenaRankingRewardView>(screen, "rankingView");
+            Set(ranking, "rankingViews", Enumerable.Range(0, 4).Select(i => Add(ranking.gameObject, "ranking" + i, typeof(ArenaRankingRewardItemView))
+                .GetComponent<ArenaRankingRewardItemView>()).ToArray());
+            Tabs(Get<UITabControl>(screen, "tabControl"), new[] { "milestonesTab", "rankingTab" });
+        }
+
+        /// <summary>
+        /// The arena's pop-ups: the leaderboard's row prefab out of the scene, the UI camera that a reward's collection
+        /// flies over (the overlay camera); and the scene's one pool of reward
+        /// part views (its prefabs out of the scene), which every reward view of the base's screens and pop-ups
+        /// draws from, awake before any screen shows.
+        /// </summary>
+        private static void BuildArenaPopups()
+        {
+            AddComponents(Built.Single(root => root.name == "UI Root"), typeof(UICamerasQueue), typeof(FadingUICamera));
+            var pool = Root("RewardComponentViewsPool", typeof(RewardComponentViewsPool)).GetComponent<RewardComponentViewsPool>();
+            Set(pool, "resourceViewPrefab", ArenaPrefab("ResourceRewardComponent", typeof(ResourceRewardComponentView)).GetComponent<ResourceRewardComponentView>());
+            Set(pool, "inventoryItemViewPrefab", ArenaPrefab("InventoryItemRewardComponent", typeof(InventoryItemRewardComponentView)).GetComponent<InventoryItemRewardComponentView>());
+            foreach (RewardView rewardView in Built.SelectMany(root => root.GetComponentsInChildren<RewardView>(true)).ToArray())
+            {
+                Set(rewardView, "viewsPool", pool);
+            }
+
+            var popups = Built.Single(root => root.name == "Popups");
+            var list = Get<LeaderboardsListView>(Child(popups, "PopupLeaderboards").GetComponent<PopupLeaderboards>(), "view");
+            Set(list, "itemPrefab", ArenaPrefab("LeaderboardItem", typeof(LeaderboardItemView)).GetComponent<LeaderboardItemView>());
         }
 
         /// <summary>A prefab: an object kept out of every scene (under an inactive holder that scene loads keep).</summary>

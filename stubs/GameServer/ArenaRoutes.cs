@@ -14,7 +14,8 @@ namespace GameServer
     /// three opponents: other players in the arena with a squad, filled up with generated ones of
     /// the arena's rarities. A won battle adds scores (more on a win streak), glory points and
     /// reached milestones' rewards; fighters rest for the cooldown. When the season is over, the
-    /// rank's reward can be collected and the next season starts.
+    /// rank's reward can be collected and the next season starts (the ended season's leaderboard
+    /// stays readable by its arena id).
     /// </summary>
     internal sealed class ArenaRoutes
     {
@@ -23,6 +24,9 @@ namespace GameServer
         private readonly GameServerHost host;
         private readonly GameData data;
         private readonly BattleSimulator battles;
+
+        /// <summary>The final leaderboard of a season whose ranking reward a player collected, by the season's arena id.</summary>
+        private readonly Dictionary<string, List<ArenaPlayerStats>> endedSeasons = new Dictionary<string, List<ArenaPlayerStats>>();
 
         public ArenaRoutes(GameServerHost host, BattleSimulator battles)
         {
@@ -181,12 +185,22 @@ namespace GameServer
 
         private Reply GetLeaderboard(RouteRequest request)
         {
+            List<ArenaPlayerStats> ended;
+            if (endedSeasons.TryGetValue(request.Value("id"), out ended))
+            {
+                return Reply.Ok<IEnumerable<ArenaPlayerStats>>(ended);
+            }
+
             var arena = GetArena(request, ApiErrorCode.CannotGetArenaLeaderboard);
-            var leaderboard = GetStandings(arena.ConfigurationId)
-                .Take(data.PvP.GetLeaderboardSize(arena.ConfigurationId))
+            return Reply.Ok<IEnumerable<ArenaPlayerStats>>(GetLeaderboard(arena.ConfigurationId));
+        }
+
+        private List<ArenaPlayerStats> GetLeaderboard(string configurationId)
+        {
+            return GetStandings(configurationId)
+                .Take(data.PvP.GetLeaderboardSize(configurationId))
                 .Select(item => new ArenaPlayerStats(item.Player.Id, item.Player.Name, item.Player.Experience, item.Arena.Scores, item.Arena.BattlesWon, item.Arena.BattlesCount))
                 .ToList();
-            return Reply.Ok<IEnumerable<ArenaPlayerStats>>(leaderboard);
         }
 
         private Reply CollectRankingReward(RouteRequest request)
@@ -215,6 +229,7 @@ namespace GameServer
             }
 
             arena.IsRankingRewardCollected = true;
+            endedSeasons[arena.ArenaId] = GetLeaderboard(arena.ConfigurationId);
             arena.StartSeason(request.Now);
             return Reply.Ok(player.RanksHistory);
         }

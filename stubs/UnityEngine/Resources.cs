@@ -49,13 +49,12 @@ namespace UnityEngine
     /// <summary>
     /// Assets by path under Engine.ResourcesFolder ("a/b" is the file a/b.&lt;any extension&gt;): text files as
     /// TextAsset, a ScriptableObject type from a JSON file of its fields (an untyped load of a JSON file with a
-    /// top-level "$type" makes that type), images as Texture2D. A path with no file, or a prefab, gives null,
-    /// unless the host registered a builder for it (Engine.RegisterResource).
+    /// top-level "$type" makes that type), images as Texture2D, a prefab from its registered builder. A path with no file, or
+    /// an unregistered prefab, gives null.
     /// </summary>
     public static class Resources
     {
         private static readonly Dictionary<string, Object> Loaded = new Dictionary<string, Object>();
-        internal static readonly Dictionary<string, Func<Object>> Builders = new Dictionary<string, Func<Object>>();
 
         public static Object Load(string path)
         {
@@ -84,11 +83,9 @@ namespace UnityEngine
                     break;
                 }
             }
-            Func<Object> build;
-            if (asset == null && Builders.TryGetValue(path.Replace('\\', '/').Trim('/').ToLowerInvariant(), out build))
+            if (asset == null && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
             {
-                asset = build();
-                asset = asset != null && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
+                asset = Engine.BuildPrefab(path);
             }
             if (asset != null)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Dranera.Troopers.Common;
 using Xunit;
 
 namespace Troopers.Tests.Arena
@@ -82,6 +83,65 @@ namespace Troopers.Tests.Arena
                 Assert.Contains("rerollButton", player.Screen);
                 Assert.Contains("Power", player.Screen);
             }
+        }
+
+        /// <summary>
+        /// The season is over and the player ended first of one: back at the base, the rank reward's pop-up
+        /// shows the first bracket's reward (100 gold, a rare medium arena chest), which the player takes.
+        /// </summary>
+        [Fact]
+        public void F5_AtTheSeasonsEndTheBasesPopUpGivesTheRankReward()
+        {
+            using (var player = new NewPlayer())
+            {
+                var arena = player.OnServer.GetArena(ArenaConfigurationId, DateTime.UtcNow);
+                arena.StartSeason(DateTime.UtcNow - TimeSpan.FromDays(8));
+                arena.IsEntered = true;
+                arena.Scores = 60;
+                arena.CurrentRank = 1;
+                arena.TotalRanksCount = 1;
+                int gold = player.OnServer.Gold;
+                player.Session.Quit();
+
+                player.Session.Launch();
+                player.RunUntil(() => player.Screen.Contains("popup PopupArenaReward"), "the arena's rank reward");
+                player.RunUntilShown("100");
+                player.Tap("PopupArenaReward/finishRewardShowButton");
+                player.Tap("PopupArenaReward/closeButton");
+
+                player.RunUntil(() => !player.Screen.Contains("popup PopupArenaReward"), "the pop-up to close");
+                Assert.Equal(gold + 100, player.Game.Player.Resources.Gold);
+                Assert.Equal(1, player.Game.Player.GetInventoryAccess<Chest>().GetCount(chest => chest.Name == ChestName.PvPMedium && chest.Tier == ChestTier.Rare));
+                Assert.False(player.Game.Player.PvPProgress.Arenas.Single().PlayerRank.CanTakeRankReward);
+                player.RunUntil(() => player.OnServer.Gold == gold + 100, "the server's reward");
+            }
+        }
+
+        /// <summary>The ranks button of the arena's card shows the arena's leaderboard: here the one player entered, with its points.</summary>
+        [Fact]
+        public void F6_TheRanksButtonShowsTheArenasLeaderboard()
+        {
+            using (var player = new NewPlayer())
+            {
+                var arena = player.OnServer.GetArena(ArenaConfigurationId, DateTime.UtcNow);
+                arena.IsEntered = true;
+                arena.Scores = 60;
+                OpenArenaPage(player);
+
+                player.Tap("arenaTile/ranksButton");
+
+                player.RunUntil(() => player.Screen.Contains("popup PopupLeaderboards"), "the leaderboard");
+                player.RunUntil(() => Shown(player, "PopupLeaderboards").Contains("\"Bravo Team\""), "the player's row");
+                Assert.Contains("\"60\"", Shown(player, "PopupLeaderboards"));
+            }
+        }
+
+        /// <summary>What the pop-up of that name shows.</summary>
+        private static string Shown(NewPlayer player, string popup)
+        {
+            string screen = player.Screen;
+            int start = screen.IndexOf("popup " + popup, StringComparison.Ordinal);
+            return start < 0 ? string.Empty : screen.Substring(start, screen.IndexOf("buttons:", start, StringComparison.Ordinal) - start);
         }
 
         /// <summary>The tutorial's first message out of the way, the attack button, then the arena's tab.</summary>

@@ -7,6 +7,7 @@ using UnityEngine;
 /// another part of the content. A drag amount of 0 to 1 per axis shows the content from its left (top)
 /// to its right (bottom) end; the horizontal scroll bar follows and drives it.
 /// </summary>
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
     public enum Movement

@@ -21,6 +21,8 @@ namespace UnityEngine.StandIn
 
         internal static readonly Dictionary<Type, Type> PlaceholderTypes = new Dictionary<Type, Type>();
         private static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
+        private static readonly Dictionary<string, Func<GameObject>> PrefabBuilders = new Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
+        internal static readonly HashSet<GameObject> Prefabs = new HashSet<GameObject>();
         private static readonly Dictionary<int, Scene> Scenes = new Dictionary<int, Scene>();
         private static readonly List<KeyValuePair<Object, float>> PendingDestroys = new List<KeyValuePair<Object, float>>();
 
@@ -78,21 +80,34 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>
+        /// Registers the builder of the prefab that Resources.Load(path) gives (built inactive, once a run): it
+        /// stays out of every scene, and Instantiate makes active clones of it. Kept across Reset.
+        /// </summary>
+        public static void RegisterPrefab(string path, Func<GameObject> build)
+        {
+            PrefabBuilders[path] = build;
+        }
+
+        internal static GameObject BuildPrefab(string path)
+        {
+            Func<GameObject> build;
+            if (!PrefabBuilders.TryGetValue(path.Replace('\\', '/').Trim('/'), out build))
+            {
+                return null;
+            }
+            GameObject prefab = build();
+            RemoveRoot(prefab);
+            Prefabs.Add(prefab);
+            return prefab;
+        }
+
+        /// <summary>
         /// Names the concrete component that is the blank placeholder of an unset reference of an abstract
         /// type (otherwise it stays null). Kept across Reset, as the registered scenes are.
         /// </summary>
         public static void RegisterPlaceholder(Type abstractType, Type placeholderType)
         {
             PlaceholderTypes[abstractType] = placeholderType;
-        }
-
-        /// <summary>
-        /// Names the builder of an asset that the resources folder cannot hold (a prefab): Resources.Load of
-        /// that path (without extension) builds it when no file is there. Kept across Reset, as scenes are.
-        /// </summary>
-        public static void RegisterResource(string path, Func<Object> build)
-        {
-            Resources.Builders[path.ToLowerInvariant()] = build;
         }
 
         /// <summary>Presses (true) or releases (false) a key for the next frames.</summary>
@@ -172,6 +187,7 @@ namespace UnityEngine.StandIn
             Roots.Clear();
             Behaviours.Clear();
             Assets.Clear();
+            Prefabs.Clear();
             PendingDestroys.Clear();
             Coroutines.Clear();
             Invokes.Clear();

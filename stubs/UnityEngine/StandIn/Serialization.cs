@@ -269,7 +269,7 @@ namespace UnityEngine.StandIn
             {
                 t.rotation = rotation.Value;
             }
-            clone.SetActive(source.activeSelf);
+            clone.SetActive(source.activeSelf || Engine.Prefabs.Contains(source));
             return original is GameObject ? clone : map[original];
         }
 
