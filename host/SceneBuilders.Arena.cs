@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using Dranera.Troopers.Common.Simulation;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Object = UnityEngine.Object;
@@ -10,8 +9,8 @@ namespace Troopers.Host
 {
     /// <summary>
     /// The arena's screens as the inspector would set them up, and the prefabs that the base loads from Resources
-    /// for the arena's fighters (the fighting soldier and the soldier with a weapon), as blank prefabs carrying the
-    /// components that the code finds on them.
+    /// for the arena's fighters (the fighting soldier; the soldier with a weapon is the battle's), as blank prefabs
+    /// carrying the components that the code finds on them.
     /// </summary>
     public static partial class SceneBuilders
     {
@@ -21,12 +20,6 @@ namespace Troopers.Host
         {
             Engine.RegisterPrefab("Soldiers/MilitaryBase/FightingSoldier",
                 () => ResourcePrefab("FightingSoldier", typeof(FightingAnimatedSoldier), typeof(FightingAnimatedSoldierView)));
-            foreach (WeaponName weapon in Enum.GetValues(typeof(WeaponName)))
-            {
-                string name = "SoldierWith" + weapon;
-                Engine.RegisterPrefab("Soldiers/SoldiersWithWeapons/" + name,
-                    () => ResourcePrefab(name, typeof(Animator), typeof(SoldierAvatar), typeof(MecanimAnimLibrary), typeof(BulletLauncher)));
-            }
         }
 
         /// <summary>A prefab that Resources gives: built inactive with its components.</summary>

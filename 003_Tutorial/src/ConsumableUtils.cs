@@ -36,6 +36,10 @@ public static class ConsumableUtils
             case ConsumableItemName.EnergyIncrease:
                 var increaseEnergyAmount = Config.ConsumableConfiguration.EnergyIncreaseAmount;
                 return string.Format(translation, increaseEnergyAmount);
+            case ConsumableItemName.EnergyRefill:
+            case ConsumableItemName.Heal:
+            case ConsumableItemName.Revive:
+            case ConsumableItemName.AirStrike:
             case ConsumableItemName.MelterBag:
             case ConsumableItemName.BearVest:
             case ConsumableItemName.Acidosis:

@@ -15,7 +15,9 @@ namespace GameServer
     /// the weapon's hit chance less the target's dodge, critical with its crit chance). A battle
     /// ends when a squad is dead or after MaxRounds rounds (a draw). The same seed gives the same
     /// battle. Only StartRound, AirStrike, Move, WeaponReload, WeaponAttack and BareHandsAttack
-    /// are written, with the LogKey parameters the client's BattleActionsFactory reads for them.
+    /// are written, with the LogKey parameters the client's BattleActionsFactory reads for them (a move's
+    /// destination under From, an attack's cells under From and ShootingTo, the air strike called by
+    /// the squad's first alive soldier).
     /// </summary>
     public sealed class BattleSimulator
     {
@@ -292,7 +294,7 @@ namespace GameServer
 
                         positions[soldier.Identity] = step;
                         var parameters = new LogParameters();
-                        parameters.SetParameter(LogKey.Position, step);
+                        parameters.SetParameter(LogKey.From, step);
                         info.AddActionLog(new ActionLog(soldier.Identity, ActionName.Move, actionPoints, parameters));
                     }
                     else
@@ -365,8 +367,8 @@ namespace GameServer
                 var parameters = new LogParameters();
                 parameters.SetParameter(LogKey.Target, target.Identity);
                 parameters.SetParameter(LogKey.Damage, damageLog);
-                parameters.SetParameter(LogKey.Position, positions[soldier.Identity]);
-                parameters.SetParameter(LogKey.TargetPosition, positions[target.Identity]);
+                parameters.SetParameter(LogKey.From, positions[soldier.Identity]);
+                parameters.SetParameter(LogKey.ShootingTo, positions[target.Identity]);
                 var actionName = ActionName.BareHandsAttack;
                 var weaponName = weaponNames[soldier.Identity];
                 if (weaponName != WeaponName.None)
@@ -404,7 +406,8 @@ namespace GameServer
                 var parameters = new LogParameters();
                 parameters.SetParameter(LogKey.Target, target.Identity);
                 parameters.SetParameter(LogKey.Damage, damageLog);
-                info.AddActionLog(new ActionLog(ActionName.AirStrike, parameters));
+                var caller = squad.AliveSoldiers.OrderBy(item => item.Identity.Id).FirstOrDefault();
+                info.AddActionLog(caller == null ? new ActionLog(ActionName.AirStrike, parameters) : new ActionLog(caller.Identity, ActionName.AirStrike, 0, parameters));
             }
 
             /// <summary>

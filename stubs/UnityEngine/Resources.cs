@@ -50,11 +50,12 @@ namespace UnityEngine
     /// Assets by path under Engine.ResourcesFolder ("a/b" is the file a/b.&lt;any extension&gt;): text files as
     /// TextAsset, a ScriptableObject type from a JSON file of its fields (an untyped load of a JSON file with a
     /// top-level "$type" makes that type), images as Texture2D, a prefab from its registered builder. A path with no file, or
-    /// an unregistered prefab, gives null.
+    /// an unregistered prefab, gives null, unless the host registered a builder for it (Engine.RegisterResource).
     /// </summary>
     public static class Resources
     {
         private static readonly Dictionary<string, Object> Loaded = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, Func<Object>> Builders = new Dictionary<string, Func<Object>>();
 
         public static Object Load(string path)
         {
@@ -86,6 +87,12 @@ namespace UnityEngine
             if (asset == null && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
             {
                 asset = Engine.BuildPrefab(path);
+            }
+            Func<Object> build;
+            if (asset == null && Builders.TryGetValue(path.Replace('\\', '/').Trim('/').ToLowerInvariant(), out build))
+            {
+                asset = build();
+                asset = asset != null && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
             }
             if (asset != null)
             {

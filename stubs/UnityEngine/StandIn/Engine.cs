@@ -110,6 +110,15 @@ namespace UnityEngine.StandIn
             PlaceholderTypes[abstractType] = placeholderType;
         }
 
+        /// <summary>
+        /// Names the builder of an asset that the resources folder cannot hold (a prefab): Resources.Load of
+        /// that path (without extension) builds it when no file is there. Kept across Reset, as scenes are.
+        /// </summary>
+        public static void RegisterResource(string path, Func<Object> build)
+        {
+            Resources.Builders[path.ToLowerInvariant()] = build;
+        }
+
         /// <summary>Presses (true) or releases (false) a key for the next frames.</summary>
         public static void SetKey(KeyCode key, bool pressed)
         {

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Dranera.Troopers.Common.Simulation;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Object = UnityEngine.Object;
+
+namespace Troopers.Host
+{
+    /// <summary>
+    /// The battle scenes' insides as the inspector and the project would set them: the battle's
+    /// managers wired to each other rather than to blank placeholders, the camps' layers, and the
+    /// prefabs that the battle loads from Resources (scenery segments, the soldier template, the soldier
+    /// with a weapon) as blank prefabs carrying the components that the code finds on them.
+    /// </summary>
+    public static partial class SceneBuilders
+    {
+        private static readonly Scene[] BattleScenes = { Scene.Jungle, Scene.EagleNest, Scene.Manhattan, Scene.Bangkok, Scene.Career, Scene.SevernyLane };
+
+        /// <summary>The pooled prefabs' names that BulletsManager and HitEffectsManager ask for.</summary>
+        private static readonly string[] BulletNames =
+        {
+            "BulletTrailBlue", "BulletTrailBrown", "BulletTrailOrange", "BulletTrailWhite", "DreddProjectile", "GatlingLaserProjectile",
+            "GrenadeNapalm", "GrenadeShockingLauncher", "JavelinMissile", "Rocket", "Rocket2", "SignalGunRocket"
+        };
+
+        private static readonly string[] HitEffectNames =
+        {
+            "BulletMiss", "GrenadeFlashHit", "GrenadeLemonHit", "GrenadeMolotovHit", "GrenadeStunHit", "GrenadeVacuumHit", "Magnum2Hit",
+            "NapalmLaucherHit", "RocketHit1", "RocketHit2", "RocketHit3", "RocketMiss", "ShockingLauncherHit", "SignalRocketHit"
+        };
+
+        private static GameObject prefabs;
+
+        private static void RegisterBattleResources()
+        {
+            foreach (Scene battle in BattleScenes)
+            {
+                string segment = battle + "00";
+                Engine.RegisterResource("Battle/Environment/Multiwave/" + battle + "/" + segment, () => Prefab(segment));
+            }
+
+            Engine.RegisterResource("Soldiers/Templates/BattleSoldierTemplate", BattleSoldierTemplate);
+            Engine.RegisterResource("Battle/AirStrikeLauncher", () => Prefab("AirStrikeLauncher", typeof(AirStrikeLauncher)));
+            foreach (WeaponName weapon in Enum.GetValues(typeof(WeaponName)))
+            {
+                string name = "SoldierWith" + weapon;
+                Engine.RegisterResource("Soldiers/SoldiersWithWeapons/" + name, () => Prefab(name, typeof(Animator), typeof(SoldierAvatar), typeof(MecanimAnimLibrary), typeof(BulletLauncher)));
+            }
+        }
+
+        /// <summary>The UI camera that the overlay fades, and the battle's managers' references to each other.</summary>
+        private static void BuildBattleScene()
+        {
+            AddComponents(Built.Single(root => root.name == "UI Root"), typeof(UICamerasQueue), typeof(FadingUICamera));
+            var battle = Built.Single(root => root.name == "Battle");
+            LayerMask.NameToLayer(Camp.Attacker.ToString());
+            LayerMask.NameToLayer(Camp.Defender.ToString());
+            Set(battle.GetComponent<BattlePreparationModesManager>(), "soldiersCreator", battle.GetComponent<BattleSoldiersCreator>());
+            var creator = battle.GetComponent<BattleSoldiersCreator>();
+            Set(creator, "leftSquadSpawnPoints", SpawnPoints(battle, "LeftSpawnPoint", -5f));
+            Set(creator, "rightSquadSpawnPoints", SpawnPoints(battle, "RightSpawnPoint", 15f));
+            var grid = battle.GetComponent<Grid>();
+            grid.SetCells(Enumerable.Range(0, grid.RowsCount * grid.ColumnsCount).Select(index =>
+            {
+                var cell = Add(battle, "Cell" + index, typeof(Cell)).GetComponent<Cell>();
+                var coordinates = new Vector2(index % grid.ColumnsCount, index / grid.ColumnsCount);
+                cell.Initialize(coordinates, grid.CellSize);
+                cell.transform.position = new Vector3(coordinates.x * grid.CellSize.x, 0f, coordinates.y * grid.CellSize.y);
+                return cell;
+            }).ToArray());
+            var environment = Field<BattleLocationEnvironmentSettings>(battle.GetComponent<BattleCameraTweenTransform>(), "battleLocationEnvironmentSettings");
+            Assign(environment, "settings", BattleScenes.Select(scene => Assign(Assign(Assign(new BattleLocationEnvironmentSettings.SceneBattleFogSettings(), "scene", scene),
+                "battleFogSettings4X3", new BattleLocationEnvironmentSettings.BattleFogSettings()), "battleFogSettings16X9", new BattleLocationEnvironmentSettings.BattleFogSettings())).ToArray());
+            var setupView = Field<BattleSetupView>(Built.Single(root => root.name == "MenuScreens").GetComponentInChildren<BattleSetupScreen>(true), "view");
+            var modes = battle.GetComponent<BattlePreparationModesManager>();
+            Set(modes, "airStrikeButton", Field<UIConsumableAirstrikeButton>(setupView, "airStrikeButton"));
+            AddComponents(Field<UITrooperCardWithHealth>(Field<TrooperActionsContextFloatingView>(modes, "trooperActionsView"), "trooperCard").gameObject, typeof(BlankTransition));
+            foreach (var arrow in Built.SelectMany(root => root.GetComponentsInChildren<TacticArrow>(true)))
+            {
+                AddComponents(arrow.gameObject, typeof(MeshFilter), typeof(MeshRenderer));
+            }
+
+            var mainCamera = Root("Main Camera", typeof(Camera));
+            mainCamera.tag = "MainCamera";
+            var cameraManager = battle.GetComponent<BattleCameraManager>();
+            var autoFocus = Field<CameraAutoFocusController>(cameraManager, "cameraAutoFocusController");
+            Set(autoFocus, "normalizedPositionController", Field<AnimationNormalizedPositionController>(cameraManager, "normalizedPositionController"));
+            var rotationBounds = Field<CameraYRotationBounds>(autoFocus, "rotationBlocker");
+            Set(rotationBounds, "rotationController", Field<GameObjectYRotationController>(cameraManager, "cameraRotationController"));
+            Set(rotationBounds, "targetCamera", mainCamera.GetComponent<Camera>());
+            var effects = Built.Single(root => root.name == "Effects");
+            Pool(effects.GetComponent<BulletsManager>(), "objectsPrefabs", BulletNames, typeof(Bullet), typeof(StraightBulletFlight));
+            Pool(effects.GetComponent<HitEffectsManager>(), "prefabs", HitEffectNames, typeof(BulletHitEffect));
+            Pool(effects.GetComponent<SoldierVfxManager>(), "objectsPrefabs", Enum.GetNames(typeof(EffectType)).Concat(new[] { "KeenEyeLaser", "RicochetProjectileFlight" }), typeof(CachedVisualEffect));
+            foreach (var skip in Built.SelectMany(root => root.GetComponentsInChildren<CinematicSkipControl>(true)))
+            {
+                skip.gameObject.AddComponent<UIEventButton>();
+            }
+        }
+
+        private static GameObject BattleSoldierTemplate()
+        {
+            var template = Prefab("BattleSoldierTemplate", typeof(BoxCollider), typeof(BattleAnimatedSoldier), typeof(BattleSoldierView));
+            Set(template.GetComponent<BattleSoldierView>(), "battleAnimatedSoldier", template.GetComponent<BattleAnimatedSoldier>());
+            var healthSlider = Field<UISlider>(Field<StatusBar>(template.GetComponent<BattleSoldierView>(), "statusBar"), "uiHealthSlider");
+            healthSlider.foregroundWidget = Add(healthSlider.gameObject, "foreground", typeof(UISprite)).GetComponent<UISprite>();
+            return template;
+        }
+
+        /// <summary>
+        /// A manager's pool items as the inspector lists them: a blank prefab of each name that the manager
+        /// asks its pool for (kept inactive), with the pooled component and what it finds beside it.
+        /// </summary>
+        private static void Pool(Component manager, string fieldName, IEnumerable<string> names, params Type[] components)
+        {
+            var holder = Add(manager.gameObject, fieldName);
+            holder.SetActive(false);
+            Set(manager, fieldName, names.Select(name =>
+            {
+                var prefab = Add(holder, name, components);
+                var bullet = prefab.GetComponent<Bullet>();
+                if (bullet != null)
+                {
+                    Set(bullet, "bulletFlight", prefab.GetComponent<BulletFlight>());
+                }
+
+                return Assign(new PoolItem(), "cacheObject", prefab.GetComponent<CacheObject>());
+            }).ToArray());
+        }
+
+        /// <summary>A squad's spawn points off the grid's side, one a row.</summary>
+        private static Transform[] SpawnPoints(GameObject battle, string name, float x)
+        {
+            return Enumerable.Range(0, 6).Select(row =>
+            {
+                var point = Add(battle, name + row).transform;
+                point.position = new Vector3(x, 0f, row);
+                return point;
+            }).ToArray();
+        }
+
+        /// <summary>Sets a serialized field of an asset or a plain serializable object, as the inspector would.</summary>
+        private static T Assign<T>(T target, string fieldName, object value)
+        {
+            target.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+            return target;
+        }
+
+        private static T Field<T>(Component component, string fieldName) where T : class
+        {
+            for (Type type = component.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    return (T)field.GetValue(component);
+                }
+            }
+
+            throw new MissingFieldException(component.GetType().Name, fieldName);
+        }
+
+        /// <summary>A prefab: an object kept out of every scene (under an inactive holder that scene loads keep).</summary>
+        private static GameObject Prefab(string name, params Type[] components)
+        {
+            if (prefabs == null)
+            {
+                prefabs = new GameObject("Prefabs");
+                prefabs.SetActive(false);
+                Object.DontDestroyOnLoad(prefabs);
+            }
+
+            return Add(prefabs, name, components);
+        }
+    }
+}
