@@ -51,13 +51,19 @@ namespace Troopers.Host
             }
         }
 
-        /// <summary>The UI camera that the overlay fades, and the battle's managers' references to each other.</summary>
+        /// <summary>
+        /// The project's layers that the battle checks for, the UI camera that the overlay fades, the main
+        /// camera, and the battle's managers' references to each other and to their pools' prefabs.
+        /// </summary>
         private static void BuildBattleScene()
         {
             AddComponents(Built.Single(root => root.name == "UI Root"), typeof(UICamerasQueue), typeof(FadingUICamera));
             var battle = Built.Single(root => root.name == "Battle");
-            LayerMask.NameToLayer(Camp.Attacker.ToString());
-            LayerMask.NameToLayer(Camp.Defender.ToString());
+            foreach (string layer in new[] { Camp.Attacker.ToString(), Camp.Defender.ToString(), "WalkingDead" })
+            {
+                LayerMask.NameToLayer(layer);
+            }
+
             Set(battle.GetComponent<BattlePreparationModesManager>(), "soldiersCreator", battle.GetComponent<BattleSoldiersCreator>());
             var creator = battle.GetComponent<BattleSoldiersCreator>();
             Set(creator, "leftSquadSpawnPoints", SpawnPoints(battle, "LeftSpawnPoint", -5f));
@@ -91,8 +97,9 @@ namespace Troopers.Host
             var rotationBounds = Field<CameraYRotationBounds>(autoFocus, "rotationBlocker");
             Set(rotationBounds, "rotationController", Field<GameObjectYRotationController>(cameraManager, "cameraRotationController"));
             Set(rotationBounds, "targetCamera", mainCamera.GetComponent<Camera>());
+            AddComponents(Field<GameObject>(Built.Single(root => root.name == "UIHints").GetComponent<HintController>(), "hintPrefab"), typeof(Hint), typeof(LinearFlightBehaviour));
             var effects = Built.Single(root => root.name == "Effects");
-            Pool(effects.GetComponent<BulletsManager>(), "objectsPrefabs", BulletNames, typeof(Bullet), typeof(StraightBulletFlight));
+            Pool(effects.GetComponent<BulletsManager>(), "objectsPrefabs", BulletNames, typeof(Bullet), typeof(RandomCurveBulletFlight));
             Pool(effects.GetComponent<HitEffectsManager>(), "prefabs", HitEffectNames, typeof(BulletHitEffect));
             Pool(effects.GetComponent<SoldierVfxManager>(), "objectsPrefabs", Enum.GetNames(typeof(EffectType)).Concat(new[] { "KeenEyeLaser", "RicochetProjectileFlight" }), typeof(CachedVisualEffect));
             foreach (var skip in Built.SelectMany(root => root.GetComponentsInChildren<CinematicSkipControl>(true)))

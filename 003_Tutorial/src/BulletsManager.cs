@@ -105,6 +105,7 @@ public sealed class BulletsManager : Singleton<BulletsManager>
                 return "BulletTrailWhite";
             case WeaponName.SniperRaneHarmony:
                 return "DreddProjectile";
+            case WeaponName.AssaultAK47:
             case WeaponName.AssaultRifleAKKA74U:
             case WeaponName.AssaultRifleAKS74U:
             case WeaponName.AssaultRifleM4A145:
