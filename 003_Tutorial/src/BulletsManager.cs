@@ -119,6 +119,7 @@ public sealed class BulletsManager : Singleton<BulletsManager>
             case WeaponName.AssaultRifleMP5SD:
             case WeaponName.AssaultRifleMK17CQC:
                 return "BulletTrailOrange";
+            case WeaponName.LauncherSingleRocket:
             case WeaponName.LauncherSingleFireNgRPG7:
             case WeaponName.LauncherSingleFireCatfish:
                 return "Rocket";
@@ -128,6 +129,7 @@ public sealed class BulletsManager : Singleton<BulletsManager>
             case WeaponName.RemoteRocketLauncherWhale:
             case WeaponName.RemoteRocketLauncherLaurelCrown:
                 return "JavelinMissile";
+            case WeaponName.MachineMinigun:
             case WeaponName.LightMachineGunAxion:
             case WeaponName.LightMachineGunKEGCC38:
             case WeaponName.LightMachineGunPKM:

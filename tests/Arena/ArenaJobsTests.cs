@@ -86,6 +86,35 @@ namespace Troopers.Tests.Arena
         }
 
         /// <summary>
+        /// The opponent accepted, the battle's setup screen's fight button: the server fights the battle and
+        /// the client takes its result at once (the squad rests and becomes a saved preset) and replays it.
+        /// </summary>
+        [Fact]
+        public void F4_TheFightIsFoughtAndItsResultTakenWhileItIsReplayed()
+        {
+            using (var player = new NewPlayer())
+            {
+                FindOpponent(player);
+                var serverArena = player.OnServer.GetArena(ArenaConfigurationId, DateTime.UtcNow);
+                string opponent = serverArena.Opponents[0].Name;
+                player.Tap("OpponentArmyPreviewScreen/forwardButton");
+                player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the battle's setup");
+
+                player.Tap("BattleSetupScreen/fightButton");
+
+                player.RunUntil(() => serverArena.BattlesCount == 1, "the server's battle");
+                player.RunUntil(() => Shown(player, "BattleVisualizationScreen").Contains("\"" + opponent + "\""), "the replay");
+                Assert.Contains("\"Bravo Team\"", Shown(player, "BattleVisualizationScreen"));
+                var arena = player.Game.Player.PvPProgress.Arenas.Single();
+                Assert.True(arena.FightingSquad.IsEmpty);
+                Assert.Single(arena.FightingSquad.PresetsManager.GetPresets());
+                Assert.All(player.Game.Player.Army.GetSoldiers(), soldier => Assert.True(((IPlayerSoldier)soldier).PvPCooldown.CooldownActive));
+                Assert.Equal(serverArena.Scores, arena.Score);
+                Assert.All(player.OnServer.Soldiers, soldier => Assert.True(soldier.IsOnPvPCooldown(DateTime.UtcNow)));
+            }
+        }
+
+        /// <summary>
         /// The season is over and the player ended first of one: back at the base, the rank reward's pop-up
         /// shows the first bracket's reward (100 gold, a rare medium arena chest), which the player takes.
         /// </summary>
@@ -136,11 +165,16 @@ namespace Troopers.Tests.Arena
             }
         }
 
-        /// <summary>What the pop-up of that name shows.</summary>
+        /// <summary>What the pop-up (or else the screen) of that name shows.</summary>
         private static string Shown(NewPlayer player, string popup)
         {
             string screen = player.Screen;
             int start = screen.IndexOf("popup " + popup, StringComparison.Ordinal);
+            if (start < 0)
+            {
+                start = screen.IndexOf("screen " + popup, StringComparison.Ordinal);
+            }
+
             return start < 0 ? string.Empty : screen.Substring(start, screen.IndexOf("buttons:", start, StringComparison.Ordinal) - start);
         }
 
