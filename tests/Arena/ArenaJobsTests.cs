@@ -109,7 +109,7 @@ namespace Troopers.Tests.Arena
                 Assert.True(arena.FightingSquad.IsEmpty);
                 Assert.Single(arena.FightingSquad.PresetsManager.GetPresets());
                 Assert.All(player.Game.Player.Army.GetSoldiers(), soldier => Assert.True(((IPlayerSoldier)soldier).PvPCooldown.CooldownActive));
-                Assert.Equal(serverArena.Scores, arena.Score);
+                Assert.Equal(serverArena.WinStreak, arena.WinStreak);
                 Assert.All(player.OnServer.Soldiers, soldier => Assert.True(soldier.IsOnPvPCooldown(DateTime.UtcNow)));
             }
         }
@@ -201,6 +201,9 @@ namespace Troopers.Tests.Arena
             player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the arena squad preview");
             player.Tap("FightingSquadPreviewScreen/nextButton");
             player.RunUntil(() => player.Screen.Contains("screen OpponentArmyPreviewScreen"), "the opponent army screen");
+            var arena = player.OnServer.GetArena(ArenaConfigurationId, DateTime.UtcNow);
+            player.RunUntil(() => arena.Opponents != null, "the server's opponents");
+            player.RunUntilShown(arena.Opponents[0].Name);
         }
 
         /// <summary>The arena page, the pass paid: the arena squad editor.</summary>
