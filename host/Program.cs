@@ -63,7 +63,7 @@ namespace Troopers.Host
                         case "":
                             break;
                         default:
-                            Console.WriteLine("Commands: tap <object name>, type <text>, wait <seconds>, screen, quit");
+                            Console.WriteLine("Commands: tap <object name>, drag <object name> <drop target name>, type <text>, wait <seconds>, screen, quit");
                             break;
                     }
                 }
