@@ -82,6 +82,7 @@ namespace Troopers.Host
                 "battleFogSettings4X3", new BattleLocationEnvironmentSettings.BattleFogSettings()), "battleFogSettings16X9", new BattleLocationEnvironmentSettings.BattleFogSettings())).ToArray());
             var setupView = Field<BattleSetupView>(Built.Single(root => root.name == "MenuScreens").GetComponentInChildren<BattleSetupScreen>(true), "view");
             var modes = battle.GetComponent<BattlePreparationModesManager>();
+            AddComponents(Field<GameObject>(Field<ProgressMultiwaveView>(setupView, "progressMultiwaveView"), "progressPointPrefab"), typeof(WavePointView));
             Set(modes, "airStrikeButton", Field<UIConsumableAirstrikeButton>(setupView, "airStrikeButton"));
             AddComponents(Field<UITrooperCardWithHealth>(Field<TrooperActionsContextFloatingView>(modes, "trooperActionsView"), "trooperCard").gameObject, typeof(BlankTransition));
             foreach (var arrow in Built.SelectMany(root => root.GetComponentsInChildren<TacticArrow>(true)))

@@ -327,13 +327,14 @@ public sealed class BattleVisualizer : Singleton<BattleVisualizer>
         this.battle.Finish();
         this.TimeScaleController.ResetSpeedMultiplier();
 
+        // Raised before the next wave is prepared: its handlers put the next opponent squad in place.
+        OnBattleFinished();
+
         // On the last battle no new wave is prepared.
         if (!this.battle.IsLast)
         {
             this.PrepareNextWave();
         }
-
-        OnBattleFinished();
     }
 
     private void ArrangementController_AllSoldierStartedMovement(float duration)

@@ -1,0 +1,159 @@
+using System.Collections.Generic;
+using System.Linq;
+using Dranera.Troopers.Common;
+using Dranera.Troopers.Common.Simulation;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Troopers.Tests.Battles
+{
+    /// <summary>
+    /// The battle jobs as a new player plays them, through the battle scene's screens against the
+    /// server stand-in: a wave prepared on the setup screen (targets, air strike), the server's log
+    /// replayed to its end, and a mission's battle of two waves with its reward.
+    /// </summary>
+    public sealed class BattlesJobsTests
+    {
+        /// <summary>The battle point of the server's mission map (start 1, points 2 and 3, battle 4, finish 5).</summary>
+        private const int BattlePoint = 4;
+
+        private static readonly CampaignMissionKey OneWaveMission = new CampaignMissionKey("story_1", "story_1_1", Difficulty.Easy);
+        private static readonly CampaignMissionKey TwoWavesMission = new CampaignMissionKey("event_1", "event_1_1", Difficulty.Easy);
+
+        /// <summary>
+        /// E1: an own soldier then an enemy sets that soldier's target; the air strike button then an
+        /// enemy aims the air strike; the fight button sends both, and the server's battle log carries
+        /// them out (the strike on its target, the soldier's shots at the chosen enemy).
+        /// </summary>
+        [Fact]
+        public void TargetsAndTheAirStrikeSetOnTheSetupScreenAreFoughtByTheServer()
+        {
+            using (var player = new NewPlayer())
+            {
+                var location = EnterBattle(player, OneWaveMission);
+                var attacker = new SoldierIdentity(ShownSoldiers(Camp.Attacker).First(), Camp.Attacker);
+                player.RunUntilShown("Air strike");
+
+                player.Tap("Attacker_Soldier#" + attacker.Id);
+                player.Tap("Defender_Soldier#2");
+                player.Tap("BattleSetupScreen/airStrikeButton");
+                player.Tap("Defender_Soldier#1");
+                player.Tap("fightButton");
+                player.RunUntil(() => location.Battle.CurrentSimulationInfo != null, "the server's battle log");
+
+                var logs = location.Battle.CurrentSimulationInfo.ActionLogs.ToList();
+                var strike = logs.Single(log => log.ActionName == ActionName.AirStrike);
+                Assert.Equal(new SoldierIdentity(1, Camp.Defender), strike.Parameters.GetParameter<SoldierIdentity>(LogKey.Target));
+                Assert.Equal(Camp.Attacker, strike.SoldierId.Camp);
+                var firstShot = logs.First(log => log.ActionName == ActionName.WeaponAttack && log.SoldierId == attacker);
+                Assert.Equal(new SoldierIdentity(2, Camp.Defender), firstShot.Parameters.GetParameter<SoldierIdentity>(LogKey.Target));
+                Assert.Equal(0, player.OnServer.CountItems(new ConsumableItemIdentity(ConsumableItemName.AirStrike)));
+                Assert.Equal(0, player.Game.Player.GetInventoryAccess<ConsumableItem>().GetCount(item => item.Name == ConsumableItemName.AirStrike));
+            }
+        }
+
+        /// <summary>
+        /// E2: the server's log replayed on the visualization screen to its end (the screen offers no
+        /// skip): each soldier's view ends with the health that the log leaves it, the fallen ones off
+        /// the grid, and the end-of-battle screen follows.
+        /// </summary>
+        [Fact]
+        public void TheServersLogIsReplayedToTheEndOfTheBattle()
+        {
+            using (var player = new NewPlayer())
+            {
+                var location = EnterBattle(player, OneWaveMission);
+                player.RunUntil(() => player.Screen.Contains("\"Air strike\""), "the battle setup screen");
+
+                player.Tap("fightButton");
+                player.RunUntil(() => player.Screen.Contains("screen BattleVisualizationScreen"), "the battle's replay");
+                player.RunUntil(() => player.Screen.Contains("screen BattleEndRewardScreen"), "the end of the battle", 90f);
+
+                var wave = location.Battle.CurrentSimulationInfo.BattleWaveInfo;
+                var grid = Grid.Instance;
+                foreach (var soldier in wave.Squads.SelectMany(squad => squad.Soldiers))
+                {
+                    var shown = location.Battle.GetSquad(soldier.Camp).Soldiers.Single(item => item.Identity == soldier.Identity);
+                    Assert.Equal(soldier.Health, shown.LifeMeasurements.HealthRecords.Health);
+                    Assert.Equal(soldier.Health > 0, grid.GetAliveSoldier(soldier.Identity) != null);
+                }
+
+                Assert.Equal(BattleWaveResult.Win, wave.AttackerSquad.BattleWaveResult);
+                Assert.Empty(grid.GetAliveSoldiers(view => view.Identity.Camp == Camp.Defender));
+            }
+        }
+
+        /// <summary>
+        /// E3: a battle point of two waves: the first wave's replay leads back to the setup screen for
+        /// the second; after the second the end-of-battle screen shows the battle's reward, which the
+        /// mission map is left to collect from the explored point, and its skip button (a
+        /// tap ends the reward's animation, the next one closes it) leads back to the mission map with
+        /// the point explored.
+        /// </summary>
+        [Fact]
+        public void AMultiWaveBattleIsFoughtWaveByWaveAndEndsWithItsReward()
+        {
+            using (var player = new NewPlayer())
+            {
+                var location = EnterBattle(player, TwoWavesMission);
+                player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the first wave's setup");
+
+                player.Tap("fightButton");
+                player.RunUntil(() => location.Battle != null && location.Battle.CurrentWaveIndex == 2 && player.Screen.Contains("screen BattleSetupScreen"), "the second wave's setup", 90f);
+                Assert.Equal(1, player.OnServer.CurrentMission.Battle.WaveIndex);
+                player.Tap("fightButton");
+                player.RunUntil(() => player.Screen.Contains("screen BattleEndRewardScreen"), "the end of the battle", 90f);
+
+                var reward = location.Battle.Result.Reward.Reward;
+                Assert.True(reward.Cash > 0);
+                player.RunUntilShown(reward.Cash.ToString());
+                player.Tap("skipViewButton");
+                player.Session.Wait(1f);
+                player.Tap("skipViewButton");
+                player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission map");
+
+                Assert.Contains(BattlePoint, player.OnServer.CurrentMission.ExploredPoints);
+                Assert.Null(player.OnServer.CurrentMission.Battle);
+                var collected = (SuccessfulExplorationData)player.Game.Player.PvEProgress.CurrentMission.MissionState.CurrentPointExplorationData;
+                Assert.Equal(reward.Cash, collected.MissionRewardsContainer.NodeExplorationReward.GetMissionReward().Cash);
+            }
+        }
+
+        /// <summary>
+        /// The way to a mission's battle as the game's own code goes: the base's attack button, then
+        /// what the mission selection's tiles and the squad preview's attack button call (those screens
+        /// are another job's), then on the mission map the route to the battle point, whose exploration
+        /// starts the battle as the map's battle point visualization does.
+        /// </summary>
+        private static MissionBattleLocation EnterBattle(NewPlayer player, CampaignMissionKey missionKey)
+        {
+            player.Tap("attackButton");
+            var progress = player.Game.Player.PvEProgress;
+            var started = false;
+            progress.MissionStarted += () => started = true;
+            progress.SelectMission(missionKey);
+            progress.StartMission();
+            player.RunUntil(() => started, "the mission's start");
+            var mission = progress.CurrentMission;
+            player.Game.ChangeLocation(new MissionBattleLocation(player.Game, mission), MissionLocationUtils.ToSceneName(mission.MissionLocationName));
+            player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission map");
+            var location = (MissionBattleLocation)player.Game.CurrentLocation;
+            var explorations = new List<ExplorationEventArgs>();
+            mission.NodeExplored += explorations.Add;
+            mission.StartExploration(BattlePoint);
+            mission.ExploreNextRouteNode();
+            mission.ExploreNextRouteNode();
+            player.RunUntil(() => explorations.Count == 2, "the battle point");
+            location.StartBattle(((BattleExplorationData)explorations[1].ExplorationData).BattleContext);
+            player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the battle setup screen");
+            return location;
+        }
+
+        /// <summary>The ids of a camp's soldiers on the battlefield.</summary>
+        private static IEnumerable<int> ShownSoldiers(Camp camp)
+        {
+            string prefix = camp + "_Soldier#";
+            return Engine.AllObjects.Where(go => go.activeInHierarchy && go.name.StartsWith(prefix)).Select(go => int.Parse(go.name.Substring(prefix.Length)));
+        }
+    }
+}
