@@ -87,10 +87,11 @@ namespace Troopers.Tests.Arena
 
         /// <summary>
         /// The opponent accepted, the battle's setup screen's fight button: the server fights the battle and
-        /// the client takes its result at once (the squad rests and becomes a saved preset) and replays it.
+        /// the client takes its result at once (the squad rests and becomes a saved preset) and replays it to
+        /// its end, whose reward screen leads back to the base.
         /// </summary>
         [Fact]
-        public void F4_TheFightIsFoughtAndItsResultTakenWhileItIsReplayed()
+        public void F4_TheFightIsFoughtItsResultTakenAndItsReplayLeadsBackToTheBase()
         {
             using (var player = new NewPlayer())
             {
@@ -111,6 +112,12 @@ namespace Troopers.Tests.Arena
                 Assert.All(player.Game.Player.Army.GetSoldiers(), soldier => Assert.True(((IPlayerSoldier)soldier).PvPCooldown.CooldownActive));
                 Assert.Equal(serverArena.WinStreak, arena.WinStreak);
                 Assert.All(player.OnServer.Soldiers, soldier => Assert.True(soldier.IsOnPvPCooldown(DateTime.UtcNow)));
+
+                player.RunUntil(() => player.Screen.Contains("screen BattleEndRewardScreen"), "the end of the battle", 120f);
+                player.Tap("skipViewButton");
+                player.Session.Wait(1f);
+                player.Tap("skipViewButton");
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the way back to the base");
             }
         }
 
