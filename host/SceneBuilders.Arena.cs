@@ -103,7 +103,8 @@ namespace Troopers.Host
         }
 
         /// <summary>
-        /// The arena's pop-ups: the leaderboard's row prefab out of the scene, the UI camera that a reward's collection
+        /// The arena's pop-ups: the leaderboard's row prefab out of the scene, the player profile's three best soldiers' cards
+        /// (an opponent's profile shows them), the UI camera that a reward's collection
         /// flies over (the overlay camera); and the scene's one pool of reward
         /// part views (its prefabs out of the scene), which every reward view of the base's screens and pop-ups
         /// draws from, awake before any screen shows.
@@ -122,6 +123,9 @@ namespace Troopers.Host
             var popups = Built.Single(root => root.name == "Popups");
             var list = Get<LeaderboardsListView>(Child(popups, "PopupLeaderboards").GetComponent<PopupLeaderboards>(), "view");
             Set(list, "itemPrefab", ArenaPrefab("LeaderboardItem", typeof(LeaderboardItemView)).GetComponent<LeaderboardItemView>());
+            var profile = Child(popups, "PopupPlayerProfile").GetComponent<PopupPlayerProfile>();
+            Set(profile, "bestSoldiers", Enumerable.Range(0, 3).Select(i => Add(profile.gameObject, "bestSoldier" + i, typeof(UITrooperCardWithRating))
+                .GetComponent<UITrooperCardWithRating>()).ToArray());
         }
 
         /// <summary>A prefab: an object kept out of every scene (under an inactive holder that scene loads keep).</summary>

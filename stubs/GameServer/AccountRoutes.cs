@@ -164,7 +164,7 @@ namespace GameServer
             var player = host.FindById(request.Value("playerId"));
             if (player == null)
             {
-                throw new ApiException(ApiErrorCode.PlayerNotFound, "No such player.");
+                return GetOpponentProfile(request.Value("playerId"));
             }
 
             var ratings = player.Soldiers.Select(soldier => new { soldier.Signature, Rating = BattleSimulator.GetRating(data, soldier) })
@@ -183,6 +183,36 @@ namespace GameServer
                     ArenaRank = player.RanksHistory.BestRank,
                     ArenaRelativeRank = player.RanksHistory.BestRelativeRank,
                 },
+                TopSoldiers = ratings.Take(3).Select(item => new KeyValuePair<SoldierSignature, int>(item.Signature, item.Rating)).ToList(),
+            };
+            return Reply.Ok(profile);
+        }
+
+        /// <summary>The profile of an arena opponent that the server made up for a player (its army is its squad).</summary>
+        private Reply GetOpponentProfile(string opponentId)
+        {
+            var opponent = host.Players.SelectMany(item => item.Arenas.Values).Where(arena => arena.Opponents != null)
+                .SelectMany(arena => arena.Opponents).FirstOrDefault(item => item.Id == opponentId);
+            if (opponent == null)
+            {
+                throw new ApiException(ApiErrorCode.PlayerNotFound, "No such player.");
+            }
+
+            var ratings = opponent.Soldiers.Select(soldier => new PlayerState.SoldierState
+            {
+                Id = soldier.Id,
+                Signature = new SoldierSignature(soldier.Rarity, soldier.Class, soldier.Specialization),
+                Rank = soldier.Rank,
+                Experience = soldier.Experience,
+            }).Select(soldier => new { soldier.Signature, Rating = BattleSimulator.GetRating(data, soldier) }).OrderByDescending(item => item.Rating).ToList();
+            var profile = new PlayerProfileData
+            {
+                Name = opponent.Name,
+                Experience = opponent.Experience,
+                AvatarSoldierSignature = opponent.AvatarSoldierSignature,
+                ArmyRating = ratings.Sum(item => item.Rating),
+                SoldiersCount = ratings.Count,
+                ArenaBestRank = new ArenaBestRankData(),
                 TopSoldiers = ratings.Take(3).Select(item => new KeyValuePair<SoldierSignature, int>(item.Signature, item.Rating)).ToList(),
             };
             return Reply.Ok(profile);

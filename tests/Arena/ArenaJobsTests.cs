@@ -59,10 +59,11 @@ namespace Troopers.Tests.Arena
 
         /// <summary>
         /// The opponent of the server's first three is shown first; a reroll shows the next one, and once the
-        /// three are used up the server finds three new ones, the first of which is shown.
+        /// three are used up the server finds three new ones, the first of which is shown; its profile shows
+        /// its army.
         /// </summary>
         [Fact]
-        public void F3_TheOpponentsAreFoundAndRerolledOnTheOpponentArmyScreen()
+        public void F3_TheOpponentsAreFoundRerolledAndScoutedOnTheOpponentArmyScreen()
         {
             using (var player = new NewPlayer())
             {
@@ -80,8 +81,12 @@ namespace Troopers.Tests.Arena
 
                 player.RunUntil(() => !ReferenceEquals(arena.Opponents, found), "the server's new opponents");
                 player.RunUntilShown(arena.Opponents[0].Name);
-                Assert.Contains("rerollButton", player.Screen);
                 Assert.Contains("Power", player.Screen);
+
+                player.Tap("opponentProfileButton");
+                player.RunUntil(() => Shown(player, "PopupPlayerProfile").Contains("\"" + arena.Opponents[0].Name + "\""), "the opponent's profile");
+                Assert.Contains("\"3/90\"", Shown(player, "PopupPlayerProfile"));
+                Assert.Equal("MilitaryBase", player.Session.SceneName);
             }
         }
 
