@@ -102,7 +102,7 @@ namespace Troopers.Host
             var effects = Built.Single(root => root.name == "Effects");
             Pool(effects.GetComponent<BulletsManager>(), "objectsPrefabs", BulletNames, typeof(Bullet), typeof(RandomCurveBulletFlight));
             Pool(effects.GetComponent<HitEffectsManager>(), "prefabs", HitEffectNames, typeof(BulletHitEffect));
-            Pool(effects.GetComponent<SoldierVfxManager>(), "objectsPrefabs", Enum.GetNames(typeof(EffectType)).Concat(new[] { "KeenEyeLaser", "RicochetProjectileFlight" }), typeof(CachedVisualEffect));
+            Pool(effects.GetComponent<SoldierVfxManager>(), "objectsPrefabs", Enum.GetNames(typeof(EffectType)).Concat(new[] { "KeenEyeLaser", "RicochetProjectileFlight" }), typeof(CachedVisualEffect), typeof(ParticlesVfx));
             foreach (var skip in Built.SelectMany(root => root.GetComponentsInChildren<CinematicSkipControl>(true)))
             {
                 skip.gameObject.AddComponent<UIEventButton>();

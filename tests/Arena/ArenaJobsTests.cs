@@ -121,7 +121,11 @@ namespace Troopers.Tests.Arena
                 player.RunUntil(() => player.Screen.Contains("screen BattleEndRewardScreen"), "the end of the battle", 120f);
                 player.Tap("skipViewButton");
                 player.Session.Wait(1f);
-                player.Tap("skipViewButton");
+                if (player.Screen.Contains("skipViewButton"))
+                {
+                    player.Tap("skipViewButton");
+                }
+
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the way back to the base");
             }
         }
