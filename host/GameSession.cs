@@ -152,9 +152,10 @@ namespace Troopers.Host
                 return false;
             }
 
-            if (item.GetComponent<Collider>() == null)
+            foreach (GameObject blank in new[] { item, target }.Where(go => go.GetComponent<Collider>() == null))
             {
-                item.AddComponent<BoxCollider>();
+                // A blank placeholder gets the collider that its prefab would have.
+                blank.AddComponent<BoxCollider>();
             }
 
             bool dragged = UICamera.Drag(item, new Vector2(0f, Screen.height / 4f), target);

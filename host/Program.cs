@@ -45,6 +45,10 @@ namespace Troopers.Host
                         case "tap":
                             session.Tap(argument);
                             break;
+                        case "drag":
+                            int lastSpace = Math.Max(argument.LastIndexOf(' '), 0);
+                            session.Drag(argument.Substring(0, lastSpace), argument.Substring(lastSpace).Trim());
+                            break;
                         case "type":
                             session.Type(argument.Replace("\\n", "\n"));
                             break;
@@ -59,7 +63,7 @@ namespace Troopers.Host
                         case "":
                             break;
                         default:
-                            Console.WriteLine("Commands: tap <object name>, type <text>, wait <seconds>, screen, quit");
+                            Console.WriteLine("Commands: tap <object name>, drag <object name> <drop target name>, type <text>, wait <seconds>, screen, quit");
                             break;
                     }
                 }
