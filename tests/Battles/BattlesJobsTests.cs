@@ -120,6 +120,32 @@ namespace Troopers.Tests.Battles
         }
 
         /// <summary>
+        /// G7: the air strike spent in the first wave shows its refill's price on the second wave's setup
+        /// screen; bought there for its gold, it is called again.
+        /// </summary>
+        [Fact]
+        public void AnAirStrikeSpentInTheFirstWaveIsBoughtAgainForGoldOnTheSecond()
+        {
+            using (var player = new NewPlayer())
+            {
+                var location = EnterBattle(player, TwoWavesMission);
+                player.RunUntilShown("Air strike");
+                player.Tap("BattleSetupScreen/airStrikeButton");
+                player.Tap("Defender_Soldier#1");
+                player.Tap("fightButton");
+                player.RunUntil(() => location.Battle != null && location.Battle.CurrentWaveIndex == 2 && player.Screen.Contains("screen BattleSetupScreen"), "the second wave's setup", 90f);
+                int gold = player.Game.Player.Resources.Gold;
+
+                player.Tap("BattleSetupScreen/airStrikeButton");
+                player.Tap("PopupPriceConfirmation/yesButton");
+
+                player.RunUntil(() => player.OnServer.Gold == gold - 10, "the refill bought on the server");
+                Assert.Equal(gold - 10, player.Game.Player.Resources.Gold);
+                Assert.Equal(1, player.Game.Player.GetInventoryAccess<ConsumableItem>().GetCount(item => item.Name == ConsumableItemName.AirStrike));
+            }
+        }
+
+        /// <summary>
         /// E4: the debug battle scene (opened as the build info's debug button does) runs the wave of
         /// the configuration file that its inputs name, with their seed: the server stand-in fights it,
         /// and after the battle scene's fight button the log is replayed to its end.
