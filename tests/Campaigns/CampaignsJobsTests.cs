@@ -195,6 +195,40 @@ namespace Troopers.Tests.Campaigns
             }
         }
 
+        /// <summary>
+        /// A soldier wounded on the server (as a battle leaves it) shows wounded once the game refreshes its
+        /// state; its card's heal button spends a heal and brings it back to full health.
+        /// </summary>
+        [Fact]
+        public void D6_AWoundedSoldierIsHealedFromItsPanelOnTheMap()
+        {
+            using (var player = new NewPlayer())
+            {
+                StartMission(player);
+                var wounded = player.OnServer.CurrentMission.Soldiers.OrderByDescending(item => item.FighterIndex).First();
+                int maxHealth = wounded.Health;
+                wounded.Health = maxHealth / 2;
+                player.Game.RefreshState();
+                player.RunUntilShown("Welcome to your base, commander! Tap to continue.");
+                player.Tap("screenClickButton");
+                player.Tap("attackButton");
+                player.RunUntilShown("Operation Jungle");
+                player.Tap("pveStoryMissionsPage/CampaignTile_0/continueButton");
+                player.RunUntil(() => player.Session.SceneName == "Jungle" && player.Screen.Contains("screen MissionMapScreen"), "the mission's map again");
+                var heals = new ConsumableItemIdentity(ConsumableItemName.Heal);
+                int count = player.OnServer.CountItems(heals);
+
+                player.Tap("TrooperActions0/trooperCard");
+                player.RunUntil(() => player.Session.Tap("TrooperActions0/contentTable/consumableButtonPrefab"), "the shown heal button");
+
+                var soldier = player.Game.Player.PvEProgress.CurrentMission.MissionSquadPreparationController.MissionSquad.GetSoldier(wounded.Id);
+                Assert.Equal(soldier.MaxHealth, soldier.Health);
+                player.RunUntil(() => wounded.Health == maxHealth, "the soldier healed on the server");
+                Assert.Equal(count - 1, player.OnServer.CountItems(heals));
+                Assert.Equal(count - 1, player.Game.Player.GetInventoryAccess<ConsumableItem>().GetCount(item => item.Name == ConsumableItemName.Heal));
+            }
+        }
+
         [Fact]
         public void D7_LeavingTheMissionEndsItOnTheServerAndReturnsToTheBase()
         {
