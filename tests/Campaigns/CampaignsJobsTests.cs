@@ -196,18 +196,19 @@ namespace Troopers.Tests.Campaigns
         }
 
         /// <summary>
-        /// A soldier wounded on the server (as a battle leaves it) shows wounded once the game refreshes its
-        /// state; its card's heal button spends a heal and brings it back to full health.
+        /// A soldier fallen on the server (as a battle leaves it) shows fallen once the game refreshes its
+        /// state and the campaign's continue button leads back to the map: its card's revive button brings it
+        /// back with half its health, whereupon its heal button brings it to full health, each spending one.
         /// </summary>
         [Fact]
-        public void D6_AWoundedSoldierIsHealedFromItsPanelOnTheMap()
+        public void D6_AFallenSoldierIsRevivedAndHealedFromItsPanelOnTheMap()
         {
             using (var player = new NewPlayer())
             {
                 StartMission(player);
-                var wounded = player.OnServer.CurrentMission.Soldiers.OrderByDescending(item => item.FighterIndex).First();
-                int maxHealth = wounded.Health;
-                wounded.Health = maxHealth / 2;
+                var fallen = player.OnServer.CurrentMission.Soldiers.OrderByDescending(item => item.FighterIndex).First();
+                int maxHealth = fallen.Health;
+                fallen.Health = 0;
                 player.Game.RefreshState();
                 player.RunUntilShown("Welcome to your base, commander! Tap to continue.");
                 player.Tap("screenClickButton");
@@ -216,16 +217,25 @@ namespace Troopers.Tests.Campaigns
                 player.Tap("pveStoryMissionsPage/CampaignTile_0/continueButton");
                 player.RunUntil(() => player.Session.SceneName == "Jungle" && player.Screen.Contains("screen MissionMapScreen"), "the mission's map again");
                 var heals = new ConsumableItemIdentity(ConsumableItemName.Heal);
-                int count = player.OnServer.CountItems(heals);
+                var revives = new ConsumableItemIdentity(ConsumableItemName.Revive);
+                int healCount = player.OnServer.CountItems(heals);
+                int reviveCount = player.OnServer.CountItems(revives);
 
                 player.Tap("TrooperActions0/trooperCard");
+                player.RunUntil(() => player.Session.Tap("TrooperActions0/contentTable/consumableButtonPrefab"), "the shown revive button");
+                player.RunUntil(() => fallen.Health == maxHealth / 2, "the soldier revived on the server");
+                player.RunUntilShown("First aid kit");
                 player.RunUntil(() => player.Session.Tap("TrooperActions0/contentTable/consumableButtonPrefab"), "the shown heal button");
+                player.RunUntil(() => fallen.Health == maxHealth, "the soldier healed on the server");
 
-                var soldier = player.Game.Player.PvEProgress.CurrentMission.MissionSquadPreparationController.MissionSquad.GetSoldier(wounded.Id);
-                Assert.Equal(soldier.MaxHealth, soldier.Health);
-                player.RunUntil(() => wounded.Health == maxHealth, "the soldier healed on the server");
-                Assert.Equal(count - 1, player.OnServer.CountItems(heals));
-                Assert.Equal(count - 1, player.Game.Player.GetInventoryAccess<ConsumableItem>().GetCount(item => item.Name == ConsumableItemName.Heal));
+                var soldier = player.Game.Player.PvEProgress.CurrentMission.MissionSquadPreparationController.MissionSquad.GetSoldier(fallen.Id);
+                Assert.Equal(maxHealth, soldier.Health);
+                Assert.DoesNotContain("\"First aid kit\"", player.Screen);
+                Assert.Equal(healCount - 1, player.OnServer.CountItems(heals));
+                Assert.Equal(reviveCount - 1, player.OnServer.CountItems(revives));
+                var consumables = player.Game.Player.GetInventoryAccess<ConsumableItem>();
+                Assert.Equal(healCount - 1, consumables.GetCount(item => item.Name == ConsumableItemName.Heal));
+                Assert.Equal(reviveCount - 1, consumables.GetCount(item => item.Name == ConsumableItemName.Revive));
             }
         }
 
