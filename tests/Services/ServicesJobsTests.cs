@@ -49,12 +49,13 @@ namespace Troopers.Tests.Services
         }
 
         /// <summary>
-        /// The Intro from its welcome to its end: a tap, the attack button that its arrow points at, a
-        /// campaign's missions; the server hears of the part, and back in the base the Training part
-        /// begins with its first message.
+        /// The tutorial from its first part to its last: the Intro (a tap, the attack button that its
+        /// arrow points at, a campaign's missions), then back in the base the Training (a reserve
+        /// soldier tapped where it stands, its preview's Training tab, a badge, Train); the server
+        /// hears of each part, and the trained soldier has the badge's experience.
         /// </summary>
         [Fact]
-        public void TutorialIntroGuidesToTheMissionsAndTrainingBeginsBackInTheBase()
+        public void TutorialGuidesFromTheIntroToTheTrainingOfAReserveSoldier()
         {
             using (var player = new NewPlayer())
             {
@@ -76,6 +77,18 @@ namespace Troopers.Tests.Services
                 player.Tap("backButton");
                 player.RunUntilShown("Select a soldier from your reserve.");
                 Assert.Contains("screen BaseOverviewScreen", player.Screen);
+
+                var slot = Engine.AllObjects.Select(go => go.GetComponent<ReserveSoldierSlot>()).First(reserve => reserve != null && !reserve.IsEmpty);
+                player.Session.TapScreen(MilitaryBaseCameraManager.Instance.Camera.WorldToScreenPoint(slot.SoldierPivot.position));
+                player.RunUntilShown("Open the training menu.");
+                player.Tap("TrainingTab/button");
+                player.RunUntilShown("Put a training badge in a slot.");
+                player.Tap("inventoryBadgesView/viewsPivot/00 BadgeView/holdButton/targetButton");
+                player.RunUntilShown("Tap Train to give the soldier experience.");
+                player.Tap("soldierTrainingView/priceConsumeConfirmation/button");
+                player.RunUntil(() => player.OnServer.TutorialProgress.Contains("Training"), "the Training's completion on the server");
+                Assert.True(player.Game.Player.Tutorial.IsPartCompleted("Training"));
+                Assert.Equal(50, player.OnServer.Soldiers.Single(soldier => soldier.Signature.Class == slot.SoldierView.Soldier.Signature.Class).Experience);
             }
         }
 
