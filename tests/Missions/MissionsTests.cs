@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Dranera.Troopers.Common;
 using Dranera.Unity.Common.Core;
@@ -22,28 +21,19 @@ namespace Troopers.Tests.Missions
         private const string ArenaConfigurationId = "arena_1";
         private const int FinishPoint = 5;
 
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "troopers-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly NewPlayer player = new NewPlayer("Map Testers");
         private readonly GameSession session;
         private readonly Game game;
 
         public MissionsTests()
         {
-            session = new GameSession(dataFolder);
-            session.StartServer();
-            session.Launch();
-            RunFramesUntil(() => session.SceneName == "Registration");
-            session.Tap("nicknameInput");
-            session.Type("Map Testers");
-            session.Tap("registerButton");
-            game = GameContext.Game;
-            RunFramesUntil(() => game.Player.IsLoggedIn);
+            session = player.Session;
+            game = player.Game;
         }
 
         public void Dispose()
         {
-            session.Dispose();
-            ServerTime.UpdateServerDeltaTime(DateTime.UtcNow, TimeSpan.Zero);
-            Directory.Delete(dataFolder, true);
+            player.Dispose();
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Dranera.Troopers.Common;
 using Dranera.Unity.Common.Core;
@@ -15,28 +14,19 @@ namespace Troopers.Tests.Shop
     /// </summary>
     public sealed class ShopTests : IDisposable
     {
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "troopers-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly NewPlayer player = new NewPlayer("Shop Testers");
         private readonly GameSession session;
         private readonly Game game;
 
         public ShopTests()
         {
-            session = new GameSession(dataFolder);
-            session.StartServer();
-            session.Launch();
-            RunFramesUntil(() => session.SceneName == "Registration");
-            session.Tap("nicknameInput");
-            session.Type("Shop Testers");
-            session.Tap("registerButton");
-            game = GameContext.Game;
-            RunFramesUntil(() => game.Player.IsLoggedIn);
+            session = player.Session;
+            game = player.Game;
         }
 
         public void Dispose()
         {
-            session.Dispose();
-            ServerTime.UpdateServerDeltaTime(DateTime.UtcNow, TimeSpan.Zero);
-            Directory.Delete(dataFolder, true);
+            player.Dispose();
         }
 
         [Fact]
