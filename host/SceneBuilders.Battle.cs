@@ -79,14 +79,14 @@ namespace Troopers.Host
                 cell.transform.position = new Vector3(coordinates.x * grid.CellSize.x, 0f, coordinates.y * grid.CellSize.y);
                 return cell;
             }).ToArray());
-            var environment = Field<BattleLocationEnvironmentSettings>(battle.GetComponent<BattleCameraTweenTransform>(), "battleLocationEnvironmentSettings");
+            var environment = Get<BattleLocationEnvironmentSettings>(battle.GetComponent<BattleCameraTweenTransform>(), "battleLocationEnvironmentSettings");
             Assign(environment, "settings", BattleScenes.Select(scene => Assign(Assign(Assign(new BattleLocationEnvironmentSettings.SceneBattleFogSettings(), "scene", scene),
                 "battleFogSettings4X3", new BattleLocationEnvironmentSettings.BattleFogSettings()), "battleFogSettings16X9", new BattleLocationEnvironmentSettings.BattleFogSettings())).ToArray());
-            var setupView = Field<BattleSetupView>(Built.Single(root => root.name == "MenuScreens").GetComponentInChildren<BattleSetupScreen>(true), "view");
+            var setupView = Get<BattleSetupView>(Built.Single(root => root.name == "MenuScreens").GetComponentInChildren<BattleSetupScreen>(true), "view");
             var modes = battle.GetComponent<BattlePreparationModesManager>();
-            AddComponents(Field<GameObject>(Field<ProgressMultiwaveView>(setupView, "progressMultiwaveView"), "progressPointPrefab"), typeof(WavePointView));
-            Set(modes, "airStrikeButton", Field<UIConsumableAirstrikeButton>(setupView, "airStrikeButton"));
-            AddComponents(Field<UITrooperCardWithHealth>(Field<TrooperActionsContextFloatingView>(modes, "trooperActionsView"), "trooperCard").gameObject, typeof(BlankTransition));
+            AddComponents(Get<GameObject>(Get<ProgressMultiwaveView>(setupView, "progressMultiwaveView"), "progressPointPrefab"), typeof(WavePointView));
+            Set(modes, "airStrikeButton", Get<UIConsumableAirstrikeButton>(setupView, "airStrikeButton"));
+            AddComponents(Get<UITrooperCardWithHealth>(Get<TrooperActionsContextFloatingView>(modes, "trooperActionsView"), "trooperCard").gameObject, typeof(BlankTransition));
             foreach (var arrow in Built.SelectMany(root => root.GetComponentsInChildren<TacticArrow>(true)))
             {
                 AddComponents(arrow.gameObject, typeof(MeshFilter), typeof(MeshRenderer));
@@ -95,12 +95,12 @@ namespace Troopers.Host
             var mainCamera = Root("Main Camera", typeof(Camera));
             mainCamera.tag = "MainCamera";
             var cameraManager = battle.GetComponent<BattleCameraManager>();
-            var autoFocus = Field<CameraAutoFocusController>(cameraManager, "cameraAutoFocusController");
-            Set(autoFocus, "normalizedPositionController", Field<AnimationNormalizedPositionController>(cameraManager, "normalizedPositionController"));
-            var rotationBounds = Field<CameraYRotationBounds>(autoFocus, "rotationBlocker");
-            Set(rotationBounds, "rotationController", Field<GameObjectYRotationController>(cameraManager, "cameraRotationController"));
+            var autoFocus = Get<CameraAutoFocusController>(cameraManager, "cameraAutoFocusController");
+            Set(autoFocus, "normalizedPositionController", Get<AnimationNormalizedPositionController>(cameraManager, "normalizedPositionController"));
+            var rotationBounds = Get<CameraYRotationBounds>(autoFocus, "rotationBlocker");
+            Set(rotationBounds, "rotationController", Get<GameObjectYRotationController>(cameraManager, "cameraRotationController"));
             Set(rotationBounds, "targetCamera", mainCamera.GetComponent<Camera>());
-            AddComponents(Field<GameObject>(Built.Single(root => root.name == "UIHints").GetComponent<HintController>(), "hintPrefab"), typeof(Hint), typeof(LinearFlightBehaviour));
+            AddComponents(Get<GameObject>(Built.Single(root => root.name == "UIHints").GetComponent<HintController>(), "hintPrefab"), typeof(Hint), typeof(LinearFlightBehaviour));
             var effects = Built.Single(root => root.name == "Effects");
             Pool(effects.GetComponent<BulletsManager>(), "objectsPrefabs", BulletNames, typeof(Bullet), typeof(RandomCurveBulletFlight));
             Pool(effects.GetComponent<HitEffectsManager>(), "prefabs", HitEffectNames, typeof(BulletHitEffect));
@@ -115,7 +115,7 @@ namespace Troopers.Host
         {
             var template = Prefab("BattleSoldierTemplate", typeof(BoxCollider), typeof(BattleAnimatedSoldier), typeof(BattleSoldierView));
             Set(template.GetComponent<BattleSoldierView>(), "battleAnimatedSoldier", template.GetComponent<BattleAnimatedSoldier>());
-            var healthSlider = Field<UISlider>(Field<StatusBar>(template.GetComponent<BattleSoldierView>(), "statusBar"), "uiHealthSlider");
+            var healthSlider = Get<UISlider>(Get<StatusBar>(template.GetComponent<BattleSoldierView>(), "statusBar"), "uiHealthSlider");
             healthSlider.foregroundWidget = Add(healthSlider.gameObject, "foreground", typeof(UISprite)).GetComponent<UISprite>();
             return template;
         }
@@ -167,20 +167,6 @@ namespace Troopers.Host
         {
             target.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
             return target;
-        }
-
-        private static T Field<T>(Component component, string fieldName) where T : class
-        {
-            for (Type type = component.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (field != null)
-                {
-                    return (T)field.GetValue(component);
-                }
-            }
-
-            throw new MissingFieldException(component.GetType().Name, fieldName);
         }
 
         /// <summary>A prefab: an object kept out of every scene (under an inactive holder that scene loads keep).</summary>

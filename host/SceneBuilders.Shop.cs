@@ -39,7 +39,7 @@ namespace Troopers.Host
             var switcher = Child(popupShop, "shopSections").GetComponent<ShopSectionsSwitcher>();
             var prefabs = Add(popupShop, "productViewPrefabs");
             prefabs.SetActive(false);
-            var poolItems = ShopProductViews.Select(type => Fill(new PoolItem(), "cacheObject", Add(prefabs, type.Name, type).GetComponent(type))).ToArray();
+            var poolItems = ShopProductViews.Select(type => Assign(new PoolItem(), "cacheObject", Add(prefabs, type.Name, type).GetComponent(type))).ToArray();
             var sections = Enum.GetValues(typeof(ShopSection)).Cast<ShopSection>().ToArray();
             var views = sections.Select(section =>
             {
@@ -55,8 +55,8 @@ namespace Troopers.Host
             var tabs = Array.CreateInstance(tabType, sections.Length);
             for (int i = 0; i < sections.Length; i++)
             {
-                var tab = Fill(Activator.CreateInstance(tabType, true), "section", sections[i]);
-                tabs.SetValue(Fill(tab, "button", Add(switcher.gameObject, sections[i] + "Tab", typeof(UIEventButton)).GetComponent<UIEventButton>()), i);
+                var tab = Assign(Activator.CreateInstance(tabType, true), "section", sections[i]);
+                tabs.SetValue(Assign(tab, "button", Add(switcher.gameObject, sections[i] + "Tab", typeof(UIEventButton)).GetComponent<UIEventButton>()), i);
             }
 
             Set(switcher, "tabs", tabs);
@@ -71,13 +71,13 @@ namespace Troopers.Host
             var prefabs = Add(workbench, "chestPrefabs");
             prefabs.SetActive(false);
             var poolItems = Enum.GetValues(typeof(ChestName)).Cast<ChestName>()
-                .Select(name => Fill(new PoolItem(), "cacheObject", Add(prefabs, "Chest" + name, typeof(ChestView)).GetComponent<ChestView>())).ToArray();
+                .Select(name => Assign(new PoolItem(), "cacheObject", Add(prefabs, "Chest" + name, typeof(ChestView)).GetComponent<ChestView>())).ToArray();
             Set(workbench.GetComponent<WorkbenchController>(), "objectsPrefabs", poolItems);
             var cards = Child(Child(workbench, "cardsDeckAnimationController"), "chestCardViewsPool");
             foreach (var card in cards.GetComponentsInChildren<ChestCardView>(true))
             {
                 // The card's clip of being brought in, which the deck waits for before the next card.
-                ((Animation)Get(card, "animationComponent")).clip = new AnimationClip { name = "Papercase_tap", length = 1f };
+                Get<Animation>(card, "animationComponent").clip = new AnimationClip { name = "Papercase_tap", length = 1f };
             }
         }
 
@@ -89,34 +89,15 @@ namespace Troopers.Host
         {
             foreach (var workbench in Built.SelectMany(root => root.GetComponentsInChildren<WorkbenchView>(true)))
             {
-                ((Component)Get(workbench, "chestPrefab")).gameObject.SetActive(false);
+                Get<Component>(workbench, "chestPrefab").gameObject.SetActive(false);
             }
 
             foreach (var view in Built.SelectMany(root => root.GetComponentsInChildren<UINumericValueView>(true)))
             {
-                var effect = (UIEffect)Get(view, "animatedValueFx");
+                var effect = Get<UIEffect>(view, "animatedValueFx");
                 Set(effect, "animationCurve", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
-                Set((UIEffectsPlayback)Get(view, "effectsPlayback"), "effects", new[] { effect });
+                Set(Get<UIEffectsPlayback>(view, "effectsPlayback"), "effects", new[] { effect });
             }
-        }
-
-        private static object Get(Component component, string fieldName)
-        {
-            for (Type type = component.GetType(); ; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (field != null)
-                {
-                    return field.GetValue(component);
-                }
-            }
-        }
-
-        /// <summary>Sets a serialized field of a plain serializable object, as the inspector would.</summary>
-        private static T Fill<T>(T target, string fieldName, object value)
-        {
-            target.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-            return target;
         }
     }
 }
