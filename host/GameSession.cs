@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Dranera.Unity.Common.Core;
@@ -21,6 +22,9 @@ namespace Troopers.Host
     public sealed class GameSession : IDisposable
     {
         public const float FrameSeconds = 1f / 30f;
+
+        /// <summary>The messages of NGUI's touch on an object.</summary>
+        private static readonly string[] ClickMessages = { "OnPress", "OnClick", "OnSelect" };
 
         private readonly Stopwatch clock = Stopwatch.StartNew();
         private readonly string previousPersistentDataPath = Engine.PersistentDataPath;
@@ -102,10 +106,11 @@ namespace Troopers.Host
         }
 
         /// <summary>
-        /// The finger on the shown object of that name: a touch comes down for a frame and lifts (what
-        /// finger gestures see) with an NGUI click on the object in between. A blank placeholder stands for
-        /// the prefab, which would have a collider: one is added where there is none. A name such as
-        /// "PopupShop/closeButton" picks the object inside an object of that name.
+        /// The finger on the shown object of that name. An object that takes NGUI's clicks gets one, between a
+        /// touch that comes down for a frame and lifts (what finger gestures see); a blank placeholder stands for
+        /// the prefab, which would have a collider: one is added where there is none. Any other object that a
+        /// camera shows is touched where that camera shows it (the camera of an interactive object first).
+        /// A name such as "PopupShop/closeButton" picks the object inside an object of that name.
         /// </summary>
         public bool Tap(string objectName)
         {
@@ -114,6 +119,13 @@ namespace Troopers.Host
             {
                 Log("No shown object is named " + objectName + ".");
                 return false;
+            }
+
+            Vector3 seenAt;
+            if (!TakesClicks(target) && TrySeenAt(target, out seenAt))
+            {
+                Finger(seenAt, seenAt, 0);
+                return true;
             }
 
             if (target.GetComponent<Collider>() == null)
@@ -129,18 +141,10 @@ namespace Troopers.Host
             return clicked;
         }
 
-        /// <summary>The finger taps the screen at the point (in pixels) for what the finger gestures see, with no NGUI click.</summary>
-        public void TapScreen(Vector2 position)
-        {
-            Engine.SetTouches(new Touch { position = position, phase = TouchPhase.Began });
-            Step();
-            Engine.SetTouches();
-            Step();
-        }
-
         /// <summary>
         /// The finger drags the shown object upwards and lets go over the shown target object (NGUI's drag
-        /// and drop); names as Tap's.
+        /// and drop); names as Tap's. An object that takes no NGUI touch, shown by a camera (as Tap finds it),
+        /// is dragged by the finger from where it is shown to where the target is.
         /// </summary>
         public bool Drag(string objectName, string targetName)
         {
@@ -150,6 +154,13 @@ namespace Troopers.Host
             {
                 Log("No shown object is named " + (item == null ? objectName : targetName) + ".");
                 return false;
+            }
+
+            Vector3 from, to;
+            if (!TakesClicks(item) && TrySeenAt(item, out from) && TrySeenAt(target, out to))
+            {
+                Finger(from, to, 10);
+                return true;
             }
 
             foreach (GameObject blank in new[] { item, target }.Where(go => go.GetComponent<Collider>() == null))
@@ -228,6 +239,65 @@ namespace Troopers.Host
                 Environment.SetEnvironmentVariable(WebApiConnections.UrlOverrideVariable, null);
                 Server = null;
             }
+        }
+
+        /// <summary>The finger comes down at a screen point (pixels), moves to the other in that many frames and lifts.</summary>
+        private void Finger(Vector2 from, Vector2 to, int moves)
+        {
+            for (int i = 0; i <= moves; i++)
+            {
+                Engine.SetTouches(new Touch { position = Vector2.Lerp(from, to, i / Math.Max(1f, moves)), phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved });
+                Step();
+            }
+
+            Engine.SetTouches();
+            Step();
+        }
+
+        /// <summary>One of the object's scripts takes NGUI's press, click or selection.</summary>
+        private static bool TakesClicks(GameObject go)
+        {
+            return go.GetComponents<MonoBehaviour>().Any(script => ClickMessages.Any(message =>
+            {
+                for (Type type = script.GetType(); type != null; type = type.BaseType)
+                {
+                    if (type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null)
+                    {
+                        return true;
+                    }
+                }
+
+                return false;
+            }));
+        }
+
+        /// <summary>
+        /// The screen point where a camera other than the UI's shows the object (its collider's centre): first the
+        /// camera that the object's camera linker names (on it, a child or an ancestor: its interactive object's),
+        /// then the scene's cameras (roots), then the other ones.
+        /// </summary>
+        private static bool TrySeenAt(GameObject go, out Vector3 screenPoint)
+        {
+            var collider = go.GetComponent<Collider>();
+            Vector3 position = collider != null ? collider.bounds.center : go.transform.position;
+            var linkers = go.GetComponentsInParent<CameraLinker>(false).Concat(Enumerable.Range(0, go.transform.childCount)
+                .Select(i => go.transform.GetChild(i).GetComponent<CameraLinker>()).Where(linker => linker != null));
+            var cameras = Engine.AllObjects.Select(other => other.GetComponent<Camera>()).Where(camera => camera != null).OrderBy(camera => camera.transform.parent != null);
+            foreach (Camera camera in linkers.Select(linker => linker.Camera).Concat(cameras))
+            {
+                if (camera != null && camera.isActiveAndEnabled && camera.GetComponent<UICamera>() == null)
+                {
+                    Vector3 viewport = camera.WorldToViewportPoint(position);
+                    if (viewport.z > camera.nearClipPlane && viewport.x >= 0f && viewport.x <= 1f && viewport.y >= 0f && viewport.y <= 1f)
+                    {
+                        screenPoint = camera.WorldToScreenPoint(position);
+                        return true;
+                    }
+                }
+            }
+
+            screenPoint = Vector3.zero;
+            return false;
         }
 
         /// <summary>The active objects that are not inside a hidden menu screen or pop-up.</summary>

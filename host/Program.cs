@@ -38,7 +38,8 @@ namespace Troopers.Host
                         return 0;
                     }
 
-                    string[] command = line.Trim().Split(new[] { ' ' }, 2);
+                    // Only the spaces before the command go: a name may end in a space.
+                    string[] command = line.TrimStart().Split(new[] { ' ' }, 2);
                     string argument = command.Length > 1 ? command[1] : string.Empty;
                     switch (command[0])
                     {

@@ -51,7 +51,8 @@ namespace Troopers.Host
 
         /// <summary>
         /// The opponent's army preview: its view's panel (it fades) and a power view a soldier, its background plane's
-        /// renderer and the opponent soldier slot prefab.
+        /// renderer and the opponent soldier slot prefab (its interactive object linked to the camera that the slot
+        /// is given), the slots standing before that camera as the base's reserve soldiers do.
         /// </summary>
         private static void BuildOpponentArmyPreview(OpponentArmyPreviewScreen screen)
         {
@@ -60,7 +61,11 @@ namespace Troopers.Host
             var view = Get<OpponentArmyPreviewView>(screen, "view");
             view.gameObject.AddComponent<UIPanel>();
             Set(view, "powerViews", Enumerable.Range(0, 3).Select(i => Add(view.gameObject, "powerView" + i, typeof(UIPowerView)).GetComponent<UIPowerView>()).ToArray());
-            Set(Get<OpponentSlotsCreator>(slots, "slotsCreator"), "slotPrefab", Prefab("OpponentSlot", typeof(HardCameraLinker), typeof(OpponentSoldierSlot)));
+            var creator = Get<OpponentSlotsCreator>(slots, "slotsCreator");
+            Get<Transform>(creator, "slotsParent").position = new Vector3(4f, 0f, 10f);
+            var slot = Prefab("OpponentSlot", typeof(HardCameraLinker), typeof(OpponentSoldierSlot));
+            Set(Touchable(Get<TapInteractiveObject>(slot.GetComponent<OpponentSoldierSlot>(), "interactiveObject")), "cameraLinker", slot.GetComponent<HardCameraLinker>());
+            Set(creator, "slotPrefab", slot);
         }
 
         /// <summary>

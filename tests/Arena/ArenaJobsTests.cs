@@ -60,7 +60,7 @@ namespace Troopers.Tests.Arena
         /// <summary>
         /// The opponent of the server's first three is shown first; a reroll shows the next one, and once the
         /// three are used up the server finds three new ones, the first of which is shown; its profile shows
-        /// its army.
+        /// its army, and a tap on its first soldier where it stands that soldier's preview.
         /// </summary>
         [Fact]
         public void F3_TheOpponentsAreFoundRerolledAndScoutedOnTheOpponentArmyScreen()
@@ -87,6 +87,10 @@ namespace Troopers.Tests.Arena
                 player.RunUntil(() => Shown(player, "PopupPlayerProfile").Contains("\"" + arena.Opponents[0].Name + "\""), "the opponent's profile");
                 Assert.Contains("\"3/90\"", Shown(player, "PopupPlayerProfile"));
                 Assert.Equal("MilitaryBase", player.Session.SceneName);
+
+                player.Tap("PopupPlayerProfile/closeButton");
+                player.Tap("slotsParent/0");
+                player.RunUntil(() => player.Screen.Contains("screen OpponentSoldierPreviewScreen"), "the opponent soldier's preview");
             }
         }
 

@@ -112,7 +112,7 @@ namespace Troopers.Tests.Campaigns
 
         /// <summary>
         /// The map (start 1 at [0, 1]; reward point 2 at [1, 0], plain point 3 at [1, 2], battle point 4 at
-        /// [2, 1], finish 5 at [3, 1]; grass elsewhere) as the map's camera shows it.
+        /// [2, 1], finish 5 at [3, 1]; grass elsewhere) as the map's camera shows it; a double tap on a grass tile zooms the map in, and moves nowhere.
         /// </summary>
         [Fact]
         public void D4_ATapOnAPointMovesTheSquadThereAndATapOffTheWaysIsRefused()
@@ -122,8 +122,11 @@ namespace Troopers.Tests.Campaigns
                 StartMission(player);
                 var mission = player.Game.Player.PvEProgress.CurrentMission;
 
+                var zoom = UnityEngine.Object.FindObjectOfType<MissionMapZoomController>();
+                player.RunUntil(() => UnityEngine.Object.FindObjectOfType<MissionMapDoubleTapZoomController>().IsEnabled, "the map's free positioning");
                 TapTile(player, "[0, 0]");
-                player.Session.Wait(1);
+                TapTile(player, "[0, 0]");
+                player.RunUntil(() => zoom.Zoom > 1.25f, "the double tap's zoom");
                 Assert.Equal(1, mission.MissionState.CurrentNode);
                 Assert.Equal(1, player.OnServer.CurrentMission.CurrentPointId);
                 Assert.Equal(30, player.Game.Player.Energy.Amount);
@@ -266,13 +269,10 @@ namespace Troopers.Tests.Campaigns
             player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
         }
 
-        /// <summary>The finger on the map's tile at the grid position, "[x, y]", as the map's camera shows it.</summary>
+        /// <summary>The finger on the map's tile at the grid position, "[x, y]" (the tile is named after it).</summary>
         private static void TapTile(NewPlayer player, string position)
         {
-            var objects = Engine.AllObjects.ToList();
-            var camera = objects.Single(go => go.name == "MissionMapCamera").GetComponent<Camera>();
-            var tile = objects.Single(go => go.name.StartsWith(position + " ", StringComparison.Ordinal));
-            player.Session.TapScreen(camera.WorldToScreenPoint(tile.transform.position));
+            player.Tap(Engine.AllObjects.Single(go => go.name.StartsWith(position + " ", StringComparison.Ordinal)).name);
         }
 
         private static void StartMission(NewPlayer player)

@@ -79,7 +79,7 @@ namespace Troopers.Tests.Services
                 Assert.Contains("screen BaseOverviewScreen", player.Screen);
 
                 var slot = Engine.AllObjects.Select(go => go.GetComponent<ReserveSoldierSlot>()).First(reserve => reserve != null && !reserve.IsEmpty);
-                player.Session.TapScreen(MilitaryBaseCameraManager.Instance.Camera.WorldToScreenPoint(slot.SoldierPivot.position));
+                player.Tap(slot.name + "/interactiveObject");
                 player.RunUntilShown("Open the training menu.");
                 player.Tap("TrainingTab/button");
                 player.RunUntilShown("Put a training badge in a slot.");
