@@ -109,7 +109,8 @@ namespace Troopers.Host
         /// The finger on the shown object of that name. An object that takes NGUI's clicks gets one, between a
         /// touch that comes down for a frame and lifts (what finger gestures see); a blank placeholder stands for
         /// the prefab, which would have a collider: one is added where there is none. Any other object that a
-        /// camera shows is touched where that camera shows it (the camera of an interactive object first).
+        /// camera shows is touched where that camera shows it (the camera of an interactive object first). With
+        /// no object of that name, the immediate-mode GUI's button of that text, drawn the last frame, is pressed.
         /// A name such as "PopupShop/closeButton" picks the object inside an object of that name.
         /// </summary>
         public bool Tap(string objectName)
@@ -117,6 +118,12 @@ namespace Troopers.Host
             GameObject target = ShownObjects().FirstOrDefault(go => PathEndsWith(go.transform, objectName.Split('/')));
             if (target == null)
             {
+                if (Engine.PressGuiButton(objectName))
+                {
+                    Step();
+                    return true;
+                }
+
                 Log("No shown object is named " + objectName + ".");
                 return false;
             }
@@ -204,7 +211,7 @@ namespace Troopers.Host
             return true;
         }
 
-        /// <summary>The active screens and pop-ups (and other shown objects) with their visible labels and their buttons.</summary>
+        /// <summary>The active screens and pop-ups (and other shown objects) with their visible labels and their buttons, and the immediate-mode GUI's buttons.</summary>
         public string DescribeScreen()
         {
             var text = new StringBuilder("Scene " + SceneName + Environment.NewLine);
@@ -223,6 +230,11 @@ namespace Troopers.Host
                         text.AppendLine("  inputs: " + string.Join(", ", inputs));
                     }
                 }
+            }
+
+            if (Engine.GuiButtons.Count > 0)
+            {
+                text.AppendLine("GUI buttons: " + string.Join(", ", Engine.GuiButtons.Select(button => button.Trim())));
             }
 
             return text.ToString();

@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine: the immediate-mode GUI and Gizmos (state kept, nothing drawn, no clicks).
+// Stand-in for the Unity engine: the immediate-mode GUI and Gizmos (state kept, nothing drawn; the host presses layout buttons by their text).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     /// <summary>The look of a GUI element in one state.</summary>
@@ -131,9 +133,20 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The immediate-mode GUI's automatic layout: nothing is drawn or clicked.</summary>
+    /// <summary>
+    /// The immediate-mode GUI's automatic layout: nothing is drawn; a button keeps its text for the frame, and
+    /// is clicked in the frame after the host pressed the text that it had (Engine.PressGuiButton).
+    /// </summary>
     public static class GUILayout
     {
+        private static List<string> drawing = new List<string>();
+
+        /// <summary>The buttons' texts of the last frame.</summary>
+        internal static List<string> Drawn { get; private set; } = new List<string>();
+
+        /// <summary>The text of the button that the host pressed, until the frame's end.</summary>
+        internal static string Pressed { get; set; }
+
         public static GUILayoutOption Width(float width)
         {
             return new GUILayoutOption("Width", width);
@@ -159,12 +172,21 @@ namespace UnityEngine
 
         public static bool Button(string text, params GUILayoutOption[] options)
         {
-            return false;
+            drawing.Add(text);
+            return text == Pressed;
         }
 
         public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
         {
-            return false;
+            return Button(text, options);
+        }
+
+        /// <summary>The frame's buttons become the last frame's; the press is over.</summary>
+        internal static void EndFrame()
+        {
+            Drawn = drawing;
+            drawing = new List<string>();
+            Pressed = null;
         }
 
         public static float VerticalSlider(float value, float topValue, float bottomValue, params GUILayoutOption[] options)

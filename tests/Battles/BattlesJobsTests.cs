@@ -146,8 +146,8 @@ namespace Troopers.Tests.Battles
         }
 
         /// <summary>
-        /// E4: the debug battle scene (opened as the build info's debug button does) runs the wave of
-        /// the configuration file that its inputs name, with their seed: the server stand-in fights it,
+        /// E4: the debug battle scene (opened by the build info's debug button) runs the wave of the
+        /// configuration file typed into its inputs, with their seed: the server stand-in fights it,
         /// and after the battle scene's fight button the log is replayed to its end.
         /// </summary>
         [Fact]
@@ -157,11 +157,13 @@ namespace Troopers.Tests.Battles
             {
                 string file = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "wave.json");
                 System.IO.File.WriteAllText(file, new TroopersSerializer().Serialize(DebugWave()));
-                UnityEngine.PlayerPrefs.SetString("CachedDebugBattlePath", file);
-                UnityEngine.PlayerPrefs.SetInt("CachedDebugBattleSeed", 7);
-                PersistentGenericSingleton<SceneLoadingController>.Instance.LoadScene(Scene.DebugBattle);
+                player.Tap("Battle debug scene");
                 player.RunUntil(() => player.Session.SceneName == Scene.DebugBattle.ToString(), "the debug battle scene");
 
+                player.Tap("configPathInput");
+                Assert.True(player.Session.Type(file));
+                player.Tap("seedInput");
+                Assert.True(player.Session.Type("7"));
                 player.Tap("runButton");
                 player.RunUntil(() => player.Game.CurrentLocation is SingleWaveBattleLocation && player.Screen.Contains("screen BattleSetupScreen"), "the debug battle's setup");
                 var battle = ((SingleWaveBattleLocation)player.Game.CurrentLocation).Battle;

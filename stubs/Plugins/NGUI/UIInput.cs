@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// A text field: keeps its value and shows it on its label (the default text when empty). A click on it
-/// selects it (through UICamera); text typed into it (Insert) goes in at the caret: onValidate may change
+/// selects it (through UICamera) with all its text, as NGUI's selectAllTextOnFocus does; text typed into it
+/// (Insert) goes in at the caret, over the selected text: onValidate may change
 /// or refuse (returning '\0') each character, a backspace removes one, and Enter runs onSubmit.
 /// </summary>
 public class UIInput : MonoBehaviour
@@ -130,7 +131,8 @@ public class UIInput : MonoBehaviour
         if (isSelected && enabled)
         {
             selection = this;
-            mSelectionStart = mSelectionEnd = mValue.Length;
+            mSelectionStart = 0;
+            mSelectionEnd = mValue.Length;
         }
         else if (!isSelected && selection == this)
         {

@@ -147,6 +147,22 @@ namespace UnityEngine.StandIn
             Input.inputString = text;
         }
 
+        /// <summary>The texts of the immediate-mode GUI's layout buttons drawn in the last frame.</summary>
+        public static IList<string> GuiButtons
+        {
+            get { return GUILayout.Drawn.AsReadOnly(); }
+        }
+
+        /// <summary>
+        /// Presses the layout button drawn in the last frame whose text is this one (spaces around it aside): the
+        /// button is clicked in the next frame. False when no such button was drawn.
+        /// </summary>
+        public static bool PressGuiButton(string text)
+        {
+            GUILayout.Pressed = GUILayout.Drawn.FirstOrDefault(drawn => drawn.Trim() == text.Trim());
+            return GUILayout.Pressed != null;
+        }
+
         /// <summary>The pointer position (pixels) that Input.mousePosition reports.</summary>
         public static void SetMousePosition(Vector3 position)
         {
@@ -184,6 +200,7 @@ namespace UnityEngine.StandIn
             Coroutines.Resume(false);
             CallUpdates("LateUpdate");
             CallUpdates("OnGUI");
+            GUILayout.EndFrame();
             Coroutines.Resume(true);
             RunDueDestroys();
             Input.EndFrame();
