@@ -23,7 +23,7 @@ namespace Troopers.Tests.Army
                 player.Tap("trooperListButton");
 
                 player.RunUntil(() => player.Screen.Contains("screen TrooperListScreen"), "the trooper list");
-                Shows(player, "\"Sniper\" \"20\" \"Commando\" \"11\" \"Rambo\" \"10\"");
+                Shows(player, "\"Sniper\" \"18\" \"Commando\" \"11\" \"Rambo\" \"10\"");
                 Shows(player, "\"Paramedic\"");
                 player.Tap("TrooperListScreen/cancelButton");
                 player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen"), "the base overview again");
@@ -37,7 +37,7 @@ namespace Troopers.Tests.Army
             {
                 OpenFirstSoldier(player);
 
-                Shows(player, "\"Sniper\" \"Sniper\" \"Common\" \"Health\" \"86\" \"Defense\" \"4\" \"Attack\" \"22\" \"Speed\" \"11\" \"20\" \"Private\" \"Level [ffffff]1[-]/5\"");
+                Shows(player, "\"Sniper\" \"Sniper\" \"Common\" \"Health\" \"86\" \"Defense\" \"4\" \"Attack\" \"22\" \"Speed\" \"11\" \"18\" \"Private\" \"Level [ffffff]1[-]/5\"");
                 // The Sniper stands last in the line of the base's soldiers, the Commando before it; the
                 // soldiers switch once the camera has come to the Sniper.
                 player.RunUntil(() => Singleton<MilitaryBaseCameraManager>.Instance.CanNavigate, "the camera at the soldier");

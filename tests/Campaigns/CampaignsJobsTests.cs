@@ -71,13 +71,13 @@ namespace Troopers.Tests.Campaigns
                 OpenSquadEditing(player);
                 player.Tap("acceptButton");
                 player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
-                Assert.Contains("\"/ 40 recommended\"", player.Screen);
+                Assert.Contains("\"/ 35 recommended\"", player.Screen);
 
                 player.Tap("FightingSquadPreviewScreen/attackButton");
                 player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
 
                 // The enemy's figure on the battle point, with its strength.
-                player.RunUntilShown("40");
+                player.RunUntilShown("35");
                 Assert.Equal("Jungle", player.Session.SceneName);
                 Assert.Equal("story_1_1", player.OnServer.CurrentMission.Id);
                 Assert.True(player.Game.Player.PvEProgress.CurrentMission.IsMissionStarted);
