@@ -28,12 +28,14 @@ public static class BattleUtils
     }
 
     /// <summary>
-    /// A mission soldier of the player's squad, with the health it has in the mission.
+    /// A mission soldier of the player's squad, with the health it has in the mission; its place in
+    /// the squad (FighterIndex) becomes its fighting index, centred as the squad's capacity is.
     /// </summary>
     public static BattleSoldierInfo ToSoldierInfo(MissionSoldier soldier)
     {
         AssertUtils.NotNull(soldier, "soldier");
 
+        int capacity = GameContext.Game.Player.PvEProgress.FightingSquad.Capacity;
         return new BattleSoldierInfo(
             new SoldierIdentity(soldier.Id, Camp.Attacker),
             soldier.Signature,
@@ -41,7 +43,7 @@ public static class BattleUtils
             SkillUtils.GetWeaponBySkill(soldier.Weapon),
             soldier.Health,
             soldier.MaxHealth,
-            soldier.FighterIndex);
+            Dranera.Troopers.Common.Simulation.DispositionUtils.ConvertToFightingIndex(soldier.FighterIndex, capacity));
     }
 
     /// <summary>

@@ -142,7 +142,7 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
 
     /// <summary>
     /// Takes the raid's new fighting squad (soldiers by squad place): a soldier new to the mission
-    /// joins with full health, and the squad's places become fighting places.
+    /// joins with full health, and each keeps its squad place as its FighterIndex.
     /// </summary>
     public void UpdateFightingSquad(Dictionary<int, ISoldierPassport> squadSetup)
     {
@@ -150,11 +150,10 @@ public sealed class MissionSquadPreparationController : ISquadMetaController, IM
 
         missionComponent.UpdateFightingSquad(squadSetup.ToDictionary(item => item.Key, item => item.Value.Id)).Send();
 
-        int capacity = pveProgress.FightingSquad.Capacity;
         var army = GameContext.Game.Player.Army;
         var fighters = squadSetup.OrderBy(item => item.Key).Select(item =>
         {
-            int fighterIndex = Dranera.Troopers.Common.Simulation.DispositionUtils.ConvertToFightingIndex(item.Key, capacity);
+            int fighterIndex = item.Key;
             var soldier = MissionSquad.GetSoldier(item.Value.Id);
             if (soldier == null)
             {

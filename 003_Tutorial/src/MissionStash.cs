@@ -36,11 +36,16 @@ public sealed class MissionStash : IMissionStash, IApplicableRewardSource
     }
 
     /// <summary>
-    /// UpdateStash must run first: this dereferences stash with no null check. Unlike UpdateStash,
-    /// it does not touch LastUpdateTimeStamp.
+    /// Before any UpdateStash (an instant completion's stash) this starts an empty stash. Unlike
+    /// UpdateStash, it does not touch LastUpdateTimeStamp.
     /// </summary>
     public void AddReward(PlayerReward reward)
     {
+        if (this.stash == null)
+        {
+            this.stash = new Stash();
+        }
+
         this.stash.AddReward(reward);
         OnContentsChanged();
     }

@@ -130,7 +130,7 @@ namespace GameServer
 
             var opponentSoldiers = opponent.Soldiers.ToList();
             var defenderSoldiers = opponentSoldiers.Select((item, index) => battles.CreateSoldierInfo(ToSoldierState(item), Camp.Defender, DispositionUtils.ConvertToFightingIndex(index, opponentSoldiers.Count), null)).ToList();
-            int opponentRating = defenderSoldiers.Sum(item => BattleSimulator.GetRating(item));
+            int opponentRating = defenderSoldiers.Sum(item => battles.GetRating(item));
             int seed = PlayerState.StableSeed(arena.ArenaId + ":" + player.Id + ":" + opponent.Id + ":" + arena.BattlesCount);
             var attackers = new SquadInfo(Camp.Attacker, attackerSoldiers.Count);
             var simulation = battles.Fight(0, seed, attackers, attackerSoldiers, new SquadInfo(Camp.Defender, defenderSoldiers.Count), defenderSoldiers);
@@ -139,10 +139,11 @@ namespace GameServer
             if (attackers.BattleWaveResult == BattleWaveResult.Win)
             {
                 arena.BattlesWon++;
-                arena.WinStreak++;
-                int aliveRating = attackerSoldiers.Where(item => !item.IsDead).Sum(item => BattleSimulator.GetRating(item));
+                int aliveRating = attackerSoldiers.Where(item => !item.IsDead).Sum(item => battles.GetRating(item));
                 int reachedMilestone = data.PvP.GetNearestScoreMilestone(arena.ConfigurationId, arena.Scores);
+                // Scored with the streak that led into the battle, as the client scores it.
                 arena.Scores += data.PvP.CalculateScoresReward(arena.ConfigurationId, arena.WinStreak, aliveRating, opponentRating);
+                arena.WinStreak++;
                 player.GloryPoints += data.PvP.CalculateGloryPointsReward(arena.ConfigurationId, opponentSoldiers.Select(item => item.Rank));
                 foreach (var milestone in data.GameConfig.PvPConfig.PvPArenasConfig.First(item => item.Id == arena.ConfigurationId).ScoreRewardsConfig
                     .Where(item => item.ScoreMilestone > reachedMilestone && item.ScoreMilestone <= arena.Scores))

@@ -113,18 +113,25 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The soldier's rating from its full stats (001's SoldierUtils formula).
+        /// The soldier's rating as the client rates it (SoldierConfiguration.GetRating): 001's
+        /// formula over its full stats, with its weapon's attack value and the weapon's own critical
+        /// chance and multiplier.
         /// </summary>
         public static int GetRating(GameData data, PlayerState.SoldierState soldier)
         {
-            var info = new BattleSimulator(data).CreateSoldierInfo(soldier, Camp.Attacker, 0, null);
-            return GetRating(info);
+            var simulator = new BattleSimulator(data);
+            return simulator.GetRating(simulator.CreateSoldierInfo(soldier, Camp.Attacker, 0, null));
         }
 
-        public static int GetRating(SoldierInfo info)
+        public int GetRating(SoldierInfo info)
         {
-            var attack = info.AttackStatsImpact.Apply(AttackStats.Empty);
-            return SoldierUtils.CalculateRating(info.MaxHealth, info.Attack, info.Defense, info.Speed, info.Dodge, attack.CritChance, attack.CritMultiplier);
+            var weapon = info.Skills.First(item => SkillUtils.IsWeapon(item.Name));
+            var stats = data.Skills.GetAttackSkillStats(weapon.Name, weapon.Level);
+            double damage = stats[AttackStat.Damage];
+            int attack = (int)Math.Round((damage > 0 ? info.Attack / damage : info.Attack) * stats[AttackStat.AttackFactor]);
+            double critChance = stats.HasStat(AttackStat.CritChance) ? stats[AttackStat.CritChance] : 0;
+            double critMultiplier = stats.HasStat(AttackStat.CritMultiplier) ? stats[AttackStat.CritMultiplier] : 1;
+            return SoldierUtils.CalculateRating(info.MaxHealth, attack, info.Defense, info.Speed, info.Dodge, critChance, critMultiplier);
         }
 
         /// <summary>

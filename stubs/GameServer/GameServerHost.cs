@@ -220,8 +220,8 @@ namespace GameServer
 
                 var envelope = (ResponseOk)reply.Content;
                 envelope.ServerTime = routeRequest.Now;
-                // Offers appear only with a new player, in its PlayerDTO; none turn up later.
-                envelope.HasNewOffers = false;
+                // The flag sends the client for its offers (GET /api/shop/offers) when a new one is out.
+                envelope.HasNewOffers = player != null && player.HandOutNextOffer(routeRequest.Now);
                 Write(context.Response, HttpStatusCode.OK, WireJson.Serialize(envelope, reply.DeclaredType));
             }
             catch (ApiException e)

@@ -75,7 +75,7 @@ namespace GameServer
             }
 
             var campaignConfig = data.FindCampaign(campaignId).DifficultiesConfig.First(item => item.Difficulty == difficulty);
-            if (player.Level < campaignConfig.MinLevelRequired || !IsMissionAvailable(player, campaignId, difficulty, missionId))
+            if (player.Level < campaignConfig.MinLevelRequired || !player.IsMissionOpen(campaignId, difficulty, missionId))
             {
                 throw new ApiException(ApiErrorCode.CannotStartPvEMission, "The mission is not open to this player yet.");
             }
@@ -107,7 +107,7 @@ namespace GameServer
                 {
                     Id = soldier.Id,
                     Health = battles.CreateSoldierInfo(soldier, Camp.Attacker, 0, null).MaxHealth,
-                    FighterIndex = DispositionUtils.ConvertToFightingIndex(fighter.Key, capacity),
+                    FighterIndex = fighter.Key,
                 });
             }
 
@@ -141,7 +141,9 @@ namespace GameServer
 
             player.ChangeEnergy(-energy, request.Now);
             player.ApplyReward(missionConfig.RegularReward, request.Now);
-            return Reply.Ok(missionConfig.RegularReward);
+            // The client shows the regular reward from its configuration and adds the reply to it:
+            // the reply is what the server gives beyond that, here nothing.
+            return Reply.Ok(new PlayerReward());
         }
 
         private Reply LeaveMission(RouteRequest request)
@@ -232,9 +234,11 @@ namespace GameServer
 
             var enemies = battle.Waves[battle.WaveIndex].Where(item => item.Health > 0).ToList();
             var attackers = new SquadInfo(Camp.Attacker, mission.Soldiers.Count);
+            int capacity = data.PvE.GetFightingSquadCapacity(player.Level);
             var attackerSoldiers = mission.Soldiers.Where(item => item.Health > 0).Select(item =>
             {
-                var info = battles.CreateSoldierInfo(player.GetSoldier(item.Id, ApiErrorCode.CannotExploreCurrentMissionPoint), Camp.Attacker, item.FighterIndex, item.Health);
+                int fighterIndex = DispositionUtils.ConvertToFightingIndex(item.FighterIndex, capacity);
+                var info = battles.CreateSoldierInfo(player.GetSoldier(item.Id, ApiErrorCode.CannotExploreCurrentMissionPoint), Camp.Attacker, fighterIndex, item.Health);
                 int target;
                 if (battle.DefaultTargets.TryGetValue(item.Id, out target))
                 {
@@ -320,8 +324,12 @@ namespace GameServer
                 throw new ApiException(ApiErrorCode.CannotSetDefaultTargets, "A target pairs unknown soldiers.");
             }
 
-            if (setup.AttackerArrangement.Any(item => mission.Soldiers.All(soldier => soldier.Id != item.Key) || item.Value < 0 || item.Value >= Constants.DefaultArenaDepth)
-                || setup.AttackerArrangement.Values.Distinct().Count() != setup.AttackerArrangement.Count)
+            // The arrangement's fighting indexes, as squad places (a mission soldier's FighterIndex).
+            int capacity = data.PvE.GetFightingSquadCapacity(player.Level);
+            int offset = capacity < Constants.DefaultArenaDepth ? (Constants.DefaultArenaDepth - capacity) / 2 : 0;
+            var places = setup.AttackerArrangement.ToDictionary(item => item.Key, item => item.Value - offset);
+            if (places.Any(item => mission.Soldiers.All(soldier => soldier.Id != item.Key) || item.Value < 0 || item.Value >= capacity)
+                || places.Values.Distinct().Count() != places.Count)
             {
                 throw new ApiException(ApiErrorCode.CannotSetAttackerArrangement, "The arrangement places soldiers outside the front or on one spot.");
             }
@@ -333,10 +341,10 @@ namespace GameServer
 
             battle.DefaultTargets = new Dictionary<int, int>(setup.DefaultTargets);
             battle.AirStrikeTargetId = setup.AirstrikeTargetId;
-            foreach (var place in setup.AttackerArrangement)
+            foreach (var place in places)
             {
                 var soldier = mission.Soldiers.First(item => item.Id == place.Key);
-                var other = mission.Soldiers.FirstOrDefault(item => item.FighterIndex == place.Value && !setup.AttackerArrangement.ContainsKey(item.Id));
+                var other = mission.Soldiers.FirstOrDefault(item => item.FighterIndex == place.Value && !places.ContainsKey(item.Id));
                 if (other != null)
                 {
                     other.FighterIndex = soldier.FighterIndex;
@@ -406,7 +414,7 @@ namespace GameServer
                 {
                     Id = item.Value,
                     Health = old != null ? old.Health : GetMaxHealth(player, item.Value),
-                    FighterIndex = DispositionUtils.ConvertToFightingIndex(item.Key, capacity),
+                    FighterIndex = item.Key,
                 };
             }).ToList();
             mission.Soldiers.Clear();
@@ -480,34 +488,6 @@ namespace GameServer
         private int GetEnergyPerStep(string campaignId, Difficulty difficulty)
         {
             return data.FindCampaign(campaignId).DifficultiesConfig.First(item => item.Difficulty == difficulty).EnergyPerStepRequired;
-        }
-
-        /// <summary>
-        /// A campaign's first mission is open; each next one opens when the one before it (in
-        /// campaign order, story campaigns running on into the next difficulty) is completed.
-        /// </summary>
-        private bool IsMissionAvailable(PlayerState player, string campaignId, Difficulty difficulty, string missionId)
-        {
-            var order = new List<(string Campaign, Difficulty Difficulty, string Mission)>();
-            bool isStory = data.PvEConfig.StoryCampaigns.Any(item => item.Id == campaignId);
-            var campaigns = isStory ? data.PvEConfig.StoryCampaigns : new[] { data.FindCampaign(campaignId) }.ToList();
-            var difficulties = isStory ? campaigns.SelectMany(item => item.DifficultiesConfig).Select(item => item.Difficulty).Distinct().OrderBy(item => item) : new[] { difficulty }.AsEnumerable();
-            foreach (var level in difficulties)
-            {
-                foreach (var campaign in campaigns.Where(item => item.DifficultiesConfig.Any(config => config.Difficulty == level)))
-                {
-                    order.AddRange(campaign.MissionsConfig.Select(item => (campaign.Id, level, item.Id)));
-                }
-            }
-
-            int index = order.IndexOf((campaignId, difficulty, missionId));
-            if (index <= 0)
-            {
-                return index == 0;
-            }
-
-            var previous = order[index - 1];
-            return player.GetMissionProgress(previous.Campaign, previous.Difficulty, previous.Mission).IsCompleted;
         }
 
         private void CheckSquad(PlayerState player, Dictionary<int, int> squad, int capacity, ApiErrorCode errorCode)

@@ -83,6 +83,9 @@ namespace GameServer
 
         public AdRewardDTO ChestAdReward { get; private set; }
 
+        /// <summary>How many of the configured offers have been handed out, one after another.</summary>
+        public int OffersHandedOut { get; private set; }
+
         public int Level
         {
             get { return data.GetLevel(Experience); }
@@ -144,16 +147,8 @@ namespace GameServer
             EnergyAmount = MaxEnergy;
             EnergyRegenerationStart = null;
             RefreshEquipmentSale(now, true);
-            var starterOffer = data.GameConfig.ShopConfig.OffersConfig.FirstOrDefault(item => item.Price.Type != PriceType.RealCurrency);
-            if (starterOffer != null)
-            {
-                Offers.Add(new OfferDTO
-                {
-                    Id = Id + "-" + starterOffer.Id,
-                    ConfigurationId = starterOffer.Id,
-                    VisibilityTimer = Timer(now, starterOffer.VisibilityTimeout),
-                });
-            }
+            OffersHandedOut = 0;
+            HandOutNextOffer(now);
         }
 
         public SoldierState AddSoldier(SoldierSignature signature)
@@ -330,6 +325,28 @@ namespace GameServer
             };
         }
 
+        /// <summary>
+        /// Hands out the next configured offer once none is visible (the last one accepted or run
+        /// out); true when it did, which the reply tells the client by its HasNewOffers flag.
+        /// </summary>
+        public bool HandOutNextOffer(DateTime now)
+        {
+            var configs = data.GameConfig.ShopConfig.OffersConfig;
+            if (GetOfferProgressDto(now).VisibleOffers.Any() || OffersHandedOut >= configs.Count)
+            {
+                return false;
+            }
+
+            var config = configs[OffersHandedOut++];
+            Offers.Add(new OfferDTO
+            {
+                Id = Id + "-" + config.Id,
+                ConfigurationId = config.Id,
+                VisibilityTimer = Timer(now, config.VisibilityTimeout),
+            });
+            return true;
+        }
+
         public OfferProgressDTO GetOfferProgressDto(DateTime now)
         {
             Offers.RemoveAll(item => item.VisibilityTimer.StartTime + item.VisibilityTimer.Duration <= now);
@@ -341,7 +358,7 @@ namespace GameServer
             return new PvEProgressDTO
             {
                 SquadSetup = new FightingSquadSetupDTO { Soldiers = new Dictionary<int, int>(PvESquad) },
-                StoryCampaigns = data.PvEConfig.StoryCampaigns.SelectMany(CampaignDtos).ToList(),
+                StoryCampaigns = data.PvEConfig.StoryCampaigns.SelectMany(CampaignDtos).OrderBy(item => item.Difficulty).ToList(),
                 EventCampaigns = data.PvEConfig.EventCampaigns.SelectMany(campaign => SpecialCampaignDtos(campaign, now)).ToList(),
                 RaidCampaigns = data.PvEConfig.RaidCampaigns.SelectMany(campaign => SpecialCampaignDtos(campaign, now)).ToList(),
                 FullyDiscoveredMissions = MissionsProgress.Where(item => item.IsFullyDiscovered)
@@ -376,6 +393,34 @@ namespace GameServer
             }
 
             return progress;
+        }
+
+        /// <summary>
+        /// A campaign's first mission is open; each next one opens when the one before it (in
+        /// campaign order, story campaigns running on into the next difficulty) is completed.
+        /// </summary>
+        public bool IsMissionOpen(string campaignId, Difficulty difficulty, string missionId)
+        {
+            var order = new List<(string Campaign, Difficulty Difficulty, string Mission)>();
+            bool isStory = data.PvEConfig.StoryCampaigns.Any(item => item.Id == campaignId);
+            var campaigns = isStory ? data.PvEConfig.StoryCampaigns : new[] { data.FindCampaign(campaignId) }.ToList();
+            var difficulties = isStory ? campaigns.SelectMany(item => item.DifficultiesConfig).Select(item => item.Difficulty).Distinct().OrderBy(item => item) : new[] { difficulty }.AsEnumerable();
+            foreach (var level in difficulties)
+            {
+                foreach (var campaign in campaigns.Where(item => item.DifficultiesConfig.Any(config => config.Difficulty == level)))
+                {
+                    order.AddRange(campaign.MissionsConfig.Select(item => (campaign.Id, level, item.Id)));
+                }
+            }
+
+            int index = order.IndexOf((campaignId, difficulty, missionId));
+            if (index <= 0)
+            {
+                return index == 0;
+            }
+
+            var previous = order[index - 1];
+            return GetMissionProgress(previous.Campaign, previous.Difficulty, previous.Mission).IsCompleted;
         }
 
         public PvPProgressDTO GetPvPProgressDto(DateTime now)
@@ -496,6 +541,10 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// The campaign's open missions, which the client's campaign fillers take as open (the
+        /// story's filler adds the locked rest after the last one listed).
+        /// </summary>
         private IEnumerable<CampaignDTO> CampaignDtos(ClientCampaignConfig campaign)
         {
             return campaign.DifficultiesConfig.Select(difficulty => new CampaignDTO
@@ -503,7 +552,7 @@ namespace GameServer
                 Id = campaign.Id,
                 Difficulty = difficulty.Difficulty,
                 Missions = campaign.MissionsConfig
-                    .Where(mission => mission.DifficultiesConfig.Any(item => item.Difficulty == difficulty.Difficulty))
+                    .Where(mission => mission.DifficultiesConfig.Any(item => item.Difficulty == difficulty.Difficulty) && IsMissionOpen(campaign.Id, difficulty.Difficulty, mission.Id))
                     .Select(mission =>
                     {
                         var progress = MissionsProgress.FirstOrDefault(item => item.CampaignId == campaign.Id && item.Difficulty == difficulty.Difficulty && item.MissionId == mission.Id);
@@ -514,7 +563,7 @@ namespace GameServer
                             IsFullyDiscovered = progress != null && progress.IsFullyDiscovered,
                         };
                     }).ToList(),
-            });
+            }).Where(item => item.Missions.Any());
         }
 
         private IEnumerable<SpecialCampaignDTO> SpecialCampaignDtos(ClientCampaignConfig campaign, DateTime now)
