@@ -98,6 +98,9 @@ namespace Troopers.Tests.Account
                 Assert.Contains("\"0/100\"", profile);
                 Assert.Contains("\"Sniper\"", profile);
                 Assert.Contains("\"Rambo\"", profile);
+                // The server rates the army as the client does.
+                Assert.Contains("\"" + player.Game.Player.Army.GetSoldiers().Sum(soldier => soldier.Rating) + "\"", profile);
+                Assert.Contains("\"Level 1\"", profile);
                 player.Tap("PopupPlayerProfile/closeButton");
                 player.RunUntil(() => !player.Screen.Contains("popup PopupPlayerProfile"), "the profile to close");
             }
@@ -163,6 +166,7 @@ namespace Troopers.Tests.Account
             {
                 var panel = Panel(player, "TopPanel");
                 Assert.Contains("\"Bravo Team\"", panel);
+                Assert.Contains("\"Level 1\"", panel);
                 Assert.Contains("\"30/30\"", panel);
                 Assert.Contains("\"5000\"", panel);
                 Assert.Contains("\"100\"", panel);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Dranera.Troopers.Common;
 using Xunit;
@@ -93,15 +94,30 @@ namespace Troopers.Tests.Arena
         /// <summary>
         /// The opponent accepted, the battle's setup screen's fight button: the server fights the battle and
         /// the client takes its result at once (the squad rests and becomes a saved preset) and replays it to
-        /// its end, whose reward screen leads back to the base.
+        /// its end, whose reward screen leads back to the base. The squad (corporals, on a streak of two
+        /// wins) wins, scored alike on both sides with the streak before the win; the replay draws every
+        /// soldier's own weapon.
         /// </summary>
         [Fact]
         public void F4_TheFightIsFoughtItsResultTakenAndItsReplayLeadsBackToTheBase()
         {
             using (var player = new NewPlayer())
             {
-                FindOpponent(player);
+                foreach (var soldier in player.OnServer.Soldiers)
+                {
+                    soldier.Experience = 1000;
+                    soldier.Rank = SoldierRank.Corporal;
+                }
+
                 var serverArena = player.OnServer.GetArena(ArenaConfigurationId, DateTime.UtcNow);
+                serverArena.WinStreak = 2;
+                player.Session.Quit();
+                player.Session.Launch();
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base");
+                var errors = new List<string>();
+                UnityEngine.Application.LogCallback onLog = (message, stackTrace, type) => errors.Add(message);
+                UnityEngine.Application.logMessageReceived += onLog;
+                FindOpponent(player);
                 string opponent = serverArena.Opponents[0].Name;
                 player.Tap("OpponentArmyPreviewScreen/forwardButton");
                 player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the battle's setup");
@@ -109,6 +125,9 @@ namespace Troopers.Tests.Arena
                 player.Tap("BattleSetupScreen/fightButton");
 
                 player.RunUntil(() => serverArena.BattlesCount == 1, "the server's battle");
+                Assert.Equal(1, serverArena.BattlesWon);
+                player.RunUntil(() => player.Game.Player.PvPProgress.Arenas.Single().WinStreak == 3, "the client's win");
+                Assert.Equal(serverArena.Scores, player.Game.Player.PvPProgress.Arenas.Single().Score);
                 player.RunUntil(() => Shown(player, "BattleVisualizationScreen").Contains("\"" + opponent + "\""), "the replay");
                 Assert.Contains("\"Bravo Team\"", Shown(player, "BattleVisualizationScreen"));
                 var arena = player.Game.Player.PvPProgress.Arenas.Single();
@@ -127,6 +146,8 @@ namespace Troopers.Tests.Arena
                 }
 
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the way back to the base");
+                UnityEngine.Application.logMessageReceived -= onLog;
+                Assert.DoesNotContain(errors, message => message.Contains("Can't create weapon action"));
             }
         }
 

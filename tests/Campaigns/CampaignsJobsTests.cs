@@ -29,12 +29,23 @@ namespace Troopers.Tests.Campaigns
                 player.RunUntil(() => player.Screen.Contains("popup PopupPveRewardInfo"), "the event campaign's rewards");
                 player.Tap("PopupPveRewardInfo/closeButton");
 
+                // The event's missions at each difficulty; the harder ones locked below their level.
+                player.Tap("pveEventMissionsPage/CampaignTile_0");
+                player.RunUntilShown("Eagle's Nest 1");
+                player.Tap("pveEventMissionsPage/MediumTab/button");
+                player.RunUntilShown("Reach level 3 to unlock these missions.");
+                player.Tap("pveEventMissionsPage/backButton");
+
                 player.Tap("pveStoryMissionsPage/CampaignTile_0");
                 player.RunUntilShown("Jungle 2");
                 Assert.Contains("\"Jungle 1\"", player.Screen);
                 Assert.Contains("\"1 energy per step\"", player.Screen);
                 Assert.DoesNotContain("\"Eagle's Nest\"", player.Screen);
 
+                // Jungle 2 opens once Jungle 1 is completed.
+                player.Tap("MissionTile_1");
+                player.Session.Wait(1f);
+                Assert.DoesNotContain("screen PvEFightingSquadEditingScreen", player.Screen);
                 player.Tap("MissionTile_0");
                 player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
                 Assert.Equal(new CampaignMissionKey("story_1", "story_1_1", Difficulty.Easy), player.Game.Player.PvEProgress.SelectedMissionKey);
@@ -89,7 +100,9 @@ namespace Troopers.Tests.Campaigns
         {
             using (var player = new NewPlayer())
             {
-                player.OnServer.GetMissionProgress("story_1", Difficulty.Easy, "story_1_1").IsFullyDiscovered = true;
+                var progress = player.OnServer.GetMissionProgress("story_1", Difficulty.Easy, "story_1_1");
+                progress.IsCompleted = true;
+                progress.IsFullyDiscovered = true;
                 player.Session.Quit();
                 player.Session.Launch();
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base");
@@ -107,6 +120,12 @@ namespace Troopers.Tests.Campaigns
                 Assert.Equal(cash + 200, player.OnServer.Cash);
                 Assert.Equal(26, player.Game.Player.Energy.Amount);
                 Assert.Null(player.OnServer.CurrentMission);
+                player.RunUntilShown("200");
+                Assert.DoesNotContain("\"400\"", player.Screen);
+
+                player.Tap("PopupMissionCampaignReward/closeButton");
+                player.RunUntil(() => !player.Screen.Contains("popup PopupMissionCampaignReward"), "the reward taken");
+                Assert.Equal(player.OnServer.Cash, player.Game.Player.Resources.Cash);
             }
         }
 
@@ -191,7 +210,22 @@ namespace Troopers.Tests.Campaigns
 
                 player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
                 player.RunUntil(() => player.OnServer.CurrentMission.Soldiers.Count == 3, "the squad on the server");
-                Assert.Equal(3, player.Game.Player.PvEProgress.CurrentMission.MissionSquadPreparationController.MissionSquad.MissionFightingSquad.Count);
+                var missionSquad = player.Game.Player.PvEProgress.CurrentMission.MissionSquadPreparationController.MissionSquad;
+                Assert.Equal(3, missionSquad.MissionFightingSquad.Count);
+
+                // A second edit shows each soldier in its slot, and the squad rearranged is the server's.
+                player.Tap("TrooperActions0/trooperCard");
+                player.RunUntil(() => player.Session.Tap("TrooperActions0/contentTable/battleSetupActionButton"), "the shown Replace button");
+                player.RunUntil(() => player.Screen.Contains("screen PvERaidFightingSquadEditingScreen"), "the raid squad's editing again");
+                var squad = player.Game.Player.PvEProgress.FightingSquad;
+                Assert.All(missionSquad.MissionFightingSquad, soldier => Assert.Equal(soldier.Id, squad.GetFighterByIndex(soldier.FighterIndex).Passport.Id));
+                var places = missionSquad.MissionFightingSquad.ToDictionary(soldier => soldier.Id, soldier => soldier.FighterIndex);
+                Assert.True(player.Session.Drag("PvERaidFightingSquadEditingScreen/0000 Soldier", "PvERaidFightingSquadEditingScreen/SquadSlot2"));
+                player.Tap("PvERaidFightingSquadEditingScreen/acceptButton");
+
+                player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map again");
+                Assert.Contains(missionSquad.MissionFightingSquad, soldier => places[soldier.Id] != soldier.FighterIndex);
+                player.RunUntil(() => player.OnServer.CurrentMission.Soldiers.All(soldier => missionSquad.GetSoldier(soldier.Id).FighterIndex == soldier.FighterIndex), "the squad's places on the server");
             }
         }
 

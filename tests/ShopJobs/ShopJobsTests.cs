@@ -161,6 +161,19 @@ namespace Troopers.Tests.ShopJobs
                 player.RunUntil(() => TopPanelShows(player, "10000") && TopPanelShows(player, "50"), "10000 cash and 50 gold on the top panel");
                 Assert.Equal(cards + 2, player.OnServer.CountItems(uncommon));
                 Assert.DoesNotContain("\"Starter pack\"", player.Screen);
+
+                // The server's next offer, the premium one, follows; billing takes no payment for it.
+                player.RunUntil(() => player.Screen.Contains("screen RecruitmentScreen"), "the recruitment of the offer's cards");
+                player.Tap("RecruitmentScreen/backButton");
+                player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen"), "the base overview");
+                player.Tap("shopButton");
+                player.RunUntilShown("Premium pack");
+                TapTile(player, product => product.Contents == ShopProductContents.Offer);
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyOffer"), "the premium offer's buy pop-up");
+                player.Tap("PopupBuyOffer/button");
+                player.Session.Wait(1f);
+                Assert.Equal(50, player.OnServer.Gold);
+                Assert.Equal("offer_premium", player.OnServer.Offers.Single().ConfigurationId);
             }
         }
 
