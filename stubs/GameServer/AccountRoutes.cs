@@ -13,12 +13,15 @@ namespace GameServer
 {
     /// <summary>
     /// The server address, device registration and login (with the configuration when the
-    /// client's versions differ), social sign-in (never verified), and the player's own routes.
+    /// client's versions differ), Google sign-in (Game Center's never succeeds), and the player's own
+    /// routes.
     /// </summary>
     internal sealed class AccountRoutes
     {
         private const string ValidNameRegex = @"^([\w\-.\[\]]+\s?)*$";
         private const int MaxNameLength = 13;
+        private const string GoogleAuthCodePrefix = "playgames:";
+        private static readonly TimeSpan SocialLoginTokenLifetime = TimeSpan.FromDays(30);
 
         private readonly GameServerHost host;
         private readonly GameData data;
@@ -30,10 +33,10 @@ namespace GameServer
             host.AddRoute("GET", "/services/serverurl/{version}", GetServerUrl, false);
             host.AddRoute("POST", "/api/account/device/register", Register, false);
             host.AddRoute("POST", "/api/account/device/login", Login, false);
-            host.AddRoute("POST", "/api/account/google/login", SocialLogin, false);
-            host.AddRoute("POST", "/api/account/gamecenter/login", SocialLogin, false);
-            host.AddRoute("POST", "/api/account/google/connect", SocialConnect);
-            host.AddRoute("POST", "/api/account/gamecenter/connect", SocialConnect);
+            host.AddRoute("POST", "/api/account/google/login", GoogleLogin, false);
+            host.AddRoute("POST", "/api/account/gamecenter/login", GameCenterLogin, false);
+            host.AddRoute("POST", "/api/account/google/connect", GoogleConnect);
+            host.AddRoute("POST", "/api/account/gamecenter/connect", GameCenterConnect);
             host.AddRoute("POST", "/api/players/validatename", ValidateName);
             host.AddRoute("POST", "/api/players/rename", Rename);
             host.AddRoute("POST", "/api/players/reset", ResetProgress);
@@ -108,16 +111,88 @@ namespace GameServer
         }
 
         /// <summary>
-        /// No social account is ever verified here, so a social login never finds its player.
+        /// Logs in the player linked to the Google account: by the login token that its connect gave,
+        /// or by the account that the auth code names. The device keeps its own player: IsAccountChanged
+        /// tells the client that this is another.
         /// </summary>
-        private Reply SocialLogin(RouteRequest request)
+        private Reply GoogleLogin(RouteRequest request)
         {
-            throw new ApiException(ApiErrorCode.InvalidSocialLoginToken, "Social sign-in is not available.");
+            var dto = request.Body<GoogleLoginRequestDTO>(ApiErrorCode.InvalidLoginRequestData);
+            PlayerState player;
+            if (!string.IsNullOrEmpty(dto.LoginToken))
+            {
+                player = host.Players.FirstOrDefault(item => item.Google != null && item.Google.LoginToken == dto.LoginToken && item.Google.LoginTokenExpirationDate > request.Now);
+                if (player == null)
+                {
+                    throw new ApiException(ApiErrorCode.InvalidSocialLoginToken, "The login token is unknown or expired.");
+                }
+            }
+            else
+            {
+                string googleId = ReadGoogleId(dto.AuthCode);
+                if (googleId == null)
+                {
+                    throw new ApiException(ApiErrorCode.InvalidLoginRequestData, "The auth code names no Google player.");
+                }
+
+                player = FindByGoogleId(googleId);
+                if (player == null)
+                {
+                    throw new ApiException(ApiErrorCode.PlayerNotFound, "No player is linked to this Google account.");
+                }
+            }
+
+            host.IssueToken(player);
+            var response = new LoginResponseDTO { Player = player.ToDto(request.Now), IsAccountChanged = player != host.FindByDevice(dto.DeviceId) };
+            FillConfigs(response, dto);
+            return Reply.Ok(response);
         }
 
-        private Reply SocialConnect(RouteRequest request)
+        /// <summary>
+        /// Links the Google account that the auth code names to the player (with no code, as the client
+        /// sends while it keeps a login token, the account that the player has already), unless another
+        /// player has it; the answer carries a new login token.
+        /// </summary>
+        private Reply GoogleConnect(RouteRequest request)
         {
-            throw new ApiException(ApiErrorCode.InvalidSocialCredentials, "Social sign-in is not available.")
+            var dto = request.Body<GoogleConnectRequestDTO>(ApiErrorCode.InvalidSocialConnectRequestDTO);
+            var player = request.Player;
+            bool isLinked = player.Google != null && player.Google.InternalId == dto.SocialId;
+            string googleId = ReadGoogleId(dto.AuthCode) ?? (isLinked ? dto.SocialId : null);
+            if (googleId == null)
+            {
+                throw new ApiException(ApiErrorCode.InvalidSocialCredentials, "The auth code names no Google player.");
+            }
+
+            var other = FindByGoogleId(googleId);
+            if (other != null && other != player)
+            {
+                throw new ApiException(ApiErrorCode.SocialAccountConnectedToAnotherArmy, "The Google account is linked to another army.")
+                {
+                    Error = new SocialConnectResponseError { DeviceArmyName = player.Name, SocialAccountArmyName = other.Name },
+                };
+            }
+
+            player.Google = new SocialConnectionDTO
+            {
+                InternalId = googleId,
+                LoginToken = Guid.NewGuid().ToString("N"),
+                LoginTokenExpirationDate = request.Now + SocialLoginTokenLifetime,
+            };
+            return Reply.Ok(new SocialConnectResponseDTO { SocialConnection = player.Google });
+        }
+
+        /// <summary>
+        /// No Game Center account is ever verified here, so its login never finds a player.
+        /// </summary>
+        private Reply GameCenterLogin(RouteRequest request)
+        {
+            throw new ApiException(ApiErrorCode.InvalidSocialLoginToken, "Game Center sign-in is not available.");
+        }
+
+        private Reply GameCenterConnect(RouteRequest request)
+        {
+            throw new ApiException(ApiErrorCode.InvalidSocialCredentials, "Game Center sign-in is not available.")
             {
                 Error = new SocialConnectResponseError { DeviceArmyName = request.Player.Name, SocialAccountArmyName = string.Empty },
             };
@@ -309,6 +384,22 @@ namespace GameServer
             response.GameConfig = request.GameConfigVersion == data.GameConfig.Version ? null : data.GameConfig;
             response.PvEConfig = request.PvEConfigVersion == data.PvEConfig.Version ? null : data.PvEConfig;
             response.PresentationConfig = request.PresentationConfigVersion == data.PresentationConfig.Version ? null : data.PresentationConfig;
+        }
+
+        private PlayerState FindByGoogleId(string googleId)
+        {
+            return host.Players.FirstOrDefault(item => item.Google != null && item.Google.InternalId == googleId);
+        }
+
+        /// <summary>
+        /// The Google player id that the Play Games stand-in's server auth code names ("playgames:" and
+        /// the id), or null.
+        /// </summary>
+        private static string ReadGoogleId(string authCode)
+        {
+            return authCode != null && authCode.StartsWith(GoogleAuthCodePrefix, StringComparison.Ordinal) && authCode.Length > GoogleAuthCodePrefix.Length
+                ? authCode.Substring(GoogleAuthCodePrefix.Length)
+                : null;
         }
 
         private static bool IsValidName(string name)

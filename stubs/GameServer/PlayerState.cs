@@ -39,6 +39,11 @@ namespace GameServer
 
         public string Country { get; private set; }
 
+        /// <summary>
+        /// The linked Google account (its id, and the login token that its connect gave), or null.
+        /// </summary>
+        public SocialConnectionDTO Google { get; set; }
+
         public DateTime RegistrationDate { get; private set; }
 
         public int RenamesCount { get; set; }
@@ -418,7 +423,7 @@ namespace GameServer
                 RenamesCount = RenamesCount,
                 Army = new ArmyDTO { Soldiers = Soldiers.Select(item => item.ToDto(now)).ToList() },
                 Inventory = new InventoryDTO { SlotItems = Inventory.Select(item => new InventoryItemIdentityStack(item.ItemIdentity, item.ItemsCount)).ToList() },
-                SocialConnections = new SocialConnectionsDTO(),
+                SocialConnections = new SocialConnectionsDTO { Google = Google },
                 PvEProgress = GetPvEProgressDto(now),
                 PvPProgress = GetPvPProgressDto(now),
                 OfferProgress = GetOfferProgressDto(now),

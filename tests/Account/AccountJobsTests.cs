@@ -1,8 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
 using Dranera.Troopers.Common;
 using Dranera.Troopers.Common.Configuration.Data;
 using Dranera.Unity.Common.Core;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -16,26 +18,98 @@ namespace Troopers.Tests.Account
     /// </summary>
     public sealed class AccountJobsTests
     {
+        /// <summary>
+        /// A3/A8: the settings' connect button signs in the device's Google Play player and the server
+        /// links it to the army; the leaderboard and achievements buttons show and answer; back at the
+        /// start the game logs in through Google; the experience of a mission's battle won reports the
+        /// army's total as the leaderboard's score and the new level's achievement (the client reports
+        /// level + 1: the army is brought just short of level 3, its fourth); disconnect hides them again.
+        /// </summary>
         [Fact]
-        public void SigningInToGooglePlayFailsAndTheSettingsSaySo()
+        public void GooglePlayConnectsTheArmyAndItsLeaderboardAndAchievementsFollowUntilDisconnected()
         {
+            const string Board = "<LEADERBOARD_ID_TOP_100_SEASON_SCORE>";
+            const string Achievement = "<ACHIEVEMENT_ID_ARMY_4>";
             using (var player = new NewPlayer())
             {
                 player.Tap("TopPanel/settingsButton");
-                player.RunUntilShown("Connect to Google Play Games to keep your army on all your devices.");
-
                 player.Tap("PopupSettings/connectButton");
 
-                player.RunUntilShown("Could not sign in to Google Play Games. Please try again later.");
-                Assert.Contains("connectButton", Popup(player, "PopupSettings"));
-                Assert.DoesNotContain("disconnectButton", Popup(player, "PopupSettings"));
-                // Leaderboards and achievements are offered only in the connected part of the view.
+                player.RunUntil(() => Popup(player, "PopupSettings").Contains("disconnectButton"), "the connected settings");
+                Assert.Contains("leaderboardButton", Popup(player, "PopupSettings"));
+                Assert.Contains("achievementsButton", Popup(player, "PopupSettings"));
+                Assert.Equal(PlayGamesPlatform.Instance.localUser.id, player.OnServer.Google.InternalId);
+                Assert.False(PersistentGenericSingleton<ProgressHUD>.Instance.IsInputBlocked);
+                string log = Logged(() =>
+                {
+                    player.Tap("PopupSettings/leaderboardButton");
+                    player.Tap("PopupSettings/achievementsButton");
+                });
+                Assert.Contains("Play Games: the leaderboard screen of " + Board + " opens nothing here", log);
+                Assert.Contains("Play Games: the achievements screen of ", log);
+                player.Tap("PopupSettings/closeButton");
+
+                int experience = new PlayerConfiguration(GameContext.GameConfig).GetRequiredExperience(3) - 1;
+                player.OnServer.AddExperience(experience, DateTime.UtcNow);
+                log = Logged(() =>
+                {
+                    player.Game.RefreshState();
+                    player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
+                });
+                Assert.Contains("/api/account/google/login", log);
+                Assert.Contains("Play Games: score " + experience + " on " + Board, log);
+
+                log = Logged(() => WinTheMissionsBattle(player));
+                int total = player.Game.Player.Stats.TotalExperience;
+                Assert.True(total > experience, "No experience was won.");
+                Assert.Contains("Play Games: score " + total + " on " + Board, log);
+                Assert.Contains("Play Games: achievement " + Achievement + " at 100%", log);
+                Assert.True(PlayGamesPlatform.Instance.GetAchievement(Achievement).IsUnlocked);
+
+                player.Tap("TopPanel/settingsButton");
+                player.Tap("PopupSettings/disconnectButton");
+                player.RunUntil(() => Popup(player, "PopupSettings").Contains("connectButton"), "the disconnected settings");
                 Assert.DoesNotContain("leaderboardButton", Popup(player, "PopupSettings"));
                 Assert.DoesNotContain("achievementsButton", Popup(player, "PopupSettings"));
                 Assert.False(player.Game.LeaderboardsController.CanShowLeaderboardsScreen);
                 Assert.False(player.Game.Player.SocialConnections.HasConnectedSocialNetworks);
-                Assert.False(PersistentGenericSingleton<ProgressHUD>.Instance.IsInputBlocked);
             }
+        }
+
+        /// <summary>
+        /// The Google account that one army has linked, signed in on a second device whose new army
+        /// connects it too, is refused with the code that the client answers with the choice of armies.
+        /// </summary>
+        [Fact]
+        public void AGoogleAccountThatAnotherArmyLinkedIsRefusedWithTheChoiceOfArmies()
+        {
+            string secondDevice = Path.Combine(Path.GetTempPath(), "troopers-player-" + Guid.NewGuid().ToString("N"));
+            using (var player = new NewPlayer("Alpha"))
+            {
+                player.Tap("TopPanel/settingsButton");
+                player.Tap("PopupSettings/connectButton");
+                player.RunUntil(() => player.OnServer.Google != null, "the link on the server");
+                player.Tap("PopupSettings/disconnectButton");
+
+                player.Session.Quit();
+                Engine.PersistentDataPath = secondDevice;
+                PlayerPrefs.SetString("GooglePlayGames.PlayerId", player.OnServer.Google.InternalId);
+                player.Session.Launch();
+                player.RunUntil(() => player.Session.SceneName == "Registration", "the second device's registration");
+                player.Tap("nicknameInput");
+                Assert.True(player.Session.Type("Bravo"));
+                player.Tap("registerButton");
+                player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen"), "the second army's base");
+                player.Tap("TopPanel/settingsButton");
+                player.Tap("PopupSettings/connectButton");
+
+                player.RunUntil(() => player.Screen.Contains("is already linked to another army. Which army do you want to play?"), "the choice of armies");
+                Assert.Contains("\"Alpha\"", Popup(player, "PopupOptionSelection"));
+                Assert.Contains("\"Bravo\"", Popup(player, "PopupOptionSelection"));
+                Assert.Null(player.Session.Server.Players.Single(item => item.Name == "Bravo").Google);
+            }
+
+            Directory.Delete(secondDevice, true);
         }
 
         [Fact]
@@ -284,6 +358,54 @@ namespace Troopers.Tests.Account
 
             Assert.Equal(60, skills.GetWeaponAttackValue(SkillName.MachineMinigun, 1, 100), 6);
             Assert.Equal(0, skills.GetWeaponAttackValue(SkillName.MachineMinigun, 2, 100), 6);
+        }
+
+        /// <summary>
+        /// The story's first mission from the attack button; on its map the finger on the battle point's
+        /// tile (as the map's camera shows it), the battle fought, its reward collected back on the map.
+        /// </summary>
+        private static void WinTheMissionsBattle(NewPlayer player)
+        {
+            player.Tap("attackButton");
+            player.RunUntilShown("Operation Jungle");
+            player.Tap("pveStoryMissionsPage/CampaignTile_0");
+            player.RunUntilShown("Jungle 1");
+            player.Tap("MissionTile_0");
+            player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
+            player.Tap("acceptButton");
+            player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
+            player.Tap("FightingSquadPreviewScreen/attackButton");
+            player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
+
+            var objects = Engine.AllObjects.ToList();
+            var camera = objects.Single(go => go.name == "MissionMapCamera").GetComponent<Camera>();
+            var battlePoint = objects.Single(go => go.name.StartsWith("[2, 1] ", StringComparison.Ordinal));
+            player.Session.TapScreen(camera.WorldToScreenPoint(battlePoint.transform.position));
+            player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the battle setup screen", 60f);
+            player.Tap("fightButton");
+            player.RunUntil(() => player.Screen.Contains("screen BattleEndRewardScreen"), "the end of the battle", 90f);
+            player.Tap("skipViewButton");
+            player.Session.Wait(1f);
+            player.Tap("skipViewButton");
+            player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission map");
+        }
+
+        /// <summary>What the game logs while the action runs.</summary>
+        private static string Logged(Action action)
+        {
+            TextWriter previous = Engine.LogWriter;
+            var log = new StringWriter();
+            Engine.LogWriter = log;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Engine.LogWriter = previous;
+            }
+
+            return log.ToString();
         }
 
         /// <summary>The device's back key, pressed for a frame.</summary>

@@ -1,24 +1,21 @@
-// Stand-in for Google Play Games: the player on this device, never signed in.
+// Stand-in for Google Play Games: the player on this device, as the platform has signed it in.
 namespace GooglePlayGames
 {
     /// <summary>
-    /// The local player. No one signs in, so the player has no id, name or avatar.
+    /// The local player: the id and name of the signed-in player, empty while no one is signed in; no
+    /// avatar.
     /// </summary>
     public class PlayGamesLocalUser
     {
         internal PlayGamesLocalUser()
         {
+            id = string.Empty;
+            userName = string.Empty;
         }
 
-        public string id
-        {
-            get { return string.Empty; }
-        }
+        public string id { get; internal set; }
 
-        public string userName
-        {
-            get { return string.Empty; }
-        }
+        public string userName { get; internal set; }
 
         public string AvatarURL
         {
