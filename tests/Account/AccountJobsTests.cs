@@ -88,7 +88,7 @@ namespace Troopers.Tests.Account
             {
                 player.Tap("TopPanel/settingsButton");
                 player.Tap("PopupSettings/connectButton");
-                player.RunUntil(() => player.OnServer.Google != null, "the link on the server");
+                player.RunUntil(() => Popup(player, "PopupSettings").Contains("disconnectButton"), "the connected settings");
                 player.Tap("PopupSettings/disconnectButton");
 
                 player.Session.Quit();
