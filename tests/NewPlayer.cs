@@ -4,6 +4,7 @@ using System.Linq;
 using Dranera.Unity.Common.Core;
 using GameServer;
 using Troopers.Host;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Troopers.Tests
@@ -52,6 +53,12 @@ namespace Troopers.Tests
         public void Tap(string objectName)
         {
             Assert.True(Session.Tap(objectName), "Could not tap " + objectName + Environment.NewLine + Screen);
+        }
+
+        /// <summary>The finger on the mission map's tile at the grid position, "[x, y]" (the tile is named after it).</summary>
+        public void TapTile(string position)
+        {
+            Tap(Engine.AllObjects.Single(go => go.name.StartsWith(position + " ", StringComparison.Ordinal)).name);
         }
 
         public void RunUntil(Func<bool> condition, string what, float timeoutSeconds = 20f)

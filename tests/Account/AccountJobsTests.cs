@@ -381,10 +381,7 @@ namespace Troopers.Tests.Account
             player.Tap("FightingSquadPreviewScreen/attackButton");
             player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
 
-            var objects = Engine.AllObjects.ToList();
-            var camera = objects.Single(go => go.name == "MissionMapCamera").GetComponent<Camera>();
-            var battlePoint = objects.Single(go => go.name.StartsWith("[2, 1] ", StringComparison.Ordinal));
-            player.Session.TapScreen(camera.WorldToScreenPoint(battlePoint.transform.position));
+            player.TapTile("[2, 1]");
             player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the battle setup screen", 60f);
             player.Tap("fightButton");
             player.RunUntil(() => player.Screen.Contains("screen BattleEndRewardScreen"), "the end of the battle", 90f);

@@ -143,14 +143,14 @@ namespace Troopers.Tests.Campaigns
 
                 var zoom = UnityEngine.Object.FindObjectOfType<MissionMapZoomController>();
                 player.RunUntil(() => UnityEngine.Object.FindObjectOfType<MissionMapDoubleTapZoomController>().IsEnabled, "the map's free positioning");
-                TapTile(player, "[0, 0]");
-                TapTile(player, "[0, 0]");
+                player.TapTile("[0, 0]");
+                player.TapTile("[0, 0]");
                 player.RunUntil(() => zoom.Zoom > 1.25f, "the double tap's zoom");
                 Assert.Equal(1, mission.MissionState.CurrentNode);
                 Assert.Equal(1, player.OnServer.CurrentMission.CurrentPointId);
                 Assert.Equal(30, player.Game.Player.Energy.Amount);
 
-                TapTile(player, "[1, 0]");
+                player.TapTile("[1, 0]");
                 player.RunUntil(() => player.OnServer.CurrentMission.CurrentPointId == 2, "the move on the server");
                 Assert.Equal(2, mission.MissionState.CurrentNode);
                 Assert.Equal(29, player.Game.Player.Energy.Amount);
@@ -165,7 +165,7 @@ namespace Troopers.Tests.Campaigns
                 StartMission(player);
                 int cash = player.Game.Player.Resources.Cash;
 
-                TapTile(player, "[1, 0]");
+                player.TapTile("[1, 0]");
                 player.RunUntil(() => player.Game.Player.Resources.Cash == cash + 100, "the reward point's cash");
                 player.Tap("stashButton/button");
                 player.RunUntil(() => player.Screen.Contains("popup PopupStashInfo"), "the stash");
@@ -301,12 +301,6 @@ namespace Troopers.Tests.Campaigns
             player.RunUntilShown("Jungle 1");
             player.Tap("MissionTile_0");
             player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
-        }
-
-        /// <summary>The finger on the map's tile at the grid position, "[x, y]" (the tile is named after it).</summary>
-        private static void TapTile(NewPlayer player, string position)
-        {
-            player.Tap(Engine.AllObjects.Single(go => go.name.StartsWith(position + " ", StringComparison.Ordinal)).name);
         }
 
         private static void StartMission(NewPlayer player)
