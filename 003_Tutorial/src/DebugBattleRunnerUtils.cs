@@ -7,9 +7,9 @@ using System.Linq;
 
 public static class DebugBattleRunnerUtils
 {
-    private static IRandomService randomService;
-    private static readonly IEnumerable<SkillName> Skills;
-    private static readonly IEnumerable<EquipmentSetName> EquipmentSets;
+    private static IRandomService randomService = new DefaultRandomService();
+    private static readonly IEnumerable<SkillName> Skills = Enum.GetValues(typeof(SkillName)).Cast<SkillName>().ToList();
+    private static readonly IEnumerable<EquipmentSetName> EquipmentSets = Enum.GetValues(typeof(EquipmentSetName)).Cast<EquipmentSetName>().ToList();
 
     public static BattleWaveInfo GenerateRandomBattleWaveInfo()
     {
