@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Dranera.Troopers.Communication.DataTransferObjects;
 using Dranera.Unity.Common.Core;
 using Tutorial;
@@ -20,27 +19,28 @@ namespace Troopers.Tests.Services
         private const string Welcome = "Welcome to your base, commander! Tap to continue.";
 
         /// <summary>
-        /// The chat is on where the feature settings asset's "Chat" field says so: the message typed
-        /// in the expanded chat comes back on the channel, and after a restart the channel's history
-        /// brings it back again.
+        /// The chat is on as the shipped feature settings say: a send with nothing typed posts nothing,
+        /// the message typed in the expanded chat comes back on the channel, and after a restart the
+        /// channel's history brings it back again.
         /// </summary>
         [Fact]
         public void ChatMessageComesBackOnTheChannelAndFromItsHistoryAfterARestart()
         {
             string message = "Hold the line " + Guid.NewGuid().ToString("N").Substring(0, 6);
-            EnableChat();
             using (var player = new NewPlayer())
             {
                 player.RunUntilShown(Welcome);
                 player.Tap("screenClickButton");
                 player.Tap("expandChatButton");
+                player.Tap("sendMessageButton");
+                player.Session.Wait(1f);
+                Assert.DoesNotContain("\"just now\"", player.Screen);
                 Assert.True(player.Session.Type(message));
                 player.Tap("sendMessageButton");
                 player.RunUntilShown(message);
                 Assert.Contains("\"Bravo Team\"", player.Screen);
 
                 player.Session.Quit();
-                EnableChat();
                 player.Session.Launch();
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("expandChatButton"), "the base's chat");
                 player.Tap("expandChatButton");
@@ -177,13 +177,6 @@ namespace Troopers.Tests.Services
             }
 
             return log.ToString();
-        }
-
-        /// <summary>The feature settings asset's "Chat" field set, as the inspector sets it.</summary>
-        private static void EnableChat()
-        {
-            typeof(FeatureConfiguration).GetField("isChatEnabled", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(ScriptableSingleton<FeatureConfiguration>.Instance, true);
         }
     }
 }
