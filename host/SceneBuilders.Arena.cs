@@ -22,9 +22,9 @@ namespace Troopers.Host
 
         /// <summary>
         /// The arena squad editor: its view beside the screen's root (the cards that it gives back to the pool on
-        /// hiding are still found in it), three squad slots ("squadSlot0".."squadSlot2"), the rating label's first value
-        /// (the inspector's), and the trooper card and preset prefabs out of the scene (inactive; a card has a
-        /// collider to be dragged by and a view transition).
+        /// hiding are still found in it), three squad slots ("squadSlot0".."squadSlot2"), the squad's rating, the
+        /// reserve grid as the soldier cards' parent, and the trooper card and preset prefabs out of the scene
+        /// (inactive; a card has a collider to be dragged by and a view transition).
         /// </summary>
         private static void BuildPvPSquadEditing(PvPFightingSquadEditingScreen screen)
         {
@@ -41,7 +41,10 @@ namespace Troopers.Host
                     .GetComponent<UITransition>()).ToArray());
             }
 
-            Get<UILabel>(squad, "squadRatingLabel").text = "0";
+            SquadRating(squad);
+            var reserve = Get<UIDoubleFillingDirectionsGrid>(view, "reserveSoldiersGridLayout");
+            Set(screen, "trooperViewsParent", reserve.transform);
+            Set(screen, "allSoldiersGridLayout", reserve);
             var card = Get<PvPSquadTrooperView>(screen, "pvpSquadTrooperView").gameObject;
             card.AddComponent<BoxCollider>();
             Add(card, "transition", typeof(UIViewTransition));

@@ -86,10 +86,21 @@ namespace Troopers.Host
             var modes = battle.GetComponent<BattlePreparationModesManager>();
             AddComponents(Get<GameObject>(Get<ProgressMultiwaveView>(setupView, "progressMultiwaveView"), "progressPointPrefab"), typeof(WavePointView));
             Set(modes, "airStrikeButton", Get<UIConsumableAirstrikeButton>(setupView, "airStrikeButton"));
-            AddComponents(Get<UITrooperCardWithHealth>(Get<TrooperActionsContextFloatingView>(modes, "trooperActionsView"), "trooperCard").gameObject, typeof(BlankTransition));
+            var trooperActions = Get<TrooperActionsContextFloatingView>(modes, "trooperActionsView");
+            AddComponents(Get<UITrooperCardWithHealth>(trooperActions, "trooperCard").gameObject, typeof(BlankTransition));
+            ActionButtons(Get<BattleSetupActionsView>(trooperActions, "consumableActionsView"));
             foreach (var arrow in Built.SelectMany(root => root.GetComponentsInChildren<TacticArrow>(true)))
             {
                 AddComponents(arrow.gameObject, typeof(MeshFilter), typeof(MeshRenderer));
+            }
+
+            // The camera's places for the set-up and for the fight's start, apart (a tween that finds the camera
+            // in place leaves the camera the parent of its moving parents, which the next tween can't swap).
+            foreach (string settings in new[] { "cameraSettings16X9", "cameraSettings4X3" })
+            {
+                var cameraSettings = Get<BattleCameraSettings>(battle.GetComponent<BattleCameraTweenTransform>(), settings);
+                Get<Transform>(cameraSettings, "cameraPivotForTactics").position = new Vector3(5f, 12f, -10f);
+                Get<Transform>(cameraSettings, "cameraPivotForBattleStart").position = new Vector3(5f, 8f, -6f);
             }
 
             var mainCamera = Root("Main Camera", typeof(Camera));
@@ -98,9 +109,13 @@ namespace Troopers.Host
             var autoFocus = Get<CameraAutoFocusController>(cameraManager, "cameraAutoFocusController");
             Set(autoFocus, "normalizedPositionController", Get<AnimationNormalizedPositionController>(cameraManager, "normalizedPositionController"));
             var rotationBounds = Get<CameraYRotationBounds>(autoFocus, "rotationBlocker");
-            Set(rotationBounds, "rotationController", Get<GameObjectYRotationController>(cameraManager, "cameraRotationController"));
+            var rotationController = Get<GameObjectYRotationController>(cameraManager, "cameraRotationController");
+            Set(rotationBounds, "rotationController", rotationController);
             Set(rotationBounds, "targetCamera", mainCamera.GetComponent<Camera>());
-            AddComponents(Get<GameObject>(Built.Single(root => root.name == "UIHints").GetComponent<HintController>(), "hintPrefab"), typeof(Hint), typeof(LinearFlightBehaviour));
+            Set(rotationController, "rotationBlocker", rotationBounds);
+            Set(Built.Single(root => root.name == "BattleEntryPoint").GetComponent<SingleWaveBattleFlowInitializer>(), "battleVisualizer", battle.GetComponent<BattleVisualizer>());
+            var hint = AddComponents(Get<GameObject>(Built.Single(root => root.name == "UIHints").GetComponent<HintController>(), "hintPrefab"), typeof(Hint), typeof(LinearFlightBehaviour));
+            AddComponents(Get<SpriteMesh>(Get<UISingleLineLabelWithIcons>(hint.GetComponent<Hint>(), "messageLabel"), "sprite").gameObject, typeof(MeshFilter));
             var effects = Built.Single(root => root.name == "Effects");
             Pool(effects.GetComponent<BulletsManager>(), "objectsPrefabs", BulletNames, typeof(Bullet), typeof(RandomCurveBulletFlight));
             Pool(effects.GetComponent<HitEffectsManager>(), "prefabs", HitEffectNames, typeof(BulletHitEffect));

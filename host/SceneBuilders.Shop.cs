@@ -82,8 +82,7 @@ namespace Troopers.Host
         }
 
         /// <summary>
-        /// A numeric value's prefab plays its counting effect: the counter, counting along an ease in and
-        /// out, is the one effect of its playback. The workbench's chest stack is a prefab, not shown.
+        /// A numeric value's prefab plays its counting effect. The workbench's chest stack is a prefab, not shown.
         /// </summary>
         private static void WirePrefabs()
         {
@@ -94,10 +93,15 @@ namespace Troopers.Host
 
             foreach (var view in Built.SelectMany(root => root.GetComponentsInChildren<UINumericValueView>(true)))
             {
-                var effect = Get<UIEffect>(view, "animatedValueFx");
-                Set(effect, "animationCurve", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
-                Set(Get<UIEffectsPlayback>(view, "effectsPlayback"), "effects", new[] { effect });
+                CountingEffect(Get<UIEffect>(view, "animatedValueFx"), Get<UIEffectsPlayback>(view, "effectsPlayback"));
             }
+        }
+
+        /// <summary>The counter, counting along an ease in and out, is the one effect of the playback.</summary>
+        private static void CountingEffect(UIEffect effect, UIEffectsPlayback playback)
+        {
+            Set(effect, "animationCurve", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
+            Set(playback, "effects", new[] { effect });
         }
     }
 }

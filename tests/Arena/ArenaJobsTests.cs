@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Dranera.Troopers.Common;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Troopers.Tests.Arena
@@ -47,6 +48,8 @@ namespace Troopers.Tests.Arena
                     Assert.True(player.Session.Drag(string.Format("{0:0000} Soldier", slot), "squadSlot" + slot));
                 }
 
+                string rating = "\"" + player.Game.Player.Army.GetSoldiers().Sum(soldier => soldier.Rating) + "\"";
+                player.RunUntil(() => Shown(player, "PvPFightingSquadEditingScreen").Contains(rating), "the squad's rating");
                 player.Tap("PvPFightingSquadEditingScreen/acceptButton");
 
                 player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the arena squad preview");
@@ -93,7 +96,8 @@ namespace Troopers.Tests.Arena
         /// <summary>
         /// The opponent accepted, the battle's setup screen's fight button: the server fights the battle and
         /// the client takes its result at once (the squad rests and becomes a saved preset) and replays it to
-        /// its end, whose reward screen leads back to the base.
+        /// its end, whose reward screen leads back to the base; the preset deleted in the arena squad editor
+        /// gives its soldiers back to the reserve.
         /// </summary>
         [Fact]
         public void F4_TheFightIsFoughtItsResultTakenAndItsReplayLeadsBackToTheBase()
@@ -127,6 +131,15 @@ namespace Troopers.Tests.Arena
                 }
 
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the way back to the base");
+                player.Tap("attackButton");
+                player.RunUntil(() => player.Screen.Contains("screen MissionSelectionScreen"), "the mission selection");
+                player.Tap("pvpMissionSelectionPageTab/button");
+                player.Tap("arenaTile/arenaButton");
+                player.RunUntil(() => player.Screen.Contains("deleteButton"), "the saved preset");
+                player.Tap("deleteButton");
+
+                Assert.Empty(arena.FightingSquad.PresetsManager.GetPresets());
+                player.RunUntil(() => Engine.AllObjects.Count(go => go.activeInHierarchy && go.name.EndsWith(" Soldier") && go.transform.parent.name == "reserveSoldiersGridLayout") == 3, "the soldiers in the reserve");
             }
         }
 

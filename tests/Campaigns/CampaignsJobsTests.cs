@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Dranera.Troopers.Common;
+using Dranera.Troopers.Common.Simulation;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -48,6 +49,7 @@ namespace Troopers.Tests.Campaigns
             {
                 OpenSquadEditing(player);
                 Assert.Equal(3, player.OnServer.PvESquad.Count);
+                player.RunUntilShown(player.Game.Player.Army.GetSoldiers().Sum(soldier => soldier.Rating).ToString());
 
                 player.Tap("PvEFightingSquadEditingScreen/clearButton");
                 player.Tap("acceptButton");
@@ -209,13 +211,7 @@ namespace Troopers.Tests.Campaigns
                 var fallen = player.OnServer.CurrentMission.Soldiers.OrderByDescending(item => item.FighterIndex).First();
                 int maxHealth = fallen.Health;
                 fallen.Health = 0;
-                player.Game.RefreshState();
-                player.RunUntilShown("Welcome to your base, commander! Tap to continue.");
-                player.Tap("screenClickButton");
-                player.Tap("attackButton");
-                player.RunUntilShown("Operation Jungle");
-                player.Tap("pveStoryMissionsPage/CampaignTile_0/continueButton");
-                player.RunUntil(() => player.Session.SceneName == "Jungle" && player.Screen.Contains("screen MissionMapScreen"), "the mission's map again");
+                ContinueMission(player);
                 var heals = new ConsumableItemIdentity(ConsumableItemName.Heal);
                 var revives = new ConsumableItemIdentity(ConsumableItemName.Revive);
                 int healCount = player.OnServer.CountItems(heals);
@@ -236,6 +232,38 @@ namespace Troopers.Tests.Campaigns
                 var consumables = player.Game.Player.GetInventoryAccess<ConsumableItem>();
                 Assert.Equal(healCount - 1, consumables.GetCount(item => item.Name == ConsumableItemName.Heal));
                 Assert.Equal(reviveCount - 1, consumables.GetCount(item => item.Name == ConsumableItemName.Revive));
+            }
+        }
+
+        /// <summary>
+        /// E1, G7: a soldier wounded on the server (as a battle leaves it) at the battle point's set-up screen: its
+        /// menu's heal button heals it on the server for one first aid kit, and with the menu open the air strike is aimed.
+        /// </summary>
+        [Fact]
+        public void E1_AWoundedSoldierIsHealedFromItsMenuOnTheBattleSetupScreen()
+        {
+            using (var player = new NewPlayer())
+            {
+                StartMission(player);
+                var wounded = player.OnServer.CurrentMission.Soldiers.Single(soldier => soldier.Id == 1);
+                int maxHealth = wounded.Health;
+                wounded.Health /= 2;
+                ContinueMission(player);
+                TapTile(player, "[2, 1]");
+                player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the battle's set-up");
+                var heals = new ConsumableItemIdentity(ConsumableItemName.Heal);
+                int healCount = player.OnServer.CountItems(heals);
+
+                player.Tap("Attacker_Soldier#1");
+                player.RunUntilShown("First aid kit");
+                player.RunUntil(() => player.Session.Tap("consumableActionsView/contentTable/consumableButtonPrefab"), "the shown heal button");
+                player.RunUntil(() => wounded.Health == maxHealth, "the soldier healed on the server");
+                Assert.Equal(healCount - 1, player.OnServer.CountItems(heals));
+                player.Tap("BattleSetupScreen/airStrikeButton");
+                player.Tap("Defender_Soldier#1");
+
+                var location = (BattleLocation)player.Game.CurrentLocation;
+                Assert.Equal(new SoldierIdentity(1, Camp.Defender), location.BattleFlowController.BattleSquadPreparationController.AirStrikeTarget);
             }
         }
 
@@ -273,6 +301,18 @@ namespace Troopers.Tests.Campaigns
             var camera = objects.Single(go => go.name == "MissionMapCamera").GetComponent<Camera>();
             var tile = objects.Single(go => go.name.StartsWith(position + " ", StringComparison.Ordinal));
             player.Session.TapScreen(camera.WorldToScreenPoint(tile.transform.position));
+        }
+
+        /// <summary>The game refreshes its state (back to the base), and the campaign's continue button leads back to the map.</summary>
+        private static void ContinueMission(NewPlayer player)
+        {
+            player.Game.RefreshState();
+            player.RunUntilShown("Welcome to your base, commander! Tap to continue.");
+            player.Tap("screenClickButton");
+            player.Tap("attackButton");
+            player.RunUntilShown("Operation Jungle");
+            player.Tap("pveStoryMissionsPage/CampaignTile_0/continueButton");
+            player.RunUntil(() => player.Session.SceneName == "Jungle" && player.Screen.Contains("screen MissionMapScreen"), "the mission's map again");
         }
 
         private static void StartMission(NewPlayer player)
