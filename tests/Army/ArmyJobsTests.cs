@@ -167,6 +167,25 @@ namespace Troopers.Tests.Army
             }
         }
 
+        /// <summary>C7: a single draft card tapped reveals its recruit, after which the top panel and the screen's input are back.</summary>
+        [Fact]
+        public void ASingleDraftCardRevealsItsRecruitAndTheScreenLeadsBackToTheBase()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Tap("recruitmentButton");
+                player.RunUntil(() => player.Screen.Contains("screen RecruitmentScreen"), "the recruitment screen");
+
+                player.Tap("layout/Common/itemButton");
+
+                player.RunUntil(() => player.Game.Player.Army.GetSoldiers().Count() == 4, "the recruit in the army");
+                player.RunUntil(() => Singleton<TopPanelPresenter>.Instance.IsVisible, "the top panel back after the reveal");
+                player.Tap("RecruitmentScreen/backButton");
+                player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen"), "the way back to the base");
+                Assert.Equal(4, player.OnServer.Soldiers.Count);
+            }
+        }
+
         // The rules these jobs rest on, where the client's callers and the shared library differ.
 
         [Fact]
