@@ -26,8 +26,11 @@ namespace Troopers.Tests.Campaigns
                 Assert.Contains("\"Operation Jungle\"", player.Screen);
                 Assert.Contains("\"Eagle's Nest\"", player.Screen);
 
-                player.Tap("pveEventMissionsPage/rewardButton");
-                player.RunUntil(() => player.Screen.Contains("popup PopupPveRewardInfo"), "the event campaign's rewards");
+                player.Tap("pveStoryMissionsPage/rewardButton");
+                player.RunUntil(() => player.Screen.Contains("popup PopupPveRewardInfo"), "the story campaign's rewards");
+                player.RunUntilShown("2000");
+                player.Tap("PopupPveRewardInfo/MediumTab/button");
+                player.RunUntilShown("4000");
                 player.Tap("PopupPveRewardInfo/closeButton");
 
                 player.Tap("pveStoryMissionsPage/CampaignTile_0");
