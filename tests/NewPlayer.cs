@@ -11,8 +11,8 @@ namespace Troopers.Tests
     /// <summary>
     /// A new player as the start brings one in: the host's scenes on the engine stand-in against the
     /// server stand-in in-process, its own persistent data folder, the army name typed on the
-    /// registration screen, and the base overview screen shown. The jobs' tests go on from there with
-    /// the player's fingers.
+    /// registration screen, the base overview screen shown and the starter offer's pop-up that it shows
+    /// a new player closed. The jobs' tests go on from there with the player's fingers.
     /// </summary>
     public sealed class NewPlayer : IDisposable
     {
@@ -28,6 +28,8 @@ namespace Troopers.Tests
             Assert.True(Session.Type(armyName));
             Tap("registerButton");
             RunUntil(() => Session.SceneName == "MilitaryBase" && Screen.Contains("screen BaseOverviewScreen"), "the base overview screen");
+            RunUntil(() => Screen.Contains("popup PopupBuyOffer") && Screen.Contains("\"Starter pack\""), "the starter offer's pop-up");
+            Tap("PopupBuyOffer/closeButton");
         }
 
         public GameSession Session { get; private set; }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The shop's section tabs and section views: shows one section at a time, opened by its tab or on
-/// a product, and keeps each tab as available, disabled or hidden as it is told.
+/// a product (its new arrivals are then viewed), and keeps each tab as available, disabled or hidden as it is told.
 /// </summary>
 public sealed class ShopSectionsSwitcher : MonoBehaviour
 {
@@ -114,6 +114,7 @@ public sealed class ShopSectionsSwitcher : MonoBehaviour
 
         SelectTab(section);
         currentPresenter.ShowView(scrollParameters);
+        GameContext.Game.Shop.ResetNewArrivals(section);
     }
 
     private void SelectTab(ShopSection section)

@@ -13,11 +13,13 @@ namespace Troopers.Tests.ShopJobs
     /// </summary>
     public sealed class ShopJobsTests
     {
+        /// <summary>G1: the shop opens on its offers, each tab shows its section, and a shown section's products are no longer new.</summary>
         [Fact]
         public void TheShopButtonOpensTheShopOnItsOffersAndTheTabsShowEachSection()
         {
             using (var player = new NewPlayer())
             {
+                Assert.True(NewArrivals(player).Length > 2);
                 player.Tap("shopButton");
                 player.RunUntilShown("Starter pack");
 
@@ -29,6 +31,7 @@ namespace Troopers.Tests.ShopJobs
                 player.Tap("DraftCardsTab");
                 player.RunUntilShown("Free draft card");
                 Assert.Contains("popup PopupShop", player.Screen);
+                Assert.Equal(new[] { "ChestFreeCommon", "DraftCardFreeGold" }, NewArrivals(player).OrderBy(id => id));
             }
         }
 
@@ -258,6 +261,12 @@ namespace Troopers.Tests.ShopJobs
         {
             var topPanel = player.Screen.Split('\n').SkipWhile(line => !line.StartsWith("TopPanel")).Skip(1).First();
             return topPanel.Contains("\"" + text + "\"");
+        }
+
+        /// <summary>The shop's products marked new (a free one stays new while it is free).</summary>
+        private static string[] NewArrivals(NewPlayer player)
+        {
+            return player.Game.Shop.GetShopProducts(product => product.IsNewArrival).Select(product => product.Id).ToArray();
         }
     }
 }
