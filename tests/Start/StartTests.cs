@@ -31,11 +31,15 @@ namespace Troopers.Tests.Start
             Directory.Delete(dataFolder, true);
         }
 
+        /// <summary>The base shows a new player the starter offer's pop-up (G8); once it is closed, the tutorial's first message.</summary>
         [Fact]
         public void ANewPlayerRegistersAndMeetsTheTutorialInTheBase()
         {
             Register("Bravo Team");
 
+            Assert.True(session.RunUntil(() => session.DescribeScreen().Contains("popup PopupBuyOffer")), session.DescribeScreen());
+            Assert.Contains("\"Starter pack\"", session.DescribeScreen());
+            Assert.True(session.Tap("PopupBuyOffer/closeButton"));
             Assert.True(session.RunUntil(() => session.DescribeScreen().Contains("\"Welcome to your base, commander! Tap to continue.\"")), session.DescribeScreen());
             Assert.Equal("MilitaryBase", session.SceneName);
             Assert.Contains("screen BaseOverviewScreen", session.DescribeScreen());
