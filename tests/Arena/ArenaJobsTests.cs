@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dranera.Troopers.Common;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Troopers.Tests.Arena
@@ -48,6 +49,8 @@ namespace Troopers.Tests.Arena
                     Assert.True(player.Session.Drag(string.Format("{0:0000} Soldier", slot), "squadSlot" + slot));
                 }
 
+                string rating = "\"" + player.Game.Player.Army.GetSoldiers().Sum(soldier => soldier.Rating) + "\"";
+                player.RunUntil(() => Shown(player, "PvPFightingSquadEditingScreen").Contains(rating), "the squad's rating");
                 player.Tap("PvPFightingSquadEditingScreen/acceptButton");
 
                 player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the arena squad preview");
@@ -100,7 +103,8 @@ namespace Troopers.Tests.Arena
         /// the client takes its result at once (the squad rests and becomes a saved preset) and replays it to
         /// its end, whose reward screen leads back to the base. The squad (corporals, on a streak of two
         /// wins) wins, scored alike on both sides with the streak before the win; the replay draws every
-        /// soldier's own weapon.
+        /// soldier's own weapon. The preset deleted in the arena squad editor gives its soldiers back to the
+        /// reserve.
         /// </summary>
         [Fact]
         public void F4_TheFightIsFoughtItsResultTakenAndItsReplayLeadsBackToTheBase()
@@ -152,6 +156,16 @@ namespace Troopers.Tests.Arena
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the way back to the base");
                 UnityEngine.Application.logMessageReceived -= onLog;
                 Assert.DoesNotContain(errors, message => message.Contains("Can't create weapon action"));
+
+                player.Tap("attackButton");
+                player.RunUntil(() => player.Screen.Contains("screen MissionSelectionScreen"), "the mission selection");
+                player.Tap("pvpMissionSelectionPageTab/button");
+                player.Tap("arenaTile/arenaButton");
+                player.RunUntil(() => player.Screen.Contains("deleteButton"), "the saved preset");
+                player.Tap("deleteButton");
+
+                Assert.Empty(arena.FightingSquad.PresetsManager.GetPresets());
+                player.RunUntil(() => Engine.AllObjects.Count(go => go.activeInHierarchy && go.name.EndsWith(" Soldier") && go.transform.parent.name == "reserveSoldiersGridLayout") == 3, "the soldiers in the reserve");
             }
         }
 
