@@ -57,6 +57,28 @@ namespace Troopers.Tests
             Assert.True(Session.Tap(objectName), "Could not tap " + objectName + Environment.NewLine + Screen);
         }
 
+        /// <summary>
+        /// The base's attack button, then the first campaign of the mission selection's page (the story's
+        /// by default, or "pveEventMissionsPage") and its first mission: the squad editing screen.
+        /// </summary>
+        public void OpenSquadEditing(string campaignPage = "pveStoryMissionsPage")
+        {
+            Tap("attackButton");
+            RunUntil(() => Session.Tap(campaignPage + "/CampaignTile_0"), "the campaign's tile");
+            RunUntil(() => Session.Tap(campaignPage + "/MissionTile_0"), "the mission's tile");
+            RunUntil(() => Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
+        }
+
+        /// <summary>The squad editing screen's squad accepted and its preview's attack button: the mission's map.</summary>
+        public void StartMission(string campaignPage = "pveStoryMissionsPage")
+        {
+            OpenSquadEditing(campaignPage);
+            Tap("acceptButton");
+            RunUntil(() => Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
+            Tap("FightingSquadPreviewScreen/attackButton");
+            RunUntil(() => Screen.Contains("screen MissionMapScreen"), "the mission's map");
+        }
+
         /// <summary>The finger on the mission map's tile at the grid position, "[x, y]" (the tile is named after it).</summary>
         public void TapTile(string position)
         {

@@ -281,15 +281,9 @@ namespace Troopers.Tests.Account
         {
             using (var player = new NewPlayer())
             {
-                // The mission selection screens are the missions area's: the mission starts as their button starts it.
-                var progress = player.Game.Player.PvEProgress;
-                var started = false;
-                progress.MissionStarted += () => started = true;
-                progress.SelectMission(new CampaignMissionKey("story_1", "story_1_1", Difficulty.Easy));
-                progress.StartMission();
-                player.RunUntil(() => started, "the mission");
-                progress.CurrentMission.StartExploration(2);
-                progress.CurrentMission.ExploreNextRouteNode();
+                // A step on the mission's map, to the tile of its point 2.
+                player.StartMission();
+                player.TapTile("[1, 0]");
 
                 player.RunUntil(() => Panel(player, "TopPanel").Contains("\"29/30\""), "the energy spent");
                 Assert.Contains("[ffe13cff]+1[ffffff] energy in 4m", Panel(player, "TopPanel"));
@@ -305,9 +299,7 @@ namespace Troopers.Tests.Account
                 Assert.Equal(TimeSpan.Zero, player.Game.Player.Energy.IncreaseTimer.RemainingTime);
 
                 // Spent again (back through the explored start, which is free, to a new point), then refilled.
-                progress.CurrentMission.StartExploration(3);
-                progress.CurrentMission.ExploreNextRouteNode();
-                progress.CurrentMission.ExploreNextRouteNode();
+                player.TapTile("[1, 2]");
                 player.RunUntil(() => Panel(player, "TopPanel").Contains("\"29/30\""), "the energy spent again");
                 player.RunUntil(() => player.OnServer.GetEnergy(DateTime.UtcNow + later) == 29, "the energy spent again on the server");
 
@@ -370,17 +362,7 @@ namespace Troopers.Tests.Account
         /// </summary>
         private static void WinTheMissionsBattle(NewPlayer player)
         {
-            player.Tap("attackButton");
-            player.RunUntilShown("Operation Jungle");
-            player.Tap("pveStoryMissionsPage/CampaignTile_0");
-            player.RunUntilShown("Jungle 1");
-            player.Tap("MissionTile_0");
-            player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
-            player.Tap("acceptButton");
-            player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
-            player.Tap("FightingSquadPreviewScreen/attackButton");
-            player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
-
+            player.StartMission();
             player.TapTile("[2, 1]");
             player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the battle setup screen", 60f);
             player.Tap("fightButton");

@@ -17,8 +17,9 @@ namespace Troopers.Tests.Battles
         /// <summary>The battle point of the server's mission map (start 1, points 2 and 3, battle 4, finish 5).</summary>
         private const int BattlePoint = 4;
 
-        private static readonly CampaignMissionKey OneWaveMission = new CampaignMissionKey("story_1", "story_1_1", Difficulty.Easy);
-        private static readonly CampaignMissionKey TwoWavesMission = new CampaignMissionKey("event_1", "event_1_1", Difficulty.Easy);
+        /// <summary>The campaign page whose first mission's battle has one wave (the story's), and two (the event's).</summary>
+        private const string OneWaveMission = "pveStoryMissionsPage";
+        private const string TwoWavesMission = "pveEventMissionsPage";
 
         /// <summary>
         /// E1: an own soldier then an enemy sets that soldier's target; the air strike button then an
@@ -202,33 +203,15 @@ namespace Troopers.Tests.Battles
         }
 
         /// <summary>
-        /// The way to a mission's battle as the game's own code goes: the base's attack button, then
-        /// what the mission selection's tiles and the squad preview's attack button call (those screens
-        /// are another job's), then on the mission map the route to the battle point, whose exploration
-        /// starts the battle as the map's battle point visualization does.
+        /// A mission's battle as the player reaches it: the campaign page's first mission started through its
+        /// screens, and on its map the battle point's tile, whose exploration starts the battle.
         /// </summary>
-        private static MissionBattleLocation EnterBattle(NewPlayer player, CampaignMissionKey missionKey)
+        private static MissionBattleLocation EnterBattle(NewPlayer player, string campaignPage)
         {
-            player.Tap("attackButton");
-            var progress = player.Game.Player.PvEProgress;
-            var started = false;
-            progress.MissionStarted += () => started = true;
-            progress.SelectMission(missionKey);
-            progress.StartMission();
-            player.RunUntil(() => started, "the mission's start");
-            var mission = progress.CurrentMission;
-            player.Game.ChangeLocation(new MissionBattleLocation(player.Game, mission), MissionLocationUtils.ToSceneName(mission.MissionLocationName));
-            player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission map");
-            var location = (MissionBattleLocation)player.Game.CurrentLocation;
-            var explorations = new List<ExplorationEventArgs>();
-            mission.NodeExplored += explorations.Add;
-            mission.StartExploration(BattlePoint);
-            mission.ExploreNextRouteNode();
-            mission.ExploreNextRouteNode();
-            player.RunUntil(() => explorations.Count == 2, "the battle point");
-            location.StartBattle(((BattleExplorationData)explorations[1].ExplorationData).BattleContext);
-            player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the battle setup screen");
-            return location;
+            player.StartMission(campaignPage);
+            player.TapTile("[2, 1]");
+            player.RunUntil(() => player.Screen.Contains("screen BattleSetupScreen"), "the battle setup screen", 60f);
+            return (MissionBattleLocation)player.Game.CurrentLocation;
         }
 
         /// <summary>The ids of a camp's soldiers on the battlefield.</summary>

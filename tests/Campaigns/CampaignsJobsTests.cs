@@ -61,7 +61,7 @@ namespace Troopers.Tests.Campaigns
         {
             using (var player = new NewPlayer())
             {
-                OpenSquadEditing(player);
+                player.OpenSquadEditing();
                 Assert.Equal(3, player.OnServer.PvESquad.Count);
                 player.RunUntilShown(player.Game.Player.Army.GetSoldiers().Sum(soldier => soldier.Rating).ToString());
 
@@ -84,7 +84,7 @@ namespace Troopers.Tests.Campaigns
         {
             using (var player = new NewPlayer())
             {
-                OpenSquadEditing(player);
+                player.OpenSquadEditing();
                 player.Tap("acceptButton");
                 player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
                 Assert.Contains("\"/ 35 recommended\"", player.Screen);
@@ -113,7 +113,7 @@ namespace Troopers.Tests.Campaigns
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base");
                 int energy = player.OnServer.GetEnergy(DateTime.UtcNow);
                 int cash = player.OnServer.Cash;
-                OpenSquadEditing(player);
+                player.OpenSquadEditing();
                 player.Tap("acceptButton");
                 player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
                 Assert.Contains("\"30/4\"", player.Screen);
@@ -143,7 +143,7 @@ namespace Troopers.Tests.Campaigns
         {
             using (var player = new NewPlayer())
             {
-                StartMission(player);
+                player.StartMission();
                 var mission = player.Game.Player.PvEProgress.CurrentMission;
 
                 var zoom = UnityEngine.Object.FindObjectOfType<MissionMapZoomController>();
@@ -167,7 +167,7 @@ namespace Troopers.Tests.Campaigns
         {
             using (var player = new NewPlayer())
             {
-                StartMission(player);
+                player.StartMission();
                 int cash = player.Game.Player.Resources.Cash;
 
                 player.TapTile("[1, 0]");
@@ -247,7 +247,7 @@ namespace Troopers.Tests.Campaigns
         {
             using (var player = new NewPlayer())
             {
-                StartMission(player);
+                player.StartMission();
                 var fallen = player.OnServer.CurrentMission.Soldiers.OrderByDescending(item => item.FighterIndex).First();
                 int maxHealth = fallen.Health;
                 fallen.Health = 0;
@@ -284,7 +284,7 @@ namespace Troopers.Tests.Campaigns
         {
             using (var player = new NewPlayer())
             {
-                StartMission(player);
+                player.StartMission();
                 var wounded = player.OnServer.CurrentMission.Soldiers.Single(soldier => soldier.Id == 1);
                 int maxHealth = wounded.Health;
                 wounded.Health /= 2;
@@ -312,7 +312,7 @@ namespace Troopers.Tests.Campaigns
         {
             using (var player = new NewPlayer())
             {
-                StartMission(player);
+                player.StartMission();
 
                 player.Tap("leaveMissionButton/leaveMissionButton");
                 player.RunUntilShown("Leave the mission? Your progress on it will be lost.");
@@ -322,16 +322,6 @@ namespace Troopers.Tests.Campaigns
                 Assert.False(player.Game.Player.PvEProgress.CurrentMission.IsMissionStarted);
                 player.RunUntil(() => player.OnServer.CurrentMission == null, "the mission's end on the server");
             }
-        }
-
-        private static void OpenSquadEditing(NewPlayer player)
-        {
-            player.Tap("attackButton");
-            player.RunUntilShown("Operation Jungle");
-            player.Tap("pveStoryMissionsPage/CampaignTile_0");
-            player.RunUntilShown("Jungle 1");
-            player.Tap("MissionTile_0");
-            player.RunUntil(() => player.Screen.Contains("screen PvEFightingSquadEditingScreen"), "the squad editing screen");
         }
 
         /// <summary>The game refreshes its state (back to the base), and the campaign's continue button leads back to the map.</summary>
@@ -344,15 +334,6 @@ namespace Troopers.Tests.Campaigns
             player.RunUntilShown("Operation Jungle");
             player.Tap("pveStoryMissionsPage/CampaignTile_0/continueButton");
             player.RunUntil(() => player.Session.SceneName == "Jungle" && player.Screen.Contains("screen MissionMapScreen"), "the mission's map again");
-        }
-
-        private static void StartMission(NewPlayer player)
-        {
-            OpenSquadEditing(player);
-            player.Tap("acceptButton");
-            player.RunUntil(() => player.Screen.Contains("screen FightingSquadPreviewScreen"), "the squad's preview");
-            player.Tap("FightingSquadPreviewScreen/attackButton");
-            player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission's map");
         }
     }
 }
