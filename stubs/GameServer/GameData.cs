@@ -126,6 +126,9 @@ namespace GameServer
             return Math.Min(level, Soldiers.GetMaxLevelForRank(rarity, rank));
         }
 
+        /// <summary>The mission map's columns: wide enough that the map, zoomed in by a double tap, slides sideways.</summary>
+        private const int MapWidth = 12;
+
         /// <summary>
         /// The mission map: a start point, a reward point, a plain point, the battle point and the
         /// finish, with two ways from the start to the battle. The battle's waves are the
@@ -147,7 +150,7 @@ namespace GameServer
             var edges = new List<EdgeData> { Edge(1, 2), Edge(1, 3), Edge(2, 4), Edge(3, 4), Edge(4, 5) };
             var positions = new Dictionary<int, int[]> { { 1, new[] { 0, 1 } }, { 2, new[] { 1, 0 } }, { 3, new[] { 1, 2 } }, { 4, new[] { 2, 1 } }, { 5, new[] { 3, 1 } } };
             var tiles = new List<MapTileVisualizationData>();
-            for (int width = 0; width < 4; width++)
+            for (int width = 0; width < MapWidth; width++)
             {
                 for (int depth = 0; depth < 3; depth++)
                 {
@@ -168,7 +171,7 @@ namespace GameServer
             {
                 GraphData = new MapGraphData { Vertexes = points.Select(item => item.Id).ToList(), Edges = edges },
                 PointsData = new MapPointsData { StartPointId = 1, FinishPointId = 5, AllPoints = points },
-                VisualizationData = new MapVisualizationData { Width = 4, Depth = 3, DefaultZoom = 1, DefaultPositionNormX = 0.5, DefaultPositionNormY = 0.5, Tiles = tiles },
+                VisualizationData = new MapVisualizationData { Width = MapWidth, Depth = 3, DefaultZoom = 1, DefaultPositionNormX = 0.5, DefaultPositionNormY = 0.5, Tiles = tiles },
                 InteractionObjectsData = new List<InteractionObjectData>
                 {
                     new InteractionObjectData { MapPointId = 2, PrefabId = "chest" },

@@ -136,7 +136,8 @@ namespace Troopers.Tests.Campaigns
 
         /// <summary>
         /// The map (start 1 at [0, 1]; reward point 2 at [1, 0], plain point 3 at [1, 2], battle point 4 at
-        /// [2, 1], finish 5 at [3, 1]; grass elsewhere) as the map's camera shows it; a double tap on a grass tile zooms the map in, and moves nowhere.
+        /// [2, 1], finish 5 at [3, 1]; grass elsewhere) as the map's camera shows it; a double tap on a grass tile zooms the map out, and moves nowhere;
+        /// the map, wider than the screen, slides sideways under a drag.
         /// </summary>
         [Fact]
         public void D4_ATapOnAPointMovesTheSquadThereAndATapOffTheWaysIsRefused()
@@ -150,7 +151,10 @@ namespace Troopers.Tests.Campaigns
                 player.RunUntil(() => UnityEngine.Object.FindObjectOfType<MissionMapDoubleTapZoomController>().IsEnabled, "the map's free positioning");
                 player.TapTile("[0, 0]");
                 player.TapTile("[0, 0]");
-                player.RunUntil(() => zoom.Zoom > 1.25f, "the double tap's zoom");
+                player.RunUntil(() => zoom.Zoom < 0.96f, "the double tap's zoom");
+                var sliding = UnityEngine.Object.FindObjectOfType<MissionMapSlidingController>();
+                Assert.True(player.Session.Drag("[3, 1] tile_path(Clone)", "playerChip"));
+                player.RunUntil(() => sliding.PositionNormX > 0.55f, "the map slid sideways");
                 Assert.Equal(1, mission.MissionState.CurrentNode);
                 Assert.Equal(1, player.OnServer.CurrentMission.CurrentPointId);
                 Assert.Equal(30, player.Game.Player.Energy.Amount);
