@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// One option of an option popup: a green or a red button with the option's text. A tap runs the
-/// option's action, if it has one, and raises Selected.
+/// One option of an option popup: a green or a red button with the option's text. A tap raises
+/// Selected (the popup closes as chosen, not cancelled), then runs the option's action, if it has one.
 /// </summary>
 public sealed class PopupOptionView : MonoBehaviour
 {
@@ -43,15 +43,15 @@ public sealed class PopupOptionView : MonoBehaviour
 
     private void Button_Click()
     {
-        if (option != null && option.Action != null)
-        {
-            option.Action();
-        }
-
         var handler = Selected;
         if (handler != null)
         {
             handler();
+        }
+
+        if (option != null && option.Action != null)
+        {
+            option.Action();
         }
     }
 }

@@ -78,7 +78,8 @@ namespace Troopers.Tests.Account
 
         /// <summary>
         /// The Google account that one army has linked, signed in on a second device whose new army
-        /// connects it too, is refused with the code that the client answers with the choice of armies.
+        /// connects it too, is refused with the code that the client answers with the choice of armies;
+        /// the Google account's army chosen, the game starts again with it.
         /// </summary>
         [Fact]
         public void AGoogleAccountThatAnotherArmyLinkedIsRefusedWithTheChoiceOfArmies()
@@ -107,6 +108,10 @@ namespace Troopers.Tests.Account
                 Assert.Contains("\"Alpha\"", Popup(player, "PopupOptionSelection"));
                 Assert.Contains("\"Bravo\"", Popup(player, "PopupOptionSelection"));
                 Assert.Null(player.Session.Server.Players.Single(item => item.Name == "Bravo").Google);
+
+                // The Google account's army chosen: the game starts again with it.
+                player.Tap("option1View/greenButton");
+                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && Panel(player, "TopPanel").Contains("\"Alpha\""), "the Google account's army");
             }
 
             Directory.Delete(secondDevice, true);
