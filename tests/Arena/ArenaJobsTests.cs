@@ -103,8 +103,8 @@ namespace Troopers.Tests.Arena
         /// the client takes its result at once (the squad rests and becomes a saved preset) and replays it to
         /// its end, whose reward screen leads back to the base. The squad (corporals, on a streak of two
         /// wins) wins, scored alike on both sides with the streak before the win; the replay draws every
-        /// soldier's own weapon. The preset deleted in the arena squad editor gives its soldiers back to the
-        /// reserve.
+        /// soldier's own weapon; nothing throws on the way (the scene changes included). The preset deleted in
+        /// the arena squad editor gives its soldiers back to the reserve.
         /// </summary>
         [Fact]
         public void F4_TheFightIsFoughtItsResultTakenAndItsReplayLeadsBackToTheBase()
@@ -155,7 +155,7 @@ namespace Troopers.Tests.Arena
 
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the way back to the base");
                 UnityEngine.Application.logMessageReceived -= onLog;
-                Assert.DoesNotContain(errors, message => message.Contains("Can't create weapon action"));
+                Assert.DoesNotContain(errors, message => message.Contains("Can't create weapon action") || message.Contains("Exception: "));
 
                 player.Tap("attackButton");
                 player.RunUntil(() => player.Screen.Contains("screen MissionSelectionScreen"), "the mission selection");
