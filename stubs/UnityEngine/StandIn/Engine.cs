@@ -219,7 +219,8 @@ namespace UnityEngine.StandIn
                     Lifecycle.CallMessage(behaviour, "OnApplicationQuit");
                 }
             }
-            foreach (GameObject root in Roots.ToArray())
+            // The loaded scene goes first, then the DontDestroyOnLoad objects that its objects may still use.
+            foreach (GameObject root in Roots.OrderBy(root => root.sceneHandle == DontDestroyOnLoadScene).ToArray())
             {
                 DestroyNow(root);
             }
