@@ -55,7 +55,10 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
         get { return arrangingSoldiers.Count > 0; } 
     }
 
-    private int soldiersStartedMovementCount;
+    /// <summary>
+    /// Left-camp soldiers still waiting to run; the last of them to start (or to be dropped) ends the start phase.
+    /// </summary>
+    private readonly List<SoldierIdentity> attackersToStart = new List<SoldierIdentity>();
 
     private float soldierMovementSpeedFactor;
 
@@ -94,6 +97,10 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
         {
             var item = soldierViews[i];
             arrangingSoldiers.Add(item);
+            if (item.Identity.Camp == Camp.Attacker)
+            {
+                attackersToStart.Add(item.Identity);
+            }
         }
 
         for (var i = 0; i < soldierViews.Length; i++)
@@ -120,6 +127,7 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
         // subscription.
         StopAllCoroutines();
         arrangingSoldiers.Clear();
+        attackersToStart.Clear();
     }
 
     private IEnumerator StartSoldierArrangement(SoldierIdentity soldierId)
@@ -142,8 +150,7 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
             if (soldierId.Camp == Camp.Attacker)
             {
                 movementDurations.Add(runDuration);
-                soldiersStartedMovementCount++;
-                if (IsAllSoldiersStartedMovement())
+                if (IsAllSoldiersStartedMovement(soldierId))
                 {
                     HandleAllSoldierStartedMovement();
                 }
@@ -154,7 +161,7 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
             // A soldier missing from the grid is dropped; this may finish the start phase or the
             // whole arrangement.
             DiscardSoldierArrangement(soldierId);
-            if (IsAllSoldiersStartedMovement())
+            if (IsAllSoldiersStartedMovement(soldierId))
             {
                 HandleAllSoldierStartedMovement();
             }
@@ -231,26 +238,17 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
         // If no left soldier has started yet (for example, all were dropped as dead), the list is
         // empty when passed to Mathf.Max.
         var longestDuration = Mathf.Max(movementDurations.ToArray());
-        soldiersStartedMovementCount = 0;
         OnAllSoldierStartedMovement(longestDuration);
         movementDurations.Clear();
     }
 
-    private bool IsAllSoldiersStartedMovement()
+    /// <summary>
+    /// The soldier no longer waits to run: true when it was the last left-camp soldier waiting (a soldier that
+    /// arrived early leaves the arranging ones, so they can't be counted instead).
+    /// </summary>
+    private bool IsAllSoldiersStartedMovement(SoldierIdentity soldierId)
     {
-        var leftSoldiersCount = 0;
-        for (int i = 0; i < arrangingSoldiers.Count; i++)
-        {
-            var item = arrangingSoldiers[i];
-            if (item.Identity.Camp == Camp.Attacker)
-            {
-                leftSoldiersCount++;
-            }
-        }
-
-        // Uses <= because dropped soldiers lower the left count while the started count stays.
-        var isAll = leftSoldiersCount <= soldiersStartedMovementCount;
-        return isAll;
+        return attackersToStart.Remove(soldierId) && attackersToStart.Count == 0;
     }
 
     private void AnimatedSoldier_MoveEnded(BattleAnimatedSoldier soldierView)

@@ -18,12 +18,13 @@ public interface IPlayerArenaRank : IArenaRank {
 }
 
 /// <summary>
-/// Newcommer is zero, the default contribution value.
+/// Newcommer is zero, the default contribution value; NothingNew is its name in RecruitmentVisualization's version
+/// (a new soldier, nothing new for one already in the army).
 /// </summary>
 public enum RecruitedSoldierContribution {
 	Newcommer,
 	UnlockSignatureSkill,
 	UpgradeSignatureSkill,
 
-	NothingNew
+	NothingNew = Newcommer
 }
