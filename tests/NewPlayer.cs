@@ -96,6 +96,24 @@ namespace Troopers.Tests
             RunUntil(() => Screen.Contains("\"" + text + "\""), "\"" + text + "\"");
         }
 
+        /// <summary>What the game logs while the action runs.</summary>
+        public string Logged(Action action)
+        {
+            TextWriter previous = Engine.LogWriter;
+            var log = new StringWriter();
+            Engine.LogWriter = log;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Engine.LogWriter = previous;
+            }
+
+            return log.ToString();
+        }
+
         public void Dispose()
         {
             Session.Dispose();

@@ -40,7 +40,7 @@ namespace Troopers.Tests.Account
                 Assert.Contains("achievementsButton", Popup(player, "PopupSettings"));
                 Assert.Equal(PlayGamesPlatform.Instance.localUser.id, player.OnServer.Google.InternalId);
                 Assert.False(PersistentGenericSingleton<ProgressHUD>.Instance.IsInputBlocked);
-                string log = Logged(() =>
+                string log = player.Logged(() =>
                 {
                     player.Tap("PopupSettings/leaderboardButton");
                     player.Tap("PopupSettings/achievementsButton");
@@ -51,7 +51,7 @@ namespace Troopers.Tests.Account
 
                 int experience = new PlayerConfiguration(GameContext.GameConfig).GetRequiredExperience(3) - 1;
                 player.OnServer.AddExperience(experience, DateTime.UtcNow);
-                log = Logged(() =>
+                log = player.Logged(() =>
                 {
                     player.Game.RefreshState();
                     player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
@@ -59,7 +59,7 @@ namespace Troopers.Tests.Account
                 Assert.Contains("/api/account/google/login", log);
                 Assert.Contains("Play Games: score " + experience + " on " + Board, log);
 
-                log = Logged(() => WinTheMissionsBattle(player));
+                log = player.Logged(() => WinTheMissionsBattle(player));
                 int total = player.Game.Player.Stats.TotalExperience;
                 Assert.True(total > experience, "No experience was won.");
                 Assert.Contains("Play Games: score " + total + " on " + Board, log);
@@ -376,24 +376,6 @@ namespace Troopers.Tests.Account
             player.Session.Wait(1f);
             player.Tap("skipViewButton");
             player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission map");
-        }
-
-        /// <summary>What the game logs while the action runs.</summary>
-        private static string Logged(Action action)
-        {
-            TextWriter previous = Engine.LogWriter;
-            var log = new StringWriter();
-            Engine.LogWriter = log;
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Engine.LogWriter = previous;
-            }
-
-            return log.ToString();
         }
 
         /// <summary>The device's back key, pressed for a frame.</summary>

@@ -104,7 +104,7 @@ namespace Troopers.Tests.Services
             {
                 player.RunUntilShown(Welcome);
                 player.Tap("screenClickButton");
-                string log = Logged(() =>
+                string log = player.Logged(() =>
                 {
                     player.Tap("TopPanel/settingsButton");
                     player.RunUntil(() => player.Screen.Contains("popup PopupSettings"), "the settings");
@@ -153,7 +153,7 @@ namespace Troopers.Tests.Services
         /// <summary>Quits and starts the game again (the player logs in) and gives what it logged meanwhile.</summary>
         private static string RestartLogged(NewPlayer player)
         {
-            return Logged(() =>
+            return player.Logged(() =>
             {
                 player.Session.Quit();
                 player.Session.Launch();
@@ -161,22 +161,5 @@ namespace Troopers.Tests.Services
             });
         }
 
-        /// <summary>What the game logs while the action runs.</summary>
-        private static string Logged(Action action)
-        {
-            TextWriter previous = Engine.LogWriter;
-            var log = new StringWriter();
-            Engine.LogWriter = log;
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Engine.LogWriter = previous;
-            }
-
-            return log.ToString();
-        }
     }
 }
