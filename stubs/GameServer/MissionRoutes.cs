@@ -326,7 +326,7 @@ namespace GameServer
 
             // The arrangement's fighting indexes, as squad places (a mission soldier's FighterIndex).
             int capacity = data.PvE.GetFightingSquadCapacity(player.Level);
-            int offset = capacity < Constants.DefaultArenaDepth ? (Constants.DefaultArenaDepth - capacity) / 2 : 0;
+            int offset = DispositionUtils.ConvertToFightingIndex(0, capacity);
             var places = setup.AttackerArrangement.ToDictionary(item => item.Key, item => item.Value - offset);
             if (places.Any(item => mission.Soldiers.All(soldier => soldier.Id != item.Key) || item.Value < 0 || item.Value >= capacity)
                 || places.Values.Distinct().Count() != places.Count)
