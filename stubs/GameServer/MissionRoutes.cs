@@ -559,8 +559,8 @@ namespace GameServer
         /// <summary>
         /// Explores a point (and discovers its neighbours), then gives the rewards of the mission's
         /// new state: completion (finish discovered), the regular reward once a run (finish
-        /// explored), full discovery (every point explored), and the campaign's rewards when the
-        /// last mission of its difficulty gets there.
+        /// explored), full discovery (every point discovered, as the client counts it), and the
+        /// campaign's rewards when the last mission of its difficulty gets there.
         /// </summary>
         private void MarkExplored(PlayerState player, PlayerState.MissionState mission, int pointId, DateTime now)
         {
@@ -602,7 +602,7 @@ namespace GameServer
                 player.ApplyReward(config.RegularReward, now);
             }
 
-            if (mission.Map.GraphData.Vertexes.All(mission.ExploredPoints.Contains) && !progress.IsFullyDiscovered)
+            if (mission.Map.GraphData.Vertexes.All(mission.DiscoveredPoints.Contains) && !progress.IsFullyDiscovered)
             {
                 progress.IsFullyDiscovered = true;
                 player.ApplyReward(config.FullDiscoveryReward, now);

@@ -56,10 +56,11 @@ namespace Troopers.Tests.Battles
         /// <summary>
         /// E2: the server's log replayed on the visualization screen to its end (the screen offers no
         /// skip): each soldier's view ends with the health that the log leaves it, the fallen ones off
-        /// the grid, and the end-of-battle screen follows.
+        /// the grid, and the end-of-battle screen follows. Then D5: the mission's finish pays the same
+        /// rewards on the client and on the server.
         /// </summary>
         [Fact]
-        public void TheServersLogIsReplayedToTheEndOfTheBattle()
+        public void TheServersLogIsReplayedToTheEndOfTheBattleAndTheFinishPaysAsOnTheServer()
         {
             using (var player = new NewPlayer())
             {
@@ -81,6 +82,21 @@ namespace Troopers.Tests.Battles
 
                 Assert.Equal(BattleWaveResult.Win, wave.AttackerSquad.BattleWaveResult);
                 Assert.Empty(grid.GetAliveSoldiers(view => view.Identity.Camp == Camp.Defender));
+
+                // D5: on to the finish; every point is then discovered (point 3 never explored), and its
+                // reward is the same on the client and on the server.
+                player.Tap("skipViewButton");
+                player.Session.Wait(1f);
+                player.Tap("skipViewButton");
+                player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission map");
+                player.Session.Wait(3f);
+                player.TapTile("[3, 1]");
+                player.RunUntilShown("Mission explored");
+                player.Tap("PopupMissionCampaignReward/closeButton");
+                player.RunUntil(() => !player.Screen.Contains("popup PopupMissionCampaignReward"), "the reward taken");
+                Assert.Equal(player.OnServer.Cash, player.Game.Player.Resources.Cash);
+                Assert.Equal(player.OnServer.Gold, player.Game.Player.Resources.Gold);
+                Assert.Equal(player.OnServer.Experience, player.Game.Player.Stats.TotalExperience);
             }
         }
 
