@@ -211,6 +211,33 @@ namespace Troopers.Host
             return true;
         }
 
+        /// <summary>The phone's back key (the keyboard's Escape), pressed for a frame.</summary>
+        public void Back()
+        {
+            Engine.SetKey(KeyCode.Escape, true);
+            Step();
+            Engine.SetKey(KeyCode.Escape, false);
+            Step();
+        }
+
+        /// <summary>
+        /// The app loses the focus and regains it that many seconds later: no frame runs meanwhile, and the
+        /// clocks move on (the server's as the game knows it, and the in-process server stand-in's).
+        /// </summary>
+        public void Away(float seconds)
+        {
+            Engine.SetFocus(false);
+            TimeSpan absence = TimeSpan.FromSeconds(seconds);
+            if (Server != null)
+            {
+                Server.ClockShift += absence;
+            }
+
+            ServerTime.UpdateServerDeltaTime(ServerTime.UtcNow + absence, TimeSpan.Zero);
+            Engine.SetFocus(true);
+            Step();
+        }
+
         /// <summary>The active screens and pop-ups (and other shown objects) with their visible labels and their buttons, and the immediate-mode GUI's buttons.</summary>
         public string DescribeScreen()
         {

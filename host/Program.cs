@@ -7,7 +7,7 @@ namespace Troopers.Host
 {
     /// <summary>
     /// The start: `dotnet run --project host [-- --server]`. Runs the game and plays the typed lines:
-    /// tap &lt;object name&gt;, type &lt;text&gt;, wait &lt;seconds&gt;, screen, quit. The log goes to standard output.
+    /// tap &lt;object name&gt;, type &lt;text&gt;, wait &lt;seconds&gt;, back, away &lt;seconds&gt;, screen, quit. The log goes to standard output.
     /// With --server the server stand-in runs in-process on a free port.
     /// </summary>
     public static class Program
@@ -56,6 +56,12 @@ namespace Troopers.Host
                         case "wait":
                             session.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
                             break;
+                        case "back":
+                            session.Back();
+                            break;
+                        case "away":
+                            session.Away(float.Parse(argument, CultureInfo.InvariantCulture));
+                            break;
                         case "screen":
                             Console.Write(session.DescribeScreen());
                             break;
@@ -64,7 +70,7 @@ namespace Troopers.Host
                         case "":
                             break;
                         default:
-                            Console.WriteLine("Commands: tap <object name>, drag <object name> <drop target name>, type <text>, wait <seconds>, screen, quit");
+                            Console.WriteLine("Commands: tap <object name>, drag <object name> <drop target name>, type <text>, wait <seconds>, back, away <seconds>, screen, quit");
                             break;
                     }
                 }

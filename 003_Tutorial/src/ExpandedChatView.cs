@@ -375,6 +375,7 @@ public class ExpandedChatView : MonoBehaviour
             string replacedEmptyString = Regex.Replace(debugInput, @"^\s*$[\r\n]*", string.Empty, RegexOptions.Multiline);
             string trimMessage = replacedEmptyString.Trim();
             Chat.Instance.PublishMessage(trimMessage);
+            debugInput = string.Empty;
         }
     }
 

@@ -255,7 +255,7 @@ namespace Troopers.Tests.Account
 
                 player.Tap("BaseOverviewScreen/trooperListButton");
                 player.RunUntil(() => player.Screen.Contains("screen TrooperListScreen"), "the trooper list");
-                PressBack(player);
+                player.Session.Back();
                 player.RunUntil(() => player.Screen.Contains("screen BaseOverviewScreen"), "the base overview again");
                 Assert.DoesNotContain("screen TrooperListScreen", player.Screen);
             }
@@ -322,20 +322,23 @@ namespace Troopers.Tests.Account
         }
 
         [Fact]
-        public void TheBackKeyOffersToQuitAndALongAbsenceStartsTheGameAgain()
+        public void TheBackKeyOffersToQuit()
         {
             using (var player = new NewPlayer())
             {
-                PressBack(player);
+                player.Session.Back();
                 player.RunUntilShown("Do you want to quit the game?");
                 player.Tap("applicationQuitPopup/yesButton");
                 Assert.True(Engine.QuitRequested);
+            }
+        }
 
-                Engine.SetFocus(false);
-                player.Session.Wait(0.5f);
-                ServerTime.UpdateServerDeltaTime(DateTime.UtcNow.AddMinutes(3), TimeSpan.Zero);
-                Engine.SetFocus(true);
-
+        [Fact]
+        public void ALongAbsenceStartsTheGameAgain()
+        {
+            using (var player = new NewPlayer())
+            {
+                player.Session.Away(151);
                 player.RunUntil(() => player.Session.SceneName == "Start", "the start scene");
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
             }
@@ -376,14 +379,6 @@ namespace Troopers.Tests.Account
             player.Session.Wait(1f);
             player.Tap("skipViewButton");
             player.RunUntil(() => player.Screen.Contains("screen MissionMapScreen"), "the mission map");
-        }
-
-        /// <summary>The device's back key, pressed for a frame.</summary>
-        private static void PressBack(NewPlayer player)
-        {
-            Engine.SetKey(KeyCode.Escape, true);
-            player.Session.Step();
-            Engine.SetKey(KeyCode.Escape, false);
         }
 
         /// <summary>The lines that the screen shows for the pop-up.</summary>

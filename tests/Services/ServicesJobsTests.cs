@@ -20,8 +20,8 @@ namespace Troopers.Tests.Services
 
         /// <summary>
         /// The chat is on as the shipped feature settings say: a send with nothing typed posts nothing,
-        /// the message typed in the expanded chat comes back on the channel, and after a restart the
-        /// channel's history brings it back again.
+        /// the messages typed in the expanded chat come back on the channel each as typed, and after a
+        /// restart the channel's history brings them back again.
         /// </summary>
         [Fact]
         public void ChatMessageComesBackOnTheChannelAndFromItsHistoryAfterARestart()
@@ -39,6 +39,12 @@ namespace Troopers.Tests.Services
                 player.Tap("sendMessageButton");
                 player.RunUntilShown(message);
                 Assert.Contains("\"Bravo Team\"", player.Screen);
+                Assert.True(player.Session.Type("Moving to the ridge"));
+                player.Tap("sendMessageButton");
+                player.RunUntilShown("Moving to the ridge");
+                player.Tap("sendMessageButton");
+                player.Session.Wait(1f);
+                Assert.Equal(2, player.Screen.Split(new[] { "\"just now\"" }, StringSplitOptions.None).Length - 1);
 
                 player.Session.Quit();
                 player.Session.Launch();
