@@ -109,10 +109,13 @@ namespace UnityEngine
             return value;
         }
 
-        /// <summary>The text with the characters typed this frame (the text area has the keyboard).</summary>
+        /// <summary>
+        /// The line typed this frame in place of the text, as a tap selects an input field's whole text
+        /// (the text area has the keyboard); the text as it was when nothing is typed.
+        /// </summary>
         public static string TextArea(Rect position, string text)
         {
-            return text + Input.inputString;
+            return Input.inputString.Length > 0 ? Input.inputString : text;
         }
 
         public static void BeginGroup(Rect position)
