@@ -23,8 +23,8 @@ namespace Troopers.Host
         /// <summary>
         /// The arena squad editor: its view beside the screen's root (the cards that it gives back to the pool on
         /// hiding are still found in it), three squad slots ("squadSlot0".."squadSlot2"), the squad's rating, the
-        /// reserve grid as the soldier cards' parent, and the trooper card and preset prefabs out of the scene
-        /// (inactive; a card has a collider to be dragged by and a view transition).
+        /// reserve grid as the soldier cards' parent and drop container, and the trooper card and preset prefabs out of
+        /// the scene (inactive; a card has a collider to be dragged by and a view transition).
         /// </summary>
         private static void BuildPvPSquadEditing(PvPFightingSquadEditingScreen screen)
         {
@@ -42,9 +42,7 @@ namespace Troopers.Host
             }
 
             SquadRating(squad);
-            var reserve = Get<UIDoubleFillingDirectionsGrid>(view, "reserveSoldiersGridLayout");
-            Set(screen, "trooperViewsParent", reserve.transform);
-            Set(screen, "allSoldiersGridLayout", reserve);
+            ReserveGrid(screen);
             var card = Get<PvPSquadTrooperView>(screen, "pvpSquadTrooperView").gameObject;
             card.AddComponent<BoxCollider>();
             Add(card, "transition", typeof(UIViewTransition));

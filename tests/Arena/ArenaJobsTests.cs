@@ -44,6 +44,14 @@ namespace Troopers.Tests.Arena
                 EnterArena(player);
                 var soldiers = player.Game.Player.Army.GetSoldiers().Select(soldier => soldier.Passport.Id).ToList();
 
+                // A soldier dragged from a slot back to the reserve, and Clear: an empty squad, which is not accepted.
+                Assert.True(player.Session.Drag("0000 Soldier", "squadSlot0"));
+                Assert.True(player.Session.Drag("0001 Soldier", "squadSlot1"));
+                Assert.True(player.Session.Drag("0000 Soldier", "reserveSoldiersGridLayout"));
+                player.Tap("PvPFightingSquadEditingScreen/clearButton");
+                player.Tap("PvPFightingSquadEditingScreen/acceptButton");
+                player.RunUntilShown("The squad is empty. Add soldiers first.");
+
                 for (int slot = 0; slot < 3; slot++)
                 {
                     Assert.True(player.Session.Drag(string.Format("{0:0000} Soldier", slot), "squadSlot" + slot));

@@ -63,8 +63,12 @@ namespace Troopers.Tests.Campaigns
             {
                 player.OpenSquadEditing();
                 Assert.Equal(3, player.OnServer.PvESquad.Count);
-                player.RunUntilShown(player.Game.Player.Army.GetSoldiers().Sum(soldier => soldier.Rating).ToString());
+                var ratings = player.Game.Player.Army.GetSoldiers().Select(soldier => soldier.Rating).ToList();
+                player.RunUntilShown(ratings.Sum().ToString());
 
+                // The strongest soldier dragged from its slot stays in the reserve; Clear then empties the squad.
+                Assert.True(player.Session.Drag("0000 Soldier", "reserveSoldiersGridLayout"));
+                player.RunUntilShown((ratings.Sum() - ratings.Max()).ToString());
                 player.Tap("PvEFightingSquadEditingScreen/clearButton");
                 player.Tap("acceptButton");
                 player.RunUntilShown("The squad is empty. Add soldiers first.");
