@@ -40,6 +40,12 @@ namespace Troopers.Host
             var prefabs = Add(popupShop, "productViewPrefabs");
             prefabs.SetActive(false);
             var poolItems = ShopProductViews.Select(type => Assign(new PoolItem(), "cacheObject", Add(prefabs, type.Name, type).GetComponent(type))).ToArray();
+            foreach (var tile in prefabs.GetComponentsInChildren<ShopProductView>(true))
+            {
+                // The tile's mark of a new arrival reads NEW.
+                Add(Get<GameObject>(tile, "newIndicator"), "newLabel", typeof(UILabel)).GetComponent<UILabel>().text = "NEW";
+            }
+
             var sections = Enum.GetValues(typeof(ShopSection)).Cast<ShopSection>().ToArray();
             var views = sections.Select(section =>
             {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The shop's section tabs and section views: shows one section at a time, opened by its tab or on
-/// a product (its new arrivals are then viewed), and keeps each tab as available, disabled or hidden as it is told.
+/// a product (its new arrivals are viewed once it is hidden), and keeps each tab as available, disabled or hidden as it is told.
 /// </summary>
 public sealed class ShopSectionsSwitcher : MonoBehaviour
 {
@@ -41,6 +41,7 @@ public sealed class ShopSectionsSwitcher : MonoBehaviour
 
     private ShopSectionProductsPresenter[] presenters;
     private ShopSectionProductsPresenter currentPresenter;
+    private ShopSection currentSection;
 
     private void Awake()
     {
@@ -88,6 +89,8 @@ public sealed class ShopSectionsSwitcher : MonoBehaviour
         {
             currentPresenter.HideView();
             currentPresenter = null;
+            // Its new arrivals were shown marked (its tiles are built frames after ShowView): the next showing has them viewed.
+            GameContext.Game.Shop.ResetNewArrivals(currentSection);
         }
     }
 
@@ -110,11 +113,11 @@ public sealed class ShopSectionsSwitcher : MonoBehaviour
         {
             HideSections();
             currentPresenter = presenter;
+            currentSection = section;
         }
 
         SelectTab(section);
         currentPresenter.ShowView(scrollParameters);
-        GameContext.Game.Shop.ResetNewArrivals(section);
     }
 
     private void SelectTab(ShopSection section)

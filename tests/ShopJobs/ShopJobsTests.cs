@@ -35,6 +35,23 @@ namespace Troopers.Tests.ShopJobs
             }
         }
 
+        /// <summary>G1: the equipment's tiles are marked new the first time their section shows them, and not the next.</summary>
+        [Fact]
+        public void TheEquipmentIsMarkedNewOnItsSectionsFirstShowingOnly()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "SuppliesTab", "Small chest");
+                Assert.Equal(new[] { true }, EquipmentMarks(player).Distinct());
+
+                player.Tap("ResourcesTab");
+                player.RunUntilShown("Pile of cash");
+                player.Tap("SuppliesTab");
+                player.RunUntilShown("Small chest");
+                Assert.Equal(new[] { false }, EquipmentMarks(player).Distinct());
+            }
+        }
+
         [Fact]
         public void AGoldPackBoughtFromTheTopPanelIsLeftUnpaidByTheStoreAndTheScreenSaysSo()
         {
@@ -274,6 +291,13 @@ namespace Troopers.Tests.ShopJobs
         {
             var topPanel = player.Screen.Split('\n').SkipWhile(line => !line.StartsWith("TopPanel")).Skip(1).First();
             return topPanel.Contains("\"" + text + "\"");
+        }
+
+        /// <summary>Whether each shown equipment tile shows its mark of a new arrival.</summary>
+        private static bool[] EquipmentMarks(NewPlayer player)
+        {
+            return UnityEngine.Object.FindObjectsOfType<EquipmentItemProductView>().Where(view => view.gameObject.activeInHierarchy)
+                .Select(view => view.transform.Find("newIndicator").gameObject.activeSelf).ToArray();
         }
 
         /// <summary>The shop's products marked new (a free one stays new while it is free).</summary>
