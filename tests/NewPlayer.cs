@@ -13,13 +13,13 @@ namespace Troopers.Tests
     /// A new player as the start brings one in: the host's scenes on the engine stand-in against the
     /// server stand-in in-process, its own persistent data folder, the army name typed on the
     /// registration screen, the base overview screen shown and the starter offer's pop-up that it shows
-    /// a new player closed. The jobs' tests go on from there with the player's fingers.
+    /// a new player closed (or its other button tapped). The jobs' tests go on from there with the player's fingers.
     /// </summary>
     public sealed class NewPlayer : IDisposable
     {
         private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "troopers-player-" + Guid.NewGuid().ToString("N"));
 
-        public NewPlayer(string armyName = "Bravo Team")
+        public NewPlayer(string armyName = "Bravo Team", string starterOfferButton = "closeButton")
         {
             Session = new GameSession(dataFolder);
             Session.StartServer();
@@ -30,7 +30,7 @@ namespace Troopers.Tests
             Tap("registerButton");
             RunUntil(() => Session.SceneName == "MilitaryBase" && Screen.Contains("screen BaseOverviewScreen"), "the base overview screen");
             RunUntil(() => Screen.Contains("popup PopupBuyOffer") && Screen.Contains("\"Starter pack\""), "the starter offer's pop-up");
-            Tap("PopupBuyOffer/closeButton");
+            Tap("PopupBuyOffer/" + starterOfferButton);
         }
 
         public GameSession Session { get; private set; }

@@ -19,9 +19,9 @@ public sealed class ApplicableReward
         this.rewardSource = rewardSource;
     }
 
-    private ApplicableReward()
+    private ApplicableReward(PlayerReward value)
     {
-        Value = new PlayerReward();
+        Value = value;
     }
 
     /// <summary>
@@ -29,7 +29,15 @@ public sealed class ApplicableReward
     /// </summary>
     public static ApplicableReward Empty
     {
-        get { return new ApplicableReward(); }
+        get { return new ApplicableReward(new PlayerReward()); }
+    }
+
+    /// <summary>
+    /// A reward that was applied elsewhere: it is shown, and applying it does nothing.
+    /// </summary>
+    public static ApplicableReward Applied(PlayerReward value)
+    {
+        return new ApplicableReward(value);
     }
 
     public PlayerReward Value { get; private set; }

@@ -27,6 +27,14 @@ public sealed class DraftCardOfferProduct : OfferProduct, IDraftCardProduct
         }
     }
 
+    /// <summary>
+    /// Applied by the offer's flow as it succeeds: whoever shows the purchase (PopupBuyOffer) only shows it.
+    /// </summary>
+    public override ApplicableReward OfferReward
+    {
+        get { return ApplicableReward.Applied(OfferConfiguration.GetReward(OffetConfigurationId)); }
+    }
+
     public override Price Price
     {
         get { return OfferConfiguration.GetPrice(OffetConfigurationId); }

@@ -2,7 +2,7 @@ using Dranera.Troopers.Common;
 
 /// <summary>
 /// A timed offer of the player's. Its reward is applied by whoever shows the purchase, once the
-/// purchase has succeeded.
+/// purchase has succeeded, unless its flow applies it.
 /// </summary>
 public abstract class OfferProduct : ShopProduct
 {
@@ -29,7 +29,7 @@ public abstract class OfferProduct : ShopProduct
         get { return Offer; }
     }
 
-    public ApplicableReward OfferReward
+    public virtual ApplicableReward OfferReward
     {
         get { return new ApplicableReward(OfferConfiguration.GetReward(OffetConfigurationId), Player); }
     }

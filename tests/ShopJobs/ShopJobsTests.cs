@@ -197,6 +197,22 @@ namespace Troopers.Tests.ShopJobs
             }
         }
 
+        /// <summary>G8: the starter offer bought from the pop-up that a new player is shown gives its cash and cards once.</summary>
+        [Fact]
+        public void TheStarterOfferBoughtFromItsPopUpGivesItsCashAndDraftCardsOnce()
+        {
+            using (var player = new NewPlayer(starterOfferButton: "button"))
+            {
+                player.RunUntil(() => player.OnServer.Gold == 50, "the offer bought on the server");
+                player.Session.Wait(1f);
+
+                Assert.True(TopPanelShows(player, "10000") && TopPanelShows(player, "50"), player.Screen);
+                Assert.Equal(10000, player.OnServer.Cash);
+                Assert.Equal(2, player.OnServer.CountItems(new DraftCardIdentity(DraftCardName.Uncommon)));
+                Assert.Equal(2, player.Game.Player.GetInventoryAccess<DraftCard>().GetCount(card => card.Identity.Name == DraftCardName.Uncommon));
+            }
+        }
+
         [Fact]
         public void TheAdChestWithNoVideoTellsThePlayerSo()
         {
