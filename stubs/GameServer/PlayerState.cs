@@ -288,8 +288,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The equipment stock: each sale config slot of a rarity offers one of the rarity's items;
-        /// the whole stock renews when the sale duration is over.
+        /// The equipment stock: each sale config slot of a rarity offers one of the items, each item once
+        /// a rarity (a buy names only the item and its rarity); the whole stock renews when the sale duration is over.
         /// </summary>
         public void RefreshEquipmentSale(DateTime now, bool force)
         {
@@ -306,11 +306,14 @@ namespace GameServer
             {
                 foreach (var slot in sale.EquipmentSaleSlotsConfig)
                 {
-                    for (int i = 0; i < slot.SlotsCount && items.Count > 0; i++)
+                    var notOnSale = items.Where(item => !EquipmentSale.Any(other => other.EquipmentItemName == item && other.Rarity == slot.EquipmentItemRarity)).ToList();
+                    for (int i = 0; i < slot.SlotsCount && notOnSale.Count > 0; i++)
                     {
+                        var item = notOnSale[Random.Next(notOnSale.Count)];
+                        notOnSale.Remove(item);
                         EquipmentSale.Add(new EquipmentSaleSlotDTO
                         {
-                            EquipmentItemName = items[Random.Next(items.Count)],
+                            EquipmentItemName = item,
                             Rarity = slot.EquipmentItemRarity,
                             Capacity = slot.Capacity,
                             SuppliedCount = 0,

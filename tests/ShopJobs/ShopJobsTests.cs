@@ -143,23 +143,28 @@ namespace Troopers.Tests.ShopJobs
             }
         }
 
+        /// <summary>G6: each equipment slot sells at the price its tile shows, on the server as on the client.</summary>
         [Fact]
-        public void EquipmentBoughtForCashGoesToTheInventoryAndTheSlotHasOneLess()
+        public void EquipmentBoughtForCashFromEachSlotGoesToTheInventoryAndTheSlotHasOneLess()
         {
             using (var player = new NewPlayer())
             {
                 OpenSection(player, "SuppliesTab", "Small chest");
-                var product = player.Game.Shop.GetShopProducts(ShopSection.Supplies).OfType<EquipmentProduct>().First();
-                int itemsLeft = product.ItemsLeft;
-                int cashLeft = 5000 - (int)product.Price.Amount;
+                int cashLeft = 5000;
+                foreach (var id in player.Game.Shop.GetShopProducts(ShopSection.Supplies).OfType<EquipmentProduct>().Select(product => product.Id).ToList())
+                {
+                    var product = player.Game.Shop.GetShopProducts(ShopSection.Supplies).OfType<EquipmentProduct>().Single(tile => tile.Id == id);
+                    int itemsLeft = product.ItemsLeft;
+                    cashLeft -= (int)product.Price.Amount;
 
-                TapTile(player, tile => tile == product);
-                player.RunUntil(() => player.Screen.Contains("popup PopupBuyEquipment"), "the equipment's buy pop-up");
-                player.Tap("buyOnePrice/button");
+                    TapTile(player, tile => tile == product);
+                    player.RunUntil(() => player.Screen.Contains("popup PopupBuyEquipment"), "the equipment's buy pop-up");
+                    player.Tap("buyOnePrice/button");
 
-                player.RunUntil(() => TopPanelShows(player, cashLeft.ToString()), "the cash less the price on the top panel");
-                Assert.Equal(1, player.OnServer.CountItems(product.EquipmentItem.Identity));
-                Assert.Equal(itemsLeft - 1, product.ItemsLeft);
+                    player.RunUntil(() => TopPanelShows(player, cashLeft.ToString()) && player.OnServer.Cash == cashLeft, "the cash less the price on the top panel and the server");
+                    Assert.Equal(1, player.OnServer.CountItems(product.EquipmentItem.Identity));
+                    Assert.Equal(itemsLeft - 1, product.ItemsLeft);
+                }
             }
         }
 
