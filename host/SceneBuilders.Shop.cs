@@ -32,6 +32,13 @@ namespace Troopers.Host
             Set(summon, "optionAmountLabels", Enumerable.Range(0, 2).Select(i => Add(summon.gameObject, "optionAmountLabel" + i, typeof(UILabel)).GetComponent<UILabel>()).ToArray());
             var chances = Child(summon.gameObject, "chanceInfoView").GetComponent<SummonSoldierChanceInfoView>();
             Set(chances, "trooperCards", Enumerable.Range(0, 3).Select(i => Add(chances.gameObject, "trooperCard" + i, typeof(UITrooperCard)).GetComponent<UITrooperCard>()).ToArray());
+            var buyEquipment = Child(popups, "PopupBuyEquipment").GetComponent<PopupBuyEquipment>();
+            foreach (var part in new[] { "buyOneLabel", "buyOnePrice", "buyAllLabel", "buyAllPrice" })
+            {
+                // The buy buttons and their labels are inside the buttons' root, which the sold-out view hides.
+                Get<Component>(buyEquipment, part).transform.SetParent(Get<GameObject>(buyEquipment, "buttonsRoot").transform, false);
+            }
+
             var stackedItem = Child(Child(Child(popups, "PopupBuyEquipment"), "itemsStackView"), "itemStackSource");
             AddComponents(stackedItem, typeof(UIPanel), typeof(CollectFx));
             stackedItem.SetActive(false);
