@@ -32,6 +32,13 @@ namespace Troopers.Host
             Set(summon, "optionAmountLabels", Enumerable.Range(0, 2).Select(i => Add(summon.gameObject, "optionAmountLabel" + i, typeof(UILabel)).GetComponent<UILabel>()).ToArray());
             var chances = Child(summon.gameObject, "chanceInfoView").GetComponent<SummonSoldierChanceInfoView>();
             Set(chances, "trooperCards", Enumerable.Range(0, 3).Select(i => Add(chances.gameObject, "trooperCard" + i, typeof(UITrooperCard)).GetComponent<UITrooperCard>()).ToArray());
+            var buyEquipment = Child(popups, "PopupBuyEquipment").GetComponent<PopupBuyEquipment>();
+            foreach (var part in new[] { "buyOneLabel", "buyOnePrice", "buyAllLabel", "buyAllPrice" })
+            {
+                // The buy buttons and their labels are inside the buttons' root, which the sold-out view hides.
+                Get<Component>(buyEquipment, part).transform.SetParent(Get<GameObject>(buyEquipment, "buttonsRoot").transform, false);
+            }
+
             var stackedItem = Child(Child(Child(popups, "PopupBuyEquipment"), "itemsStackView"), "itemStackSource");
             AddComponents(stackedItem, typeof(UIPanel), typeof(CollectFx));
             stackedItem.SetActive(false);
@@ -40,6 +47,12 @@ namespace Troopers.Host
             var prefabs = Add(popupShop, "productViewPrefabs");
             prefabs.SetActive(false);
             var poolItems = ShopProductViews.Select(type => Assign(new PoolItem(), "cacheObject", Add(prefabs, type.Name, type).GetComponent(type))).ToArray();
+            foreach (var tile in prefabs.GetComponentsInChildren<ShopProductView>(true))
+            {
+                // The tile's mark of a new arrival reads NEW.
+                Add(Get<GameObject>(tile, "newIndicator"), "newLabel", typeof(UILabel)).GetComponent<UILabel>().text = "NEW";
+            }
+
             var sections = Enum.GetValues(typeof(ShopSection)).Cast<ShopSection>().ToArray();
             var views = sections.Select(section =>
             {

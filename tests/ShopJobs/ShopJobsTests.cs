@@ -35,6 +35,23 @@ namespace Troopers.Tests.ShopJobs
             }
         }
 
+        /// <summary>G1: the equipment's tiles are marked new the first time their section shows them, and not the next.</summary>
+        [Fact]
+        public void TheEquipmentIsMarkedNewOnItsSectionsFirstShowingOnly()
+        {
+            using (var player = new NewPlayer())
+            {
+                OpenSection(player, "SuppliesTab", "Small chest");
+                Assert.Equal(new[] { true }, EquipmentMarks(player).Distinct());
+
+                player.Tap("ResourcesTab");
+                player.RunUntilShown("Pile of cash");
+                player.Tap("SuppliesTab");
+                player.RunUntilShown("Small chest");
+                Assert.Equal(new[] { false }, EquipmentMarks(player).Distinct());
+            }
+        }
+
         [Fact]
         public void AGoldPackBoughtFromTheTopPanelIsLeftUnpaidByTheStoreAndTheScreenSaysSo()
         {
@@ -126,23 +143,28 @@ namespace Troopers.Tests.ShopJobs
             }
         }
 
+        /// <summary>G6: each equipment slot sells at the price its tile shows, on the server as on the client.</summary>
         [Fact]
-        public void EquipmentBoughtForCashGoesToTheInventoryAndTheSlotHasOneLess()
+        public void EquipmentBoughtForCashFromEachSlotGoesToTheInventoryAndTheSlotHasOneLess()
         {
             using (var player = new NewPlayer())
             {
                 OpenSection(player, "SuppliesTab", "Small chest");
-                var product = player.Game.Shop.GetShopProducts(ShopSection.Supplies).OfType<EquipmentProduct>().First();
-                int itemsLeft = product.ItemsLeft;
-                int cashLeft = 5000 - (int)product.Price.Amount;
+                int cashLeft = 5000;
+                foreach (var id in player.Game.Shop.GetShopProducts(ShopSection.Supplies).OfType<EquipmentProduct>().Select(product => product.Id).ToList())
+                {
+                    var product = player.Game.Shop.GetShopProducts(ShopSection.Supplies).OfType<EquipmentProduct>().Single(tile => tile.Id == id);
+                    int itemsLeft = product.ItemsLeft;
+                    cashLeft -= (int)product.Price.Amount;
 
-                TapTile(player, tile => tile == product);
-                player.RunUntil(() => player.Screen.Contains("popup PopupBuyEquipment"), "the equipment's buy pop-up");
-                player.Tap("buyOnePrice/button");
+                    TapTile(player, tile => tile == product);
+                    player.RunUntil(() => player.Screen.Contains("popup PopupBuyEquipment"), "the equipment's buy pop-up");
+                    player.Tap("buyOnePrice/button");
 
-                player.RunUntil(() => TopPanelShows(player, cashLeft.ToString()), "the cash less the price on the top panel");
-                Assert.Equal(1, player.OnServer.CountItems(product.EquipmentItem.Identity));
-                Assert.Equal(itemsLeft - 1, product.ItemsLeft);
+                    player.RunUntil(() => TopPanelShows(player, cashLeft.ToString()) && player.OnServer.Cash == cashLeft, "the cash less the price on the top panel and the server");
+                    Assert.Equal(1, player.OnServer.CountItems(product.EquipmentItem.Identity));
+                    Assert.Equal(itemsLeft - 1, product.ItemsLeft);
+                }
             }
         }
 
@@ -177,6 +199,22 @@ namespace Troopers.Tests.ShopJobs
                 player.Session.Wait(1f);
                 Assert.Equal(50, player.OnServer.Gold);
                 Assert.Equal("offer_premium", player.OnServer.Offers.Single().ConfigurationId);
+            }
+        }
+
+        /// <summary>G8: the starter offer bought from the pop-up that a new player is shown gives its cash and cards once.</summary>
+        [Fact]
+        public void TheStarterOfferBoughtFromItsPopUpGivesItsCashAndDraftCardsOnce()
+        {
+            using (var player = new NewPlayer(starterOfferButton: "button"))
+            {
+                player.RunUntil(() => player.OnServer.Gold == 50, "the offer bought on the server");
+                player.Session.Wait(1f);
+
+                Assert.True(TopPanelShows(player, "10000") && TopPanelShows(player, "50"), player.Screen);
+                Assert.Equal(10000, player.OnServer.Cash);
+                Assert.Equal(2, player.OnServer.CountItems(new DraftCardIdentity(DraftCardName.Uncommon)));
+                Assert.Equal(2, player.Game.Player.GetInventoryAccess<DraftCard>().GetCount(card => card.Identity.Name == DraftCardName.Uncommon));
             }
         }
 
@@ -274,6 +312,13 @@ namespace Troopers.Tests.ShopJobs
         {
             var topPanel = player.Screen.Split('\n').SkipWhile(line => !line.StartsWith("TopPanel")).Skip(1).First();
             return topPanel.Contains("\"" + text + "\"");
+        }
+
+        /// <summary>Whether each shown equipment tile shows its mark of a new arrival.</summary>
+        private static bool[] EquipmentMarks(NewPlayer player)
+        {
+            return UnityEngine.Object.FindObjectsOfType<EquipmentItemProductView>().Where(view => view.gameObject.activeInHierarchy)
+                .Select(view => view.transform.Find("newIndicator").gameObject.activeSelf).ToArray();
         }
 
         /// <summary>The shop's products marked new (a free one stays new while it is free).</summary>
