@@ -162,6 +162,18 @@ public sealed class AndroidPurchaseManager : IPurchaseManager
         throw new NotSupportedException("Restore purchases is not supported on the android platform.");
     }
 
+    public void Release()
+    {
+        GoogleIABManager.billingNotSupportedEvent -= GoogleIABManager_BillingNotSupportedEvent;
+        GoogleIABManager.billingSupportedEvent -= GoogleIABManager_BillingSupportedEvent;
+        GoogleIABManager.queryInventorySucceededEvent -= GoogleIabManager_OnQueryInventorySucceededEvent;
+        GoogleIABManager.queryInventoryFailedEvent -= GoogleIabManager_OnQueryInventoryFailedEvent;
+        GoogleIABManager.purchaseSucceededEvent -= GoogleIabManager_OnPurchaseSucceededEvent;
+        GoogleIABManager.purchaseFailedEvent -= GoogleIabManager_OnPurchaseFailedEvent;
+        GoogleIABManager.consumePurchaseFailedEvent -= GoogleIabManager_OnConsumePurchaseFailedEvent;
+        GoogleIABManager.consumePurchaseSucceededEvent -= GoogleIabManager_OnConsumePurchaseSucceededEvent;
+    }
+
     #endregion
 
     /// <summary>

@@ -157,6 +157,7 @@ public sealed class Game
     {
         metronome.Tick -= Metronome_Tick;
         sceneLoadingController.SceneLoaded -= SceneLoadingController_SceneLoaded;
+        inAppPurchasesManager.PurchaseManager.Release();
     }
 
     internal void SetPushwooshId(string pushwooshId)

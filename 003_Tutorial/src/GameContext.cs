@@ -39,13 +39,14 @@ public static class GameContext
         AssertUtils.NotNull(game, "game");
 
         // A game built anew (on a return to the start scene) replaces the one before it, which
-        // stops its work.
-        if (Game != null && Game != game)
-        {
-            Game.Release();
-        }
-
+        // stops its work; the tutorial follows the new game's player.
+        Game previous = Game;
         Game = game;
+        if (previous != null && previous != game)
+        {
+            previous.Release();
+            PersistentGenericSingleton<Tutorial.TutorialManager>.Instance.FollowGame();
+        }
     }
 
     public static void SetGameConfig(ClientGameConfig config)

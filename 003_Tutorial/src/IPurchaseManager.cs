@@ -48,4 +48,9 @@ public interface IPurchaseManager
     void PostponeCurrentPurchaseTransaction();
 
     void RestoreTransactions();
+
+    /// <summary>
+    /// Stops hearing the store: the game that replaces this one has its own manager.
+    /// </summary>
+    void Release();
 }

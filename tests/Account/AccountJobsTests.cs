@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Dranera.Troopers.Common;
 using Dranera.Troopers.Common.Configuration.Data;
 using Dranera.Unity.Common.Core;
@@ -125,11 +126,18 @@ namespace Troopers.Tests.Account
                 player.Tap("TopPanel/settingsButton");
                 player.Tap("PopupSettings/startRenameButton");
                 player.RunUntilShown("CHANGE NAME");
-                player.Tap("PopupInput/submitButton");
-
-                // The server refuses the empty name and the game starts again, with the old name.
-                player.RunUntil(() => player.Session.SceneName == "Start", "the start scene");
-                player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
+                // The server refuses the empty name and the game starts again, with the old name; the
+                // replaced game's tutorial and billing stop.
+                string log = player.Logged(() =>
+                {
+                    player.Tap("PopupInput/submitButton");
+                    player.RunUntil(() => player.Session.SceneName == "Start", "the start scene");
+                    player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("screen BaseOverviewScreen"), "the base again");
+                    player.RunUntilShown("Welcome to your base, commander! Tap to continue.");
+                });
+                Assert.Single(Regex.Matches(log, "Start tutorial part Intro"));
+                Assert.Single(Regex.Matches(log, "Billing supported"));
+                Assert.Single(Regex.Matches(log, "Products list"));
                 Assert.Equal("Bravo Team", player.OnServer.Name);
                 Assert.Contains("\"Bravo Team\"", Panel(player, "TopPanel"));
                 Assert.False(PersistentGenericSingleton<ProgressHUD>.Instance.IsInputBlocked);

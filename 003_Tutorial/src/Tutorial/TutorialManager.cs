@@ -37,11 +37,26 @@ namespace Tutorial
 
         private void Start()
         {
-            // Start subscribes to Player.Updated, and nothing shown here unsubscribes.
+            // A copy that a return to the start scene wakes is destroyed: the kept manager follows
+            // the new game (GameContext.SetGame).
+            if (Instance == this)
+            {
+                FollowGame();
+            }
+        }
+
+        /// <summary>
+        /// Stops the tutorial of the game before, if any, and follows the current game's player.
+        /// </summary>
+        public void FollowGame()
+        {
+            StopTutorial();
             presentationProcess = new TutorialPresentationProcess(Player.Tutorial);
 
             // From here on, every player update rebuilds the parts and restarts presentation, so a
-            // part is never resumed in the middle.
+            // part is never resumed in the middle. Subscribed once, though a relaunch asks twice
+            // (SetGame, then Start).
+            Player.Updated -= Player_Updated;
             Player.Updated += Player_Updated;
         }
 

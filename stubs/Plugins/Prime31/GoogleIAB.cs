@@ -8,7 +8,8 @@ using System.Text.Json;
 namespace Prime31
 {
     /// <summary>
-    /// The billing calls; each answers through a GoogleIABManager event before it returns. The player
+    /// The billing calls; each answers through a GoogleIABManager event before it returns (init afterwards,
+    /// through the plug-in's manager object, as the store's service does). The player
     /// owns a bought product until it is consumed, and the inventory query reports what is owned.
     /// </summary>
     public static class GoogleIAB
@@ -31,7 +32,6 @@ namespace Prime31
         {
             isInitialized = true;
             GoogleIABLifetime.Begin();
-            GoogleIABManager.OnBillingSupported();
         }
 
         /// <summary>

@@ -5,8 +5,9 @@ using UnityEngine;
 namespace Prime31
 {
     /// <summary>
-    /// Made when billing is initialised; on quitting it drops every handler of GoogleIABManager's events,
-    /// so that the next run of the app starts with none.
+    /// Made when billing is initialised; answers each init afterwards, in the frame loop, as the plug-in's
+    /// service does; on quitting it drops every handler of GoogleIABManager's events, so that the next run
+    /// of the app starts with none.
     /// </summary>
     internal sealed class GoogleIABLifetime : MonoBehaviour
     {
@@ -20,6 +21,12 @@ namespace Prime31
                 Object.DontDestroyOnLoad(manager);
                 current = manager.AddComponent<GoogleIABLifetime>();
             }
+            current.Invoke("BillingSupported", 0f);
+        }
+
+        private void BillingSupported()
+        {
+            GoogleIABManager.OnBillingSupported();
         }
 
         private void OnApplicationQuit()

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace Prime31
 {
     /// <summary>
-    /// Raises the billing results; GoogleIAB raises each one before its call returns.
+    /// Raises the billing results; GoogleIAB raises each one before its call returns, init's afterwards.
     /// </summary>
     public static class GoogleIABManager
     {
