@@ -16,7 +16,12 @@ namespace UnityEngine
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        private static readonly HttpClient Client = new HttpClient();
+        /// <summary>
+        /// A pooled connection idle for 5 s is not reused: the server's HttpListener drops one idle for
+        /// 15 s, and a request sent on it as it goes fails.
+        /// </summary>
+        private static readonly HttpClient Client =
+            new HttpClient(new SocketsHttpHandler { PooledConnectionIdleTimeout = TimeSpan.FromSeconds(5) });
 
         private readonly Dictionary<string, string> headersReceived =
             new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
