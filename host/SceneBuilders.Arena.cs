@@ -21,8 +21,8 @@ namespace Troopers.Host
         }
 
         /// <summary>
-        /// The arena squad editor: its view beside the screen's root (the cards that it gives back to the pool on
-        /// hiding are still found in it), three squad slots ("squadSlot0".."squadSlot2"), the squad's rating, the
+        /// The arena squad editor: its view beside the screen's root, with the presets' parent in it (the cards that
+        /// it and the presets give back to the pool on hiding are still found in them), three squad slots ("squadSlot0".."squadSlot2"), the squad's rating, the
         /// reserve grid as the soldier cards' parent and drop container, and the trooper card and preset prefabs out of
         /// the scene (inactive; a card has a collider to be dragged by and a view transition).
         /// </summary>
@@ -30,6 +30,7 @@ namespace Troopers.Host
         {
             var view = Get<PvPFightingSquadEditingView>(screen, "view");
             view.transform.SetParent(screen.transform, false);
+            Get<Transform>(screen, "presetViewsParent").SetParent(view.transform, false);
             var squad = Get<FightingSquadView>(view, "fightingSquadView");
             Set(squad, "squadSlots", Enumerable.Range(0, 3).Select(i => Add(squad.gameObject, "squadSlot" + i, typeof(FightingSquadEditingSlotView), typeof(BoxCollider))
                 .GetComponent<FightingSquadEditingSlotView>()).ToArray());

@@ -53,6 +53,11 @@ namespace Troopers.Host
                 Add(Get<GameObject>(tile, "newIndicator"), "newLabel", typeof(UILabel)).GetComponent<UILabel>().text = "NEW";
             }
 
+            // The equipment tile's price view is inside its price root, and its sold-out root holds the "Sold Out" label.
+            var equipmentTile = prefabs.GetComponentInChildren<EquipmentItemProductView>(true);
+            Get<Component>(equipmentTile, "priceView").transform.SetParent(Get<Transform>(equipmentTile, "priceRoot"), false);
+            Add(Get<Transform>(equipmentTile, "soldOutRoot").gameObject, "soldOutLabel", typeof(UILabel)).GetComponent<UILabel>().text = "Sold Out";
+
             var sections = Enum.GetValues(typeof(ShopSection)).Cast<ShopSection>().ToArray();
             var views = sections.Select(section =>
             {

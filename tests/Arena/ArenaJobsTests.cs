@@ -111,8 +111,8 @@ namespace Troopers.Tests.Arena
         /// the client takes its result at once (the squad rests and becomes a saved preset) and replays it to
         /// its end, whose reward screen leads back to the base. The squad (corporals, on a streak of two
         /// wins) wins, scored alike on both sides with the streak before the win; the replay draws every
-        /// soldier's own weapon; nothing throws on the way (the scene changes included). The preset deleted in
-        /// the arena squad editor gives its soldiers back to the reserve.
+        /// soldier's own weapon; nothing throws on the way (the scene changes included). The arena squad editor
+        /// with the saved preset is cancelled and opened again; the preset deleted gives its soldiers back to the reserve.
         /// </summary>
         [Fact]
         public void F4_TheFightIsFoughtItsResultTakenAndItsReplayLeadsBackToTheBase()
@@ -170,6 +170,10 @@ namespace Troopers.Tests.Arena
                 player.Tap("pvpMissionSelectionPageTab/button");
                 player.Tap("arenaTile/arenaButton");
                 player.RunUntil(() => player.Screen.Contains("deleteButton"), "the saved preset");
+                player.Tap("PvPFightingSquadEditingScreen/cancelButton");
+                player.RunUntil(() => player.Screen.Contains("screen MissionSelectionScreen"), "the mission selection again");
+                player.Tap("arenaTile/arenaButton");
+                player.RunUntil(() => player.Screen.Contains("deleteButton"), "the saved preset again");
                 player.Tap("deleteButton");
 
                 Assert.Empty(arena.FightingSquad.PresetsManager.GetPresets());

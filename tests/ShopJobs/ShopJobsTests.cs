@@ -143,7 +143,7 @@ namespace Troopers.Tests.ShopJobs
             }
         }
 
-        /// <summary>G6: each equipment slot sells at the price its tile shows, on the server as on the client.</summary>
+        /// <summary>G6: each equipment slot sells at the price its tile shows, on the server as on the client, and a slot bought out shows Sold Out.</summary>
         [Fact]
         public void EquipmentBoughtForCashFromEachSlotGoesToTheInventoryAndTheSlotHasOneLess()
         {
@@ -165,6 +165,16 @@ namespace Troopers.Tests.ShopJobs
                     Assert.Equal(1, player.OnServer.CountItems(product.EquipmentItem.Identity));
                     Assert.Equal(itemsLeft - 1, product.ItemsLeft);
                 }
+
+                // The first slot bought out: its tile shows Sold Out in place of its price, the others keep theirs.
+                var boughtOut = player.Game.Shop.GetShopProducts(ShopSection.Supplies).OfType<EquipmentProduct>().First();
+                TapTile(player, tile => tile == boughtOut);
+                player.RunUntil(() => player.Screen.Contains("popup PopupBuyEquipment"), "the equipment's buy pop-up");
+                player.Tap("buyAllPrice/button");
+                player.RunUntilShown("Sold Out");
+                var tiles = UnityEngine.Object.FindObjectsOfType<EquipmentItemProductView>().Where(view => view.gameObject.activeInHierarchy).ToList();
+                Assert.Equal(6, tiles.Count);
+                Assert.All(tiles, tile => Assert.Equal(tile.Product.Id != boughtOut.Id, tile.GetComponentsInChildren<ShopProductPriceView>().Any()));
             }
         }
 
