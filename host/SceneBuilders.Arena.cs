@@ -24,7 +24,8 @@ namespace Troopers.Host
         /// The arena squad editor: its view beside the screen's root, with the presets' parent in it (the cards that
         /// it and the presets give back to the pool on hiding are still found in them), three squad slots ("squadSlot0".."squadSlot2"), the squad's rating, the
         /// reserve grid as the soldier cards' parent and drop container, and the trooper card and preset prefabs out of
-        /// the scene (inactive; a card has a collider to be dragged by and a view transition).
+        /// the scene (inactive; a card has a collider to be dragged by and a view transition, and its rest timer and
+        /// progress sit in its timer group, so that hiding the group hides them).
         /// </summary>
         private static void BuildPvPSquadEditing(PvPFightingSquadEditingScreen screen)
         {
@@ -44,7 +45,11 @@ namespace Troopers.Host
 
             SquadRating(squad);
             ReserveGrid(screen);
-            var card = Get<PvPSquadTrooperView>(screen, "pvpSquadTrooperView").gameObject;
+            var trooper = Get<PvPSquadTrooperView>(screen, "pvpSquadTrooperView");
+            var timerGroup = Get<GameObject>(trooper, "timerGroup").transform;
+            Get<Component>(trooper, "timerView").transform.SetParent(timerGroup, false);
+            Get<Component>(trooper, "timerProgress").transform.SetParent(timerGroup, false);
+            var card = trooper.gameObject;
             card.AddComponent<BoxCollider>();
             Add(card, "transition", typeof(UIViewTransition));
             card.SetActive(false);

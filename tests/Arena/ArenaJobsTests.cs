@@ -17,6 +17,9 @@ namespace Troopers.Tests.Arena
     {
         private const string ArenaConfigurationId = "arena_1";
 
+        /// <summary>A soldier card's rest timer as it counts down ("27m 38s").</summary>
+        private const string RestTimer = "\"\\d+m \\d{2}s\"";
+
         [Fact]
         public void F1_ThePlayerPaysTheArenaPassAndGoesOnToTheArenaSquad()
         {
@@ -112,7 +115,8 @@ namespace Troopers.Tests.Arena
         /// its end, whose reward screen leads back to the base. The squad (corporals, on a streak of two
         /// wins) wins, scored alike on both sides with the streak before the win; the replay draws every
         /// soldier's own weapon; nothing throws on the way (the scene changes included). The arena squad editor
-        /// with the saved preset is cancelled and opened again; the preset deleted gives its soldiers back to the reserve.
+        /// with the saved preset (its cards count the rest down) is cancelled and opened again; the preset dragged into
+        /// the squad, its rest ended for gold, leaves no card's timer; the preset deleted gives its soldiers back to the reserve.
         /// </summary>
         [Fact]
         public void F4_TheFightIsFoughtItsResultTakenAndItsReplayLeadsBackToTheBase()
@@ -174,6 +178,18 @@ namespace Troopers.Tests.Arena
                 player.RunUntil(() => player.Screen.Contains("screen MissionSelectionScreen"), "the mission selection again");
                 player.Tap("arenaTile/arenaButton");
                 player.RunUntil(() => player.Screen.Contains("deleteButton"), "the saved preset again");
+                Assert.Matches(RestTimer, Shown(player, "PvPFightingSquadEditingScreen"));
+
+                // The preset dragged into the squad, its rest ended for gold: the cards show no timer, also after Clear.
+                Assert.True(player.Session.Drag("0000 Soldier", "squadSlot0"));
+                player.Tap("PopupPriceConfirmation/yesButton");
+                string rating = "\"" + player.Game.Player.Army.GetSoldiers().Sum(soldier => soldier.Rating) + "\"";
+                player.RunUntil(() => player.OnServer.Soldiers.All(soldier => !soldier.IsOnPvPCooldown(DateTime.UtcNow)), "the rests' end on the server");
+                player.RunUntil(() => Shown(player, "PvPFightingSquadEditingScreen").Contains(rating), "the squad's rating");
+                Assert.DoesNotMatch(RestTimer, Shown(player, "PvPFightingSquadEditingScreen"));
+                player.Tap("PvPFightingSquadEditingScreen/clearButton");
+                player.RunUntil(() => player.Screen.Contains("deleteButton"), "the preset after Clear");
+                Assert.DoesNotMatch(RestTimer, Shown(player, "PvPFightingSquadEditingScreen"));
                 player.Tap("deleteButton");
 
                 Assert.Empty(arena.FightingSquad.PresetsManager.GetPresets());
