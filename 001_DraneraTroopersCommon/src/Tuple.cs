@@ -26,7 +26,7 @@ namespace Dranera.Troopers.Common
         public override int GetHashCode() {
             // Only the constant is in an unchecked context. The remaining arithmetic follows the
             // build's overflow setting.
-            return (((unchecked(17*31) + First.GetHashCode())*31 + Second.GetHashCode()) * 31) + Third.GetHashCode();
+            return (((unchecked(17*31) + FirstComparer.GetHashCode(First))*31 + SecondComparer.GetHashCode(Second)) * 31) + ThirdComparer.GetHashCode(Third);
         }
 
         public override bool Equals(object obj) {
@@ -93,7 +93,7 @@ namespace Dranera.Troopers.Common
         public override int GetHashCode() {
             // Only the constant is in an unchecked context. The remaining arithmetic follows the
             // build's overflow setting.
-            return (unchecked(17*31) + First.GetHashCode())*31 + Second.GetHashCode();
+            return (unchecked(17*31) + FirstComparer.GetHashCode(First))*31 + SecondComparer.GetHashCode(Second);
         }
 
         public override bool Equals(object obj) {
