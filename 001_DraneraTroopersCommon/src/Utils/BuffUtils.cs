@@ -72,7 +72,7 @@ namespace Dranera.Troopers.Common.Utils
         }
 
         /// <summary>
-        /// Only the five stats below convert. Any other BuffStat throws.
+        /// Only the eight stats below convert. Any other BuffStat throws.
         /// </summary>
         public static AttackStat ConvertToAttackStat(BuffStat stat)
         {
@@ -88,6 +88,12 @@ namespace Dranera.Troopers.Common.Utils
                     return AttackStat.MinRange;
                 case BuffStat.MaxAttackRange:
                     return AttackStat.MaxRange;
+                case BuffStat.AttackFactor:
+                    return AttackStat.AttackFactor;
+                case BuffStat.AmmoCapacity:
+                    return AttackStat.AmmoCapacity;
+                case BuffStat.Burst:
+                    return AttackStat.Burst;
                 default:
                     throw new ArgumentOutOfRangeException(string.Format("The buff stat {0} is not supported", stat));
             }
