@@ -26,7 +26,7 @@ internal class ActionLogParametersConverter : JsonConverter
         reader.Read();
         while (reader.TokenType == JsonToken.PropertyName)
         {
-            // An unknown key is skipped: one Read moves to its value and the Read at the end of
+            // An unknown key is skipped: Skip moves to the end of its value and the Read at the end of
             // the loop moves past it.
             if (System.Enum.IsDefined(typeof(LogKey), reader.Value))
             {
@@ -48,7 +48,7 @@ internal class ActionLogParametersConverter : JsonConverter
             }
             else
             {
-                reader.Read();
+                reader.Skip();
             }
 
             // Moves past the value; the loop stops at the closing brace.
