@@ -104,6 +104,7 @@ public class AdRewardsProgress
                 var chestIdentity = ((ApplyChestAdRewardEventArgs)e).ChestIdentity;
                 var chest = new Chest(chestIdentity);
                 playerInventory.PutItem(chest);
+                OnApplySucceeded();
                 break;
             default:
                 // Other names are only logged, so no item is granted for them.
