@@ -193,7 +193,7 @@ public sealed class AndroidPushNotificationService : IPushNotificationService
         AndroidJavaObject retEl = pushwoosh.Call<AndroidJavaObject>("getPushHistory");
 
         // A null native array comes back as a zero raw pointer; return an empty list.
-        if (retEl.GetRawObject().ToInt32() == 0)
+        if (retEl.GetRawObject() == IntPtr.Zero)
             return new string[]{};
 
         string[] retVal= AndroidJNIHelper.ConvertFromJNIArray<string[]>(retEl.GetRawObject());
