@@ -44,6 +44,7 @@ public sealed class ArcBulletFlight : BulletFlight
         {
             this.StopCoroutine(this.flightRoutine);
             this.flightRoutine = null;
+            this.isFlying = false;
         }
     }
 
@@ -124,7 +125,7 @@ public sealed class ArcBulletFlight : BulletFlight
         // A bad input, zero deltaX or a negative root when the speed is too low to reach the
         // target, gives NaN or infinity.
         var tan = (1 / (GRAVITY_ACCELERATION * deltaX) *
-                   Mathf.Sqrt(Mathf.Pow(startSpeed, 4) - 2 * (GRAVITY_ACCELERATION * deltaY) - Mathf.Pow(GRAVITY_ACCELERATION, 2) * deltaX));
+                   Mathf.Sqrt(Mathf.Pow(startSpeed, 4) - 2 * (GRAVITY_ACCELERATION * deltaY) * Mathf.Pow(startSpeed, 2) - Mathf.Pow(GRAVITY_ACCELERATION, 2) * Mathf.Pow(deltaX, 2)));
         var tanTopPart = Mathf.Pow(startSpeed, 2) / (GRAVITY_ACCELERATION * deltaX) - tan;
         var radians = Mathf.Atan(tanTopPart);
         var projections = new VectorProjections(startSpeed, radians);
