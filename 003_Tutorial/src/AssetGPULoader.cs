@@ -53,6 +53,7 @@ public class AssetGPULoader : Singleton<AssetGPULoader>
 	private void RenderObject(Transform obj)
 	{
 		PointCameraToObject(obj);
+		activeCamera.targetTexture = renderTexture;
 		activeCamera.Render();
 		RenderTexture.active = renderTexture;
 		activeCamera.targetTexture = null;
