@@ -113,10 +113,18 @@ public static class AvatarSignatureAssembler
     private static void SetupAccessories(SkinnedMeshRenderer blank, SoldierAvatar soldierAvatar)
     {
         // Remove current head stuff
-        for (int i = 0; i < soldierAvatar.HeadBone.childCount; i++)
+        for (int i = soldierAvatar.HeadBone.childCount - 1; i >= 0; i--)
         {
             Transform child = soldierAvatar.HeadBone.GetChild(i);
-            Object.Destroy(child.gameObject);
+            // Destroy is not allowed in edit mode, so the editor tool path destroys immediately.
+            if (!Application.isPlaying && Application.isEditor)
+            {
+                Object.DestroyImmediate(child.gameObject);
+            }
+            else
+            {
+                Object.Destroy(child.gameObject);
+            }
         }
 
         // Setup new head stuff
