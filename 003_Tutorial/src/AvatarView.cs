@@ -26,7 +26,7 @@ public sealed class AvatarView : MonoBehaviour
 
         // needUpdate is set only when the URL changes. A repeat call with the same URL reuses the
         // loaded texture.
-        needUpdate = cachedAvatarUrl != avatarUrl;
+        needUpdate = needUpdate || cachedAvatarUrl != avatarUrl;
         cachedAvatarUrl = avatarUrl;
 
         // Coroutines cannot start on an inactive object. In that case loading waits for OnEnable,
@@ -112,12 +112,18 @@ public sealed class AvatarView : MonoBehaviour
         var www = new WWW(avatarUrl);
         yield return www;
 
-        if (string.IsNullOrEmpty(www.error) && www.texture != null)
+        if (avatarUrl != cachedAvatarUrl)
         {
-            cachedTexture = www.texture;
-            AvatarTexture.mainTexture = www.texture;
+            yield break;
+        }
+
+        var texture = string.IsNullOrEmpty(www.error) ? www.texture : null;
+        if (texture != null)
+        {
+            cachedTexture = texture;
+            AvatarTexture.mainTexture = texture;
             // Saved as JPG at quality 100 so later LoadFromCache calls skip the network.
-            NGUITools.Save(GetFilenameFromUrl(avatarUrl), www.texture.EncodeToJPG(100));
+            NGUITools.Save(GetFilenameFromUrl(avatarUrl), texture.EncodeToJPG(100));
             needUpdate = false;
         }
         else
