@@ -146,11 +146,11 @@ public sealed class BattleCameraTweenTransform : Singleton<BattleCameraTweenTran
 		{
 			camTransform.rotation = to.Rotation;
 		}
-		// When nothing needs to move, the camera only returns to its original parent. The
-		// container stays a child of the camera, unlike the path through TweenTransformComplete.
+		// When nothing needs to move, the hierarchy is restored at once, as in the path through
+		// TweenTransformComplete.
 		if (!needsPositionTween && !needsRotationTween)
 		{
-			camTransform.parent = camParent;
+			MakeCameraAsChild();
 			OnTweenFinished();
 		}
 	}
