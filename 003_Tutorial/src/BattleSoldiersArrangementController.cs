@@ -127,6 +127,7 @@ public sealed class BattleSoldiersArrangementController : MonoBehaviour
         // subscription.
         StopAllCoroutines();
         arrangingSoldiers.Clear();
+        movementDurations.Clear();
         attackersToStart.Clear();
     }
 
