@@ -153,7 +153,7 @@ public sealed class CameraAutoFocusController : Singleton<CameraAutoFocusControl
 
         // With no soldiers cached there are no extremes to frame, so both zoom and rotation are
         // skipped.
-        if (aliveSoldiersView.Count <= 0)
+        if (aliveSoldiersView == null || aliveSoldiersView.Count <= 0)
         {
             return;
         }
@@ -270,6 +270,11 @@ public sealed class CameraAutoFocusController : Singleton<CameraAutoFocusControl
     private ZoomStrategy GetCameraZoomStrategy()
     {
         CacheAliveSoldiers();
+
+        if (aliveSoldiersView == null)
+        {
+            return ZoomStrategy.Static;
+        }
 
         int screenXEdgeOffset = GetMinSoldierOffsetFromScreenXEdge();
 
