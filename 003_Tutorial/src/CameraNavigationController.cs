@@ -84,14 +84,18 @@ public sealed class CameraNavigationController : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the transition flag guards this call. It is set only once the animated tween starts, so
-    /// a second call made during the fade-out is not blocked by it.
+    /// Only the transition flag guards this call. It is set here before the fade-out starts, so
+    /// a second call made during the fade-out is dropped.
     /// </summary>
     public void StartChangeAnchor(CameraAnchorChangeParams anchorChangeParams)
     {
         // It also returns false while only the look-at focus runs on after a move. A new change
-        // started then replaces currentAnchorChangeParams, which the focus reads every frame.
+        // started then first ends that focus, which reads currentAnchorChangeParams every frame.
         if (!IsInTransition) {
+            if (isFocussingOnTarget) {
+                FinishCameraRotationFocus();
+            }
+            isInTransition = true;
             currentAnchorChangeParams = anchorChangeParams;
             OnNavigationStarted();
             FadeOut();
@@ -105,7 +109,7 @@ public sealed class CameraNavigationController : MonoBehaviour
         // cameraTransitionTime.
         TweenTransform(currentAnchorChangeParams.TargetCameraPivot);
 
-        // The flag is set after the tweens start. It is cleared only in OnTweenFinished, through
+        // The flag is set again after the tweens start. It is cleared only in OnTweenFinished, through
         // the move tween's oncomplete.
         IsInTransition = true;
     }
