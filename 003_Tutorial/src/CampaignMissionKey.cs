@@ -34,8 +34,13 @@ public class CampaignMissionKey
 
 	public override int GetHashCode()
 	{
-	    // Keeps the base object hash, so two equal keys can hash differently and cannot be relied
-	    // on to match in hashed collections.
-	    return base.GetHashCode();
+	    // Combines the same fields that Equals compares, so equal keys hash alike.
+	    unchecked
+	    {
+	        var hash = MissionId != null ? MissionId.GetHashCode() : 0;
+	        hash = (hash * 397) ^ (CampaignId != null ? CampaignId.GetHashCode() : 0);
+	        hash = (hash * 397) ^ Difficulty.GetHashCode();
+	        return hash;
+	    }
 	}
 }
