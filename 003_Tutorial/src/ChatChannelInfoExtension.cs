@@ -15,7 +15,7 @@ public static class ChatChannelInfoExtension
     case PhotonChatServerRegion.Eu:
       return "eu";
     case PhotonChatServerRegion.Us:
-      return "usa";
+      return "us";
     default:
       // Any region value not listed here throws rather than falling back to a default.
       throw new InvalidOperationException(string.Format("Can't map {0} chat server region to Photon Cloud Region.", serverRegion));
