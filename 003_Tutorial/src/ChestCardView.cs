@@ -64,7 +64,10 @@ public abstract class ChestCardView : MonoBehaviour
         isSpeedup = false;
         iconSprite.TrySetSpritePicture(iconName);
 
-        spriteResizer.Shrink(iconSprite);
+        if (spriteResizer != null)
+        {
+            spriteResizer.Shrink(iconSprite);
+        }
 
         iconSprite.transform.localScale = new Vector3(ICON_SCALE, ICON_SCALE, ICON_SCALE);
         nameLabel.text = name;
