@@ -124,8 +124,11 @@ public sealed class DraftCardProductsManager : ShopProductsManager
         foreach (var saleSlot in saleSlots)
         {
             var draftCardProduct = CreateShopProduct(saleSlot);
-            // A null from CreatePaidDraftCardProduct is added as is, and subscribing to its events
-            // will then throw.
+            // A null from CreatePaidDraftCardProduct is skipped.
+            if (draftCardProduct == null)
+            {
+                continue;
+            }
             shopProducts.Add(draftCardProduct);
             AddProductAcquiringEventHandlers(draftCardProduct);
         }
