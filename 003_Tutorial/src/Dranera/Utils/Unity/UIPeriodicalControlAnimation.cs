@@ -130,9 +130,9 @@ namespace Dranera.Utils.Unity
 
         private void ResetValue()
         {
-            // Uses the raw curve value without the affine transform, unlike values set during
+            // Uses the curve value with the affine transform applied, like values set during
             // playback.
-            SetValue(EvaluateCurveValue(0f));
+            SetValue(GetValue(0f));
         }
 
         private void EvaluateCurrentIterationAnimation()
