@@ -103,11 +103,15 @@ public sealed class DynamicRotationShaker : GameObjectShaker
     /// <param name="strength">The strength.</param>
     public override void StartShake(float strength = 1f)
     {
+        var wasShaking = IsShaking;
         IsShaking = true;
         shakeStrength = strength;
         // isLocal chooses which rotation is read here, and ApplyRotation writes the same one, so
         // the restore happens in the same space.
-        startShakeReferencePoint = isLocal ? shakeTarget.localRotation : shakeTarget.rotation;
+        if (!wasShaking)
+        {
+            startShakeReferencePoint = isLocal ? shakeTarget.localRotation : shakeTarget.rotation;
+        }
         previousExtremeRotation = shakeExtremeRotation = startShakeReferencePoint;
         UpdateShakeWaveExtremePosition();
     }
