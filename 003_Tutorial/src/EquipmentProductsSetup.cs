@@ -138,9 +138,9 @@ public sealed class EquipmentProductsSetup : SpecificShopProductsSetup
     }
 
     /// <summary>
-    /// Assumes equal tile widths and equal spacing, measured from the first two tiles. The trailing
-    /// gap is subtracted so the line ends at the right edge of the last tile. Example: width 100, x
-    /// step 120, 3 tiles gives 300 + 20*2 - 20 = 320.
+    /// Assumes equal tile widths and equal spacing, measured from the first two tiles. No gap is
+    /// added after the last tile, so the line ends at its right edge. Example: width 100, x
+    /// step 120, 3 tiles gives 300 + 20*2 = 340.
     /// </summary>
     private float GetUnderlineWidth(IList<ShopProductView> equipmentShopProductViews, float productViewWidth)
     {
@@ -153,7 +153,7 @@ public sealed class EquipmentProductsSetup : SpecificShopProductsSetup
             // Negative if tiles overlap, which shortens the result.
             float horizontalGapBetweenViews = positionDeltaBetweenViews.x - productViewWidth;
             float horizontalGapBetweenViewsToTheRightOfView = horizontalGapBetweenViews;
-            return productViewWidth * equipmentProductViewsCount + horizontalGapBetweenViews * (equipmentProductViewsCount - 1) - horizontalGapBetweenViewsToTheRightOfView;
+            return productViewWidth * equipmentProductViewsCount + horizontalGapBetweenViews * (equipmentProductViewsCount - 1);
         }
         
         return productViewWidth;
@@ -242,7 +242,7 @@ public sealed class EquipmentProductsSetup : SpecificShopProductsSetup
     /// </param>
     private float GetViewAnchorPointOffset(float underlineWidth, float productViewWidth)
     {
-        // Half the span minus half a tile. Example: 320/2 - 100/2 = 110.
+        // Half the span minus half a tile. Example: 340/2 - 100/2 = 120.
         return (underlineWidth / 2) - (productViewWidth / 2);
     }
 
