@@ -79,6 +79,13 @@ public sealed class EquipmentWorkshopView : MonoBehaviour
         if (refreshedCurrentGroup.ItemsCount > 0)
         {
             IList<EquipmentGroup> contents = refreshedCurrentGroup.GetContents(currentGroupFilter);
+            equipmentFilteringView.SetupFilters(refreshedCurrentGroup);
+            // A grouping other than the default one is shown only in filter selection mode, which
+            // SetupFilters ends.
+            if (currentGroupFilter != EquipmentGroupType.EquipmentItemIdentity)
+            {
+                equipmentFilteringView.StartFilterSelectionMode();
+            }
             equipmentGroupsView.Setup(contents);
             SetupEmptyView(!contents.Any());
         }
