@@ -13,11 +13,11 @@ public class FlurryLogger : IAnalyticSystem, IEcommerceAnalyticSystem
   }
 
   /// <summary>
-  /// The incoming parameters are never forwarded; Flurry always receives an empty dictionary.
+  /// The incoming parameters are forwarded to Flurry; an empty dictionary is sent when none are given.
   /// </summary>
   public void LogEventWithParameters(string eventName, Dictionary<string, string> parametrs)
   {
-    Dictionary<string, string> parametrsDictionary = new Dictionary<string, string>();
+    Dictionary<string, string> parametrsDictionary = parametrs ?? new Dictionary<string, string>();
     FlurryAndroid.logEvent(eventName, parametrsDictionary);
   }
 
