@@ -108,9 +108,9 @@ public sealed class GameConfigProvider
     {
         get
         {
-            string cfgKey = GetConfigKey(typeof(PvEConfiguration), GameAndPvEConfigVersion);
-            // Keyed by game and PvE versions only, although presentation config is also passed in,
-            // so a presentation-only change reuses the cached view.
+            string cfgKey = GetConfigKey(typeof(PvEConfiguration), string.Format("{0}_{1}", GameAndPvEConfigVersion, PresentationConfigVersion));
+            // Keyed by game, PvE and presentation versions, since presentation config is also passed in,
+            // so a presentation-only change creates a new view.
             return GetOrAddConfiguration(() => new PvEConfiguration(PvEConfig, GameConfig, PresentationConfig), cfgKey);
         }
     }
