@@ -113,12 +113,11 @@ public sealed class GameObjectXYSlideBounds : MonoBehaviour
     {
         var newBounds = new[] { vertex1, vertex2 };
         SetupMovementBounds(newBounds);
+        isInitialized = true;
     }
 
     /// <summary>
-    /// Sets a rectangle centred on pivot, e.g. pivot x 10 and width 4 gives x from 8 to 12;
-    /// isInitialized stays unchanged, so a later first ClampPosition may rebuild from the edges and
-    /// overwrite these bounds.
+    /// Sets a rectangle centred on pivot, e.g. pivot x 10 and width 4 gives x from 8 to 12.
     /// </summary>
     public void SetBounds(Vector3 pivot, float width, float height)
     {
@@ -129,6 +128,7 @@ public sealed class GameObjectXYSlideBounds : MonoBehaviour
 
         minY = pivot.y - (height / 2f);
         maxY = pivot.y + (height / 2f);
+        isInitialized = true;
     }
 
     public Vector3 ClampPosition(Vector3 position, bool extendedBounds)
