@@ -38,6 +38,7 @@ public sealed class GrenadeFlight : BulletFlight
         {
             StopCoroutine(this.flightRoutine);
             this.flightRoutine = null;
+            this.isFlying = false;
         }
     }
 
@@ -101,8 +102,8 @@ public sealed class GrenadeFlight : BulletFlight
             yield return null;
         }
 
-        // Reports the launch velocity, not the landing one, unlike ArcBulletFlight.
-        currentVelocity = GetMomentaryVelocity(0f, startVelocityProjections, directionUnitVectorXZ);
+        // Reports the velocity at landing time, like ArcBulletFlight.
+        currentVelocity = GetMomentaryVelocity(flightTime, startVelocityProjections, directionUnitVectorXZ);
 
         var args = new BulletFlightFinishedEventArgs(currentVelocity);
         this.flightRoutine = null;
