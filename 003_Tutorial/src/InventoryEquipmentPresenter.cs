@@ -18,9 +18,7 @@ public class InventoryEquipmentPresenter
     }
 
     /// <summary>
-    /// Each call adds another selection handler and inventory handler; Reset removes only the
-    /// inventory handler, so repeated ShowView calls stack selection handlers and open the info
-    /// popup several times.
+    /// Each call adds a selection handler and an inventory handler; Reset removes both.
     /// </summary>
     public void ShowView()
     {
@@ -31,12 +29,13 @@ public class InventoryEquipmentPresenter
     }
 
     /// <summary>
-    /// Undoes the inventory subscription made in ShowView so a hidden popup stops refreshing the
-    /// view.
+    /// Undoes the inventory and selection subscriptions made in ShowView so a hidden popup stops
+    /// refreshing the view.
     /// </summary>
     public void Reset()
     {
         RemoveInventoryEventHandlers();
+        view.EquipmentItemSelected -= View_EquipmentItemSelected1;
     }
 
     private void AddInventoryEventHandlers()
