@@ -1,4 +1,5 @@
 using DraneraUnity.Common;
+using UnityEngine;
 
 /// <summary>
 /// Keeps the soldier invisible while active; visibility is restored only in Discard.
@@ -6,11 +7,13 @@ using DraneraUnity.Common;
 public sealed class InvisibilityEffect : BattleSoldierContinuousEffect
 {
     private InvisibilityHelper invisibilityHelper;
+    private Transform invisibilityRoot;
 
     public InvisibilityEffect(BattleSoldierView target)
         : base(target, EffectType.Invisibility)
     {
-        invisibilityHelper = new InvisibilityHelper(target.AnimatedSoldier.Avatar.transform);
+        invisibilityRoot = target.AnimatedSoldier.Avatar.transform;
+        invisibilityHelper = new InvisibilityHelper(invisibilityRoot);
     }
 
     public override void Apply()
@@ -23,12 +26,16 @@ public sealed class InvisibilityEffect : BattleSoldierContinuousEffect
     }
 
     /// <summary>
-    /// Builds a fresh helper so renderers are collected again from the current avatar, which may
-    /// have been rebuilt.
+    /// Builds a fresh helper when the avatar has been rebuilt, so renderers are collected again
+    /// from the current avatar.
     /// </summary>
     public override void Reset()
     {
-        invisibilityHelper = new InvisibilityHelper(Target.AnimatedSoldier.Avatar.transform);
+        Transform avatarRoot = Target.AnimatedSoldier.Avatar.transform;
+        if (avatarRoot == invisibilityRoot)
+            return;
+        invisibilityRoot = avatarRoot;
+        invisibilityHelper = new InvisibilityHelper(avatarRoot);
         invisibilityHelper.BecomeInvisible();
     }
 
