@@ -59,6 +59,7 @@ public class ItemsStackView : MonoBehaviour
     {
         this.depth = depth;
 
+        StopAllCoroutines();
         Clear();
 
         currentCount = count;
