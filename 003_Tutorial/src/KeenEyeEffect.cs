@@ -40,13 +40,15 @@ public sealed class KeenEyeEffect : BattleSoldierContinuousEffect
     }
 
     /// <summary>
-    /// Re-initializes the laser only when one was created in Apply and the current weapon still
-    /// supports it; no laser is created here.
+    /// Replaces the laser only when one was created in Apply and the current weapon still
+    /// supports it; no laser is added here otherwise.
     /// </summary>
     public override void Reset()
     {
         if (laser != null && CanWeaponHaveLaser(Target.AnimatedSoldier.CurrentWeapon))
         {
+            laser.Destroy();
+            laser = CreateLaser();
             var ignoreLayers = GetLaserIgnoreLayers();
             laser.Initialize(this.Target.AnimatedSoldier, ignoreLayers);
         }
