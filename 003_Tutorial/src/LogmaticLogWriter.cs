@@ -25,6 +25,8 @@ public sealed class LogmaticLogWriter : LazyPersistentSingleton<LogmaticLogWrite
 
     private float lastLogSendTime;
 
+    private bool isSending;
+
     public LogmaticLogWriter()
     {
     }
@@ -60,6 +62,7 @@ public sealed class LogmaticLogWriter : LazyPersistentSingleton<LogmaticLogWrite
                 logs.Add(this.sendQueue.Dequeue());
             }
 
+            this.isSending = true;
             StartCoroutine(SendLogs(logs));
         }
     }
@@ -137,7 +140,7 @@ public sealed class LogmaticLogWriter : LazyPersistentSingleton<LogmaticLogWrite
         {
             // lastLogSendTime starts at zero, so the first batch waits until five seconds of game
             // time have passed.
-            return Time.time - this.lastLogSendTime > this.sendRate && this.sendQueue.Count > 0;
+            return !this.isSending && Time.time - this.lastLogSendTime > this.sendRate && this.sendQueue.Count > 0;
         }
     }
 
@@ -150,12 +153,19 @@ public sealed class LogmaticLogWriter : LazyPersistentSingleton<LogmaticLogWrite
             // The timer restarts only after the response arrives, so the five second gap is
             // measured from the end of one send.
             this.lastLogSendTime = Time.time;
-            this.sendQueue.Save();
+            this.isSending = false;
 
             if (!string.IsNullOrEmpty(www.error))
             {
+                foreach (var log in logs)
+                {
+                    this.sendQueue.Enqueue(log);
+                }
+
                 Debug.Log("LogmaticLogWriter send log error: " + www.error);
             }
+
+            this.sendQueue.Save();
         }
     }
 }
