@@ -97,10 +97,13 @@ public class MainChatView : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
 
+        this.isExpanded = false;
+
         // Passing true hides the background at once, so the collapsed state appears without
         // animation on first show.
         this.backgroundTransition.Hide(true);
         this.expandedChatView.Hide();
+        this.collapsedChatView.gameObject.SetActive(true);
         this.collapsedChatView.Show();
         this.expandedChatView.gameObject.SetActive(false);
     }

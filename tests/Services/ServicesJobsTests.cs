@@ -43,6 +43,13 @@ namespace Troopers.Tests.Services
                 player.Tap("sendMessageButton");
                 player.RunUntilShown("Moving to the ridge");
 
+                // Left with the chat expanded and come back to, the base's chat expands again at one tap.
+                player.Tap("attackButton");
+                player.Session.Back();
+                player.RunUntil(() => player.Screen.Contains("expandChatButton"), "the collapsed chat again");
+                player.Tap("expandChatButton");
+                player.RunUntil(() => player.Screen.Contains("sendMessageButton"), "the expanded chat");
+
                 player.Session.Quit();
                 player.Session.Launch();
                 player.RunUntil(() => player.Session.SceneName == "MilitaryBase" && player.Screen.Contains("expandChatButton"), "the base's chat");
