@@ -63,6 +63,7 @@ public sealed class MinigunRotationController : MonoBehaviour
     private void AttackEvents_AttackStarting()
     {
         isRotating = true;
+        isCoollingDown = false;
         // Spin-down starts attackDuration seconds after the attack starts; Invoke finds the method
         // by name.
         Invoke("StopRotating", attackDuration);
