@@ -139,6 +139,12 @@ public sealed class MissionMapClouds : MonoBehaviour
 
     private void Cloud_FlewAway(MissionMapCloud cloud)
     {
+        // A cloud already returned to idle by StopCloudsFlight stays where it is.
+        if (!flyingClouds.Contains(cloud))
+        {
+            return;
+        }
+
         // At the cap, the launch timer is restarted so a newly freed slot waits a full delay
         // before it is refilled.
         if (flyingClouds.Count == MAX_CLOUDS_VISIBLE_COUNT)
