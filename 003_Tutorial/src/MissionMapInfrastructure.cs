@@ -75,6 +75,11 @@ public sealed class MissionMapInfrastructure : IMissionMapInfrastructure
         mapInitializer.StopMapConstruction();
 
         explorationManager.Stop();
+        // The clouds fly only once the map is built.
+        if (mapInitializer.IsMapConstructed)
+        {
+            mapEnvironmentController.StopSimulation();
+        }
 
         mapPositioning.SetPositioningMode(MissionMapPositioningMode.Static);
 
