@@ -235,10 +235,10 @@ public sealed class MissionMapWireframe : IMissionMapWireframe
 		var mapCenter = Vector3.zero;
 		var cellsCount = 0;
 
-		// Only cells at non-negative coordinates below Width and Height are averaged.
-		for (var x = 0; x < Width; x++)
+		// Only cells at non-negative coordinates up to Width and Height are averaged.
+		for (var x = 0; x <= Width; x++)
 		{
-			for (var y = 0; y < Height; y++)
+			for (var y = 0; y <= Height; y++)
 			{
 				if (HasCell(x, y))
 				{
