@@ -9,7 +9,7 @@ using UnityEngine;
 public sealed class MoveAction : ActiveBattleAction
 {
     private readonly List<Vector3> wayPoints = new List<Vector3>(4);
-    private readonly Dranera.Troopers.Common.Simulation.Position position;
+    private Dranera.Troopers.Common.Simulation.Position position;
 
     private readonly bool moveForward;
 
@@ -74,6 +74,7 @@ public sealed class MoveAction : ActiveBattleAction
     private void CombineWithMoveAction(MoveAction action)
     {
         wayPoints.AddRange(action.wayPoints);
+        position = action.position;
         // After merging, the action points shown are those left after the later move.
         ActorActionPoints = action.ActorActionPoints;
         Logger.Log(string.Format("Combine two MoveActions. Current number of waypoints is {0}", wayPoints.Count), LogTag.POSTPROCESSOR);
