@@ -292,7 +292,7 @@ public static class NGUIScrollViewExtensions
     {
         Bounds contentBounds = NGUIMath.CalculateRelativeWidgetBounds(scrollPanel.cachedTransform);
         Vector4 clipRegion = scrollPanel.finalClipRegion;
-        Vector3 diff = topItem.localPosition + topItem.localPosition - item.localPosition;
+        Vector3 diff = topItem.localPosition - item.localPosition;
         float scrollViewHeight = scrollPanel.finalClipRegion.w;
         Vector3 localCenter = GetScrollViewLocalCenter(scrollPanel) + diff + new Vector3(0, (clipRegion.w - offset) / 2f);
 
