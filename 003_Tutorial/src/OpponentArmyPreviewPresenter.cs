@@ -16,6 +16,7 @@ public sealed class OpponentArmyPreviewPresenter
     private IArenaOpponentsProvider provider;
 
     private ArenaOpponent currentOpponent;
+    private bool opponentLoadFailed;
     private int squadPower;
     private IArena arena;
 
@@ -123,6 +124,7 @@ public sealed class OpponentArmyPreviewPresenter
     {
         PersistentGenericSingleton<ProgressHUD>.Instance.DisableInput();
         currentOpponent = null;
+        opponentLoadFailed = false;
         provider.RequestOpponent();
         view.Hide(false);
         MapScanner.StartScan();
@@ -136,6 +138,7 @@ public sealed class OpponentArmyPreviewPresenter
         PersistentGenericSingleton<ProgressHUD>.Instance.DisableInput();
         currentOpponent = null;
         opponentSlotsController.HideSoldiers();
+        opponentLoadFailed = false;
         provider.RerollOpponent();
         view.Hide(true);
         MapScanner.StartScan();
@@ -152,18 +155,23 @@ public sealed class OpponentArmyPreviewPresenter
 
     private void Provider_OpponentFailedToLoad()
     {
+        opponentLoadFailed = true;
         PersistentGenericSingleton<ProgressHUD>.Instance.EnableInput();
         ShowOpponentFailedToLoadNotification();
     }
 
     /// <summary>
-    /// If the opponent hasn't arrived yet, the scan restarts and repeats until it does.
+    /// If the opponent hasn't arrived yet, the scan restarts and repeats until it does or the
+    /// load fails.
     /// </summary>
     private void MapScanner_ScanFinished()
     {
         if (currentOpponent == null)
         {
-            MapScanner.StartScan();
+            if (!opponentLoadFailed)
+            {
+                MapScanner.StartScan();
+            }
             return;
         }
 
