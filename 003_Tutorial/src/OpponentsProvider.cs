@@ -99,6 +99,11 @@ public sealed class OpponentsProvider : IArenaOpponentsProvider
 
     public void Update(string arenaId, string arenaConfigurationId, int? totalRank)
     {
+        if (this.arenaId != arenaId)
+        {
+            this.currentOpponent = null;
+        }
+
         this.arenaId = arenaId;
         this.arenaConfigurationId = arenaConfigurationId;
         this.totalRank = totalRank;
