@@ -121,6 +121,9 @@ public abstract class PlayerFightingSquad : IPlayerFightingSquad, IFightingSquad
         var result = new List<BattleSoldierInfo>(fighters.Count);
         foreach (var fightingUnit in fighters) {
             var soldier = army.GetSoldier(fightingUnit.Value.Id);
+            if (soldier == null) {
+                continue;
+            }
             // Player soldiers always go on the left camp, keeping their slot index as position.
             var soldierInfo = BattleUtils.ToSoldierInfo(soldier, Camp.Attacker, fightingUnit.Key);
             result.Add(soldierInfo);
