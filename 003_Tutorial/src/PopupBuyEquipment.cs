@@ -113,8 +113,8 @@ public sealed class PopupBuyEquipment : Popup
 
         buttonsRoot.SetActive(true);
         soldOutRoot.SetActive(false);
-        // The item panel shows only when sold out, dimmed to DISABLED_ITEM_ALPHA.
-        equipmentPanel.gameObject.SetActive(false);
+        // The item panel shows at full alpha here; the sold-out view dims it to DISABLED_ITEM_ALPHA.
+        equipmentPanel.gameObject.SetActive(true);
     }
 
     private void ShowSoldOutView()
