@@ -25,6 +25,8 @@ public sealed class PvEProgress : IInstantMissionCompletion {
   /// </summary>
   IList<Campaign> allCampaigns;
 
+  CampaignMissionKey instantCompleteMissionKey;
+
   public PvEProgress(Player player, IMissionComponent missionComponent,
                      IMissionMapPositioningStateDisposal missionMapPositioningStateDisposal) {
     this.player = player;
@@ -280,6 +282,7 @@ public sealed class PvEProgress : IInstantMissionCompletion {
   void StartInstantMissionCompletion() {
     AssertUtils.NotNull(SelectedMissionKey, "Selected Mission key");
 
+    instantCompleteMissionKey = SelectedMissionKey;
     var asyncOp = missionComponent.CompleteMissionInstantly(SelectedMissionKey.CampaignId, SelectedMissionKey.MissionId,
                                                             SelectedMissionKey.Difficulty);
 
@@ -320,17 +323,23 @@ public sealed class PvEProgress : IInstantMissionCompletion {
   /// on old progress; the mission is marked done only after that.
   /// </summary>
   void InstantCompleteOperation_Succeeded(PlayerRewardReceivedEventArgs e) {
-    var applicableRewardProvider = new MissionRewardProvider(GetPvEConfiguration(), SelectedMissionKey);
+    var missionKey = instantCompleteMissionKey;
+    if (missionKey == null)
+      return;
+
+    var applicableRewardProvider = new MissionRewardProvider(GetPvEConfiguration(), missionKey);
     var stash = new MissionStash();
 
-    var campaign = allCampaigns.FirstOrDefault(campaign1 => campaign1.Id == SelectedMissionKey.CampaignId);
-    var campaignDifficulty = campaign.CampaignDifficulties.FirstOrDefault(difficulty1 => SelectedMissionKey.Difficulty == difficulty1.Difficulty);
-    var campaignMission = campaignDifficulty.Missions.FirstOrDefault(mission1 => SelectedMissionKey.Equals(mission1.MissionKey));
+    var campaign = allCampaigns.FirstOrDefault(campaign1 => campaign1.Id == missionKey.CampaignId);
+    if (campaign == null)
+      return;
+    var campaignDifficulty = campaign.CampaignDifficulties.FirstOrDefault(difficulty1 => missionKey.Difficulty == difficulty1.Difficulty);
+    var campaignMission = campaignDifficulty.Missions.FirstOrDefault(mission1 => missionKey.Equals(mission1.MissionKey));
 
     // The status is captured before UpdateMissionStatus changes the mission's flags below.
     var missionStatusProgress = new MissionStatusProgress(campaignMission.IsCompleted, campaignMission.IsFullyDiscovered, false, false); 
 
-    var applier = new MissionRewardApplier(player, missionStatusProgress, GetCampaignStatusProgressForMission(SelectedMissionKey), stash, applicableRewardProvider);
+    var applier = new MissionRewardApplier(player, missionStatusProgress, GetCampaignStatusProgressForMission(missionKey), stash, applicableRewardProvider);
 
     var data = new SuccessfulExplorationData(new PlayerReward());
     var missionUpdateStatusProgress = new MissionStatusProgress(true, true, true, true);
@@ -368,7 +377,7 @@ public sealed class PvEProgress : IInstantMissionCompletion {
 
     // The status update runs after the rewards are computed, so
     // GetCampaignStatusProgressForMission above still sees the earlier state.
-    UpdateMissionStatus(SelectedMissionKey, missionUpdateStatusProgress);
+    UpdateMissionStatus(missionKey, missionUpdateStatusProgress);
 
     OnInstantCompleteSucceeded(data.MissionRewardsContainer);
     OnUpdated();
