@@ -48,6 +48,8 @@ public sealed class PveMissionListView : MonoBehaviour
 
     private bool isInitialized;
 
+    private Coroutine showItemsCoroutine;
+
     #region Properties, events
 
     public event Action<CampaignMission> MissionSelected;
@@ -187,9 +189,12 @@ public sealed class PveMissionListView : MonoBehaviour
             {
                 missionsLockerView.HideLocker();
                 missionsRoot.gameObject.SetActive(true);
-                // Not stopped first, so switching tabs quickly can run two reveal coroutines at
-                // once.
-                StartCoroutine(ShowItemsAnimatedCoroutine(set));
+                // The previous reveal is stopped first, so only one reveal coroutine runs at once.
+                if (showItemsCoroutine != null)
+                {
+                    StopCoroutine(showItemsCoroutine);
+                }
+                showItemsCoroutine = StartCoroutine(ShowItemsAnimatedCoroutine(set));
             }
             else
             {
