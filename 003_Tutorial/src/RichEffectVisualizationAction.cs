@@ -10,9 +10,9 @@ public sealed class RichEffectVisualizationAction : BattleAction
     private readonly BattleSoldierView actor;
     private readonly int moneyAmount;
     /// <summary>
-    /// These components lie above 1, the usual top of Color's range.
+    /// These components are given in 0..255 and scaled to Color's 0..1 range.
     /// </summary>
-    private readonly Color hintColor = new Color(160, 181, 110);
+    private readonly Color hintColor = new Color(160 / 255f, 181 / 255f, 110 / 255f);
 
     public RichEffectVisualizationAction(SoldierIdentity actorIdentity, Grid grid, ActionName actionName, int moneyAmount)
         : base(grid, actionName)
