@@ -16,6 +16,7 @@ public sealed class SkillParametersView : UIWidgetContainer {
     public void Setup(SoldierSkill skill, bool isLocked) {
         ShowSkillView(skill, isLocked);
         ShowSkillClass(skill);
+        ShowSkillLevel(skill);
         ShowSkillDescription(skill);
         layout.Reposition();
     }
@@ -30,7 +31,7 @@ public sealed class SkillParametersView : UIWidgetContainer {
     }
 
     /// <summary>
-    /// Not called from Setup, so the level label keeps whatever state it had.
+    /// Called from Setup, so the level label always matches the given skill.
     /// </summary>
     void ShowSkillLevel(SoldierSkill skill) {
         if (skill.Class == SkillClass.Unknown) {
