@@ -186,7 +186,7 @@ public sealed class SkillsConfiguration : SkillConfigurationBase
 		List<SoldierRank> result = new List<SoldierRank>();
 		// Only ranks where the skill's level rises above the last recorded level are kept.
 		// Example: levels 1, 1, 2 at three ranks give the first and third ranks.
-		int num = 0;
+		int num = -1;
 		// Assumes GetAll returns ranks in ascending order, otherwise the rising-level check drops
 		// ranks.
 		foreach (SoldierRank item in from item in SoldierRankUtils.GetAll()
