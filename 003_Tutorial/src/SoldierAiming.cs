@@ -51,6 +51,11 @@ public class SoldierAiming : MonoBehaviour
     /// </summary>
     public void TakeAim(Transform aimTarget)
     {
+        if (isFinishingAiming)
+        {
+            StopAllCoroutines();
+            isFinishingAiming = false;
+        }
         animationStrenght = 0.0f;
         currentAimingDirection = transform.forward;
         currentAimingRotation = weaponAimingTransform.rotation;
