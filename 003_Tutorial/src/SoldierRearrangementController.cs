@@ -269,15 +269,16 @@ public sealed class SoldierRearrangementController : MonoBehaviour
     /// </summary>
     private void SwapSoldiers(int fromIndex, int toIndex)
     {
-        // Indexes slots with positions taken from the occupied-only soldiers list, so the two line
-        // up only while the occupied slots have no gaps and start at slot 0.
-        ControlledSoldierSlot from = slots[fromIndex];
-        ControlledSoldierSlot to = slots[toIndex];
+        // Looks up slots by the pivots of the occupied-only list, so gaps in the line are skipped.
+        ControlledSoldierSlot from = slots.First(slot => slot.SoldierPivot == soldiersPositions[fromIndex]);
+        ControlledSoldierSlot to = slots.First(slot => slot.SoldierPivot == soldiersPositions[toIndex]);
 
+        var fromView = from.SoldierView;
         from.PlaceSoldier(to.SoldierView);
-        to.PlaceSoldier(from.SoldierView);
+        to.PlaceSoldier(fromView);
 
         soldiersIds.Swap(fromIndex, toIndex);
+        soldiers.Swap(fromIndex, toIndex);
 
         RepositionSoldiers();
     }
