@@ -1,5 +1,6 @@
 using Random = System.Random;
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -24,6 +25,8 @@ public sealed class SoldierVfxManager : Singleton<SoldierVfxManager> {
 
     CacheObjectsPool cache;
 
+    readonly Dictionary<CachedVisualEffect, Action> finishCallbacks = new Dictionary<CachedVisualEffect, Action>();
+
     #endregion Fields
 
     #region MonoBehaviour
@@ -46,12 +49,14 @@ public sealed class SoldierVfxManager : Singleton<SoldierVfxManager> {
     }
 
     /// <summary>
-    /// The parent argument is not used here: the effect stays under the default active root, and
-    /// the local pivot is applied as a global one.
+    /// The effect is parented under the given transform, and the local pivot is applied relative
+    /// to it.
     /// </summary>
     public void ShowFx(EffectType effectType, Transform parent, PivotInfo localPivot, Action onFinish = null) {
         var cachedFx = GetCachedFx(effectType);
-        ShowFx(cachedFx, localPivot, onFinish);
+        cachedFx.transform.SetParent(parent);
+        cachedFx.transform.SetPivot(localPivot, isGlobal: false);
+        PlayCachedFx(cachedFx, onFinish);
     }
 
     /// <summary>
@@ -88,8 +93,13 @@ public sealed class SoldierVfxManager : Singleton<SoldierVfxManager> {
 
     void ShowFx(CachedVisualEffect cachedFx, PivotInfo globalPivot, Action onFinish = null) {
         cachedFx.transform.SetPivot(globalPivot, isGlobal: true);
+        PlayCachedFx(cachedFx, onFinish);
+    }
+
+    void PlayCachedFx(CachedVisualEffect cachedFx, Action onFinish) {
         // The handler unsubscribes itself on finish, so a reused instance carries at most one
-        // subscription per play. The onFinish callback is not stored or called.
+        // subscription per play. The onFinish callback is called once the effect is back in the pool.
+        finishCallbacks[cachedFx] = onFinish;
         cachedFx.FxFinished += CachedVfx_FxFinished;
         cachedFx.PlayFx();
     }
@@ -120,6 +130,11 @@ public sealed class SoldierVfxManager : Singleton<SoldierVfxManager> {
     void CachedVfx_FxFinished(CachedVisualEffect cachedVfx) {
         cachedVfx.FxFinished -= CachedVfx_FxFinished;
         cache.PutObject(cachedVfx);
+        Action onFinish;
+        if (finishCallbacks.TryGetValue(cachedVfx, out onFinish)) {
+            finishCallbacks.Remove(cachedVfx);
+            if (onFinish != null) onFinish();
+        }
     }
     #endregion Private Event Handlers
 }
