@@ -137,7 +137,7 @@ public class SpriteMesh : MonoBehaviour
 
         // Keeps the quad at the sprite's pixel ratio with height fixed to size. A 64x32 sprite at
         // size 2 gives a scale of (4, 2, 1) * 0.075.
-        float aspectRatio = uvScale.x / uvScale.y;
+        float aspectRatio = (float)spriteData.width / spriteData.height;
         this.transform.localScale = new Vector3(
             size * aspectRatio, size, 1f) * QUAD_SCALE_COEFF;
     }
