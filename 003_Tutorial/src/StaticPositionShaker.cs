@@ -55,7 +55,10 @@ public sealed class StaticPositionShaker : GameObjectShaker
     {
         // The pose is captured before the tween moves the object, because OnShakeTweenFinished
         // puts position and rotation back from it.
-        initialPivot = new PivotInfo(gameObject.transform, false);
+        if (!IsShaking)
+        {
+            initialPivot = new PivotInfo(gameObject.transform, false);
+        }
         var shakeTweenHashtable = GetShakeTweenHashtable(duration, defaultShakeMagnitude * strength);
         iTween.ShakePosition(gameObject, shakeTweenHashtable);
         IsShaking = true;
@@ -112,6 +115,7 @@ public sealed class StaticPositionShaker : GameObjectShaker
     /// </summary>
     private void OnShakeTweenFinished()
     {
+        IsShaking = false;
         var gameObjectTransform = gameObject.transform;
         gameObjectTransform.position = initialPivot.Position;
         gameObjectTransform.rotation = initialPivot.Rotation;
