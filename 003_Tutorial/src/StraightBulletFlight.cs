@@ -37,6 +37,7 @@ public sealed class StraightBulletFlight : BulletFlight
             StopCoroutine(flightRoutine);
             // Cleared so a later StopFlight does not stop a finished or replaced coroutine.
             flightRoutine = null;
+            isFlying = false;
         }
     }
 
@@ -77,7 +78,7 @@ public sealed class StraightBulletFlight : BulletFlight
 
         flightRoutine = null;
 
-        // Unlike the other flights, StopFlight here does not clear isFlying.
+        // Like the other flights, StopFlight also clears isFlying.
         isFlying = false;
 
         OnFlightFinished(new BulletFlightFinishedEventArgs(currentVelocity));
