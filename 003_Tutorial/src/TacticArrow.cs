@@ -47,9 +47,8 @@ public sealed class TacticArrow : MonoBehaviour
         var targetRay = end - start;
         var magnitude = targetRay.magnitude - TARGET_OFFSET;
         
-        // Atan of z/x gives only −90° to 90°, so targets behind the start (negative x) bend the
-        // same way as the mirrored direction; x of zero divides by zero.
-        var angle = Mathf.Atan(targetRay.z / targetRay.x);
+        // Atan2 gives the full angle of the target direction in the xz plane.
+        var angle = Mathf.Atan2(targetRay.z, targetRay.x);
         var cos = Mathf.Cos(angle);
         var sin = Mathf.Sin(angle);
 
