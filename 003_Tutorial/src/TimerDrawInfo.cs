@@ -108,9 +108,9 @@ public class TimerDrawInfo : ITimerDrawInfo
         {
             case TimeSpanStringFormat.ShortSingleTimeComponent:
             case TimeSpanStringFormat.LongSingleTimeComponent:
-                // Single-component formats refresh often while above 2 minutes, and about every 20
-                // to 21 seconds at 2 minutes or less.
-                return timeLeft.TotalMinutes > MINUTES_LEFT_TO_INCREASE_FREQUENCY;
+                // Single-component formats refresh often at 2 minutes or less, and about every 20
+                // to 21 seconds above that.
+                return timeLeft.TotalMinutes <= MINUTES_LEFT_TO_INCREASE_FREQUENCY;
             case TimeSpanStringFormat.ShortCoupleTimeComponent:
                 // Two-component format refreshes often at up to 62 minutes left and slowly above
                 // that.
