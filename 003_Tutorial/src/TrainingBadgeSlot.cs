@@ -88,11 +88,16 @@ public sealed class TrainingBadgeSlot : MonoBehaviour
     }
 
     /// <summary>
-    /// Empty slots are drawn at half alpha. slotBackground is marked optional but is dereferenced
-    /// here without a check.
+    /// Empty slots are drawn at half alpha. slotBackground is marked optional, so nothing is
+    /// drawn when it is not set.
     /// </summary>
     public void UpdateSlotAvailability()
     {
+        if (slotBackground == null)
+        {
+            return;
+        }
+
         if (IsEmpty)
         {
             slotBackground.alpha = UNAVAILABLE_SLOT_ALPHA;
