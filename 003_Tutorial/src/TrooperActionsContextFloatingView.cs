@@ -109,6 +109,11 @@ public sealed class TrooperActionsContextFloatingView : MonoBehaviour
         if (IsVisible)
         {
             IsVisible = false;
+            if (showCoroutine != null)
+            {
+                StopCoroutine(showCoroutine);
+                showCoroutine = null;
+            }
             appearTransition.Hide(false);
             // Cleared here because a stopped show sequence could otherwise leave
             // IsCompletelyVisible false forever.
