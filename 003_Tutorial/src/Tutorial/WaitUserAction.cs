@@ -52,6 +52,10 @@ namespace Tutorial
             // The location watcher starts before OnStart, so a subclass can rely on the required
             // location being enforced.
             StartCoroutine(CheckLocationsCoroutine());
+            if (!IsAwaiting)
+            {
+                return;
+            }
             actionPointer.Show();
             // Runs last. A subclass may complete or interrupt right here, and the events may then
             // fire inside StartWait.
