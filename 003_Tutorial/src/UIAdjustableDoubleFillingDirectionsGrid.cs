@@ -195,6 +195,9 @@ public class UIAdjustableDoubleFillingDirectionsGrid : UILayout {
 			// Example with 2 horizontal columns and 2 rows: 9 items give 5 centered columns, so 9
 			// - 4 = 5 items remain and need 3 more columns, 5 in all.
 			if (centerAlignmentColumnsCount > horizontalFillingColumnsCount) {
+				if (maxRowsCount == 0) {
+					return Mathf.Max(horizontalFillingColumnsCount, 1);
+				}
 				// The clamp keeps the remainder at zero when the horizontal block already holds
 				// every item.
 				int itemsCountAfterHorizontalFillingColumns = Mathf.Clamp(itemsCount - maxRowsCount * horizontalFillingColumnsCount,
@@ -209,6 +212,14 @@ public class UIAdjustableDoubleFillingDirectionsGrid : UILayout {
 		}
 
 		return itemsCount;
+	}
+
+	private int GetHorizontalFillingBlockColumnsCount(int itemsCount) {
+		if (itemsCount > maxItemsForSingleRow && Mathf.CeilToInt(itemsCount / 2f) > horizontalFillingColumnsCount) {
+			return horizontalFillingColumnsCount;
+		}
+
+		return GetColumnsCount(itemsCount);
 	}
 
 	private int GetActualRowsCount(int itemsCount) {
@@ -270,13 +281,13 @@ public class UIAdjustableDoubleFillingDirectionsGrid : UILayout {
 			return itemIndex % maxRowsCount;
 		}
 
-		// The horizontal block spans actual rows times columns, so items past it go column by
-		// column into the vertical part.
-		int horizontalColumnsFillingItemsCount = GetActualRowsCount(itemsCount) * GetColumnsCount(itemsCount);
+		// The horizontal block spans actual rows times its own columns, so items past it go column
+		// by column into the vertical part.
+		int horizontalColumnsFillingItemsCount = GetActualRowsCount(itemsCount) * GetHorizontalFillingBlockColumnsCount(itemsCount);
 		bool isHorizontalFillingElement = itemIndex < horizontalColumnsFillingItemsCount;
 
         if (isHorizontalFillingElement) {
-			return itemIndex / GetColumnsCount(itemsCount);
+			return itemIndex / GetHorizontalFillingBlockColumnsCount(itemsCount);
 		}
 
 		return (itemIndex - horizontalColumnsFillingItemsCount) % maxRowsCount;
@@ -295,11 +306,11 @@ public class UIAdjustableDoubleFillingDirectionsGrid : UILayout {
 			return itemIndex / maxRowsCount;
 		}
 
-		int horizontalColumnsFillingItemsCount = GetActualRowsCount(itemsCount) * GetColumnsCount(itemsCount);
+		int horizontalColumnsFillingItemsCount = GetActualRowsCount(itemsCount) * GetHorizontalFillingBlockColumnsCount(itemsCount);
 		bool isHorizontalFillingElement = itemIndex < horizontalColumnsFillingItemsCount;
 
 		if (isHorizontalFillingElement) {
-			return itemIndex % GetColumnsCount(itemsCount);
+			return itemIndex % GetHorizontalFillingBlockColumnsCount(itemsCount);
 		}
 
 		return horizontalFillingColumnsCount + (itemIndex - horizontalColumnsFillingItemsCount) / maxRowsCount;
