@@ -55,9 +55,8 @@ public sealed class UICamerasQueue : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		// This empties the shared registry as a whole. Lookups then find no camera until others
-		// register again.
-		Clear();
+		// This removes only this camera from the shared registry. Other cameras stay listed.
+		camerasQueue.Remove(this);
 	}
 
 	public static UICamera GetUICamera(int uiDepthLayer)
