@@ -275,6 +275,10 @@ public sealed class UIDoubleFillingDirectionsGrid : UILayout {
 				(itemsCount % horizontalFillingColumnsCount == 0 ? 0 : 1);
 		}
 
+		if (horizontalFillingColumnsCount <= 0) {
+			return Mathf.Min(itemsCount, rowsCount);
+		}
+
 		return Mathf.Min(itemsCount / horizontalFillingColumnsCount +
 			(itemsCount % horizontalFillingColumnsCount == 0 ? 0 : 1), rowsCount);
 	}
@@ -307,9 +311,9 @@ public sealed class UIDoubleFillingDirectionsGrid : UILayout {
 		int horizontalAlignmentItemsCount = GetHorizontalAlignmentItemsCount();
 		bool isHorizontalFillingElement = itemIndex < horizontalAlignmentItemsCount;
 
-		// When items exceed the horizontal block, every item fills column by column, top to
+		// When there is no horizontal block, every item fills column by column, top to
 		// bottom.
-		if (totalItemsCount > horizontalAlignmentItemsCount) {
+		if (horizontalAlignmentItemsCount <= 0) {
 			return itemIndex % rowsCount;
 		}
 
@@ -332,7 +336,7 @@ public sealed class UIDoubleFillingDirectionsGrid : UILayout {
 		int horizontalAlignmentItemsCount = GetHorizontalAlignmentItemsCount();
 		bool isHorizontalFillingElement = itemIndex < horizontalAlignmentItemsCount;
 
-		if (totalItemsCount > horizontalAlignmentItemsCount) {
+		if (horizontalAlignmentItemsCount <= 0) {
 			return itemIndex / rowsCount;
 		}
 
