@@ -19,7 +19,7 @@ public class UIEffectSequencePlayback : MonoBehaviour
     [HideInInspector]
     private float[] delays;
 
-    private Queue<PlaybackObject> playbackQueue;
+    private Queue<PlaybackObject> playbackQueue = new Queue<PlaybackObject>();
     private PlaybackObject currentPlaybackObject;
 
     public event Action PlaybackFinished;
@@ -55,7 +55,8 @@ public class UIEffectSequencePlayback : MonoBehaviour
     public void Stop()
     {
         IsPlaybackActive = false;
-        // Stop before any Play would find playbackQueue null.
+        // Stop before any Play finds an empty queue.
+        StopAllCoroutines();
         playbackQueue.Clear();
 
         if (currentPlaybackObject != null)
@@ -98,6 +99,7 @@ public class UIEffectSequencePlayback : MonoBehaviour
         }
         else
         {
+            IsPlaybackActive = false;
             OnPlaybackFinished();
         }
     }
