@@ -176,9 +176,9 @@ public sealed class UIEventButton : MonoBehaviour, IUIEventControl
 
     private void SetDisabledInteractive()
     {
-        // The collider keeps its current enabled state, so a button that was disabled stays
-        // non-interactive here.
+        // The collider is turned on so the button still receives input while looking disabled.
         state = UIEventButtonState.DisabledInteractive;
+        CachedCollider.enabled = true;
         OnActiveStateChanged();
     }
 
