@@ -27,7 +27,7 @@ public static class UIInputValidation
 
     private static bool IsValid(string input)
     {
-        return Regex.IsMatch(input, VALID_PLAYER_NAME_REGEX) 
-            && Regex.IsMatch(input, LIMIT_LENGTH_PATTERN);
+        return Regex.IsMatch(input, LIMIT_LENGTH_PATTERN) 
+            && Regex.IsMatch(input, VALID_PLAYER_NAME_REGEX);
     }
 }
