@@ -44,9 +44,16 @@ public sealed class UIPveMissionSelectionPage : UIPage
 
 	private void OnDestroy()
 	{
-		// Presenter must exist here; Setup has to run before this object is destroyed.
-		presenter.Reset();
-		RemoveEventHandlers();
+		// Presenter and progress exist only after Setup has run.
+		if (presenter != null)
+		{
+			presenter.Reset();
+		}
+
+		if (pveProgress != null)
+		{
+			RemoveEventHandlers();
+		}
 	}
 
 	public void Setup(PvEProgress pveProgress, CampaignType campaignsType)
