@@ -41,6 +41,7 @@ public sealed class UIPvpMissionSelectionPage : UIPage
 
     public void Setup(PvPProgress pvpProgress)
     {
+        OnDestroy();
         this.pvpProgress = pvpProgress;
 
         // Events are subscribed only when a presenter is created, so the handlers below always
