@@ -114,6 +114,10 @@ public sealed class UIScaleCurveTransition : UITransition
         }
         else if (isActiveAndEnabled)
         {
+            if (animateCoroutine != null)
+            {
+                StopCoroutine(animateCoroutine);
+            }
             animateCoroutine = StartCoroutine(AnimateCoroutine(true));
         }
     }
@@ -130,9 +134,13 @@ public sealed class UIScaleCurveTransition : UITransition
         }
         else
         {
-            // This coroutine is not stored in animateCoroutine, so Interrupt and the immediate
-            // methods cannot stop a running hide.
-            StartCoroutine(AnimateCoroutine(false));
+            // This coroutine is stored in animateCoroutine, so Interrupt and the immediate
+            // methods can stop a running hide.
+            if (animateCoroutine != null)
+            {
+                StopCoroutine(animateCoroutine);
+            }
+            animateCoroutine = StartCoroutine(AnimateCoroutine(false));
         }
     }
 
@@ -141,6 +149,7 @@ public sealed class UIScaleCurveTransition : UITransition
 	/// </summary>
 	public override void Interrupt()
 	{
+		isInProgress = false;
 		if (animateCoroutine != null)
 		{
 			StopCoroutine(animateCoroutine);
@@ -154,6 +163,7 @@ public sealed class UIScaleCurveTransition : UITransition
 	/// </summary>
 	protected override void ShowImmediately()
     {
+		isInProgress = false;
 		if (animateCoroutine != null)
 		{
 			StopCoroutine(animateCoroutine);
@@ -168,6 +178,7 @@ public sealed class UIScaleCurveTransition : UITransition
 	/// </summary>
 	protected override void HideImmediately()
     {
+        isInProgress = false;
         if (animateCoroutine != null)
         {
             StopCoroutine(animateCoroutine);
@@ -187,6 +198,7 @@ public sealed class UIScaleCurveTransition : UITransition
         var scaleCurve = forward ? settings.TileAppearCurve : settings.TileDisappearCurve;
         var alphaCurve = forward ? settings.TileAlphaAppearCurve : settings.TileAlphaDisappearCurve;
         var t = 0.0f;
+        isInProgress = true;
 
         // The loop ends once t reaches AnimDuration; a zero or negative duration skips it and
         // jumps straight to the final values.
@@ -200,6 +212,7 @@ public sealed class UIScaleCurveTransition : UITransition
         }
         CachedWidget.alpha = alphaCurve.Evaluate(1f);
         CachedTransform.localScale = Vector3.one * scaleCurve.Evaluate(1f);
+        isInProgress = false;
         if (forward) {
             OnShown();
         }
