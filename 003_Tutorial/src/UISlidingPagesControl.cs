@@ -137,7 +137,7 @@ public sealed class UISlidingPagesControl : MonoBehaviour
     {
         if (instant)
         {
-            ShowPageInstanly(page);
+            ShowPageInstanly(activePages.IndexOf(pagesRoots[page]));
             // Selects the tab without raising PageSwitched, which would otherwise start an
             // animated slide.
             tabControl.SelectPageWithoutSwitching(page);
@@ -338,7 +338,7 @@ public sealed class UISlidingPagesControl : MonoBehaviour
         // Checked against pagesRoots, while SlideToPage indexes activePages.
         if (e.CurrentTab < pagesRoots.Length)
         {
-            SlideToPage(e.CurrentTab);
+            SlideToPage(activePages.IndexOf(pagesRoots[e.CurrentTab]));
         }
         else
         {
@@ -369,7 +369,7 @@ public sealed class UISlidingPagesControl : MonoBehaviour
 
         var closestPage = CalculateClosestPage();
         SlideToPage(closestPage);
-        tabControl.SelectPageWithoutSwitching(closestPage);
+        tabControl.SelectPageWithoutSwitching(Array.IndexOf(pagesRoots, activePages[closestPage]));
         currentPage = closestPage;
         // Clears drag motion so that Update stops translating the pages while the slide runs.
         speed = 0;
