@@ -323,6 +323,7 @@ public sealed class UITabControl : TabSwitchingControl
 		button.transform.SetParent(buttonsContainer);
 		button.SetIndex(index);
 		button.Clicked += TabButton_Clicked;
+		button.ClickedToDisabled += TabButton_ClickedToDisabled;
 		buttonsLayout.Reposition();
 	}
 
