@@ -98,7 +98,7 @@ public sealed class UITableUpdating : UILayout
 
     private IList<Transform> GetChildren()
     {
-        var children = transform.GetFirstGenerationChildren();
+        var children = table.transform.GetFirstGenerationChildren();
         // The same sorting as the table is used, so the item order matches the layout.
         Array.Sort(children, GetSortingComparison());
 
