@@ -34,7 +34,7 @@ public class UIViewRedraw : UIRedraw
     {
         uiTransition.Hidden += UITransition_Hidden;
         isRedrawing = true;
-        uiTransition.Hide(false);
+        uiTransition.Hide(true);
     }
 
     public sealed override void Redraw(Action onRedraw)
