@@ -2,6 +2,8 @@ using UnityEngine;
 
 public static class UnityGUIUtils
 {
+    private static Texture2D lineTex;
+
     /// <summary>
     /// This must be called from OnGUI. A 1x1 texture is scaled to the line's length and width and
     /// rotated about pointA. The GUI matrix and color are restored afterwards.
@@ -9,7 +11,10 @@ public static class UnityGUIUtils
     public static void DrawLine(Vector2 pointA, Vector2 pointB, Color color, float width = 4f)
     {
         Matrix4x4 matrix = GUI.matrix;
-        Texture2D lineTex = new Texture2D(1, 1);
+        if (lineTex == null)
+        {
+            lineTex = new Texture2D(1, 1);
+        }
         Color currColor = GUI.color;
 
         GUI.color = color;
