@@ -84,7 +84,7 @@ public struct UnityTimeSpan
         {
             case TimeSpanEditorSerializationFormat.Ticks:
                 // The cast drops fractional ticks, truncating toward zero.
-                return TimeSpan.FromTicks((long)this.value);
+                return this.value >= long.MaxValue ? TimeSpan.MaxValue : TimeSpan.FromTicks((long)this.value);
 
             case TimeSpanEditorSerializationFormat.TotalDays:
                 // The From* factories throw OverflowException when the value exceeds the TimeSpan
