@@ -426,15 +426,15 @@ public static class WeaponProperties
 
     /// <summary>
     /// Picks a random point within radius 0.15 in the vertical plane facing the shooter. The side
-    /// axis is perpendicular to both the flattened shooter vector and up.
+    /// axis is perpendicular to both the shot direction and up.
     /// </summary>
     private static Vector3 GetVerticalCircularDispersion(Vector3 startBulletPosition, Vector3 targetCenter)
     {
         var radius = Random.insideUnitCircle * MAX_HIT_DISPERSION_RADIUS;
 
-        // Keeps the start position but sets its height to the target's height before taking the
-        // cross product with up.
-        var centerToTarget = startBulletPosition.AddY(-startBulletPosition.y + targetCenter.y);
+        // Direction from the shooter to the target; its height does not affect the cross
+        // product with up.
+        var centerToTarget = targetCenter - startBulletPosition;
         var centerTop = Vector3.up;
         var centerSide = Vector3.Cross(centerToTarget, centerTop).normalized;
 
@@ -461,7 +461,7 @@ public static class WeaponProperties
 
         var radiusOnSphere = Random.onUnitSphere * radius;
 
-        var centerToTarget = startBulletPosition.AddY(-startBulletPosition.y + targetCenter.y);
+        var centerToTarget = targetCenter - startBulletPosition;
         var centerTop = Vector3.up;
         var centerSide = Vector3.Cross(centerToTarget, centerTop).normalized;
 
