@@ -47,6 +47,8 @@ public sealed class WorkbenchController : Singleton<WorkbenchController>
 
     private Chest chest;
 
+    private int openingSequence;
+
     protected override void Awake()
     {
         base.Awake();
@@ -122,14 +124,15 @@ public sealed class WorkbenchController : Singleton<WorkbenchController>
         // The state changes at once so taps are ignored until the delay chain reaches
         // OpenChestView.
         currentState = State.OpeningChest;
+        int sequence = openingSequence;
         ExecutingAction[] actions = new ExecutingAction[]
         {
                 new WaitForSecondsAction(DELAY_BEFORE_CAMERA_SHAKE),
                 new FunctionalityAction(() => Singleton<MilitaryBaseCameraManager>.Instance.ShakeCamera(CAMERA_SHAKE_DURATION, CAMERA_SHAKE_STRENGTH)),
                 new WaitForSecondsAction(DELAY_BEFORE_SHOW_CARDS),
-                new FunctionalityAction(()=> cardsDeckAnimationController.SetupCards(applicableReward, activeChestView.Size)),
+                new FunctionalityAction(()=> { if (sequence == openingSequence) cardsDeckAnimationController.SetupCards(applicableReward, activeChestView.Size); }),
                 new WaitForSecondsAction(DELAY_BEFORE_CHEST_OPEN),
-                new FunctionalityAction(OpenChestView)
+                new FunctionalityAction(() => { if (sequence == openingSequence) OpenChestView(); })
         };
 
 
@@ -188,11 +191,12 @@ public sealed class WorkbenchController : Singleton<WorkbenchController>
         if (activeChestView != null)
         {
             activeChestView.Hide();
-            // The view goes back to the pool but the field still points to it until the next chest
-            // replaces it.
+            // The view goes back to the pool and the field is cleared.
             cache.PutObject(activeChestView);
+            activeChestView = null;
         }
 
+        openingSequence++;
         currentState = State.ActiveEmpty;
     }
 
@@ -209,8 +213,9 @@ public sealed class WorkbenchController : Singleton<WorkbenchController>
         // advances.
         if (currentState == State.ShowingContents)
         {
+            ChestView tappedView = activeChestView;
             HideCurrentCardAndTryShowNextCard();
-            activeChestView.Tap();
+            tappedView.Tap();
         }
     }
 
