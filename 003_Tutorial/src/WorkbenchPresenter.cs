@@ -190,6 +190,7 @@ public sealed class WorkbenchPresenter
 
     private void Workbench_ChestOpenFailed()
     {
+        PersistentGenericSingleton<ProgressHUD>.Instance.Hide();
         ResetWorkbenchPreview();
     }
 
