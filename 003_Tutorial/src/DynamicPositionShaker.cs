@@ -119,11 +119,15 @@ public sealed class DynamicPositionShaker : GameObjectShaker
     /// <param name="strength">The strength.</param>
     public override void StartShake(float strength = 1f)
     {
+        var wasShaking = IsShaking;
         IsShaking = true;
         shakeStrength = strength;
-        // The world position at start becomes the centre of every extreme and the point StopShake
-        // restores.
-        momentaryShakeReferencePoint = shakeTarget.position;
+        // The world position at the first start becomes the centre of every extreme and the point
+        // StopShake restores.
+        if (!wasShaking)
+        {
+            momentaryShakeReferencePoint = shakeTarget.position;
+        }
         // Both extremes start on the reference point, so the first wave begins from rest rather
         // than from an extreme left by an earlier shake.
         previousShakeExtremePosition = shakeExtremePosition = momentaryShakeReferencePoint;
