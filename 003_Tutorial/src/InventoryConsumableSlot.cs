@@ -83,6 +83,11 @@ public class InventoryConsumableSlot : MonoBehaviour
 
     public void UpdateSlotAvailability()
     {
+        if (this.slotBackground == null)
+        {
+            return;
+        }
+
         if (this.IsEmpty)
         {
             this.slotBackground.alpha = UNAVAILABLE_SLOT_ALPHA;
