@@ -89,17 +89,17 @@ namespace Dranera.Troopers.Common.Utils
         /// </summary>
         public static bool IsWeapon(SkillName skill)
         {
-            return (int)skill >= 0 && (int)skill < 400;
+            return (int)skill >= Constants.WeaponSkillStartValue && (int)skill < Constants.GrenadeSkillStartValue;
         }
 
         public static bool IsGrenade(SkillName skill)
         {
-            return (int)skill >= 400 && (int)skill < 1000;
+            return (int)skill >= Constants.GrenadeSkillStartValue && (int)skill < Constants.AbilitySkillStartValue;
         }
 
         public static bool IsAbility(SkillName skill)
         {
-            return (int)skill >= 1000;
+            return (int)skill >= Constants.AbilitySkillStartValue;
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Dranera.Troopers.Common.Utils
         /// </summary>
         public static bool IsSignature(SkillName skill)
         {
-            return (int)skill >= 10100 && (int)skill < 10200;
+            return (int)skill >= Constants.SignatureStartValue && (int)skill < Constants.SynergyStartValue;
         }
 
         /// <summary>

@@ -9,8 +9,8 @@ namespace Dranera.Troopers.Common.Utils
         /// </summary>
         public static bool IsPlayerSoldier(this SoldierSpecialization specialization)
         {
-            return (int)specialization >= 0
-                && (int)specialization < 10;
+            return (int)specialization >= Constants.PlayerSoldierSpecializationBaseValue
+                && (int)specialization < Constants.EnemySoldierSpecializationBaseValue;
         }
 
         /// <summary>
@@ -18,7 +18,7 @@ namespace Dranera.Troopers.Common.Utils
         /// </summary>
         public static bool IsEnemySoldier(this SoldierSpecialization specialization)
         {
-            return (int)specialization >= 10;
+            return (int)specialization >= Constants.EnemySoldierSpecializationBaseValue;
         }
     }
 }
