@@ -329,7 +329,7 @@ public sealed class BattleCameraTweenTransform : Singleton<BattleCameraTweenTran
 		float aspectRatio = (float)Screen.width / (float)Screen.height;
 		// For example, an aspect of 1.5 gives (1.5 - 1.3333) / 0.4444 = 0.375. Aspects wider than
 		// 16:9 or narrower than 4:3 are clamped to 1 or 0.
-		float aspectFactor = Mathf.Clamp01((aspectRatio - 1.3333334f) / 0.44444442f);
+		float aspectFactor = Mathf.Clamp01((aspectRatio - MIN_SCREEN_ASPECT_RATIO) / (MAX_SCREEN_ASPECT_RATIO - MIN_SCREEN_ASPECT_RATIO));
 		// The animation names cannot be blended, so a factor of 0.5 or more picks the 16:9 set and
 		// anything lower picks 4:3.
 		return (!(aspectFactor < 0.5f)) ? cameraSettings16X9.ZoomAnimName : cameraSettings4X3.ZoomAnimName;
@@ -338,14 +338,14 @@ public sealed class BattleCameraTweenTransform : Singleton<BattleCameraTweenTran
 	private string GetCameraSlideAnimation()
 	{
 		float aspectRatio = (float)Screen.width / (float)Screen.height;
-		float aspectFactor = Mathf.Clamp01((aspectRatio - 1.3333334f) / 0.44444442f);
+		float aspectFactor = Mathf.Clamp01((aspectRatio - MIN_SCREEN_ASPECT_RATIO) / (MAX_SCREEN_ASPECT_RATIO - MIN_SCREEN_ASPECT_RATIO));
 		return (!(aspectFactor < 0.5f)) ? cameraSettings16X9.SlideAnimName : cameraSettings4X3.SlideAnimName;
 	}
 
 	private PivotInfo GetCameraPivotForBattleStart()
 	{
 		float aspectRatio = (float)Screen.width / (float)Screen.height;
-		float t = Mathf.Clamp01((aspectRatio - 1.3333334f) / 0.44444442f);
+		float t = Mathf.Clamp01((aspectRatio - MIN_SCREEN_ASPECT_RATIO) / (MAX_SCREEN_ASPECT_RATIO - MIN_SCREEN_ASPECT_RATIO));
 		// Pivots are blended continuously. At a factor of 0.375, the position lies 37.5% of the
 		// way from the 4:3 pivot toward the 16:9 pivot.
 		Vector3 pos = Vector3.Lerp(cameraSettings4X3.CameraPivotForBattleStart.Position, cameraSettings16X9.CameraPivotForBattleStart.Position, t);
@@ -356,7 +356,7 @@ public sealed class BattleCameraTweenTransform : Singleton<BattleCameraTweenTran
 	private PivotInfo GetCameraPivotForTacticsMode()
 	{
 		float aspectRatio = (float)Screen.width / (float)Screen.height;
-		float t = Mathf.Clamp01((aspectRatio - 1.3333334f) / 0.44444442f);
+		float t = Mathf.Clamp01((aspectRatio - MIN_SCREEN_ASPECT_RATIO) / (MAX_SCREEN_ASPECT_RATIO - MIN_SCREEN_ASPECT_RATIO));
 		Vector3 pos = Vector3.Lerp(cameraSettings4X3.CameraPivotForTactics.Position, cameraSettings16X9.CameraPivotForTactics.Position, t);
 		Quaternion rot = Quaternion.Slerp(cameraSettings4X3.CameraPivotForTactics.Rotation, cameraSettings16X9.CameraPivotForTactics.Rotation, t);
 		return new PivotInfo(pos, rot);
@@ -365,7 +365,7 @@ public sealed class BattleCameraTweenTransform : Singleton<BattleCameraTweenTran
 	private float GetCameraFovForBattleStart()
 	{
 		float aspectRatio = (float)Screen.width / (float)Screen.height;
-		float aspectFactor = Mathf.Clamp01((aspectRatio - 1.3333334f) / 0.44444442f);
+		float aspectFactor = Mathf.Clamp01((aspectRatio - MIN_SCREEN_ASPECT_RATIO) / (MAX_SCREEN_ASPECT_RATIO - MIN_SCREEN_ASPECT_RATIO));
 		// The FOV is picked by the same 0.5 threshold, not blended, unlike the pivot.
 		return (!(aspectFactor < 0.5f)) ? cameraSettings16X9.BattleCameraFov : cameraSettings4X3.BattleCameraFov;
 	}
@@ -373,7 +373,7 @@ public sealed class BattleCameraTweenTransform : Singleton<BattleCameraTweenTran
 	private float GetCameraFovForTacticsMode()
 	{
 		float aspectRatio = (float)Screen.width / (float)Screen.height;
-		float aspectFactor = Mathf.Clamp01((aspectRatio - 1.3333334f) / 0.44444442f);
+		float aspectFactor = Mathf.Clamp01((aspectRatio - MIN_SCREEN_ASPECT_RATIO) / (MAX_SCREEN_ASPECT_RATIO - MIN_SCREEN_ASPECT_RATIO));
 		return (!(aspectFactor < 0.5f)) ? cameraSettings16X9.TacticsCameraFov : cameraSettings4X3.TacticsCameraFov;
 	}
 

@@ -101,8 +101,8 @@ public sealed class  BuildInfoView :  PersistentGenericSingleton<BuildInfoView>
   /// </summary>
   private void SetupUiScale()
   {
-    this.uiWidthMultiplier = (float) Screen.width / 1024f;
-    this.uiHeightMultiplier = (float) Screen.height / 768f;
+    this.uiWidthMultiplier = (float) Screen.width / PATTERN_SCREEN_WIDTH;
+    this.uiHeightMultiplier = (float) Screen.height / PATTERN_SCREEN_HEIGHT;
     this.battleConfigWindowStartRect.width *= this.uiWidthMultiplier;
     this.battleConfigWindowStartRect.x *= this.uiWidthMultiplier;
     this.battleConfigWindowStartRect.height *= this.uiHeightMultiplier;
@@ -232,9 +232,9 @@ public sealed class  BuildInfoView :  PersistentGenericSingleton<BuildInfoView>
       return;
     ExecutingAction[] actions = new ExecutingAction[]
     {
-      new FunctionalityAction((Action) (() => this.isErrorIndicationActive = true)),
-      new WaitForSecondsAction(2f),
-      new FunctionalityAction((Action) (() => this.isErrorIndicationActive = false))
+      new FunctionalityAction(() => this.isErrorIndicationActive = true),
+      new WaitForSecondsAction(ERROR_INDICATION_TIME),
+      new FunctionalityAction(() => this.isErrorIndicationActive = false)
     };
     ExecutingAction.CreateSequence(actions).Execute();
   }
