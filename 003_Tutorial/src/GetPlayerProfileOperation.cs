@@ -1,31 +1,28 @@
-using System;
-using Dranera.Troopers.Common;
-using Dranera.Troopers.Communication;
-using Dranera.Troopers.Communication.DataTransferObjects;
-using UnityEngine;
+using Dranera.Troopers.Client.Configuration;
+using Dranera.Unity.Common.Configuration.UnityConfiguration;
+using Dranera.Unity.Common.Networking.Rest;
 
 /// <summary>
-/// Wraps a full PlayerData for events that replace the profile.
+/// Fetches the player's profile with a GET. Its response data is passed to the event args without
+/// mapping.
 /// </summary>
-public class PlayerEventArgs : EventArgs
+public class GetPlayerProfileOperation : AuthorizedOperation<PlayerProfileReceivedEventArgs>
 {
-    public PlayerEventArgs(PlayerData player)
-    {
-        PlayerData = player;
-    }
+	public GetPlayerProfileOperation(IRestClient webClient, ITroopersOperationsFailureHandler operationsFailureHandler, IOffersSynchronizationHandler offersSynchronizationHandler, string url)
+		: base(webClient, operationsFailureHandler, offersSynchronizationHandler, url)
+	{
+		RestRequestType = RequestType.Get;
+	}
 
-    public PlayerData PlayerData { get; private set; }
-}
+	protected override System.Type GetResponseOkObjectType()
+	{
+		return typeof(Dranera.Troopers.Communication.ResponseOk<Dranera.Troopers.Common.PlayerProfileData>);
+	}
 
-/// <summary>
-/// Carries a PlayerProfileData, a separate type from PlayerData.
-/// </summary>
-public sealed class PlayerProfileReceivedEventArgs : EventArgs
-{
-    public PlayerProfileReceivedEventArgs(Dranera.Troopers.Common.PlayerProfileData playerProfileData)
-    {
-        PlayerProfileData = playerProfileData;
-    }
-
-    public Dranera.Troopers.Common.PlayerProfileData PlayerProfileData { get; private set; }
+	protected override PlayerProfileReceivedEventArgs GetSucceededArgs(Dranera.Troopers.Communication.ResponseOk responseOk)
+	{
+		var content = ((Dranera.Troopers.Communication.ResponseOk<Dranera.Troopers.Common.PlayerProfileData>)responseOk).Content;
+		// Content is used as received from the server, with no entity conversion.
+		return new PlayerProfileReceivedEventArgs(content);
+	}
 }

@@ -1,450 +1,153 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using Dranera.Architecture.Logging;
+#region
+
 using Dranera.Architecture.Trace;
-using Dranera.Troopers.Common;
 using Dranera.Troopers.Common.Simulation;
-using UnityEngine;
+using Dranera.Troopers.Scripting;
+
+#endregion
 
 namespace Tutorial
 {
     /// <summary>
-    /// Points at a player-side battle soldier only while the soldier action context menu is closed;
-    /// once the menu opens the pointer hides, and after it closes again the cycle restarts.
+    /// Maps the name of a tutorial wait action to the pointer that shows the player where to act.
     /// </summary>
-    public sealed class PlayerBattleSoldierInteractionPointer : ITutorialActionPointer
+    public sealed class TutorialActionPointersFactory : ITutorialActionPointersFactory
     {
-        private readonly IResourceHelper resources;
-        private readonly GameObjectTagName battleSoldierActionContextMenuTag;
-        private ITutorialActionPointer soldierPointer;
-        private CoroutineExecution soldierPointerVisibilityTracking;
-
-        public PlayerBattleSoldierInteractionPointer(IResourceHelper resources, GameObjectTagName battleSoldierActionContextMenuTag)
+        public ITutorialActionPointer CreatePointer(ITutorialWaitUserActionData waitActionData)
         {
-            this.resources = resources;
-            this.battleSoldierActionContextMenuTag = battleSoldierActionContextMenuTag;
-        }
-
-        public void Show()
-        {
-            ShowSoldierPointer();
-        }
-
-        public void Hide()
-        {
-            HideSoldierPointer();
-        }
-
-        /// <summary>
-        /// Each call starts a new tracking coroutine; the coroutine calls this again at its end, so
-        /// tracking keeps looping until Hide stops it.
-        /// </summary>
-        private void ShowSoldierPointer()
-        {
-            soldierPointerVisibilityTracking = CoroutineUtils.StartCoroutine(TrackSoldierPointerVisibility());
-        }
-
-        /// <summary>
-        /// Hiding the pointer alone is not enough: the tracking coroutine must also be stopped, or
-        /// it would show the pointer again on its next pass.
-        /// </summary>
-        private void HideSoldierPointer()
-        {
-            if (soldierPointer != null)
+            switch (waitActionData.Name)
             {
-                soldierPointer.Hide();
-            }
-
-            if (soldierPointerVisibilityTracking != null)
-            {
-                soldierPointerVisibilityTracking.Stop();
-                soldierPointerVisibilityTracking = null;
-            }
-        }
-
-        /// <summary>
-        /// If the tagged menu cannot be found, the coroutine ends without restarting, so no pointer
-        /// is shown at all.
-        /// </summary>
-        private IEnumerator TrackSoldierPointerVisibility()
-        {
-            var menu = GameObjectTag.GetTaggedComponent<TrooperActionsContextFloatingView>(battleSoldierActionContextMenuTag, true);
-
-            if (menu)
-            {
-                if (menu.IsVisible)
-                {
-                    // The menu is already open, so the pointer stays hidden until it closes, and
-                    // then the next pass shows it.
-                    yield return CoroutineUtils.Wait(WaitContextMenuClosed(menu));
-                }
-                else
-                {
-                    soldierPointer = GetSoldierPointer();
-                    soldierPointer.Show();
-
-                    yield return CoroutineUtils.Wait(WaitContextMenuOpened(menu));
-
-                    soldierPointer.Hide();
-                }
-
-                // Restarts tracking from scratch so that each open and close of the menu is
-                // handled in turn.
-                ShowSoldierPointer();
+                case "MapExplorationStart":
+                    return CreateMapTileClickPointer(waitActionData);
+                case "ClickButton":
+                    return CreateButtonClickPointer(waitActionData);
+                case "InteractWithObject":
+                    return CreateInteractionWithObjectPointer(waitActionData);
+                case "SelectReserveSoldier":
+                    return CreateReserveSoldierInteractionPointer();
+                case "SelectBattleSoldier":
+                    return CreateBattleSoldierInteractionPointer(waitActionData);
+                case "InitializeSoldierTraining":
+                    return CreateInitializeSoldierTrainingPointer();
+                case "TrainSoldier":
+                    return CreateTrainSoldierPointer();
+                case "OpenSoldierTrainingMenu":
+                    return CreateOpenSoldierTrainingMenuPointer();
+                case "OpenSoldierEquipmentMenu":
+                    return CreateOpenSoldierEquipmentMenuPointer();
+                case "OpenEquipmentInventory":
+                    return CreateOpenEquipmentInventoryPointer();
+                case "SelectEquipment":
+                    return CreateSelectEquipmentPointer();
+                case "SetEquipment":
+                    return CreateSetEquipmentPointer();
+                case "OpenBattleSoldierContextMenu":
+                    return CreateOpenBattleSoldierContextMenuPointer();
+                case "HealBattleSoldier":
+                    return CreateHealBattleSoldierPointer();
+                // These actions need no target on screen; they are listed so that the default
+                // warning is not logged for them.
+                case "SecondsPassed":
+                case "TapScreen":
+                case "IncompletableInstantlyFailedAction":
+                case "MapOpponentEncounter":
+                    return new NoActionPointer();
+                default:
+                    // An unknown name still gets a pointer that does nothing, so the tutorial
+                    // keeps running, but a warning is logged.
+                    Logger.LogWarning(string.Format("No action pointer created for tutorial wait action {0}. Absence of action pointer should be specified explicitly.", waitActionData.Name), "UNGROUPED");
+                    return new NoActionPointer();
             }
         }
 
-        private ITutorialActionPointer GetSoldierPointer()
+        private ITutorialActionPointer CreateInteractionWithObjectPointer(ITutorialWaitUserActionData waitActionData)
         {
-            // Built lazily once and then reused across passes, so only a single pointer instance
-            // per owner is ever created.
-            return soldierPointer ?? (soldierPointer = new BattleSoldierInteractionPointer(Camp.Attacker, resources));
+            // The integer parameter is cast to the tag enum; the configured values must match the
+            // enum's numbering.
+            GameObjectTagName tag = (GameObjectTagName)waitActionData.GetIntegerParameter("ObjectTag");
+
+            return new TutorialActionTargetHighlightPointer(tag);
         }
 
-        private IEnumerator WaitContextMenuOpened(TrooperActionsContextFloatingView menu)
+        private ITutorialActionPointer CreateButtonClickPointer(ITutorialWaitUserActionData waitActionData)
         {
-            if (menu)
+            GameObjectTagName tag = (GameObjectTagName)waitActionData.GetIntegerParameter("ButtonTag");
+
+            return new TutorialActionTargetHighlightPointer(tag);
+        }
+
+        private ITutorialActionPointer CreateMapTileClickPointer(ITutorialWaitUserActionData waitActionData)
+        {
+            int x = waitActionData.GetIntegerParameter("MapXCoordinate");
+            int y = waitActionData.GetIntegerParameter("MapYCoordinate");
+
+            return new MissionMapTilePressTutorialPointer(GameObjectTagName.ExplorableMissionMap, x, y);
+        }
+
+        private ITutorialActionPointer CreateReserveSoldierInteractionPointer()
+        {
+            return new ReserveSoldierInteractionPointer(GameObjectTagName.PlayerReserveSoldiersDisposition);
+        }
+
+        private ITutorialActionPointer CreateBattleSoldierInteractionPointer(ITutorialWaitUserActionData waitActionData)
+        {
+            // For the Left camp, the player's side, the pointer waits for the context menu; any
+            // other camp is pointed at directly.
+            var camp = (Dranera.Troopers.Common.Simulation.Camp)waitActionData.GetIntegerParameter("BattleCamp");
+
+            if (camp == Camp.Attacker)
             {
-                while (menu.IsVisible == false)
-                {
-                    yield return null;
-                }
-            }
-        }
-
-        private IEnumerator WaitContextMenuClosed(TrooperActionsContextFloatingView menu)
-        {
-            if (menu)
-            {
-                while (menu.IsVisible)
-                {
-                    yield return null;
-                }
-            }
-        }
-    }
-
-    /// <summary>
-    /// Places a prefab instance at a world position; a Billboard in the prefab, if present, is
-    /// turned to face the linked camera.
-    /// </summary>
-    public sealed class GameObjectInteractionTutorialPointer : ITutorialActionPointer
-    {
-        private readonly IResourceHelper resources;
-        private readonly ICameraLinker lookAtCameraLinker;
-        private readonly string pointerObjectPath;
-        private Vector3 objectGlobalPosition;
-        private GameObject pointerObject;
-
-        public GameObjectInteractionTutorialPointer(
-            Vector3 objectGlobalPosition,
-            IResourceHelper resources,
-            ICameraLinker lookAtCameraLinker,
-            string pointerObjectPath)
-        {
-            this.objectGlobalPosition = objectGlobalPosition;
-            this.resources = resources;
-            this.lookAtCameraLinker = lookAtCameraLinker;
-            this.pointerObjectPath = pointerObjectPath;
-        }
-
-        public void Show()
-        {
-            // Every Show instantiates a new object and overwrites the reference, so calling Show
-            // twice without Hide leaves the first instance alive.
-            pointerObject = CreatePointerObject();
-
-            if (pointerObject)
-            {
-                pointerObject.transform.position = objectGlobalPosition;
-            }
-        }
-
-        public void Hide()
-        {
-            if (pointerObject)
-            {
-                UnityEngine.Object.Destroy(pointerObject);
-            }
-        }
-
-        /// <summary>
-        /// The position is stored even while hidden, so the next Show places the pointer at the
-        /// latest position.
-        /// </summary>
-        public void SetObjectGlobalPosition(Vector3 objectGlobalPosition)
-        {
-            this.objectGlobalPosition = objectGlobalPosition;
-
-            if (pointerObject)
-            {
-                pointerObject.transform.position = objectGlobalPosition;
-            }
-        }
-
-        private GameObject CreatePointerObject()
-        {
-            var prefab = resources.LoadPrefab(pointerObjectPath);
-
-            // If the prefab fails to load, null is returned and Show does nothing visible.
-            if (prefab)
-            {
-                var instance = UnityEngine.Object.Instantiate(prefab);
-
-                var instanceBillboard = instance.GetComponentInChildren<Billboard>(true);
-
-                if (instanceBillboard)
-                {
-                    instanceBillboard.SetLookAtCamera(lookAtCameraLinker.Camera);
-                }
-
-                return instance;
+                return new PlayerBattleSoldierInteractionPointer(new ResourcesHelper(false, false), GameObjectTagName.BattleSoldierActionContextMenu);
             }
 
-            return null;
-        }
-    }
-
-    /// <summary>
-    /// Highlights one random equipment item and picks a new one whenever the groups view reports
-    /// its equipment changed.
-    /// </summary>
-    public sealed class EquipmentSelectionPointer : ITutorialActionPointer
-    {
-        private readonly GameObjectTagName equipmentGroupsViewTag;
-        private EquipmentGroupsView equipmnetGroupsView;
-        private GameObject equipmentItem;
-
-        public EquipmentSelectionPointer(GameObjectTagName equipmentGroupsViewTag)
-        {
-            this.equipmentGroupsViewTag = equipmentGroupsViewTag;
+            return new BattleSoldierInteractionPointer(camp, new ResourcesHelper(false, false));
         }
 
-        public void Show()
+        private ITutorialActionPointer CreateOpenBattleSoldierContextMenuPointer()
         {
-            equipmnetGroupsView = GameObjectTag.GetTaggedComponent<EquipmentGroupsView>(equipmentGroupsViewTag, true);
-
-            if (equipmnetGroupsView)
-            {
-                ShowEquipmentItemHighlight();
-
-                // Subscribed only after the first highlight is shown; CleanUp unsubscribes, so
-                // Hide must run before this view is dropped.
-                equipmnetGroupsView.EquipmentUpdated += EquipmnetGroupsView_EquipmentUpdated;
-            }
+            return new PlayerBattleSoldierInteractionPointer(new ResourcesHelper(false, false), GameObjectTagName.BattleSoldierActionContextMenu);
         }
 
-        public void Hide()
+        private ITutorialActionPointer CreateHealBattleSoldierPointer()
         {
-            HideEquipmentItemHighlight();
-
-            CleanUp();
+            return new BattleSoldierActionContextMenuConsumablePointer(GameObjectTagName.BattleSoldierActionContextMenu, HealingsInventoryAction.HealingItemName);
         }
 
-        /// <summary>
-        /// Unsubscribes before clearing the view reference; doing this in the other order would
-        /// leave the handler attached.
-        /// </summary>
-        private void CleanUp()
+        private ITutorialActionPointer CreateOpenSoldierTrainingMenuPointer()
         {
-            if (equipmnetGroupsView)
-            {
-                equipmnetGroupsView.EquipmentUpdated -= EquipmnetGroupsView_EquipmentUpdated;
-            }
-
-            equipmentItem = null;
-            equipmnetGroupsView = null;
+            return new TutorialActionTargetHighlightPointer(GameObjectTagName.PlayerSoldierTrainingMenuButton);
         }
 
-        private void ShowEquipmentItemHighlight()
+        private ITutorialActionPointer CreateInitializeSoldierTrainingPointer()
         {
-            equipmentItem = equipmnetGroupsView.GetRandomEquipmentItem();
-
-            if (equipmentItem)
-            {
-                var highlight = equipmentItem.GetComponent<TutorialInteractionTargetHighlight>();
-
-                if (highlight)
-                {
-                    highlight.Enable();
-                }
-                else
-                {
-                    Logger.LogError(string.Format(
-                        "Cannot find component {0} on the equipment item.",
-                        typeof(TutorialInteractionTargetHighlight)), "TUTORIAL");
-                }
-            }
+            // The player is passed as the price collector used to check whether training can be
+            // paid for.
+            return new InitializeSoldierTrainingPointer(GameContext.Game.Player, GameObjectTagName.SoldierTrainingView);
         }
 
-        private void HideEquipmentItemHighlight()
+        private ITutorialActionPointer CreateTrainSoldierPointer()
         {
-            if (equipmentItem)
-            {
-                var highlight = equipmentItem.GetComponent<TutorialInteractionTargetHighlight>();
-
-                if (highlight)
-                {
-                    highlight.Disable();
-                }
-            }
+            return new TutorialActionTargetHighlightPointer(GameObjectTagName.PlayerSoldierTrainButton);
         }
 
-        /// <summary>
-        /// The old item is unhighlighted first because the updated view may hand back a different
-        /// random item.
-        /// </summary>
-        private void EquipmnetGroupsView_EquipmentUpdated()
+        private ITutorialActionPointer CreateOpenSoldierEquipmentMenuPointer()
         {
-            HideEquipmentItemHighlight();
-            ShowEquipmentItemHighlight();
-        }
-    }
-
-    /// <summary>
-    /// Highlights a training badge: an active one when the player cannot pay the training price, an
-    /// inactive one when they can. The choice is made again whenever affordability or the count of
-    /// used training slots changes.
-    /// </summary>
-    public sealed class InitializeSoldierTrainingPointer : ITutorialActionPointer
-    {
-        private readonly IPriceCollector priceCollector;
-        private readonly GameObjectTagName soldierTrainingViewTag;
-
-        private SoldierTrainingView trainingView;
-        private CoroutineExecution priceCheckCoroutine;
-        private TutorialInteractionTargetHighlight badgeHighlight;
-
-        public InitializeSoldierTrainingPointer(IPriceCollector priceCollector, GameObjectTagName soldierTrainingViewTag)
-        {
-            this.priceCollector = priceCollector;
-            this.soldierTrainingViewTag = soldierTrainingViewTag;
+            return new TutorialActionTargetHighlightPointer(GameObjectTagName.PlayerSoldierEquipmentMenuButton);
         }
 
-        public void Show()
+        private ITutorialActionPointer CreateOpenEquipmentInventoryPointer()
         {
-            trainingView = GameObjectTag.GetTaggedComponent<SoldierTrainingView>(soldierTrainingViewTag, true);
-
-            if (trainingView)
-            {
-                StartActionPointerVisualization();
-            }
+            return new TutorialActionTargetHighlightPointer(GameObjectTagName.EquipmentInventoryAccessButton);
         }
 
-        public void Hide()
+        private ITutorialActionPointer CreateSelectEquipmentPointer()
         {
-            StopActionPointerVisualization();
+            return new EquipmentSelectionPointer(GameObjectTagName.EquipmentGroupsView);
         }
 
-        private void StartActionPointerVisualization()
+        private ITutorialActionPointer CreateSetEquipmentPointer()
         {
-            // The coroutine restarts itself after every change, so it runs until Hide stops it.
-            priceCheckCoroutine = CoroutineUtils.StartCoroutine(CheckTrainingPriceCoroutine());
-        }
-
-        private void StopActionPointerVisualization()
-        {
-            // Clearing the view makes a running wait loop see a change and stop waiting.
-            trainingView = null;
-
-            HideBadgePointer();
-
-            if (priceCheckCoroutine != null)
-            {
-                priceCheckCoroutine.Stop();
-                priceCheckCoroutine = null;
-            }
-        }
-
-        private IEnumerator CheckTrainingPriceCoroutine()
-        {
-            ShowBadgePointer();
-
-            yield return CoroutineUtils.Wait(TrainingSetupChangedAwait());
-
-            HideBadgePointer();
-
-            StartActionPointerVisualization();
-        }
-
-        private void ShowBadgePointer()
-        {
-            // Not being able to afford the price selects an active badge, which the player is
-            // presumably meant to use.
-            var showActiveBadge = !priceCollector.CanCoverPrice(GetTrainingPrice());
-
-            badgeHighlight = GetBadgeHighlight(showActiveBadge);
-
-            if (badgeHighlight != null)
-            {
-                badgeHighlight.Enable();
-            }
-            else
-            {
-                Logger.LogError(string.Format(
-                    "Cannot find component {0} on a badge.", typeof(TutorialInteractionTargetHighlight)),
-                    "TUTORIAL");
-            }
-        }
-
-        private void HideBadgePointer()
-        {
-            if (badgeHighlight != null)
-            {
-                badgeHighlight.Disable();
-                badgeHighlight = null;
-            }
-        }
-
-        private TutorialInteractionTargetHighlight GetBadgeHighlight(bool forActiveBadge)
-        {
-            var badge = forActiveBadge ? trainingView.GetRandomActiveBadge() : trainingView.GetRandomInactiveBadge();
-
-            if (badge)
-            {
-                return badge.GetComponentInChildren<TutorialInteractionTargetHighlight>();
-            }
-
-            Logger.LogError(string.Format("There is no {0} badge.", forActiveBadge ? "active" : "inactive"), "TUTORIAL");
-
-            return null;
-        }
-
-        /// <summary>
-        /// Takes a snapshot of affordability and used slot count, then waits frame by frame until
-        /// either value differs from it.
-        /// </summary>
-        private IEnumerator TrainingSetupChangedAwait()
-        {
-            if (trainingView)
-            {
-                var couldCoverPrice = priceCollector.CanCoverPrice(GetTrainingPrice());
-                var trainingSlotsUsedCount = trainingView.SoldierTrainingProcess.TrainigSlotsUsedCount;
-
-                while (!HasTrainingSetupChanged(couldCoverPrice, trainingSlotsUsedCount))
-                {
-                    yield return null;
-                }
-            }
-        }
-
-        private bool HasTrainingSetupChanged(bool couldCoverPrice, int previouslyTrainingSlotsUsedCount)
-        {
-            if (trainingView)
-            {
-                return priceCollector.CanCoverPrice(GetTrainingPrice()) != couldCoverPrice ||
-                    trainingView.SoldierTrainingProcess.TrainigSlotsUsedCount != previouslyTrainingSlotsUsedCount;
-            }
-
-            // A missing view counts as a change, so the wait loop never spins forever once the
-            // view is gone.
-            return true;
-        }
-
-        private Price GetTrainingPrice()
-        {
-            return trainingView.SoldierTrainingProcess.GetTrainPrice();
+            return new TutorialActionTargetHighlightPointer(GameObjectTagName.SetEquipmentButton);
         }
     }
 }

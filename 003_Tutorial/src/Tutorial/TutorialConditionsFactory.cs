@@ -1,141 +1,97 @@
 #region
 
 using System.Collections.Generic;
-using System.Linq;
 using Dranera.Architecture.Logging;
 using Dranera.Architecture.Trace;
-using Dranera.Troopers.Common;
-using Dranera.Troopers.Common.Simulation;
-using UnityEngine;
+using Dranera.Troopers.Scripting;
 
 #endregion
 
 namespace Tutorial
 {
     /// <summary>
-    /// Current only when the tagged first campaign mission tile exists and is available; a missing
-    /// tile counts as not current.
+    /// Builds condition trees from data; anything missing or unknown becomes an always-false
+    /// condition instead of throwing.
     /// </summary>
-    public sealed class MissionSelectionLocation : TutorialLocation
+    public sealed class TutorialConditionsFactory : ITutorialConditionsFactory
     {
-        private readonly GameObjectTagName pveCampaignFirstMissionView;
+        private readonly Game game;
+        private readonly ITutorialLocationsFactory locationsFactory;
 
-        public MissionSelectionLocation(GameObjectTagName pveCampaignFirstMissionView)
+        public TutorialConditionsFactory(Game game, ITutorialLocationsFactory locationsFactory)
         {
-            this.pveCampaignFirstMissionView = pveCampaignFirstMissionView;
+            this.game = game;
+            this.locationsFactory = locationsFactory;
         }
 
-        protected override bool IsCurrent()
+        public TutorialCondition CreateCondition(ITutorialConditionData data)
         {
-            var view = GameObjectTag.GetTaggedComponent<PveMissionTileView>(pveCampaignFirstMissionView, true);
-
-            return view ? view.IsAvailable : false;
-        }
-    }
-
-    /// <summary>
-    /// Highlights one reserve soldier, preferring one that is on camera, and checks it once a
-    /// second; when it leaves the view another one is chosen.
-    /// </summary>
-    public sealed class ReserveSoldierInteractionPointer : ITutorialActionPointer
-    {
-        private const float CHECK_SOLDIER_VISIBILITY_PING_FREQUENCY = 1f;
-        private readonly GameObjectTagName playerReserveSoldiersDispositionTag;
-
-        private CoroutineExecution soldierVisibilityCheckCoroutine;
-        private TutorialInteractionTargetHighlight soldierHighlight;
-
-        public ReserveSoldierInteractionPointer(GameObjectTagName playerReserveSoldiersDispositionTag)
-        {
-            this.playerReserveSoldiersDispositionTag = playerReserveSoldiersDispositionTag;
-        }
-
-        public void Show()
-        {
-            ShowSoldierPointer(GetTargetSlot());
-        }
-
-        public void Hide()
-        {
-            HideSoldierPointer();
-            // The stopped execution is not set to null; Stop may run again on a later Hide.
-            StopSoldierVisibilityCheckCoroutine();
-        }
-
-        private void StopSoldierVisibilityCheckCoroutine()
-        {
-            if (soldierVisibilityCheckCoroutine != null)
+            // Missing data yields a condition that never passes, which holds back any step that
+            // depends on it.
+            if (data == null)
             {
-                soldierVisibilityCheckCoroutine.Stop();
-            }
-        }
-
-        private void ShowSoldierPointer(SoldierSlot slot)
-        {
-            if (slot != null)
-            {
-                soldierHighlight = slot.GetComponent<TutorialInteractionTargetHighlight>();
-
-                if (soldierHighlight)
-                {
-                    soldierHighlight.Enable();
-
-                    soldierVisibilityCheckCoroutine = CoroutineUtils.StartCoroutine(SoldierVisibilityCheckCoroutine(slot));
-                }
-            }
-        }
-
-        private void HideSoldierPointer()
-        {
-            if (soldierHighlight != null)
-            {
-                soldierHighlight.Disable();
-                soldierHighlight = null;
-            }
-        }
-
-        private SoldierSlot GetTargetSlot()
-        {
-            IList<SoldierSlot> slots = GetReserveSoldierSlots();
-            // Shuffled in place so that a different soldier can be picked each time.
-            slots.Shuffle();
-
-            // Prefers an occupied slot that is visible on camera, then any occupied slot; it is
-            // null when every slot is empty, and then nothing is highlighted.
-            return slots.FirstOrDefault(s => !s.IsEmpty && IsSoldierVisible(s)) ?? slots.FirstOrDefault(s => !s.IsEmpty);
-        }
-
-        private IList<SoldierSlot> GetReserveSoldierSlots()
-        {
-            var panetloGameObject = GameObjectTag.GetObject(playerReserveSoldiersDispositionTag);
-
-            if (panetloGameObject)
-            {
-                return panetloGameObject.GetComponentsInChildren<SoldierSlot>();
+                return new AlwaysFalseCondition();
             }
 
-            // An empty array when the disposition object is missing, so the selection returns null
-            // rather than throwing.
-            return new SoldierSlot[0];
-        }
-
-        private bool IsSoldierVisible(SoldierSlot slot)
-        {
-            return slot.SoldierPivot.position.IsVisible(MilitaryBaseCameraManager.Instance.Camera);
-        }
-
-        private IEnumerator<WaitForSeconds> SoldierVisibilityCheckCoroutine(SoldierSlot slot)
-        {
-            while (IsSoldierVisible(slot))
+            switch (data.Name)
             {
-                yield return
-                    new WaitForSeconds(CHECK_SOLDIER_VISIBILITY_PING_FREQUENCY);
+                case "AlwaysFalseCondition":
+                    return new AlwaysFalseCondition();
+                case "AndCondition":
+                    return new AndCondition(CreateConditions(data.InnerConditions));
+                case "OrCondition":
+                    return new OrCondition(CreateConditions(data.InnerConditions));
+                case "TutorialPartCondition":
+                    return new TutorialPartCondition(game.Player.Tutorial, data);
+                case "TutorialLocationCondition":
+                    return CreateTutorialLocationCondition(data);
+                case "ArmyStateCondition":
+                    return new ArmyStateCondition(game.Player.Army, data);
+                case "PlayerStateCondition":
+                    return new PlayerStateCondition(game.Player, data);
+                case "BattleStateCondition":
+                    return new BattleStateCondition(game, data);
             }
 
-            // Waits one more frame before moving the highlight to a newly chosen slot.
-            yield return null;
-            HideSoldierPointer();
-            ShowSoldierPointer(GetTargetSlot());
+            // Unknown names are logged with the build version and fall back to always false, which
+            // holds back the step that depends on them.
+            Logger.LogError(string.Format(
+                "Tutorial condition {0} is not implemented yet in version {1}. Create {2} instead",
+                data.Name,
+                BuildVersionProvider.GetBuildVersion(),
+                typeof(AlwaysFalseCondition).Name), "TUTORIAL");
+
+            return new AlwaysFalseCondition();
+        }
+
+        private IEnumerable<TutorialCondition> CreateConditions(IList<ITutorialConditionData> conditionsData)
+        {
+            // Nested data is built through CreateCondition, so null or unknown children also
+            // become always false.
+            var conditions = new List<TutorialCondition>(conditionsData.Count);
+
+            foreach (var conditionData in conditionsData)
+            {
+                var condition = CreateCondition(conditionData);
+
+                conditions.Add(condition);
+            }
+
+            return conditions;
+        }
+
+        private TutorialCondition CreateTutorialLocationCondition(ITutorialConditionData data)
+        {
+            if (data.HasParameter("TutorialLocationName"))
+            {
+                string locationName = data.GetStringParameter("TutorialLocationName");
+                TutorialLocation location = locationsFactory.CreateLocation(locationName);
+
+                return new TutorialLocationCondition(location);
+            }
+
+            // A location condition without a location name never passes.
+            return new AlwaysFalseCondition();
         }
     }
 }
