@@ -29,8 +29,7 @@ public class BattleLocationEnvironmentSettings : ScriptableObject
             {
                 // There is no actual interpolation. The midpoint, about 1.555, splits the ratios
                 // between the two presets.
-                BattleFogSettings settingsToInterpolte = t < 0.5f ? sceneSettings.BattleFogSettings4X3 : sceneSettings.BattleFogSettings16X9;
-                return settingsToInterpolte;
+                return t < 0.5f ? sceneSettings.BattleFogSettings4X3 : sceneSettings.BattleFogSettings16X9;
             }
         }
 

@@ -19,11 +19,7 @@ public static class CameraEffectParams
         public const string TIME = "time";
         public const string DELAY = "delay";
         public const string LOOPTYPE = "looptype";
-        /// <summary>
-        /// The constant is named EASYTYPE, but its value is "easetype", and that string is what
-        /// gets read.
-        /// </summary>
-        public const string EASYTYPE = "easetype";
+        public const string EASETYPE = "easetype";
 
         /// <summary>
         /// Each callback comes as a trio: the method name, the object holding it, and the argument
@@ -86,7 +82,7 @@ public static class CameraEffectParams
         /// <para> easeInBounce | easeOutBounce | easeInOutBounce | easeInBack | easeOutBack | easeInOutBack | easeInElastic |</para>
         /// <para> easeOutElastic | easeInOutElastic</para>
         /// </summary>
-        public const string EASYTYPE = "easetype";
+        public const string EASETYPE = "easetype";
 
         /// <summary>
         /// Specifies how the animation should loop, by default it is iTween.LoopType.none. Options are:

@@ -270,14 +270,13 @@ public sealed class PlayerSoldierTraining
 
     private int GetSelectedBadgesExperienceIncreaseDelta(TrainingBadge badge)
     {
-        // Despite its name, this holds experience totals, not stats.
-        int statsAlreadySelectedBadges = soldierProgress.Experience + GetBadgesExperience(selectedBadges);
+        int experienceWithSelectedBadges = soldierProgress.Experience + GetBadgesExperience(selectedBadges);
         int badgeExperience = trainingConfiguration.GetTrainingExperienceAmount(badge, soldierPassport.Class);
         int experienceRequiredForMaxLevel = soldierConfiguration.GetRequiredExperience(soldierPassport.Rarity, soldierProgress.MaxLevelForRank);
         // Clamped at the same cap as GetBadgesExperience, so the delta is 0 once the cap is
         // reached.
-        int statsWithNewBadgeSelected = Math.Min(statsAlreadySelectedBadges + badgeExperience, experienceRequiredForMaxLevel);
-        return statsWithNewBadgeSelected - statsAlreadySelectedBadges;
+        int experienceWithNewBadge = Math.Min(experienceWithSelectedBadges + badgeExperience, experienceRequiredForMaxLevel);
+        return experienceWithNewBadge - experienceWithSelectedBadges;
     }
 
     private void SendTrainRequest(IList<InventoryItemStack<TrainingBadge>> badges)

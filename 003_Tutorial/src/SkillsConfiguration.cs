@@ -147,13 +147,13 @@ public sealed class SkillsConfiguration : SkillConfigurationBase
 	public double GetWeaponAttackValue(SkillName skillName, int skillLevel, int soldierAttack)
 	{
 		AttackStats attackSkillStats = GetAttackSkillStats(skillName, skillLevel);
-		double num = attackSkillStats[AttackStat.Damage];
-		double num2 = attackSkillStats[AttackStat.AttackFactor];
+		double damage = attackSkillStats[AttackStat.Damage];
+		double attackFactor = attackSkillStats[AttackStat.AttackFactor];
 		// A positive Damage divides the soldier's attack; zero or negative leaves it unscaled,
 		// which also avoids division by zero. Example: attack 120, Damage 40, Attack 1.5 gives 120
 		// / 40 * 1.5 = 4.5; with Damage 0 it gives 120 * 1.5 = 180 (the attack factor is the multiplier).
-		double num3 = ((!(num > 0.0)) ? ((double)soldierAttack) : ((double)soldierAttack / num));
-		return num3 * num2;
+		double scaledAttack = !(damage > 0.0) ? soldierAttack : soldierAttack / damage;
+		return scaledAttack * attackFactor;
 	}
 
 	public IEnumerable<SoldierAbility> GetSkillAbilities(SkillName skillName, int skillLevel)
@@ -186,7 +186,7 @@ public sealed class SkillsConfiguration : SkillConfigurationBase
 		List<SoldierRank> result = new List<SoldierRank>();
 		// Only ranks where the skill's level rises above the last recorded level are kept.
 		// Example: levels 1, 1, 2 at three ranks give the first and third ranks.
-		int num = -1;
+		int lastLevel = -1;
 		// Assumes GetAll returns ranks in ascending order, otherwise the rising-level check drops
 		// ranks.
 		foreach (SoldierRank item in from item in SoldierRankUtils.GetAll()
@@ -198,9 +198,9 @@ public sealed class SkillsConfiguration : SkillConfigurationBase
 				SoldierSkillData soldierSkillData = (from skillData in GetMajorSkills(soldierSignature, item)
 					where skillData.Name == skillName
 					select skillData).FirstOrDefault();
-				if (soldierSkillData != null && soldierSkillData.Level > num)
+				if (soldierSkillData != null && soldierSkillData.Level > lastLevel)
 				{
-					num = soldierSkillData.Level;
+					lastLevel = soldierSkillData.Level;
 					result.Add(item);
 				}
 			}

@@ -29,8 +29,8 @@ public sealed class SpecialTrainingBadge : TrainingBadge
         {
             if (other.IsSpecialBadge())
             {
-                SoldierClass otherSclass = other.GetSpecialization();
-                return BadgeSpecialization.CompareTo(otherSclass);
+                SoldierClass otherClass = other.GetSpecialization();
+                return BadgeSpecialization.CompareTo(otherClass);
             }
 
             // At equal rarity a special badge sorts before a plain one.

@@ -50,14 +50,14 @@ public class StoneRebound : MonoBehaviour
         //Единичный вектор, перпендикулярный предыдущему и скорости камня
         Vector3 crossMomVelocityNearVectorDir = Vector3.Cross(nearVectorDir, momentaryStoneVelocity).normalized;
         //Новое направление скорости камня
-        Vector3 newumbleStoneVelocityDiretion = (Random.Range(-1f, 1f) * nearVectorDir
+        Vector3 newStoneVelocityDirection = (Random.Range(-1f, 1f) * nearVectorDir
             + Random.Range(-1f, 1f) * crossMomVelocityNearVectorDir).normalized;
 
         float newStoneVelocityMagnitude = Random.Range(stoneVelocityMagnitude * MIN_REBOUND_VELOCITY_FACTOR,
                                                        stoneVelocityMagnitude * MAX_REBOUND_VELOCITY_FACTOR);
         // Subtracting the incoming velocity biases the bounce backward; speed is 5–10% of the hit
         // speed, for example 20 units/s gives 1 to 2.
-        var newReboundStoneVelocity = (newumbleStoneVelocityDiretion - momentaryStoneVelocity).normalized * newStoneVelocityMagnitude;
+        var newReboundStoneVelocity = (newStoneVelocityDirection - momentaryStoneVelocity).normalized * newStoneVelocityMagnitude;
         if (!newReboundStoneVelocity.IsValid())
         {
             newReboundStoneVelocity = Vector3.zero;

@@ -99,9 +99,9 @@ public sealed class UIHintController : Singleton<UIHintController>
             }
 
             var y = hint.CachedTransform.localPosition.y;
-            // True once the hint is within its own spacing of the final height, despite the name.
-            bool isLessThanFinalHeight = y + hint.MinOffsetBetweenHints >= hint.FinalHintHeighOffset;
-            if (!isLessThanFinalHeight)
+            // True once the hint is within its own spacing of the final height.
+            bool isNearFinalHeight = y + hint.MinOffsetBetweenHints >= hint.FinalHintHeighOffset;
+            if (!isNearFinalHeight)
             {
                 continue;
             }

@@ -107,11 +107,11 @@ namespace Tutorial
 
         private IList<SoldierSlot> GetReserveSoldierSlots()
         {
-            var panetloGameObject = GameObjectTag.GetObject(playerReserveSoldiersDispositionTag);
+            var dispositionGameObject = GameObjectTag.GetObject(playerReserveSoldiersDispositionTag);
 
-            if (panetloGameObject)
+            if (dispositionGameObject)
             {
-                return panetloGameObject.GetComponentsInChildren<SoldierSlot>();
+                return dispositionGameObject.GetComponentsInChildren<SoldierSlot>();
             }
 
             // An empty array when the disposition object is missing, so the selection returns null

@@ -144,9 +144,9 @@ namespace Tutorial
 
                         // A MaxHealth of zero gives an infinite or NaN percent here, and that
                         // never compares as less than the limit.
-                        var troooperHealthPercent = ((float)trooper.LifeMeasurements.HealthRecords.Health / (float)trooper.LifeMeasurements.HealthRecords.MaxHealth) * 100;
+                        var trooperHealthPercent = ((float)trooper.LifeMeasurements.HealthRecords.Health / (float)trooper.LifeMeasurements.HealthRecords.MaxHealth) * 100;
 
-                        var trooperHealthIsGood = troooperHealthPercent < targetHealth;
+                        var trooperHealthIsGood = trooperHealthPercent < targetHealth;
 
                         if (trooperHealthIsGood)
                         {

@@ -34,10 +34,10 @@ namespace Tutorial
 
         private void CacheActiveTrainings()
         {
-            var egtSoldiers = this.army.GetSoldiers();
-            this.activeTrainings = new List<PlayerSoldierTraining>(egtSoldiers.Count);
+            var soldiers = this.army.GetSoldiers();
+            this.activeTrainings = new List<PlayerSoldierTraining>(soldiers.Count);
 
-            foreach (var soldier in egtSoldiers)
+            foreach (var soldier in soldiers)
             {
                 var training = soldier.Progress.Training;
 
