@@ -53,7 +53,7 @@ namespace Dranera.Troopers.Common
                 }
                 else
                 {
-                    formattedTemplate = formattedTemplate.Replace(string.Format("{{{0}}}", paramKey), string.Empty);
+                    formattedTemplate = formattedTemplate.Replace("{" + paramConfigString + "}", string.Empty);
                 }
             }
 

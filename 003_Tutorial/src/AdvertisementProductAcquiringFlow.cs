@@ -88,10 +88,12 @@ public sealed class AdvertisementProductAcquiringFlow : ShopProductAcquiringFlow
     /// </summary>
     private void RewardedVideoCollection_VideoComplete(RewardedVideoCompleteResponseEventArgs e) {
         if (e.IsFinished) {
-            // A video that was not watched to the end grants nothing and raises neither success
-            // nor failure.
             advertisementComponent.ApplyChestReward().Send();
             ProcessAcquireSucceeded();
+        }
+        else {
+            // A video that was not watched to the end grants nothing and ends the flow as failed.
+            OnAcquireFailed();
         }
         // Detached whether or not the video finished.
         RemoveEventHandlers();

@@ -138,18 +138,19 @@ public sealed class Army : IArmy
 
 	private void UpdateBestSoldier()
 	{
-		// Picks the soldier with the highest rarity, then rank, then level. First() throws on an
-		// empty army, so Update must not be given an empty collection.
+		// Picks the soldier with the highest rarity, then rank, then level. An empty army has no
+		// best soldier, and BestSoldier stays as it was.
 		var bestSoldier =
 			soldiers
 				.OrderByDescending(s => s.Passport.Signature.Rarity)
 				.ThenByDescending(s => s.Progress.Rank)
 				.ThenByDescending(s => s.Progress.Level)
-				.First().Passport.Signature;
+				.Select(s => s.Passport.Signature)
+				.FirstOrDefault();
 
 		// BestSoldierChanged is raised only when the signature actually differs, so a repeated
 		// update with the same leader stays silent.
-		if (BestSoldier == null || !BestSoldier.Equals(bestSoldier))
+		if (bestSoldier != null && (BestSoldier == null || !BestSoldier.Equals(bestSoldier)))
 		{
 			BestSoldier = bestSoldier;
 			OnBestSoldierChanged();

@@ -23,6 +23,7 @@ public sealed class RegenerationEffect : AnimatedSoldierEffect
 	private void Vfx_FxFinished(ManagedVfx vfx)
 	{
         vfx.FxFinished -= Vfx_FxFinished;
+        VfxManager.PutFx(vfx);
         OnApplied();
     }
 }

@@ -59,6 +59,7 @@ public sealed class RegenerationPlusEffect : AnimatedSoldierEffect
     private void Vfx_FxFinished(ManagedVfx vfx)
     {
         vfx.FxFinished -= Vfx_FxFinished;
+        VfxManager.PutFx(vfx);
         OnApplied();
     }
 }

@@ -164,7 +164,8 @@ public abstract class SoldierSkills : ISoldierSkills, ISoldierStatsBonusProvider
         // builds one.
         var signatureBonus = IsSignatureSkillUnlocked ? SignatureSkill.SoldierStatsBonus : SoldierStatsImpact.Empty;
         SoldierStatsImpact secondarySkillsBonus = GetSecondarySkillsSoldierStatsBonus();
-        return SoldierStatsImpact.Sum(weaponBonus, signatureBonus, secondarySkillsBonus);
+        SoldierStatsImpact synergySkillsBonus = synergyInfo.Where(item => item.IsSkillActive).Sum(item => item.Skill.SoldierStatsBonus);
+        return SoldierStatsImpact.Sum(weaponBonus, signatureBonus, secondarySkillsBonus, synergySkillsBonus);
     }
 
     private AttackStatsImpact CalculateAttackStatsBonus()
@@ -172,7 +173,8 @@ public abstract class SoldierSkills : ISoldierSkills, ISoldierStatsBonusProvider
         AttackStatsImpact weaponBonus = Weapon.AttackStatsBonus;
         var signatureBonus = IsSignatureSkillUnlocked ? SignatureSkill.AttackStatsBonus : AttackStatsImpact.Empty;
         AttackStatsImpact secondarySkillsBonus = GetSecondarySkillsAttackStatsBonus();
-        return AttackStatsImpact.Sum(weaponBonus, signatureBonus, secondarySkillsBonus);
+        AttackStatsImpact synergySkillsBonus = synergyInfo.Where(item => item.IsSkillActive).Sum(item => item.Skill.AttackStatsBonus);
+        return AttackStatsImpact.Sum(weaponBonus, signatureBonus, secondarySkillsBonus, synergySkillsBonus);
     }
 
     private SoldierStatsImpact GetSecondarySkillsSoldierStatsBonus()

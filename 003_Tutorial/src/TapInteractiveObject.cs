@@ -162,6 +162,9 @@ public sealed class TapInteractiveObject : InteractiveObject
     {
         if (IsBlockedByUI)
         {
+            // Updated on every press that passes IsBlockedByUI, before this press is checked, and
+            // whether or not the press hit this object.
+            isInteractedWithUI = IsInteractWithUI(fingerPos);
             Vector3 eventArgs;
             if (IsInteractWithMe(fingerPos, out eventArgs))
             {
@@ -170,9 +173,6 @@ public sealed class TapInteractiveObject : InteractiveObject
                 if (IsForceTouchEnabled)
                     StartCoroutine(ProcessFingerPressure());
             }
-            // Updated on every press that passes IsBlockedByUI, whether or not the press hit this
-            // object.
-            isInteractedWithUI = IsInteractWithUI(fingerPos);
         }
     }
 

@@ -83,6 +83,27 @@ namespace Troopers.Tests.Campaigns
             }
         }
 
+        /// <summary>D2: the Rambo's synergy with a common Rocketeer among the fighters adds a tenth to its health, and so to the squad's rating.</summary>
+        [Fact]
+        public void D2_ASynergyBetweenTwoFightersRaisesTheSquadsRating()
+        {
+            using (var player = new NewPlayer())
+            {
+                var rocketeer = player.OnServer.AddSoldier(new SoldierSignature(Rarity.Common, SoldierClass.Rocketeer, SoldierSpecialization.Spec1));
+                player.OnServer.PvESquad[0] = rocketeer.Id;
+                player.Game.RefreshState();
+                player.RunUntil(() => player.Game.Player.Army.GetSoldiers().Count() == 4, "the refreshed army");
+                player.RunUntilShown("Welcome to your base, commander! Tap to continue.");
+                player.Tap("screenClickButton");
+
+                player.OpenSquadEditing();
+
+                // Rocketeer 15, Sniper 18 and the Rambo's 10 become 11 with its health of 130 raised to 143.
+                player.RunUntilShown("44");
+                Assert.Contains("\"11\" \"Rambo\"", player.Screen);
+            }
+        }
+
         [Fact]
         public void D3_ThePreviewsAttackButtonStartsTheMissionOnItsMap()
         {

@@ -41,7 +41,7 @@ namespace Troopers.Tests.SharedLibrary
                 { "Exp.Turns", new LinearParameterExpression(2, 0.5) }
             };
 
-            var format = TextFormatter.GetStringFormat("Heals {Heal} HP for {Exp.Turns:F1} turns{Bonus}", parameters, 3);
+            var format = TextFormatter.GetStringFormat("Heals {Heal} HP for {Exp.Turns:F1} turns{Bonus}{Crit:P0}", parameters, 3);
 
             Assert.Equal("Heals {0} HP for {1:F1} turns", format.First);
             Assert.Equal(new object[] { 30, 3.5 }, format.Second);
